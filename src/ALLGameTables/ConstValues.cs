@@ -1,0 +1,7 @@
+namespace ALLGameTables
+{
+    public class ConstValues
+    {
+        public const int BambooCopter_ItemId = 300; 
+    }
+}

@@ -1,0 +1,14 @@
+namespace ALLGameTables
+{
+    public class PetLevelTable
+    {
+        public int ID;
+        public int Skill1;
+        public int Skill2;
+        public int LV;
+        public int Currency;
+        public int UpgradePrice;
+        public int Order;
+    
+    }
+}

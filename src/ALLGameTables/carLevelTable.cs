@@ -1,0 +1,13 @@
+namespace ALLGameTables
+{
+    public class CarLevelTable
+    {
+        public int ID;
+        public int Skill1;
+        public int Skill2;
+        public int LV;
+        public int Currency;
+        public int UpgradePrice;
+        public int Order;
+    }
+}

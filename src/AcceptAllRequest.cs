@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AcceptAllRequest : MonoBehaviour {
+
+	public void AcceptAllRequests()
+	{
+		FriendsController.Instance.AcceptAllFriendRequest();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ActivityChongzhiTaskData {
+
+	public int ID;
+	public int Value;
+	public ActivityChongzhiTaskData()
+	{
+
+	}
+}

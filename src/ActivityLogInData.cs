@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ActivityLogInData {
+
+	public int ID;
+	public string Label;
+	public ActivityLogInData()
+	{
+
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BossModelBehaviour : MonoBehaviour
+{
+    public void SetActive( bool isActive )
+    {
+        gameObject.SetActive( isActive );
+    }
+}

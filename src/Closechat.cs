@@ -1,0 +1,13 @@
+/*
+ * Click handler that clears the chat through BiaoQingManage.
+ */
+using UnityEngine;
+
+public class Closechat : MonoBehaviour {
+
+    public void Click()
+    {
+        BiaoQingManage.Instance.ClearChat();
+    }
+
+}

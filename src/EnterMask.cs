@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EnterMask : MonoBehaviour
+{
+    void OnMouseDown()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class FightItem : MonoBehaviour
+{
+    public void ItemGet()
+    {
+        UIMgr.Instance.FightItemGetBox();
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FightItemEnd : MonoBehaviour {	
+	public void ItemGet(){
+		FightGameController.Instance.SendItemGameEnd();
+	}
+}

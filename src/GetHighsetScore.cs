@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GetHighsetScore : MonoBehaviour {
+    void Start()
+    {
+        if(ScoreMgr.Instance)
+         GetComponent<UILabel>().text = ScoreMgr.Instance.GetTotalScore().ToString();
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ManageDaiJinbi : MonoBehaviour
+{
+    public ManageDaiJinbi()
+    { }
+    void OnEnable()
+    {
+        if (ScoreMgr.Instance)
+        {
+            GetComponent<UILabel>().text = "" + ScoreMgr.Instance.GetTotalDaibi();
+        }
+    }
+}

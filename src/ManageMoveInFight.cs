@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ManageMoveInFight : MonoBehaviour
+{
+    public ManageMoveInFight()
+    { }
+    void OnClick()
+    {
+    }
+}

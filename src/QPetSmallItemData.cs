@@ -1,0 +1,8 @@
+using ALLGameTables;
+
+class QPetSmallItemData
+{
+    public PetTable mTable;
+    public int m_pIndex;
+
+}

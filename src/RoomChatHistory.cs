@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RoomChatHistory : MonoBehaviour
+{
+    void OnClick()
+    {
+        RoomChatControl.Instance.SendLastChat();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RoomFindPlayer : MonoBehaviour {
+
+    public void OnClick()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RoomLaBa : MonoBehaviour
+{
+    public void Click()
+    {
+        RoomChatControl.Instance.SendChatLaBaData();
+	}
+}

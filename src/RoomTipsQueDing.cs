@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RoomTipsQueDing : MonoBehaviour 
+{
+    public void Click()
+    {
+        RoomChatControl.Instance.HideTips();
+    }
+}

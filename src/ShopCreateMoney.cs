@@ -1,0 +1,5 @@
+using UnityEngine;
+using MyNet;
+
+public class ShopCreateMoney : MonoBehaviour {
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class SignInUI : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class StartChallenge : MonoBehaviour
+{
+    public int iFriendId;
+
+    public void StartChallenging()
+    {
+    }
+}

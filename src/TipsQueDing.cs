@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TipsQueDing : MonoBehaviour
+{
+    public void Click()
+    {
+        BiaoQingManage.Instance.HideTips();
+    }
+}

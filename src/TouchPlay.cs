@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TouchPlay : MonoBehaviour
+{
+		private void OnTriggerEnter (Collider other)
+		{
+				if (other.tag == "Player") {
+						GetComponent<Animation> ().Play ();
+				}
+		}
+}

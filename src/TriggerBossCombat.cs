@@ -1,0 +1,13 @@
+using UnityEngine;
+
+
+class TriggerBossCombat : MonoBehaviour {
+
+	void Start () {
+	
+	}
+
+	public void Checking()
+    {
+    }
+}

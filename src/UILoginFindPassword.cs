@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class UILoginFindPassword : MonoBehaviour
+{
+
+	private static UILoginFindPassword sInstance;
+
+	public Transform Account;
+	public Transform NoticeLable;
+
+	void Awake()
+	{
+		Account = transform.FindChild ("Account");
+		NoticeLable = transform.FindChild ("NoticeLable");
+		sInstance = this;
+	}
+	// Use this for initialization
+	void Start () {
+        Account.GetComponent<UIInput>().value = ExClass.GetLast(CreateLogInArchive.Instance.accountList).account;
+	}
+
+	public static UILoginFindPassword Instance
+	{
+		get{
+			return sInstance;
+		}
+	}
+}

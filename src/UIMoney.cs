@@ -1,0 +1,93 @@
+/*
+ * Singleton that places the coin display at preset local positions and activates it.
+ * SetDaTingPosition also asks MoneyControl to refresh the amounts.
+ */
+using UnityEngine;
+using MyNet;
+
+    public class UIMoney
+    {
+
+    
+
+        private static UIMoney _instance;
+        public Vector3 Top;
+
+        public UILabel m_ZhuanShiLabel;
+        public UILabel m_JinBiLable;
+
+
+        GameObject money;
+
+
+        public UIMoney()
+	    {
+
+
+ 
+         }
+
+
+    
+
+        public static UIMoney Instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = new UIMoney();
+
+
+                }
+                return _instance;
+            }
+        }
+
+
+        
+        public void SetDaTingPosition()
+        {
+            Vector3 vec=new Vector3(0,50,0);
+           	money.transform.localPosition = vec;
+            
+		    money.SetActive(true);
+            // Only this setter refreshes the amounts; SetPositionNear moves to the same position
+            // without refreshing.
+            MoneyControl.Instance.UpdataMoney();
+        }
+
+
+        public void SetTopPosition()
+        {
+        
+		// Top stays the zero vector unless a caller assigns it.
+		money.transform.localPosition = Top;
+        
+        money.SetActive(true);
+	    }
+        
+
+
+
+        public void SetPosition(Vector3 vec)
+        {
+		    money.transform.localPosition = vec;
+
+            money.SetActive(true);
+	    }
+
+
+        public void SetPositionFarAway()
+        {
+        }
+
+
+        public void SetPositionNear()
+        {
+             Vector3 vec=new Vector3(0,50,0);
+           	money.transform.localPosition = vec;
+            
+		    money.SetActive(true);
+        }
+    }

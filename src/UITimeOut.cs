@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UITimeOut : MonoBehaviour
+{
+		void OnClick ()
+		{
+				MyNet.GameMsgHandler.Instance.ReConnect ();
+		}
+}

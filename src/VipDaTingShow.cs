@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class VipDaTingShow : MonoBehaviour 
+{
+    void Start()
+    {
+    }
+
+    void OnClick()
+    {
+       
+    }
+}

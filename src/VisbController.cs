@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class VisbController : MonoBehaviour
+{
+    private Animator m_anim;
+
+    public void SetRun()
+    {
+        m_anim.SetFloat("Horizontal", 0);
+        m_anim.SetFloat("Vertical", 0);
+
+    }
+}
