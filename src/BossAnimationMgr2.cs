@@ -8,7 +8,7 @@ public class BossAnimationMgr2 : BossAnimationMgrBase
 {
     public static BossAnimationMgr2 Instance;
 
-    public Action rushLoopAction;
+    public System.Action rushLoopAction;
 
     public override void PlayRun()
     {

@@ -34,9 +34,9 @@ public abstract class BossAnimationMgrBase : MonoBehaviour
 
     protected AnimatorClipInfo[] mAnimationClips;
     public Action<int, ObstacleInSceneType> skillAction;
-    public Action leaveAnimationCompleteAction;
-    public Action deadLeaveAction;
-    public Action hurtAction;
+    public System.Action leaveAnimationCompleteAction;
+    public System.Action deadLeaveAction;
+    public System.Action hurtAction;
     protected Animator mAnimator;
 
     protected bool mIsSetLeaveEvent;

@@ -50,6 +50,7 @@ public class CheckEnv : MonoBehaviour
 		
 		public void StartGameNet ()
 		{
+				ConnectMasterServer ();
 		}
 
 		void Start ()
@@ -58,6 +59,7 @@ public class CheckEnv : MonoBehaviour
 
 		public void ConnectMasterServer ()
 		{
+				SocketClient.Instance.ConnectMasterSvr (ipAddr);
 		}
 	
 		IEnumerator UpdateSocket ()
@@ -73,18 +75,44 @@ public class CheckEnv : MonoBehaviour
 
 		public void ConnectToFightSvr (int Type, int iPrivate, int iRoomId)
 		{
+				m_iType = Type;
+				m_iPrivate = iPrivate;
+				m_iRoomId = iRoomId;
+				GameMsgHandler.Instance.AddCustomHandler ("gamelogic.room.enterPvp", EnterPvpCallback);
+				JSONObject json = new JSONObject (JSONObject.Type.OBJECT);
+				json.AddField ("type", Type);
+				json.AddField ("private", iPrivate);
+				json.AddField ("room_id", iRoomId);
+				SocketClient.Instance.RequestAsyn ("gamelogic.room.enterPvp", json);
 		}
 
 		public void ConnectToFightSvrAfterSearch (int Type, int iPrivate, int iRoomId, string strFightIp, int iFightPort)
 		{
+				m_iType = Type;
+				m_iPrivate = iPrivate;
+				m_iRoomId = iRoomId;
+				m_FightAddr = strFightIp;
+				m_iFightPort = iFightPort;
+				SocketClient.Instance.Connect (m_FightAddr, m_iFightPort);
+				base.StopCoroutine ("FightSvrHeart");
+				base.StartCoroutine ("FightSvrHeart");
+				base.StartCoroutine ("ShowWaitingRoom");
 		}
 
 		void EnterPvpCallback (int cmd, JSONNode json)
 		{
+				GameMsgHandler.Instance.RemoveCustomHandler ("gamelogic.room.enterPvp", EnterPvpCallback);
+				if (json.HasField ("host") && json.HasField ("port")) {
+						ConnectToFightSvrAfterSearch (m_iType, m_iPrivate, m_iRoomId, json.GetField ("host").str, json.GetField ("port").n);
+				}
 		}
 		
 		void SendReconnect ()
 		{
+				JSONObject json = new JSONObject (JSONObject.Type.OBJECT);
+				json.AddField ("user_id", MainPlayerController.Instance.m_iUserId);
+				json.AddField ("token", MainPlayerController.Instance.m_strToken);
+				SocketClient.Instance.RequestAsyn ("connector.main.enter", json);
 		}
 
 		/// <summary>
@@ -94,6 +122,7 @@ public class CheckEnv : MonoBehaviour
 		{
 				while (true) {
 						yield return new WaitForSeconds (fFightHeartTime);
+						SocketClient.Instance.Heartbeat ();
 				}
 		}
 

@@ -1,0 +1,4 @@
+// Stand-in for NGUI: UITexture, a widget showing one texture (only its widget values are used).
+public class UITexture : UIBasicSprite
+{
+}

@@ -1,0 +1,132 @@
+// Stand-in for the Unity engine: Animator and legacy Animation. There are no clips or state graphs here;
+// they record what was asked (parameters, the state or clip last played) so code reading it back gets it.
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class RuntimeAnimatorController : Object
+    {
+    }
+
+    public struct AnimatorClipInfo
+    {
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal int m_Short, m_Full;
+        internal float m_Time;
+
+        public int nameHash => m_Full;
+        public int shortNameHash => m_Short;
+        public int fullPathHash => m_Full;
+        public float normalizedTime => m_Time;
+        public float length => Animator.StateLength;
+
+        public bool IsName(string name)
+        {
+            int h = Animator.StringToHash(name);
+            return m_Full != 0 && (h == m_Full || h == m_Short);
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        // every state lasts this long (seconds at speed 1): there are no clips to measure
+        internal const float StateLength = 1f;
+
+        readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, int> m_Ints = new Dictionary<string, int>();
+        readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+
+        string m_State;
+        float m_StateTime, m_Since;
+        float m_Speed = 1f;
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+        public float speed
+        {
+            get => m_Speed;
+            set { Advance(); m_Speed = value; }
+        }
+
+        public void SetBool(string name, bool value) => m_Bools[name] = value;
+        public bool GetBool(string name) => m_Bools.TryGetValue(name, out var v) && v;
+        public void SetInteger(string name, int value) => m_Ints[name] = value;
+        public int GetInteger(string name) => m_Ints.TryGetValue(name, out var v) ? v : 0;
+        public void SetFloat(string name, float value) => m_Floats[name] = value;
+        public float GetFloat(string name) => m_Floats.TryGetValue(name, out var v) ? v : 0f;
+        public void SetTrigger(string name) => m_Bools[name] = true;
+
+        public void Play(string stateName)
+        {
+            m_State = stateName;
+            m_StateTime = 0f;
+            m_Since = Time.time;
+        }
+
+        // the state's time runs with the simulated clock
+        void Advance()
+        {
+            float now = Time.time;
+            m_StateTime += (now - m_Since) * m_Speed;
+            m_Since = now;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            if (m_State == null) return new AnimatorStateInfo();
+            Advance();
+            string full = m_State.Contains(".") ? m_State : "Base Layer." + m_State;
+            string shortName = full.Substring(full.LastIndexOf('.') + 1);
+            return new AnimatorStateInfo { m_Full = StringToHash(full), m_Short = StringToHash(shortName), m_Time = m_StateTime / StateLength };
+        }
+
+        static uint[] s_Table;
+
+        // CRC-32 of the name, as Unity hashes state and parameter names
+        public static int StringToHash(string name)
+        {
+            if (s_Table == null)
+            {
+                var t = new uint[256];
+                for (uint i = 0; i < 256; i++)
+                {
+                    uint c = i;
+                    for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
+                    t[i] = c;
+                }
+                s_Table = t;
+            }
+            uint crc = 0xFFFFFFFFu;
+            foreach (byte b in Encoding.UTF8.GetBytes(name ?? ""))
+                crc = s_Table[(crc ^ b) & 0xFF] ^ (crc >> 8);
+            return (int)~crc;
+        }
+    }
+
+    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+    public class Animation : Behaviour
+    {
+        public WrapMode wrapMode { get; set; }
+
+        string m_Playing;   // the clip asked for last, or null once stopped
+
+        public bool isPlaying => m_Playing != null;
+        public bool IsPlaying(string name) => m_Playing == name;
+
+        public bool Play() => Play("");
+        public bool Play(string animation)
+        {
+            m_Playing = animation;
+            return true;
+        }
+
+        public void CrossFade(string animation) => Play(animation);
+
+        public void Stop() => m_Playing = null;
+    }
+}
