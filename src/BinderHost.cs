@@ -8,10 +8,12 @@ public abstract class BinderHost : MonoBehaviour
 
 		public virtual void OnEnable ()
 		{
+				EnableBind ();
 		}
 
 		public virtual void OnDisable ()
 		{
+				DisableBind ();
 		}
 
 		public virtual void EnableBind ()

@@ -103,6 +103,7 @@ public partial class BossCombat : BossCombatBase
 	private float mCameraPositionArgumentsAboutBoss = CameraPosition.Instance.boss_displace_value;
 	void Start()
 	{
+		Init();
 	}
 
 

@@ -304,7 +304,15 @@ static class GameServer
             }
             if (BodyCodec.HasSchema(code, false))
             {
-                bytes = BodyCodec.Encode(code, new JSONObject(text), false);
+                try
+                {
+                    bytes = BodyCodec.Encode(code, new JSONObject(text), false);
+                }
+                catch (Exception e)
+                {
+                    Print("[" + client.Id + "]    " + route + " " + text + " does not fit the route file's schema: " + e.Message);
+                    return;
+                }
             }
             else
             {

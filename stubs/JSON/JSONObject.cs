@@ -22,7 +22,6 @@ public class JSONObject
     public float n
     {
         get { return useInt ? (float)i : (float)d; }
-        set { type = Type.NUMBER; useInt = false; single = true; d = value; }
     }
 
     public float f
@@ -94,13 +93,6 @@ public class JSONObject
         return o;
     }
 
-    static JSONObject Flag(bool value)
-    {
-        JSONObject o = new JSONObject(Type.BOOL);
-        o.b = value;
-        return o;
-    }
-
     public int Count
     {
         get { return list.Count; }
@@ -109,11 +101,6 @@ public class JSONObject
     public JSONObject this[int index]
     {
         get { return index >= 0 && index < list.Count ? list[index] : null; }
-    }
-
-    public JSONObject this[string name]
-    {
-        get { return GetField(name); }
     }
 
     // Adding an element makes a null value an array.
@@ -142,14 +129,13 @@ public class JSONObject
     }
 
     public void AddField(string name, int value) { AddField(name, Whole(value)); }
-    public void AddField(string name, long value) { AddField(name, Whole(value)); }
     public void AddField(string name, string value) { AddField(name, Text(value)); }
-    public void AddField(string name, bool value) { AddField(name, Flag(value)); }
 
     public void AddField(string name, float value)
     {
         JSONObject o = new JSONObject(Type.NUMBER);
-        o.n = value;
+        o.single = true;
+        o.d = value;
         AddField(name, o);
     }
 

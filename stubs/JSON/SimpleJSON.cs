@@ -95,11 +95,6 @@ namespace SimpleJSON
             get { return n; }
         }
 
-        public virtual bool b
-        {
-            get { return false; }
-        }
-
         // A value's text; for an object or array, its JSON.
         public virtual string str
         {
@@ -259,16 +254,6 @@ namespace SimpleJSON
                 float.TryParse(value as string, System.Globalization.NumberStyles.Float,
                     System.Globalization.CultureInfo.InvariantCulture, out parsed);
                 return parsed;
-            }
-        }
-
-        public override bool b
-        {
-            get
-            {
-                if (value is bool bv) return bv;
-                if (value is string s) return s == "true" || s == "1";
-                return value != null && f != 0;
             }
         }
 

@@ -45,13 +45,13 @@ public class UIButton : UIButtonColor
 		get
 		{
 			if (!enabled) return false;
-			Collider col = GetComponent<Collider>();
+			Collider col = NGUITools.Own<Collider>(gameObject);
 			return col == null || col.enabled;
 		}
 		set
 		{
 			if (isEnabled == value) return;
-			Collider col = GetComponent<Collider>();
+			Collider col = NGUITools.Own<Collider>(gameObject);
 			if (col != null) col.enabled = value;
 			else enabled = value;
 			SetState(value ? State.Normal : State.Disabled, false);

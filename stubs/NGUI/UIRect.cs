@@ -3,8 +3,8 @@ using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
 {
-	GameObject mGo;
-	Transform mTrans;
+	[System.NonSerialized] GameObject mGo;
+	[System.NonSerialized] Transform mTrans;
 
 	public GameObject cachedGameObject { get { if (mGo == null) mGo = gameObject; return mGo; } }
 	public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
@@ -20,7 +20,12 @@ public abstract class UIRect : MonoBehaviour
 		mTrans = transform;
 	}
 
-	protected virtual void OnEnable() { OnInit(); }
+	[System.NonSerialized] bool mStarted;
+
+	// as NGUI: the first init runs at Start, later ones at OnEnable
+	protected virtual void OnEnable() { if (mStarted) OnInit(); }
+
+	protected virtual void Start() { mStarted = true; OnInit(); }
 
 	protected virtual void OnInit() { }
 

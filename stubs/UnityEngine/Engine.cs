@@ -168,6 +168,9 @@ namespace UnityEngine
         // ---------------------------------------------------------------- registry
         internal static void Register(GameObject go) { s_objects.Add(go); }
 
+        /// <summary>The scene's root objects (for the host's screen listing).</summary>
+        public static GameObject[] RootObjects() { return s_objects.FindAll(go => !go.m_destroyed && go.m_transform.m_parent == null && !go.m_asset).ToArray(); }
+
         internal static IEnumerable<GameObject> SceneObjects()
         {
             foreach (var go in s_objects.ToArray()) if (!go.m_destroyed) yield return go;

@@ -41,9 +41,8 @@ namespace UnityEngine
 
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; m_Direction = direction.normalized; }
 
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get => m_Direction; set => m_Direction = value.normalized; }
-        public Vector3 GetPoint(float distance) => origin + m_Direction * distance;
+        public Vector3 origin { get; }
+        public Vector3 direction => m_Direction;
     }
 
     [Serializable]
@@ -74,11 +73,6 @@ namespace UnityEngine
                 layers.Add(name);
                 return layers.Count - 1;
             }
-        }
-
-        public static string LayerToName(int layer)
-        {
-            lock (layers) return layer >= 0 && layer < layers.Count ? layers[layer] ?? "" : "";
         }
     }
 

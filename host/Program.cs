@@ -1,0 +1,124 @@
+// The start: builds scene 0 as Unity would, runs frames, and reads typed commands from standard input.
+using System;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+public static class Program
+{
+    const float Dt = 1f / 30;
+
+    public static void Main()
+    {
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Frames(60, Dt);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0) continue;
+            if (line == "quit") break;
+            try { Console.WriteLine(Run(line)); }
+            catch (Exception e) { Console.WriteLine("error: " + e.Message); }
+        }
+    }
+
+    public static string Run(string line)
+    {
+        string[] p = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        switch (p[0])
+        {
+            case "frames":
+                Engine.Frames(int.Parse(p[1]), Dt);
+                return "ok";
+            case "click":
+                UICamera.Notify(Need(p[1]), "OnClick", null);
+                Engine.Frame(Dt);
+                return "ok";
+            case "press":
+            {
+                GameObject go = Need(p[1]);
+                UICamera.Notify(go, "OnPress", true);
+                Engine.Frame(Dt);
+                UICamera.Notify(go, "OnPress", false);
+                Engine.Frame(Dt);
+                return "ok";
+            }
+            case "drag":
+            {
+                string[] d = p[2].Split(' ');
+                GameObject go = Need(p[1]);
+                UICamera.Notify(go, "OnPress", true);
+                UICamera.Notify(go, "OnDrag", new Vector2(F(d[0]), F(d[1])));
+                Engine.Frame(Dt);
+                UICamera.Notify(go, "OnPress", false);
+                Engine.Frame(Dt);
+                return "ok";
+            }
+            case "type":
+            {
+                UIInput input = Need(p[1]).GetComponent<UIInput>();
+                input.value = p.Length > 2 ? p[2] : "";
+                input.Submit();
+                Engine.Frame(Dt);
+                return "ok";
+            }
+            case "swipe":
+            {
+                Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+                Vector2 dir = p[1] == "left" ? new Vector2(-1, 0) : p[1] == "right" ? new Vector2(1, 0) : p[1] == "up" ? new Vector2(0, 1) : new Vector2(0, -1);
+                Engine.MouseDown(start);
+                Engine.Frame(Dt);
+                Engine.MouseMove(start + dir * 200f);
+                Engine.Frame(Dt);
+                Engine.MouseUp();
+                Engine.Frame(Dt);
+                return "ok";
+            }
+            case "key":
+                Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1]));
+                Engine.Frames(2, Dt);
+                return "ok";
+            case "tree":
+                return Tree(p.Length > 1 ? p[1] : null);
+            default:
+                return "unknown command: " + p[0];
+        }
+    }
+
+    static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    static GameObject Need(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null) throw new Exception("no active object at " + path);
+        return go;
+    }
+
+    // The active objects with their labels' text and sprites' names: the screen.
+    public static string Tree(string path)
+    {
+        var sb = new StringBuilder();
+        if (path != null) Write(sb, Need(path).transform, 0);
+        else
+            foreach (GameObject go in Engine.RootObjects())
+                if (go.activeSelf) Write(sb, go.transform, 0);
+        return sb.ToString().TrimEnd();
+    }
+
+    // looked up without the blank objects' add-on-demand
+    static T First<T>(Transform t) where T : Component { T[] all = t.gameObject.GetComponents<T>(); return all.Length > 0 ? all[0] : null; }
+
+    static void Write(StringBuilder sb, Transform t, int depth)
+    {
+        sb.Append(' ', depth * 2).Append(t.name);
+        UILabel label = First<UILabel>(t);
+        if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text).Append('"');
+        UISprite sprite = First<UISprite>(t);
+        if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [").Append(sprite.spriteName).Append(']');
+        sb.AppendLine();
+        foreach (Transform c in t)
+            if (c.gameObject.activeSelf) Write(sb, c, depth + 1);
+    }
+}

@@ -1,0 +1,13 @@
+// The scenes the game's build holds, made in code (Unity's scene files are not here).
+using UnityEngine;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        // scene 0: the company logo, which loads scene 1
+        Engine.RegisterScene(0, "Logo", () => Engine.Spawn("Logo").AddComponent<CompanyLogo>());
+        // scene 1: the main scene: the UI root with UIMgr
+        Engine.RegisterScene(1, "Main", () => Engine.Spawn("UI Root"));
+    }
+}
