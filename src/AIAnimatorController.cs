@@ -110,7 +110,7 @@ public class AIAnimatorController : MonoBehaviour {
                         break;
                 }
             }
-            else if (item.typeItem > Item.TypeItem.Broad8 && item.typeItem != Item.TypeItem.Broad4)
+            else if (item.typeItem > Item.TypeItem.Broad1 && item.typeItem != Item.TypeItem.Broad4)
             {
                 this.RunToJump();
             }

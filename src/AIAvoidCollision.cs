@@ -58,7 +58,7 @@ public class AIAvoidCollision : AIAvoidCollisionBase
     private bool IsObstacle(Transform trans)
     {
         Item item = trans.GetComponent<Item>();
-        if (item != null && item.typeItem >= Item.TypeItem.Brick1)
+        if (item != null && item.typeItem >= Item.TypeItem.Obstacle)
         {
             return true;
         }
@@ -227,7 +227,7 @@ public class AIAvoidCollision : AIAvoidCollisionBase
         {
             item = hit[roadIdx].transform.GetComponent<Item>();
 
-            if (!mIgnoredObstacles.Contains(item.transform) && item.typeItem >= Item.TypeItem.Brick1)
+            if (!mIgnoredObstacles.Contains(item.transform) && item.typeItem >= Item.TypeItem.Obstacle)
             {
                 distanceObstacle = (hit[roadIdx].point - middleOrigin).magnitude;
             }

@@ -26,7 +26,7 @@ public class ActivityWidgetButton : MonoBehaviour
 					break;
 
 				case ButtonType.CDkey:
-						ActivityRootNode.Instance.RootNodeUI.ShowUI (ActivityRootNode.ActivityNodeType.CDKey);
+						ActivityRootNode.Instance.RootNodeUI.ShowUI ((int)ActivityRootNode.ChildUIType.CDkey);
 					break;
 				
 				case ButtonType.start_game:

@@ -110,7 +110,7 @@ public class AlterState : MonoBehaviour
             SetReady();
         }
     }
-    public void ClearInfo(bool bMine)
+    public void ClearInfo(bool bMine = false)
     {
         if (bMine == false)
         {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using lorbevel.hot;
-using lorbevel.hot.UI;
 
 public class AnimationMgr : MonoBehaviour
 {

@@ -39,7 +39,7 @@ public class CameraEffectTrigger : MonoBehaviour {
 		CameraPosition cp = collider.GetComponentInChildren<CameraPosition>();
 
 		Debug.Log ("cp");
-		if(ScenePath.Instance.mPathNodes.nextObj.type ==  PathNodesType.Swimming)
+		if(ScenePath.Instance.mPathNodes.nextObj.type ==  MAP_NODE_TYPE.Swimming)
 		{
 			StopCoroutine(delayset(cp));
 			StartCoroutine(delayset(cp));
@@ -57,7 +57,7 @@ public class CameraEffectTrigger : MonoBehaviour {
 		
 		while (wait)
 		{
-			if (ScenePath.Instance.mPathNodes.type == PathNodesType.Swimming)
+			if (ScenePath.Instance.mPathNodes.type == MAP_NODE_TYPE.Swimming)
 			{
 				if (cp!=null&&CameraPosition.Instance.TriggerEnable == true)
 				{

@@ -6,6 +6,7 @@
  */
 using UnityEngine;
 using System.Linq;
+using ConchScript;
 
 public class ChooseModelController : ChooseControllerBase 
 {

@@ -6,7 +6,6 @@
  * the one being viewed, otherwise that user's info with false.
  */
 using UnityEngine;
-using galreNor;
 
 public class DaTingRoleButton : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KXSGCodec;
 
 public class DouDouTouXiangClick : MonoBehaviour {
 

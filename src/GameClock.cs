@@ -390,7 +390,7 @@ public class GameClock : MonoBehaviour {
 		}
 	}
 	
-	public string ShowLeftTime(int leftTime,string HourStyle,string MinuteStyle,string SecondStyle)
+	public string ShowLeftTime(int leftTime,string HourStyle,string MinuteStyle,string SecondStyle = "")
 	{
 		string showTime=string.Empty;
 		if(leftTime>0)

@@ -10,7 +10,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Assets.Script.Common;
 using MyNet;
 
 public	class Helper : MonoBehaviour {

@@ -54,7 +54,7 @@ public class LaBaControl : MonoBehaviour
 				}
 				
 				if (i < NoticeList.Count) {
-					if (Instance.cl.getState () == UIScrollMessageView.eState.eState_Stop) {//停止状态才开始倒计时
+					if (Instance.cl.getState () == UIScrollMessageView.PlayState.STOP) {//停止状态才开始倒计时
 						m_tempTime += Time.deltaTime;
 						if (m_tempTime > NoticeList [i].interval) {
 
@@ -80,7 +80,7 @@ public class LaBaControl : MonoBehaviour
 			UILaBa.Instance.labaControl.SetActive (true);
 
 			// A horn is taken only after the previous line has finished scrolling.
-			if (Instance.cl.getState () == UIScrollMessageView.eState.eState_Stop) {//停止状态才开始倒计时
+			if (Instance.cl.getState () == UIScrollMessageView.PlayState.STOP) {//停止状态才开始倒计时
 
 				ChatManage.Horn mHorn = new ChatManage.Horn ();
 				mHorn = ChatManage.Instance.HornList.Dequeue ();		
@@ -94,7 +94,7 @@ public class LaBaControl : MonoBehaviour
 			
 				if (UILaBa.Instance.labaControl.activeSelf) {
 
-					if (Instance.cl.getState () == UIScrollMessageView.eState.eState_Stop) {//停止状态才开始倒计时
+					if (Instance.cl.getState () == UIScrollMessageView.PlayState.STOP) {//停止状态才开始倒计时
 
 						if (UILaBa.Instance.m_LaBaChatList.GetBetterListCount () == 0) {
 							UILaBa.Instance.labaControl.SetActive (false);

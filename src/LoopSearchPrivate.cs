@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Alien;
 
 /// <summary>
 /// 循环搜索

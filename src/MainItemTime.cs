@@ -60,7 +60,7 @@ public class MainItemTime : MonoBehaviour {
         sInstance = this;
     }
 
-    public void ShowItem_old(Item i, float time)
+    public void ShowItem(Item i, float time)
     {
         if (!UIMgr.Instance.IsExistScene(UIMgr.UIType.Main_UI))
         {

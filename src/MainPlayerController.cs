@@ -463,7 +463,7 @@ public class MainPlayerController : BinderHost
         StopAllCoroutines();
 	}
 
-	public void ShowScoreAndCoin(int CoinNum)
+	public void ShowScoreAndCoin(int CoinNum = 1)
 	{
 	}
 	
@@ -3311,7 +3311,7 @@ public class MainPlayerController : BinderHost
 			GameObject hitObj = hit.transform.gameObject;
 			Item item =hitObj.GetComponent<Item>();
 
-			if (item&&item.typeItem>Item.TypeItem.Obstacle3)
+			if (item&&item.typeItem>=Item.TypeItem.Obstacle)
 			{
 				return item;
 			}

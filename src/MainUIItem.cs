@@ -20,7 +20,7 @@ public class MainUIItem : MonoBehaviour {
     {
         if (type == ItemType.Pause && !MainPlayerController.Instance.IsDie)
         {
-            if (MainPlayerController.Instance.m_GameType == GameType.Normal)
+            if (MainPlayerController.Instance.m_GameType == GAMETYPE.NORMAL)
             {
                 Helper.OnPauseGame();
             }

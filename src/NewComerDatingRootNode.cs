@@ -195,8 +195,8 @@ public class NewComerDatingRootNode : MonoBehaviour
                         }
                     Role.curRoleID = mCurRole;
                     Role.curRoleIndex = mCurRole;
-                    Player.MainPlayer = new Player(mCurRole);
-                    QRoleData.Instance.SetRole(mCurRole);
+                    Player.MainPlayer = new Player(mCurRole, -1, -1);
+                    QRoleData.Instance.cur_RoleId = mCurRole;
                     PlayerClothData.RoleId = mCurRole;
                     yield return null;
                 }

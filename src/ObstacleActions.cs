@@ -104,7 +104,7 @@ public class ThrowToTarget : ActionBase
 		mCallbacks.Add (new PercentCallBack (percent, callback));
 	}
 	
-	public void MoveToTarget (Transform target, Vector3 relativePos, float throwAngle, float throwSpeedCoef, Action<GameObject> moveToTargetAction)
+	public void MoveToTarget (Transform target, Vector3 relativePos, float throwAngle, float throwSpeedCoef, Action<GameObject> moveToTargetAction = null)
 	{
 		this.mTarget = target;
 		this.mReletiveTargetPos = relativePos;

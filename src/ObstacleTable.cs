@@ -102,7 +102,10 @@ public enum ObstacleInSceneType
 {
 		None	,
 		Obstacle,
-		Player
+		Player,
+		Left,
+		Middle,
+		Right
 }
 public class ObstacleTag
 {

@@ -27,9 +27,9 @@ class PassiveBuffProcessor
     /// <returns>A value indicating success/failure: True/False</returns>
     public bool Doplaymessage(int PassiveSkillID)
     {
-        if (ALLGameTables.JsonReadClass.Instance.mBuffMap.ContainsKey(PassiveSkillID))
+        if (JsonReadClass.Instance.mBuffMap.ContainsKey(PassiveSkillID))
         {
-            PassiveBuffTable passivebufftable = ALLGameTables.JsonReadClass.Instance.mBuffMap[PassiveSkillID];
+            PassiveBuffTable passivebufftable = JsonReadClass.Instance.mBuffMap[PassiveSkillID];
             switch (passivebufftable.Effect1)
             {
                 //吃加分

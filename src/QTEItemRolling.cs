@@ -26,7 +26,7 @@ public class QTEItemRolling : MonoBehaviour {
     void Update()
     {
         if (MainPlayerController.Instance._isSleep) return;
-        if (AdminTools.Instance.GetGameStatus() != default(LEVEL_STATU))
+        if (AdminTools.Instance.GetGameStatus() != default(APPSTATUS))
         {
 
             if (!bStartRolling)

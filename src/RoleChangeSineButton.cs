@@ -4,7 +4,6 @@
  * showChangeSign only logs, and submit has no branch.
  */
 using UnityEngine;
-using galreNor;
 
 public class RoleChangeSineButton : MonoBehaviour
 {

@@ -34,7 +34,7 @@ public class RoleMsgNet  {
 
 
     public bool IsFindFriend;
-	public void GetInfoList(int id,bool isSelf )
+	public void GetInfoList(int id,bool isSelf = false)
 	{
 
 		mIsSelf = isSelf;
@@ -226,10 +226,10 @@ public class RoleMsgNet  {
             }
         }
 
-        if(UIMgr.Instance.panels[(int)UIMgr.UIType.friend]!=null&& UIMgr.Instance.panels[(int)UIMgr.UIType.RoleMsg]!=null)
+        if(UIMgr.Instance.panels[(int)UIMgr.UIType.Friends]!=null&& UIMgr.Instance.panels[(int)UIMgr.UIType.RoleMsg]!=null)
             {
 
-               UIMgr.Instance.panels[(int)UIMgr.UIType.friend].transform.FindChild("TiChuFangJian/TiChuLabel/PlayerLabel/Label").GetComponent<UILabel>().text = mName;
+               UIMgr.Instance.panels[(int)UIMgr.UIType.Friends].transform.FindChild("TiChuFangJian/TiChuLabel/PlayerLabel/Label").GetComponent<UILabel>().text = mName;
                UIMgr.Instance.panels[(int)UIMgr.UIType.RoleMsg].SetActive(false);
             }
          

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Net.Protocol.S2C;
 using UnityEngine.UI;
 using LitJson;
 

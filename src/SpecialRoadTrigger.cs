@@ -3,7 +3,6 @@
  * vine-road mode, then plays a sound and deactivates itself.
  */
 using UnityEngine;
-using HappyRun;
 
 public class SpecialRoadTrigger : MonoBehaviour
 {

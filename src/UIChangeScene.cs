@@ -1,6 +1,5 @@
 using UnityEngine;
 using MyNet;
-using Protocol;
 
 public class UIChangeScene : MonoBehaviour
 {

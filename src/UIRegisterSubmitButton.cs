@@ -3,7 +3,6 @@ using System.Collections;
 using SimpleJSON;
 using MyNet;
 using System.Text.RegularExpressions;
-using Alien;
 
 /**
  *  创建账号面板按钮管理器

@@ -1,7 +1,6 @@
 using UnityEngine;
 using MyNet;
 using SimpleJSON;
-using SimpleJson;
 
 public class eggAnimationControl : MonoBehaviour {
 

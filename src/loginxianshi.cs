@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alien;
 
 /// <summary>
 /// 输入有误时UI上显示出的提示

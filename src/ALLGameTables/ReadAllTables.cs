@@ -41,7 +41,22 @@ namespace ALLGameTables
         public int Pet_Skill1;
         public int Pet_Skill2;
         public bool m_StartDaoJiShi = false;
-        public Language LanguageType = Language.Chinese;//所有文本表语言设定
+        public LanguageTag LanguageType = LanguageTag.chinese;//所有文本表语言设定
+        // index of the text table's language columns
+        public enum LanguageTag
+        {
+            chinese = 0,
+            English = 1,
+            japanese = 2,
+            French = 3,
+        }
+        // the item table's Part codes
+        public enum EquipType
+        {
+            Hat = 1,
+            Cloth = 2,
+            Pants = 4,
+        }
         /// <summary>
         /// 进游戏的时候就读取的表
         /// </summary>

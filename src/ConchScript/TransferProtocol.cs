@@ -5,7 +5,6 @@ using System.Text;
 using System;
 using ConchScript;
 using SimpleJSON;
-using ConchNet;
 using UnityEngine;
 
 namespace ConchScript

@@ -20,7 +20,7 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { }
+        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend = true) { }
     }
 
     public static class Graphics

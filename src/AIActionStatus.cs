@@ -1,0 +1,5 @@
+[System.Flags]
+public enum AIActionStatus
+{
+    RUN = 1 << 0,
+}

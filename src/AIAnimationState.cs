@@ -1,0 +1,6 @@
+public enum AIAnimationState
+{
+    RUN,
+    JUMP,
+    SLIDE,
+}

@@ -1,0 +1,7 @@
+public enum AIOpCommand
+{
+    TURN_LEFT,
+    TURN_RIGHT,
+    JUMP,
+    SLIDE,
+}

@@ -1,0 +1,6 @@
+public enum AIPlayerStatus
+{
+    Static,
+    Plus_RelativePos,
+    Minus_RelativePos,
+}

@@ -1,0 +1,6 @@
+public enum ActionStatus
+{
+    None,
+    Ing,
+    Pause,
+}

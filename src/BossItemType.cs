@@ -1,0 +1,5 @@
+public enum BossItemType
+{
+    NormalItem,
+    StarStone,
+}

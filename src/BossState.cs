@@ -1,0 +1,6 @@
+public enum BossState
+{
+    Front,
+    Back,
+    ChangingSide,
+}

@@ -1,0 +1,5 @@
+public enum CameraRotationType
+{
+    FixedRot,
+    RollRot,
+}

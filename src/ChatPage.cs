@@ -1,0 +1,5 @@
+public enum ChatPage
+{
+    WorldChatPage,
+    PrivateChatPage,
+}

@@ -1,0 +1,6 @@
+public enum ChatType
+{
+    ChatWorld,
+    ChatPrivate,
+    ChatLaBa,
+}

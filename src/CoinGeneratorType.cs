@@ -1,0 +1,6 @@
+public enum CoinGeneratorType
+{
+    ParabolicCurve_V,
+    ParabolicCurve_H,
+    Line,
+}

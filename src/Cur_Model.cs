@@ -1,0 +1,7 @@
+public enum Cur_Model
+{
+    pve = 0,
+    pvp,
+    pvehelp,
+    pvphelp,
+}

@@ -1,0 +1,6 @@
+public enum FightStatus
+{
+    None,
+    ING,
+    Separate,
+}

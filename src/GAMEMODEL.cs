@@ -1,0 +1,5 @@
+public enum GAMEMODEL
+{
+    None,
+    JingXiangModel,
+}

@@ -1,0 +1,6 @@
+public enum GAMESTATE
+{
+    NotReady,
+    Ready,
+    Gaming,
+}

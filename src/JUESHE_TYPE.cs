@@ -1,0 +1,6 @@
+public enum JUESHE_TYPE
+{
+    JUESHE,
+    ZUOJI,
+    PET,
+}

@@ -1,0 +1,5 @@
+// passed as the level of a bought role
+public enum LERoleShowType
+{
+    RoleBuy = 1,
+}

@@ -1,0 +1,8 @@
+public enum MAP_STATE
+{
+    MAP_STATE_NORMAL,
+    MAP_STATE_BOSS,
+    MAP_STATE_WAR,
+    MAP_STATE_XINSHOU,
+    MAP_STATE_GUODU,
+}

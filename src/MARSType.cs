@@ -1,0 +1,11 @@
+public enum MARSType
+{
+    MRSTY_NULL,
+    MRSTY_BOOL,
+    MRSTY_INT,
+    MRSTY_LONG,
+    MRSTY_FLOAT,
+    MRSTY_DOUBLE,
+    MRSTY_BYTES,
+    MRSTY_STRING,
+}

@@ -1,0 +1,7 @@
+public enum MESSAGE_TYPE
+{
+    EMAIL,
+    CHALLENGE,
+    MEILI,
+    XiaoZhiTiao,
+}

@@ -1,0 +1,7 @@
+public enum MainPlayerJumpStatus
+{
+    JUMP_UP,
+    DOUBLE_JUMP_UP,
+    JUMP_DOWN,
+    FALL_DOWN,
+}

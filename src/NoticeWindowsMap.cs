@@ -1,0 +1,6 @@
+public class NoticeWindowsMap
+{
+    public string mText;
+    public NoticeButtonFunc mFunction;
+    public WindowsType mWindowsType;
+}

@@ -1,0 +1,5 @@
+// 0: the wings
+public enum OpenFly
+{
+    BambooCopter = 1,
+}

@@ -1,0 +1,5 @@
+public enum PLAYER_CHA_TYPE
+{
+    PCT_NORMAL,
+    PCT_CHA,
+}

@@ -1,0 +1,6 @@
+public enum PetJumpStatus
+{
+    NONE,
+    RUN_TO_JUMP_POS,
+    JUMP,
+}

@@ -1,0 +1,5 @@
+public enum PetStatus
+{
+    RUN,
+    JUMP,
+}

@@ -1,0 +1,8 @@
+public enum ROAD_TYPE
+{
+    ROAD_NORMAL,
+    ROAD_CLOUD,
+    ROAD_FLY,
+    ROAD_SINK,
+    ROAD_VINE,
+}

@@ -1,0 +1,5 @@
+public enum ShopTabType
+{
+    JinBiTab,
+    ZhuanShiTab,
+}

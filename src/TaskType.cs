@@ -1,0 +1,9 @@
+public enum TaskType
+{
+    item,
+    score,
+    coin,
+    chanllenge,
+    newSocre,
+    expend,
+}

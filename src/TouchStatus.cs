@@ -1,0 +1,8 @@
+public enum TouchStatus
+{
+    NotTouch,
+    TouchBegin,
+    Touching,
+    TouchEnd,
+    TouchNil,
+}

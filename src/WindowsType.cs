@@ -1,0 +1,5 @@
+public enum WindowsType
+{
+    one_button,
+    two_button,
+}

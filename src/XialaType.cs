@@ -1,0 +1,8 @@
+public enum XialaType
+{
+    All,
+    Add_Check,
+    Check_Kick,
+    Check,
+    Me,
+}
