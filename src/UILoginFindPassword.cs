@@ -16,7 +16,8 @@ public class UILoginFindPassword : MonoBehaviour
 	}
 	// Use this for initialization
 	void Start () {
-        Account.GetComponent<UIInput>().value = ExClass.GetLast(CreateLogInArchive.Instance.accountList).account;
+        if (CreateLogInArchive.Instance.accountList.Count > 0)
+            Account.GetComponent<UIInput>().value = ExClass.GetLast(CreateLogInArchive.Instance.accountList).account;
 	}
 
 	public static UILoginFindPassword Instance

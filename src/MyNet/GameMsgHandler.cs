@@ -119,6 +119,12 @@ namespace MyNet
         {
             bool ok = j.HasField("result") && j.GetField("result").n == 0;
             SocketClient.Instance.m_nState = ok ? 2 : 3;
+            if (ok)
+            {
+                // saves the account typed on the login screen, then loads the player's data
+                if (UILoginButton.Instance != null) UILoginButton.Instance.ReLoginSuccess();
+                TaskNet.Instance.SendMsg();
+            }
         }
 
         internal void AddPending(int id, string route)

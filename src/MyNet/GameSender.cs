@@ -2,7 +2,8 @@
  * The sender behind SocketClient.GetGameSender(): sends ConchScript Mars lists as requests, each
  * element under the field name its method gives. Login and LoginWithAccount go to the login server
  * (login.main.login {type 0 quick / 1 account, uid, username, password}); its reply
- * {result, token, host, port, user_id} leads to GameMsgHandler.OnServerLoginRemote.
+ * {result, token, host, port, user_id[, username]} leads to GameMsgHandler.OnServerLoginRemote (and to
+ * Entergame's SetData/ShowAccount); result 1 (no such account) or 2 (wrong password) to UILoginButton's warnings.
  */
 using ConchScript;
 using UnityEngine;
@@ -12,6 +13,7 @@ namespace MyNet
     public class GameSender
     {
         const string LoginRoute = "login.main.login";
+        private int m_iLoginType;
 
         public GameSender()
         {
@@ -48,6 +50,7 @@ namespace MyNet
             args.IncString((account ?? string.Empty).ToCharArray());
             args.IncString((password ?? string.Empty).ToCharArray());
             SocketClient.Instance.m_nState = 1;
+            m_iLoginType = type;
             if (!Send(LoginRoute, args, "type", "uid", "username", "password"))
             {
                 SocketClient.Instance.m_nState = 3;
@@ -82,12 +85,23 @@ namespace MyNet
             if (j.HasField("result") && j.GetField("result").n == 0
                 && j.HasField("token") && j.HasField("host") && j.HasField("port") && j.HasField("user_id"))
             {
+                if (Entergame.instance != null)
+                {
+                    Entergame.instance.SetData(j.GetField("token").str, j.GetField("host").str, j.GetField("port").n, j.GetField("user_id").n);
+                    Entergame.instance.ShowAccount(m_iLoginType, j.HasField("username") ? j.GetField("username").str : string.Empty);
+                }
                 GameMsgHandler.Instance.OnServerLoginRemote(j.GetField("token").str, j.GetField("host").str,
                     j.GetField("port").n, j.GetField("user_id").n);
             }
             else
             {
                 SocketClient.Instance.m_nState = 3;
+                // result 1: no such account, 2: wrong password
+                if (UILoginButton.Instance != null && j.HasField("result"))
+                {
+                    if (j.GetField("result").n == 1) UILoginButton.Instance.ReLoginAccountWaring();
+                    else if (j.GetField("result").n == 2) UILoginButton.Instance.ReLoginPasswordWaring();
+                }
             }
         }
     }

@@ -1,0 +1,183 @@
+// The account jobs as a player does them: the login screen's inputs and buttons, the server stand-in on a free loopback port.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class AccountTests : IDisposable
+{
+    const string LoginReplies = @"{
+      ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": PORT, ""user_id"": 7, ""username"": ""$username"" } },
+      ""connector.main.enter"": { ""reply"": { ""result"": 0 } } }";
+
+    readonly string m_data = Path.Combine(Path.GetTempPath(), "account-" + Guid.NewGuid().ToString("N"));
+    Server m_server;
+
+    public AccountTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
+        Engine.Reset();
+        MyNet.SocketClient.Instance.Disconnect();
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Frames(60);
+    }
+
+    public void Dispose()
+    {
+        Engine.Frames(60);    // the tips hide themselves (NoticeWindowsController counts them across tests)
+        MyNet.SocketClient.Instance.Disconnect();
+        if (m_server != null) m_server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+    }
+
+    // the login screen, reached as the time-out panel's "change account" button does
+    void OpenLogin(string replies)
+    {
+        m_server = new Server(replies);
+        CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_server.Port;
+        UIMgr.Instance.ShowUI(UIMgr.UIType.TimeOut);
+        Click("UI Root/TimeOut(Clone)/ChangeAccount");
+    }
+
+    static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
+    static void Type(string path, string text) { GameObject.Find(path).GetComponent<UIInput>().value = text; }
+    static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    static bool Until(Func<bool> done) { return Server.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
+
+    [Fact]
+    public void LogInSavesTheAccount()
+    {
+        OpenLogin(LoginReplies);
+        Type(L + "Login/Account", "player01");
+        Type(L + "Login/Password", "secret01");
+        Click(L + "Login/LoginButton");
+        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
+        Assert.True(Server.Wait(() => m_server.Printed("connector.main.enter"), 5));
+        string saved = File.ReadAllText(Path.Combine(m_data, "AccountList", "AccountList.json"));
+        Assert.Contains("player01", saved);
+    }
+
+    [Fact]
+    public void BindingAPhoneMarksTheAccountBound()
+    {
+        OpenLogin(LoginReplies.TrimEnd('}') + @", ""gamelogic.account.getSecurityCode"": { ""reply"": { ""result"": 0 } }, ""gamelogic.account.update"": { ""reply"": { ""result"": 0 } } }");
+        Type(L + "Login/Account", "player01");
+        Type(L + "Login/Password", "secret01");
+        Click(L + "Login/LoginButton");
+        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
+        PlayerMessage.Instance.AccountType = 0;
+        UIMgr.Instance.ShowUI(UIMgr.UIType.Register);    // the settings page's bind button
+        Engine.Frame(1f / 30);
+        const string R = "UI Root/Register(Clone)/";
+        Type(R + "Account", "player01");
+        Type(R + "Email", "13800000000");
+        Click(R + "GetCode");
+        Assert.True(Until(() => Label(R + "TimeSprite/Time") == "119秒"));
+        Assert.True(m_server.Printed("\"user_id\":7,\"mobile\":\"13800000000\""));
+        Type(R + "Password", "secret01");
+        Type(R + "PasswordCheck", "secret01");
+        Type(R + "Code", "123456");
+        Click(R + "Protocol/SimpleCheckbox");
+        Click(R + "SubmitButton");
+        Assert.True(Until(() => PlayerMessage.Instance.AccountType == 1));
+        Assert.Null(GameObject.Find("UI Root/Register(Clone)"));
+    }
+
+    [Fact]
+    public void AWrongPasswordReplyShowsItsWarning()
+    {
+        OpenLogin(@"{ ""login.main.login"": { ""reply"": { ""result"": 2 } } }");
+        Type(L + "Login/Account", "player01");
+        Type(L + "Login/Password", "wrong001");
+        Click(L + "Login/LoginButton");
+        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 3));
+        Assert.Equal("密码错误", Label(L + "Login/ReminderLable/PasswordLabel"));
+    }
+
+    [Fact]
+    public void RegisterGetsACodeThenSavesTheNewAccount()
+    {
+        OpenLogin(@"{ ""login.main.getSecurityCode"": { ""reply"": { ""result"": 0 } }, ""login.main.Register"": { ""reply"": { ""result"": 0 } } }");
+        Click(L + "Login/Buttons/Register");
+        Type(L + "Register/Account", "newbie01");
+        Type(L + "Register/Email", "13800000000");
+        Click(L + "Register/GetCode");
+        Assert.True(Until(() => Label(L + "Register/TimeSprite/Time") == "119秒"));
+        Type(L + "Register/Password", "secret01");
+        Type(L + "Register/PasswordCheck", "secret01");
+        Type(L + "Register/Code", "123456");
+        Click(L + "Register/SubmitButton");
+        Assert.Equal("请同意《注册协议》!", Label(L + "Register/ReminderLable/ProtocolLabel"));
+        Click(L + "Register/Protocol/SimpleCheckbox");
+        Click(L + "Register/SubmitButton");
+        Assert.True(Until(() => GameObject.Find(L + "Login") != null));
+        Assert.Contains("newbie01", File.ReadAllText(Path.Combine(m_data, "AccountList", "AccountList.json")));
+    }
+
+    [Fact]
+    public void ForgottenPasswordIsChangedWithACode()
+    {
+        OpenLogin(@"{ ""login.main.getSecurityCode"": { ""reply"": { ""result"": 0 } }, ""login.main.update"": { ""replies"": [ { ""result"": 1 }, { ""result"": 0 } ] } }");
+        Click(L + "Login/Buttons/ForgetPassword");
+        Type(L + "LogInForgetpassword/Account", "player01");
+        Click(L + "LogInForgetpassword/GetCode");
+        Assert.True(Until(() => Label(L + "LogInForgetpassword/TimeSprite/Time") == "119秒"));
+        Type(L + "LogInForgetpassword/Code", "123456");
+        Type(L + "LogInForgetpassword/Password", "newpass01");
+        Type(L + "LogInForgetpassword/PasswordCheck", "newpass01");
+        Click(L + "LogInForgetpassword/SubmitButton");
+        // result 1 (no such account): the code button is back and the page stays
+        Assert.True(Until(() => GameObject.Find(L + "LogInForgetpassword/GetCode") != null));
+        Assert.NotNull(GameObject.Find(L + "LogInForgetpassword"));
+        Click(L + "LogInForgetpassword/SubmitButton");
+        Assert.True(Until(() => GameObject.Find(L + "Login") != null));
+    }
+
+    const string L = "UI Root/LogIn(Clone)/";
+
+    // The server stand-in as a child process on a free loopback port.
+    sealed class Server : IDisposable
+    {
+        public readonly int Port;
+        readonly string m_file = Path.GetTempFileName();
+        readonly System.Collections.Generic.List<string> m_lines = new System.Collections.Generic.List<string>();
+        readonly Process m_proc;
+
+        public Server(string replies)
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            Port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            File.WriteAllText(m_file, replies.Replace("PORT", Port.ToString()));
+            string dll = Path.Combine(AppContext.BaseDirectory, "GameServer.dll");
+            var psi = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+            psi.ArgumentList.Add(dll); psi.ArgumentList.Add(Port.ToString()); psi.ArgumentList.Add(m_file);
+            m_proc = Process.Start(psi);
+            m_proc.OutputDataReceived += (s, e) => { if (e.Data != null) lock (m_lines) m_lines.Add(e.Data); };
+            m_proc.BeginOutputReadLine();
+            if (!Wait(() => Printed("listening on"), 30)) throw new Exception("GameServer did not start");
+        }
+
+        public bool Printed(string text) { lock (m_lines) return m_lines.Exists(l => l.Contains(text)); }
+
+        public static bool Wait(Func<bool> done, double seconds)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < seconds) Thread.Sleep(10);
+            return done();
+        }
+
+        public void Dispose()
+        {
+            if (!m_proc.HasExited) m_proc.Kill();
+            m_proc.WaitForExit();
+            File.Delete(m_file);
+        }
+    }
+}
