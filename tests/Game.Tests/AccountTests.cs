@@ -22,6 +22,7 @@ public class AccountTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
+        Engine.Log += (t, x) => File.AppendAllText("/tmp/account_log.txt", t + " " + x + "\n");
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
@@ -86,6 +87,26 @@ public class AccountTests : IDisposable
         Click(R + "SubmitButton");
         Assert.True(Until(() => PlayerMessage.Instance.AccountType == 1));
         Assert.Null(GameObject.Find("UI Root/Register(Clone)"));
+    }
+
+    const string DataReplies = @"{
+      ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": PORT, ""user_id"": 7, ""username"": ""$username"" } },
+      ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
+      ""gamelogic.task.list"": { ""reply"": [ { ""task_id"": 1, ""state"": 0, ""value"": 1, ""coin"": 100 } ] },
+      ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
+      ""gamelogic.shop.list"": { ""reply"": [ { ""item_id"": 600, ""number"": 3 } ] },
+      ""gamelogic.pet.list"": { ""reply"": [] },
+      ""gamelogic.ride.list"": { ""reply"": [] },
+      ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""role_id"": 1 } } }";
+
+    [Fact]
+    public void AfterLoginThePlayersDataIsLoadedIntoTheLobby()
+    {
+        OpenLogin(DataReplies);
+        Type(L + "Login/Account", "player01");
+        Type(L + "Login/Password", "secret01");
+        Click(L + "Login/LoginButton");
+        Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
     }
 
     [Fact]
