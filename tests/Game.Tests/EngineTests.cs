@@ -88,7 +88,7 @@ public class EngineTests
         var t = row.transform;
         Assert.Equal("Ann", t.Find("NameLabel").GetComponent<UILabel>().text);
         Assert.Equal("12,345", t.Find("ScoreLable").GetComponent<UILabel>().text);
-        Assert.Equal("Toux_da_02", t.Find("Head/HeadId").GetComponent<UISprite>().spriteName);
+        Assert.Equal("Toux_da_02", t.Find("Head").Find("HeadId").GetComponent<UISprite>().spriteName);
         Assert.True(t.Find("VIP/vip1").gameObject.activeSelf);
         Assert.False(t.Find("VIP/vip2").gameObject.activeSelf);
         Assert.False(t.Find("Online").gameObject.activeSelf);
