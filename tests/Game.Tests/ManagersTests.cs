@@ -78,8 +78,11 @@ public class ManagersTests
         new GameObject("Score").AddComponent<ScoreMgr>();
         var list = new GameObject("ChatList").AddComponent<UIChatList>();
         new GameObject("Label").AddComponent<UIChatLabel>().transform.parent = list.transform;
-        var room = new GameObject("RoomChat").AddComponent<RoomChatControl>();
+        var roomGo = new GameObject("RoomChat");
+        roomGo.SetActive(false);
+        var room = roomGo.AddComponent<RoomChatControl>();
         room.m_ChatTextList = list;
+        roomGo.SetActive(true);
         AdminTools.Instance.RemoveAllBlackList();
         using var peer = new Peer();
 
@@ -106,6 +109,52 @@ public class ManagersTests
         unblack.RemoveBlack();
         peer.Push("pvp.chat.room", "{\"user_id\":7,\"nick_name\":\"Bad\",\"content\":\"back\"}");
         Until(() => list.getParaph().size == 3);
+    }
+
+    [Fact]
+    public void APrivateChatShowsTheFetchedSentAndPushedLinesOfItsPartnerOnly()
+    {
+        Engine.Reset();
+        Player(1);
+        new GameObject("UI Root").AddComponent<UIMgr>();
+        Engine.Frame(1f / 30f);
+        var chats = ChatData.Instance();
+        chats.clearAllDialog();
+        chats.allMsg.Clear();
+        chats.updateDialog(8, 2, "Ann", string.Empty, string.Empty, -1);
+        chats.curUserId = 8;
+        using var peer = new Peer();
+        var _ = ChatNet.Instance();
+
+        var go = new GameObject("Dialog");
+        go.SetActive(false);
+        var dialog = go.AddComponent<DialogCtrl>();
+        dialog.m_ChatView = new GameObject("View").AddComponent<UIChatView>();
+        dialog.m_Input = new GameObject("Input").AddComponent<UIInput>();
+        go.SetActive(true);
+        Engine.Frame(1f / 30f);
+        var asked = peer.Next();
+        Assert.Equal(("gamelogic.paper.read", 8), (asked.route, asked.body.GetField("user_id").n));
+        peer.Push("gamelogic.paper.read", "{\"paper\":[{\"user_id\":8,\"send_name\":\"Ann\",\"avatar_id\":2,\"content\":\"hi\",\"send_time\":\"10:00\"}]}");
+        var view = dialog.m_ChatView.transform;
+        Until(() => view.childCount == 1);
+
+        dialog.m_Input.value = "yo";
+        dialog.SendMsg();
+        var sent = peer.Next();
+        Assert.Equal(("gamelogic.paper.send", 8, "yo"), (sent.route, sent.body.GetField("to_user_id").n, sent.body.GetField("content").str));
+        peer.Push("gamelogic.paper.send", "{\"result\":0,\"send_time\":\"10:01\"}");
+        Until(() => view.childCount == 2);
+        Assert.Equal("", dialog.m_Input.value);
+
+        // a note from someone else waits in its own dialog
+        peer.Push("OnNewPaper", "{\"user_id\":9,\"send_name\":\"Bob\",\"avatar_id\":3,\"content\":\"hey\",\"send_time\":\"10:02\"}");
+        peer.Push("OnNewPaper", "{\"user_id\":8,\"send_name\":\"Ann\",\"avatar_id\":2,\"content\":\"ok\",\"send_time\":\"10:03\"}");
+        Until(() => view.childCount == 3);
+        Assert.Equal("img_touxiang_02", view.GetChild(2).Find("head").GetComponent<UISprite>().spriteName);
+        Assert.Equal(new[] { 8, 9 }, chats.allDlgList.ConvertAll(d => d.userID).ToArray());
+        Assert.Equal((1, 0), (chats.SearchDailog(8).hasNew, chats.SearchDailog(9).hasNew));
+        Assert.Equal(new[] { 0, 1, 0 }, chats.SearchDailog(8).msgList.ConvertAll(i => chats.allMsg[i].type).ToArray());
     }
 
     [Fact]
