@@ -83,6 +83,7 @@ public class ManagersTests
         var room = roomGo.AddComponent<RoomChatControl>();
         room.m_ChatTextList = list;
         roomGo.SetActive(true);
+        new GameObject("Fight").AddComponent<FightGameController>().AddPlayerToList(7, 1, "Bad", 0);
         AdminTools.Instance.RemoveAllBlackList();
         using var peer = new Peer();
 
@@ -94,7 +95,7 @@ public class ManagersTests
         // the host picks the line's player and blacks him out
         room.m_User_id = 7;
         new GameObject("AddBlack").AddComponent<RoomChataddBlack>().SendMessage("OnClick");
-        Assert.True(AdminTools.Instance.IsInBlackList(7));
+        Assert.Equal("Bad", AdminTools.Instance.m_ListBlacks.Find(b => b.FriendsId == 7).FriendsName);
         peer.Push("pvp.chat.room", "{\"user_id\":7,\"nick_name\":\"Bad\",\"content\":\"more\"}");
         peer.Push("pvp.chat.private", "{\"user_id\":7,\"nick_name\":\"Bad\",\"content\":\"psst\"}");
         peer.Push("pvp.chat.room", "{\"user_id\":8,\"nick_name\":\"Ann\",\"content\":\"hi\"}");
@@ -211,6 +212,7 @@ public class ManagersTests
         Assert.Equal(new[] { "a", "c" }, SmallPaperFileCtrl.Instance.ReadFile(8).ConvertAll(p => p.m_Content));
         SmallPaperFileCtrl.Instance.ClearSmallPaperBag(8);
         Assert.Equal(0, SmallPaperFileCtrl.Instance.GetSmallPaperMailNum(8));
+        Directory.Delete(dir, true);
     }
 
     [Fact]

@@ -11,7 +11,7 @@ public class OwnTypesTests
         Engine.Reset();
         new GameObject("UI Root").AddComponent<UIMgr>();
         var sound = new GameObject("Sound").AddComponent<SoundManager>();
-        sound.C1 = sound.gameObject.AddComponent<AudioSource>();
+        sound.C1 = sound.bgmSound = sound.gameObject.AddComponent<AudioSource>();
         Engine.Frame(1f / 30f);
         UIMgr.Instance.ShowUI(UIMgr.UIType.Main_UI);
         var timers = new GameObject("ItemTime");
@@ -32,6 +32,7 @@ public class OwnTypesTests
     [Fact]
     public void OnlyThePveModesShowTheInvincibleTimer()
     {
+        Engine.Reset();
         foreach (var (mode, shown) in new[] { (GAMETYPE.NORMAL, true), (GAMETYPE.AICHALLENGE, true), (GAMETYPE.SPEED_MODE, false), (GAMETYPE.ITEM_MODE, false) })
         {
             var bp = Runner(mode);
@@ -45,6 +46,7 @@ public class OwnTypesTests
     [Fact]
     public void EachFlagOfABuffStartsItsEffectAndEndsWithIt()
     {
+        Engine.Reset();
         var bp = Runner(GAMETYPE.SPEED_MODE);
         var mpc = bp.mainPlayerController;
         bp.ProcessBuff(new Buff(BuffType.Invincible | BuffType.SpeedUp, 2, 1.5f));
