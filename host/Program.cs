@@ -27,18 +27,19 @@ public static class Program
     public static string Run(string line)
     {
         string[] p = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        string rest = line.Substring(p[0].Length).Trim(); // a whole path may hold spaces ("UI Root/...")
         switch (p[0])
         {
             case "frames":
                 Engine.Frames(int.Parse(p[1]), Dt);
                 return "ok";
             case "click":
-                UICamera.Notify(Need(p[1]), "OnClick", null);
+                UICamera.Notify(Need(rest), "OnClick", null);
                 Engine.Frame(Dt);
                 return "ok";
             case "press":
             {
-                GameObject go = Need(p[1]);
+                GameObject go = Need(rest);
                 UICamera.Notify(go, "OnPress", true);
                 Engine.Frame(Dt);
                 UICamera.Notify(go, "OnPress", false);
@@ -81,7 +82,7 @@ public static class Program
                 Engine.Frames(2, Dt);
                 return "ok";
             case "tree":
-                return Tree(p.Length > 1 ? p[1] : null);
+                return Tree(rest.Length > 0 ? rest : null);
             default:
                 return "unknown command: " + p[0];
         }
@@ -117,6 +118,8 @@ public static class Program
         if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text).Append('"');
         UISprite sprite = First<UISprite>(t);
         if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [").Append(sprite.spriteName).Append(']');
+        AudioSource audio = First<AudioSource>(t);
+        if (audio != null && audio.isPlaying && audio.clip != null) sb.Append(" (playing ").Append(audio.clip.name).Append(')');
         sb.AppendLine();
         foreach (Transform c in t)
             if (c.gameObject.activeSelf) Write(sb, c, depth + 1);

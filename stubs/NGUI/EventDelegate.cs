@@ -10,24 +10,26 @@ public class EventDelegate
 
 	[SerializeField] MonoBehaviour mTarget;
 	[SerializeField] string mMethodName;
+	[SerializeField] object[] mParameters; // the values set in the inspector for a method with parameters
 	Callback mCachedCallback;
 
 	public EventDelegate() { }
 	public EventDelegate(Callback call) { mCachedCallback = call; }
 
-	// Runs the callback, or the named method of the target (any visibility, no arguments).
+	// Runs the callback, or the named method of the target (any visibility) with the inspector's parameters.
 	public bool Execute()
 	{
 		if (mCachedCallback != null) { mCachedCallback(); return true; }
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
+		object[] args = mParameters != null && mParameters.Length > 0 ? mParameters : null;
 		for (System.Type t = mTarget.GetType(); t != null; t = t.BaseType)
-		{
-			MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public |
-				BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-			if (m == null) continue;
-			m.Invoke(m.IsStatic ? null : mTarget, null);
-			return true;
-		}
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public |
+				BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (m.Name != mMethodName || m.GetParameters().Length != (args == null ? 0 : args.Length)) continue;
+				m.Invoke(m.IsStatic ? null : mTarget, args);
+				return true;
+			}
 		return false;
 	}
 
