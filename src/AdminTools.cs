@@ -56,6 +56,7 @@ public class AdminTools
 
         //当天的好友缓存(用户目录下的 fendavex.xml)
         CreateLogInArchive.Instance.CreateFolders();
+        UIMgr.Instance.CheckSetting();
         CreateOrLogin.Instance.InitialPara();
         CreateOrLogin.Instance.SetServerIp(CheckEnv.Instance.ipAddr);
         if (!CreateOrLogin.Instance.SrcExistInXml())

@@ -117,4 +117,24 @@ public class StartTests
         UIMgr.Instance.HideNetLoading();
         Assert.Null(GameObject.Find("UI Root/NetLoading(Clone)"));
     }
+
+    [Fact]
+    public void ChangeSettingWritesSettingJsonThatCheckSettingReadsBack()
+    {
+        string dir = NewDataDir();
+        Boot(dir);
+        Directory.CreateDirectory(dir);
+        CreateLogInArchive.Instance.UserfolderPath = dir + "/";
+        UIMgr.Instance.CheckSetting(); // first time: creates setting.json with both on
+        try
+        {
+            GameMessageMgr.Instance.mIsPlayMusic = false;
+            GameMessageMgr.Instance.ChangeSetting();
+            GameMessageMgr.Instance.mIsPlayMusic = true;
+            UIMgr.Instance.CheckSetting();
+            Assert.False(GameMessageMgr.Instance.mIsPlayMusic);
+            Assert.True(GameMessageMgr.Instance.mIsPlaySoundEffect);
+        }
+        finally { GameMessageMgr.Instance.mIsPlayMusic = true; }
+    }
 }
