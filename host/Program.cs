@@ -117,6 +117,8 @@ public static class Program
         if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text).Append('"');
         UISprite sprite = First<UISprite>(t);
         if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [").Append(sprite.spriteName).Append(']');
+        UnityEngine.UI.Text text = First<UnityEngine.UI.Text>(t);
+        if (text != null && !string.IsNullOrEmpty(text.text)) sb.Append(" \"").Append(text.text).Append('"');
         sb.AppendLine();
         foreach (Transform c in t)
             if (c.gameObject.activeSelf) Write(sb, c, depth + 1);

@@ -8,6 +8,6 @@ public static class Scenes
         // scene 0: the company logo, which loads scene 1
         Engine.RegisterScene(0, "Logo", () => Engine.Spawn("Logo").AddComponent<CompanyLogo>());
         // scene 1: the main scene: the UI root with UIMgr
-        Engine.RegisterScene(1, "Main", () => Engine.Spawn("UI Root").AddComponent<UIMgr>());
+        Engine.RegisterScene(1, "Main", () => { Engine.Spawn("UI Root").AddComponent<UIMgr>(); OfflineScene.Build(); });
     }
 }

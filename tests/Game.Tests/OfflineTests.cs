@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The offline front end on scene 1's canvas (ButtonM, choserole_be, the lobby/shop behaviour tree), driven by clicks.
+public class OfflineTests
+{
+    static readonly List<string> s_log = new List<string>();
+    static OfflineTests() { Engine.Log += (t, s) => s_log.Add(s); }
+
+    // Starts the program as the host does, with a fresh save holding these ints.
+    static void Start(string prefsInts = "{}")
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "offline-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), "{\"ints\":" + prefsInts + "}");
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        Engine.Reset();
+        Engine.EchoLog = false;
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Frames(60);
+        s_log.Clear();
+    }
+
+    static GameObject Go(string path) { return GameObject.Find(path); }
+    static void Click(string path) { Program.Run("click " + path); }
+
+    [Fact]
+    public void StartButtonRunsTheLoadingBarThenUncoversTheLobby()
+    {
+        Start();
+        Click("Canvas/uuRoot/btn");
+        Assert.Contains("admob: interstitial asked for, none loaded", s_log);
+        Engine.Frames(30);
+        Assert.True(Go("Canvas/uuRoot/progress").activeSelf);
+        Engine.Frames(130);
+        Assert.Equal("100%", ButtonM.Instance.progressValue.text);
+        Assert.False(ButtonM.Instance.uuRoot.activeSelf);
+        Assert.True(ButtonM.Instance.dating.activeInHierarchy);
+    }
+
+    [Fact]
+    public void BuyingARoleSpendsCoinsAndMakesItTheChosenOne()
+    {
+        Start("{\"GAMECOINNUM\":30}");
+        Click("Canvas/dating/shopbtn");
+        Click("Canvas/shop/B3");
+        Click("Canvas/shop/unlock");
+        Assert.Equal(10, MM_DATA.GetCoinData());
+        Assert.Equal(1, PlayerPrefs.GetInt("ppllaayyid3"));
+        Assert.Equal(3, PlayerPrefs.GetInt("ppllaayyid"));
+        Click("Canvas/shop/close");
+        Assert.Same(ButtonM.Instance.rolePos, ButtonM.Instance.showrole[2].transform.parent);
+    }
+
+    [Fact]
+    public void ARoleNotBoughtIsNotChosenAndTooFewCoinsBuyNothing()
+    {
+        Start("{\"GAMECOINNUM\":5}");
+        Click("Canvas/dating/shopbtn");
+        Click("Canvas/shop/B2");
+        Assert.True(Go("Canvas/shop/unlock").activeSelf);
+        Assert.Equal("10", Go("Canvas/shop/unlock/price").GetComponent<UnityEngine.UI.Text>().text);
+        Click("Canvas/shop/unlock");
+        Assert.Equal(5, MM_DATA.GetCoinData());
+        Assert.Equal(0, PlayerPrefs.GetInt("ppllaayyid2"));
+        Assert.Equal(1, ButtonM.Instance.GetRoleId());
+    }
+
+    [Fact]
+    public void TheShopButtonSwapsLobbyAndShopThroughTheBehaviourTree()
+    {
+        Start();
+        Click("Canvas/dating/shopbtn");
+        Engine.Frames(2);
+        Assert.False(ButtonM.Instance.dating.activeSelf);
+        Assert.False(ButtonM.Instance.dating1.activeSelf);
+        Assert.True(ButtonM.Instance.shop1.activeSelf);
+        Click("Canvas/shop/close");
+        Engine.Frames(2);
+        Assert.True(ButtonM.Instance.dating.activeSelf);
+        Assert.True(ButtonM.Instance.dating1.activeSelf);
+        Assert.False(ButtonM.Instance.shop1.activeSelf);
+    }
+
+    [Fact]
+    public void ScoreKeepsTheBestAndCoinsNeverGoBelowZero()
+    {
+        Start("{\"GAMECOINNUM\":5}");
+        MM_DATA.SetScoreData(120);
+        MM_DATA.SetScoreData(80);
+        MM_DATA.addCoin(-8);
+        Assert.Equal(120, MM_DATA.GetScoreData());
+        Assert.Equal(0, MM_DATA.GetCoinData());
+    }
+}
