@@ -96,4 +96,20 @@ public class OfflineTests
         Assert.Equal(120, MM_DATA.GetScoreData());
         Assert.Equal(0, MM_DATA.GetCoinData());
     }
+
+    // Helper.OnJieSuan needs the run's world in scene 1 (ScenePath, MainPlayerController): that comes with branch run.
+    [Fact(Skip = "needs the run's managers in scene 1 (branch run); un-skip after merging it")]
+    public void ReviveWithNoVideoLoadedGoesToTheResultScreen()
+    {
+        Start();
+        ButtonM.Instance.fuhuodaojishi.SetActive(true); // as NormalMainSet.ShowFuHuoTips does on a death
+        Click("Canvas/FuHuoDaoJiShi/yes");
+        Assert.False(ButtonM.Instance.fuhuodaojishi.activeSelf);
+        Assert.True(ButtonM.Instance.jiesuan.activeSelf);
+        Assert.True(ButtonM.Instance.jiesuan.transform.Find("doublecoin").gameObject.activeSelf);
+        Assert.Contains("admob: hide banner", s_log);
+        Assert.DoesNotContain("admob: interstitial asked for, none loaded", s_log);
+        Engine.Frames(31);
+        Assert.Contains("admob: interstitial asked for, none loaded", s_log);
+    }
 }
