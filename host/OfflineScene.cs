@@ -8,7 +8,7 @@ public static class OfflineScene
 {
     public static void Build()
     {
-        GameObject canvas = Engine.Spawn("Scene/ButtonM");
+        GameObject canvas = Engine.Spawn("Scene/Canvas");
         GameObject dating = canvas.transform.Find("dating").gameObject, shop = canvas.transform.Find("shop").gameObject;
         BehaviorTree tree = canvas.AddComponent<BehaviorTree>();
         tree.tasks.Add(new ui_be());

@@ -54,6 +54,7 @@ public class OfflineTests
         Assert.Equal(3, PlayerPrefs.GetInt("ppllaayyid"));
         Click("Canvas/shop/close");
         Assert.Same(ButtonM.Instance.rolePos, ButtonM.Instance.showrole[2].transform.parent);
+        Assert.Contains("B_T12", Player.MainPlayer.chooseModel.name); // the run's model follows the choice
     }
 
     [Fact]
