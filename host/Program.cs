@@ -120,6 +120,8 @@ public static class Program
         if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [").Append(sprite.spriteName).Append(']');
         AudioSource audio = First<AudioSource>(t);
         if (audio != null && audio.isPlaying && audio.clip != null) sb.Append(" (playing ").Append(audio.clip.name).Append(')');
+        UnityEngine.UI.Text text = First<UnityEngine.UI.Text>(t);
+        if (text != null && !string.IsNullOrEmpty(text.text)) sb.Append(" \"").Append(text.text).Append('"');
         sb.AppendLine();
         foreach (Transform c in t)
             if (c.gameObject.activeSelf) Write(sb, c, depth + 1);

@@ -17,6 +17,7 @@ public static class Scenes
             Engine.Spawn("CheckEnv").AddComponent<CheckEnv>();
             Engine.Spawn("ScenePath").AddComponent<ScenePath>();
             Engine.Spawn("Scene/Sound");
+            OfflineScene.Build();
         });
     }
 }
