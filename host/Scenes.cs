@@ -16,8 +16,8 @@ public static class Scenes
             // managers read before anything creates them
             Engine.Spawn("CheckEnv").AddComponent<CheckEnv>();
             Engine.Spawn("ScenePath").AddComponent<ScenePath>();
-            Engine.Spawn("SoundManager").AddComponent<SoundManager>();
-            Engine.Spawn("SoundMgr").AddComponent<SoundMgr>();
+            Engine.Spawn("Scene/Sound");
+            OfflineScene.Build();
             // read by the login and the loading of the player's data
             Engine.Spawn("UseForSDK").AddComponent<UseForSDK>();
             Engine.Spawn("GameClock").AddComponent<GameClock>();

@@ -474,6 +474,7 @@ public class UIMgr : MonoBehaviour
         {
             return;
         }
+        ShowUI(UIType.NetLoading);
         StartCountdownLoadingCoroutine();
     }
 

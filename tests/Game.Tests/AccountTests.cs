@@ -10,19 +10,19 @@ using Xunit;
 
 public class AccountTests : IDisposable
 {
+    // the login server names the game server (its port comes in for PORT)
     const string LoginReplies = @"{
-      ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": PORT, ""user_id"": 7, ""username"": ""$username"" } },
-      ""connector.main.enter"": { ""reply"": { ""result"": 0 } } }";
+      ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": PORT, ""user_id"": 7, ""username"": ""$username"" } } }";
+    const string Enter = @"""connector.main.enter"": { ""reply"": { ""result"": 0 } }";
 
     readonly string m_data = Path.Combine(Path.GetTempPath(), "account-" + Guid.NewGuid().ToString("N"));
-    Server m_server;
+    GameServerProcess m_server, m_game;
 
     public AccountTests()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
-        Engine.Log += (t, x) => File.AppendAllText("/tmp/account_log.txt", t + " " + x + "\n");
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
@@ -33,13 +33,15 @@ public class AccountTests : IDisposable
         Engine.Frames(60);    // the tips hide themselves (NoticeWindowsController counts them across tests)
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
+        if (m_game != null) m_game.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 
     // the login screen, reached as the time-out panel's "change account" button does
-    void OpenLogin(string replies)
+    void OpenLogin(string replies, string gameReplies = "{ " + Enter + " }")
     {
-        m_server = new Server(replies);
+        m_game = new GameServerProcess(gameReplies);
+        m_server = new GameServerProcess(replies.Replace("PORT", m_game.Port.ToString()));
         CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_server.Port;
         UIMgr.Instance.ShowUI(UIMgr.UIType.TimeOut);
         Click("UI Root/TimeOut(Clone)/ChangeAccount");
@@ -48,7 +50,7 @@ public class AccountTests : IDisposable
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
     static void Type(string path, string text) { GameObject.Find(path).GetComponent<UIInput>().value = text; }
     static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-    static bool Until(Func<bool> done) { return Server.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
+    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
 
     [Fact]
     public void LogInSavesTheAccount()
@@ -58,7 +60,7 @@ public class AccountTests : IDisposable
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
         Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
-        Assert.True(Server.Wait(() => m_server.Printed("connector.main.enter"), 5));
+        Assert.True(GameServerProcess.Wait(() => m_server.Printed("connector.main.enter"), 5));
         string saved = File.ReadAllText(Path.Combine(m_data, "AccountList", "AccountList.json"));
         Assert.Contains("player01", saved);
     }
@@ -160,45 +162,4 @@ public class AccountTests : IDisposable
     }
 
     const string L = "UI Root/LogIn(Clone)/";
-
-    // The server stand-in as a child process on a free loopback port.
-    sealed class Server : IDisposable
-    {
-        public readonly int Port;
-        readonly string m_file = Path.GetTempFileName();
-        readonly System.Collections.Generic.List<string> m_lines = new System.Collections.Generic.List<string>();
-        readonly Process m_proc;
-
-        public Server(string replies)
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            File.WriteAllText(m_file, replies.Replace("PORT", Port.ToString()));
-            string dll = Path.Combine(AppContext.BaseDirectory, "GameServer.dll");
-            var psi = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-            psi.ArgumentList.Add(dll); psi.ArgumentList.Add(Port.ToString()); psi.ArgumentList.Add(m_file);
-            m_proc = Process.Start(psi);
-            m_proc.OutputDataReceived += (s, e) => { if (e.Data != null) lock (m_lines) m_lines.Add(e.Data); };
-            m_proc.BeginOutputReadLine();
-            if (!Wait(() => Printed("listening on"), 30)) throw new Exception("GameServer did not start");
-        }
-
-        public bool Printed(string text) { lock (m_lines) return m_lines.Exists(l => l.Contains(text)); }
-
-        public static bool Wait(Func<bool> done, double seconds)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds) Thread.Sleep(10);
-            return done();
-        }
-
-        public void Dispose()
-        {
-            if (!m_proc.HasExited) m_proc.Kill();
-            m_proc.WaitForExit();
-            File.Delete(m_file);
-        }
-    }
 }
