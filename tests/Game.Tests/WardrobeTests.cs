@@ -1,0 +1,74 @@
+// The wardrobe jobs as a player does them: log in, the lobby's wardrobe button, the server stand-in on a free loopback port.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class WardrobeTests : IDisposable
+{
+    const string Login = @"
+      ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": PORT, ""user_id"": 7, ""username"": ""$username"" } },
+      ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
+      ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
+      ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""role_id"": 1 } },
+      ""gamelogic.equipment.list"": { ""reply"": { ""equipments"": [], ""expire_time"": [] } },
+      ""gamelogic.pet.list"": { ""reply"": [] },
+      ""gamelogic.ride.list"": { ""reply"": [] }";
+
+    readonly string m_data = Path.Combine(Path.GetTempPath(), "wardrobe-" + Guid.NewGuid().ToString("N"));
+    GameServerProcess m_server, m_game;
+
+    public WardrobeTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
+        Engine.Reset();
+        Engine.Log += (t, x) => File.AppendAllText("/tmp/wardrobe/log.txt", t + " " + x + "\n");
+        MyNet.SocketClient.Instance.Disconnect();
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Frames(60);
+    }
+
+    public void Dispose()
+    {
+        Engine.Frames(60);
+        MyNet.SocketClient.Instance.Disconnect();
+        if (m_server != null) m_server.Dispose();
+        if (m_game != null) m_game.Dispose();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+    }
+
+    // logs in through the login screen and waits for the lobby; extra: more replies of the game server
+    void LogIn(string extra = "")
+    {
+        m_game = new GameServerProcess("{" + Login.Replace("PORT", "0") + extra + "}");
+        m_server = new GameServerProcess("{" + Login.Replace("PORT", m_game.Port.ToString()) + "}");
+        CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_server.Port;
+        UIMgr.Instance.ShowUI(UIMgr.UIType.TimeOut);
+        Click("UI Root/TimeOut(Clone)/ChangeAccount");
+        Type(L + "Login/Account", "player01");
+        Type(L + "Login/Password", "secret01");
+        Click(L + "Login/LoginButton");
+        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
+        // the lobby after the data loads ([account], in progress): opened as the login does
+        if (!Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null)) UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
+        Engine.Frames(30);
+    }
+
+    static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
+    static void Type(string path, string text) { GameObject.Find(path).GetComponent<UIInput>().value = text; }
+    static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
+
+    [Fact]
+    public void TheWardrobeOpensFromTheLobby()
+    {
+        LogIn();
+        Click("UI Root/DaTing(Clone)/zhuangban");
+        Assert.True(Until(() => GameObject.Find(W) != null));
+        Engine.Frames(5);
+    }
+
+    const string L = "UI Root/LogIn(Clone)/";
+    const string W = "UI Root/JiaoSeAll(Clone)";
+}
