@@ -5,7 +5,7 @@ public class DDIconNewHit : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-	
+		GameTime.Instance.init();
 	}
 	
 	void OnEnable()

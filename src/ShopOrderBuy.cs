@@ -10,6 +10,6 @@ public class ShopOrderBuy : MonoBehaviour
 		item = this.transform.gameObject;
 		int item_Id = item.GetComponent<ShopMoneyItem>().ID;
 		int item_Num = item.GetComponent<ShopMoneyItem>().Quantity;  
-		ShopNet.m_Instance.SendBuyShop(item_Id, item_Num);
+		UseForSDK.instance.SendShopID(item_Id);
 	}
 }

@@ -52,6 +52,9 @@ public class UseForSDK : MonoBehaviour {
 
 	public void Payment()
 	{
+        // No payment service here: the order stays unpaid and nothing is credited.
+        Debug.Log("UseForSDK: order " + OrderID + " of shop " + ShopID + " (" + OrderAmount + ") not paid");
+        NoticeWindowsController.Instance.ShowTips("支付未完成");
     }
 
 
