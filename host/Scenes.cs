@@ -17,6 +17,11 @@ public static class Scenes
             Engine.Spawn("CheckEnv").AddComponent<CheckEnv>();
             Engine.Spawn("ScenePath").AddComponent<ScenePath>();
             Engine.Spawn("Scene/Sound");
+            // read by the login and the loading of the player's data
+            Engine.Spawn("UseForSDK").AddComponent<UseForSDK>();
+            Engine.Spawn("GameClock").AddComponent<GameClock>();
+            Engine.Spawn("RequireNetDate").AddComponent<RequireNetDate>();
+            Engine.Spawn("MainPlayerController").AddComponent<MainPlayerController>();
         });
     }
 }
