@@ -52,6 +52,7 @@ public class WardrobeTests : IDisposable
         Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
         // the lobby after the data loads ([account], in progress): opened as the login does
         if (!Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null)) UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
+        Role.curRoleID = 1;    // the player's role, which the loading of the player's data sets ([account])
         Engine.Frames(30);
     }
 
@@ -60,12 +61,32 @@ public class WardrobeTests : IDisposable
     static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
     static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
 
-    [Fact]
-    public void TheWardrobeOpensFromTheLobby()
+    // the lobby's outfit button asks for the equipment, pet and ride lists; the list reply opens the wardrobe
+    void OpenWardrobe(string extra = "")
     {
-        LogIn();
+        LogIn(extra);
         Click("UI Root/DaTing(Clone)/zhuangban");
         Assert.True(Until(() => GameObject.Find(W) != null));
+        Engine.Frames(5);
+    }
+
+    const string RoleBuy = @",
+      ""gamelogic.role.setCurrent"": { ""reply"": { ""result"": 1 } },
+      ""gamelogic.role.buy"": { ""reply"": { ""result"": 0, ""coin"": 100, ""item"": { ""role_id"": ""$id"", ""expire_time"": 0, ""forever"": 1, ""level"": 1 } } }";
+
+    [Fact]
+    public void ARoleIsBoughtFromTheCarousel()
+    {
+        OpenWardrobe(RoleBuy);
+        Assert.Equal("runner", Label(W + "/RoleName"));
+        Click(W + "/Right");
+        Assert.Equal("dancer", Label(W + "/RoleName"));
+        Assert.Equal("500", Label(W + "/RoleBuy/Price"));
+        Click(W + "/RoleBuy");
+        Assert.Equal("dancer", Label(W + "/RoleBuyDialog/Name"));
+        Click(W + "/RoleBuyDialog/Yes");
+        Assert.True(Until(() => Role.curRoleID == 2));
+        Assert.True(m_game.Printed("gamelogic.role.buy"));
         Engine.Frames(5);
     }
 
