@@ -1,6 +1,7 @@
 // The wardrobe jobs as a player does them: log in, the lobby's wardrobe button, the server stand-in on a free loopback port.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +9,7 @@ public class WardrobeTests : IDisposable
 {
     const string Login = @"
       ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": PORT, ""user_id"": 7, ""username"": ""$username"" } },
-      ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
+      ""connector.main.enter"": { ""reply"": { ""result"": 0 }, ""pushes"": [ { ""route"": ""OnAddRoles"", ""body"": { ""roles"": [ 1 ], ""expire_time"": [ -1 ] } } ] },
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
       ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""role_id"": 1 } },
       ""gamelogic.equipment.list"": { ""reply"": { ""equipments"": [], ""expire_time"": [] } },
@@ -24,6 +25,8 @@ public class WardrobeTests : IDisposable
         Engine.Reset();
         Engine.Log += (t, x) => File.AppendAllText("/tmp/wardrobe/log.txt", t + " " + x + "\n");
         MyNet.SocketClient.Instance.Disconnect();
+        // UIMoney (a plain singleton) keeps the money bar of the world before this test's
+        typeof(UIMoney).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
@@ -85,10 +88,55 @@ public class WardrobeTests : IDisposable
         Click(W + "/RoleBuy");
         Assert.Equal("dancer", Label(W + "/RoleBuyDialog/Name"));
         Click(W + "/RoleBuyDialog/Yes");
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("gamelogic.role.buy"), 5));
         Assert.True(Until(() => Role.curRoleID == 2));
-        Assert.True(m_game.Printed("gamelogic.role.buy"));
         Engine.Frames(5);
     }
+
+    // the server answers a bought piece with its push of the new equipment (a week: 604800 s)
+    const string ClothBuy = @",
+      ""gamelogic.equipment.setCurrent"": { ""reply"": { ""result"": 0 } },
+      ""gamelogic.equipment.buy"": { ""reply"": { ""result"": 0, ""coin"": 300 },
+        ""pushes"": [ { ""route"": ""OnAddEquips"", ""body"": { ""equipments"": [ 102 ], ""expire_time"": [ 604800 ] } } ] }";
+    const string Head = W + "/Panel/0PanelCloth/TouBu/HeadItem(Clone)";    // the first head piece: 皇冠, not owned
+
+    void BuyTheFirstHead()
+    {
+        Assert.NotNull(GameObject.Find(Head + "/Money"));
+        Click(Head);
+        Click(W + "/ClothBuy");
+        Assert.Equal("皇冠", Label(W + "/BuySure/Head"));
+        Assert.Equal("200", Label(W + "/BuySure/Head/Label"));
+        Assert.Equal("200", Label(W + "/BuySure/Coin"));
+        Click(W + "/BuySure/Buttons/Buy");
+    }
+
+    [Fact]
+    public void AnOutfitPieceIsPreviewedThenBoughtForAWeek()
+    {
+        OpenWardrobe(ClothBuy);
+        BuyTheFirstHead();
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("gamelogic.equipment.buy"), 5), "buy");
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("push OnAddEquips"), 5), "push");
+        Assert.True(Until(() => ClothNet.Instance.IsInEquipLists(102)));
+        Assert.True(m_game.Printed("\"equipment_id\":[102]"));
+        Assert.Null(GameObject.Find(W + "/BuySure"));
+        Click(Head);
+        Assert.Equal("7", Label(Head + "/Expire/Label"));    // days left
+    }
+
+    [Fact]
+    public void AnOutfitPieceTooDearIsNotBought()
+    {
+        OpenWardrobe(@", ""gamelogic.equipment.buy"": { ""reply"": { ""result"": 2 } }");
+        BuyTheFirstHead();
+        Assert.True(Until(() => GameObject.Find(W + "/TipDiamond") != null));
+        Assert.Equal("货币不足，请充值后再试！", Label(W + "/TipDiamond/Label"));
+        Assert.NotNull(GameObject.Find(Head + "/Money"));
+        Assert.False(ClothNet.Instance.IsInEquipLists(102));
+    }
+
+    static string Host() { return Program.Run("tree " + W); }
 
     const string L = "UI Root/LogIn(Clone)/";
     const string W = "UI Root/JiaoSeAll(Clone)";
