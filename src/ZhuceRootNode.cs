@@ -171,6 +171,7 @@ public class ZhuceRootNode : MonoBehaviour {
 	public void LoadSuccesFul()
 	{
 		mIsOver = true;
+		UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
 	}
 	
 	private void MakeProgress()

@@ -121,7 +121,8 @@ namespace MyNet
             SocketClient.Instance.m_nState = ok ? 2 : 3;
             if (ok)
             {
-                // saves the account typed on the login screen, then loads the player's data
+                // online now; saves the account typed on the login screen, then loads the player's data
+                GameMessageMgr.Instance.mIsSingleModel = false;
                 if (UILoginButton.Instance != null) UILoginButton.Instance.ReLoginSuccess();
                 TaskNet.Instance.SendMsg();
             }

@@ -37,14 +37,16 @@ public class AccountTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 
-    // the login screen, reached as the time-out panel's "change account" button does
+    // the login screen, reached from the single lobby: settings, the account list, change account
     void OpenLogin(string replies, string gameReplies = "{ " + Enter + " }")
     {
         m_game = new GameServerProcess(gameReplies);
         m_server = new GameServerProcess(replies.Replace("PORT", m_game.Port.ToString()));
         CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_server.Port;
-        UIMgr.Instance.ShowUI(UIMgr.UIType.TimeOut);
-        Click("UI Root/TimeOut(Clone)/ChangeAccount");
+        Click("UI Root/SingleDaTing(Clone)/SettingButton");
+        Engine.Frames(40);
+        Click("UI Root/Setting(Clone)/Account/Down");
+        Click("UI Root/Setting(Clone)/Account/List/ChangeAccount");
     }
 
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
@@ -60,7 +62,7 @@ public class AccountTests : IDisposable
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
         Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
-        Assert.True(GameServerProcess.Wait(() => m_server.Printed("connector.main.enter"), 5));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("connector.main.enter"), 5));
         string saved = File.ReadAllText(Path.Combine(m_data, "AccountList", "AccountList.json"));
         Assert.Contains("player01", saved);
     }
@@ -68,7 +70,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void BindingAPhoneMarksTheAccountBound()
     {
-        OpenLogin(LoginReplies.TrimEnd('}') + @", ""gamelogic.account.getSecurityCode"": { ""reply"": { ""result"": 0 } }, ""gamelogic.account.update"": { ""reply"": { ""result"": 0 } } }");
+        OpenLogin(LoginReplies, "{ " + Enter + @", ""gamelogic.account.getSecurityCode"": { ""reply"": { ""result"": 0 } }, ""gamelogic.account.update"": { ""reply"": { ""result"": 0 } } }");
         Type(L + "Login/Account", "player01");
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
@@ -81,7 +83,7 @@ public class AccountTests : IDisposable
         Type(R + "Email", "13800000000");
         Click(R + "GetCode");
         Assert.True(Until(() => Label(R + "TimeSprite/Time") == "119秒"));
-        Assert.True(m_server.Printed("\"user_id\":7,\"mobile\":\"13800000000\""));
+        Assert.True(m_game.Printed("\"user_id\":7,\"mobile\":\"13800000000\""));
         Type(R + "Password", "secret01");
         Type(R + "PasswordCheck", "secret01");
         Type(R + "Code", "123456");
@@ -92,7 +94,6 @@ public class AccountTests : IDisposable
     }
 
     const string DataReplies = @"{
-      ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": PORT, ""user_id"": 7, ""username"": ""$username"" } },
       ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
       ""gamelogic.task.list"": { ""reply"": [ { ""task_id"": 1, ""state"": 0, ""value"": 1, ""coin"": 100 } ] },
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
@@ -104,7 +105,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void AfterLoginThePlayersDataIsLoadedIntoTheLobby()
     {
-        OpenLogin(DataReplies);
+        OpenLogin(LoginReplies, DataReplies);
         Type(L + "Login/Account", "player01");
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
