@@ -105,11 +105,42 @@ public class AccountTests : IDisposable
     [Fact]
     public void AfterLoginThePlayersDataIsLoadedIntoTheLobby()
     {
+        int tickets = ALLGameTables.ReadAllTables.Instance.GetNumByShopID(600);    // the bag is one static table
         OpenLogin(LoginReplies, DataReplies);
         Type(L + "Login/Account", "player01");
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
+        Assert.Equal(tickets + 3, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(600));
+    }
+
+    [Fact]
+    public void LogoutPushGoesBackToTheSingleLobby()
+    {
+        OpenLogin(LoginReplies, DataReplies);
+        Type(L + "Login/Account", "player01");
+        Type(L + "Login/Password", "secret01");
+        Click(L + "Login/LoginButton");
+        Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
+        m_game.Type("push OnLogout {}");
+        Assert.True(Until(() => GameObject.Find("UI Root/SingleDaTing(Clone)") != null));
+        Assert.False(MyNet.SocketClient.Instance.m_nState == 2);
+    }
+
+    [Fact]
+    public void RetryOnTheTimeOutPageEntersTheGameServerAgain()
+    {
+        OpenLogin(LoginReplies);
+        Type(L + "Login/Account", "player01");
+        Type(L + "Login/Password", "secret01");
+        Click(L + "Login/LoginButton");
+        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
+        MyNet.SocketClient.Instance.Disconnect();    // the connection is lost
+        MyNet.SocketClient.Instance.m_nState = 0;
+        UIMgr.Instance.ShowUI(UIMgr.UIType.TryConnect);
+        Assert.True(Until(() => GameObject.Find("UI Root/SingleModel(Clone)/TimeOutWithSingleModel/Retry") != null));
+        Click("UI Root/SingleModel(Clone)/TimeOutWithSingleModel/Retry");
+        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
     }
 
     [Fact]
