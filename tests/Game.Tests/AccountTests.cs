@@ -22,6 +22,7 @@ public class AccountTests : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
+        FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         Scenes.Register();
         Engine.LoadScene(0);
@@ -30,11 +31,17 @@ public class AccountTests : IDisposable
 
     public void Dispose()
     {
-        Engine.Frames(60);    // the tips hide themselves (NoticeWindowsController counts them across tests)
+        FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
         if (m_game != null) m_game.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+    }
+
+    // tips dropped by Engine.Reset before they hid themselves stay counted: a fresh tip counter
+    static void FreshTips()
+    {
+        typeof(NoticeWindowsController).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
 
     // the login screen, reached from the single lobby: settings, the account list, change account
