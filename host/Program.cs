@@ -59,8 +59,10 @@ public static class Program
             }
             case "type":
             {
-                UIInput input = Need(p[1]).GetComponent<UIInput>();
-                input.value = p.Length > 2 ? p[2] : "";
+                // the text is the last word, the path (which may hold spaces) the rest
+                int cut = GameObject.Find(rest) == null ? rest.LastIndexOf(' ') : -1;
+                UIInput input = Need(cut < 0 ? rest : rest.Substring(0, cut)).GetComponent<UIInput>();
+                input.value = cut < 0 ? "" : rest.Substring(cut + 1);
                 input.Submit();
                 Engine.Frame(Dt);
                 return "ok";
