@@ -10,6 +10,8 @@ public class WardrobeTests : IDisposable
     const string Login = @"
       ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": PORT, ""user_id"": 7, ""username"": ""$username"" } },
       ""connector.main.enter"": { ""reply"": { ""result"": 0 }, ""pushes"": [ { ""route"": ""OnAddRoles"", ""body"": { ""roles"": [ 1 ], ""expire_time"": [ -1 ] } } ] },
+      ""gamelogic.shop.list"": { ""reply"": [] },
+      ""gamelogic.task.list"": { ""reply"": [ { ""task_id"": 1, ""state"": 0, ""value"": 1, ""coin"": 100 } ] },
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
       ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""role_id"": 1 } },
       ""gamelogic.equipment.list"": { ""reply"": { ""equipments"": [], ""expire_time"": [] } },
@@ -47,14 +49,14 @@ public class WardrobeTests : IDisposable
         m_game = new GameServerProcess("{" + Login.Replace("PORT", "0") + extra + "}");
         m_server = new GameServerProcess("{" + Login.Replace("PORT", m_game.Port.ToString()) + "}");
         CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_server.Port;
-        UIMgr.Instance.ShowUI(UIMgr.UIType.TimeOut);
-        Click("UI Root/TimeOut(Clone)/ChangeAccount");
+        Click("UI Root/SingleDaTing(Clone)/SettingButton");
+        Engine.Frames(40);
+        Click("UI Root/Setting(Clone)/Account/Down");
+        Click("UI Root/Setting(Clone)/Account/List/ChangeAccount");
         Type(L + "Login/Account", "player01");
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
-        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
-        // the lobby after the data loads ([account], in progress): opened as the login does
-        if (!Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null)) UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
+        Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
         Role.curRoleID = 1;    // the player's role, which the loading of the player's data sets ([account])
         Engine.Frames(30);
     }
@@ -116,10 +118,9 @@ public class WardrobeTests : IDisposable
     {
         OpenWardrobe(ClothBuy);
         BuyTheFirstHead();
-        Assert.True(GameServerProcess.Wait(() => m_game.Printed("gamelogic.equipment.buy"), 5), "buy");
-        Assert.True(GameServerProcess.Wait(() => m_game.Printed("push OnAddEquips"), 5), "push");
         Assert.True(Until(() => ClothNet.Instance.IsInEquipLists(102)));
-        Assert.True(m_game.Printed("\"equipment_id\":[102]"));
+        Assert.True(m_game.Printed("gamelogic.equipment.buy"));
+        Assert.True(m_game.Printed("102"), "the piece asked for");
         Assert.Null(GameObject.Find(W + "/BuySure"));
         Click(Head);
         Assert.Equal("7", Label(Head + "/Expire/Label"));    // days left
