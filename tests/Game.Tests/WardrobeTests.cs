@@ -25,7 +25,6 @@ public class WardrobeTests : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
-        Engine.Log += (t, x) => File.AppendAllText("/tmp/wardrobe/log.txt", t + " " + x + "\n");
         MyNet.SocketClient.Instance.Disconnect();
         // UIMoney (a plain singleton) keeps the money bar of the world before this test's
         typeof(UIMoney).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -57,7 +56,7 @@ public class WardrobeTests : IDisposable
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
-        Role.curRoleID = 1;    // the player's role, which the loading of the player's data sets ([account])
+        Role.curRoleID = 1;    // the player's role: nothing in src/ reads it from the login's data (left for [account])
         Engine.Frames(30);
     }
 
@@ -93,6 +92,19 @@ public class WardrobeTests : IDisposable
         Assert.True(GameServerProcess.Wait(() => m_game.Printed("gamelogic.role.buy"), 5));
         Assert.True(Until(() => Role.curRoleID == 2));
         Engine.Frames(5);
+    }
+
+    [Fact]
+    public void ARoleTooDearIsNotBought()
+    {
+        OpenWardrobe(@", ""gamelogic.role.setCurrent"": { ""reply"": { ""result"": 1 } }, ""gamelogic.role.buy"": { ""reply"": { ""result"": 3 } }");
+        Click(W + "/Right");
+        Click(W + "/RoleBuy");
+        Click(W + "/RoleBuyDialog/Yes");
+        Assert.True(Until(() => GameObject.Find(W + "/TipCoin") != null));
+        Assert.Equal("金币不足，请充值后再试！", Label(W + "/TipCoin/Label"));
+        Assert.Equal(1, Role.curRoleID);
+        Assert.NotNull(GameObject.Find(W + "/RoleBuy"));
     }
 
     // the server answers a bought piece with its push of the new equipment (a week: 604800 s)
