@@ -13,7 +13,7 @@ public class WardrobeTests : IDisposable
       ""gamelogic.shop.list"": { ""reply"": [] },
       ""gamelogic.task.list"": { ""reply"": [ { ""task_id"": 1, ""state"": 0, ""value"": 1, ""coin"": 100 } ] },
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
-      ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""role_id"": 1 } },
+      ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""cur_role_id"": 1 } },
       ""gamelogic.equipment.list"": { ""reply"": { ""equipments"": [], ""expire_time"": [] } },
       ""gamelogic.pet.list"": { ""reply"": [] },
       ""gamelogic.ride.list"": { ""reply"": [] }";
@@ -28,6 +28,7 @@ public class WardrobeTests : IDisposable
         MyNet.SocketClient.Instance.Disconnect();
         // UIMoney (a plain singleton) keeps the money bar of the world before this test's
         typeof(UIMoney).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Role.curRoleID = -1;
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
@@ -56,7 +57,7 @@ public class WardrobeTests : IDisposable
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
-        Role.curRoleID = 1;    // the player's role: nothing in src/ reads it from the login's data (left for [account])
+        Assert.True(Until(() => Role.curRoleID == 1));    // the lobby's info reply: the player's current role
         Engine.Frames(30);
     }
 
