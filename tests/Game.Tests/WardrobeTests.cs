@@ -150,7 +150,27 @@ public class WardrobeTests : IDisposable
         Assert.False(ClothNet.Instance.IsInEquipLists(102));
     }
 
-    static string Host() { return Program.Run("tree " + W); }
+    const string P = W + "/Panel/2PanelPet/PetUI";
+
+    [Fact]
+    public void APetIsBoughtOnTheSecondTry()
+    {
+        OpenWardrobe(@", ""gamelogic.pet.buy"": { ""replies"": [ { ""result"": 3 },
+            { ""result"": 0, ""coin"": 700, ""item"": { ""pet_id"": ""$id"", ""expire_time"": 0, ""forever"": 1, ""level"": 1 } } ] }");
+        Click(W + "/2PetTab");
+        Assert.Equal("小狗", Label(P + "/Name"));
+        Assert.Equal("300", Label(P + "/PetBuyBtn/Price"));
+        Click(P + "/PetBuyBtn");
+        Click(P + "/BuyUI/Yes");
+        // too few coins: the tip, the pet stays for sale
+        Assert.True(Until(() => GameObject.Find(W + "/TipCoin") != null));
+        Assert.NotNull(GameObject.Find(P + "/PetBuyBtn"));
+        Click(P + "/PetBuyBtn");
+        Click(P + "/BuyUI/Yes");
+        Assert.True(Until(() => GameObject.Find(P + "/PetBuyBtn") == null));
+        Assert.True(m_game.Printed("\"id\":30001"));
+        Assert.NotNull(GameObject.Find(P + "/m_pObjPetLevelUp"));
+    }
 
     const string L = "UI Root/LogIn(Clone)/";
     const string W = "UI Root/JiaoSeAll(Clone)";
