@@ -172,6 +172,27 @@ public class WardrobeTests : IDisposable
         Assert.NotNull(GameObject.Find(P + "/m_pObjPetLevelUp"));
     }
 
+    const string F = W + "/Panel/1PanelFly/FlyUI";
+
+    [Fact]
+    public void ARideIsBoughtOnTheSecondTry()
+    {
+        OpenWardrobe(@", ""gamelogic.ride.buy"": { ""replies"": [ { ""result"": 1 },
+            { ""result"": 0, ""coin"": 200, ""item"": { ""ride_id"": ""$id"", ""expire_time"": 0, ""forever"": 1, ""level"": 1 } } ] }");
+        Click(W + "/1FlyTab");
+        Assert.Equal("飞毯", Label(F + "/Name"));
+        Assert.Equal("800", Label(F + "/FlyBuyBtn/Price"));
+        Click(F + "/FlyBuyBtn");
+        Click(F + "/BuyUI/Yes");
+        // no such ride: the tip, still for sale
+        Assert.True(Until(() => Program.Tree(null).Contains("\"飞行器不存在!\"")));
+        Assert.NotNull(GameObject.Find(F + "/FlyBuyBtn"));
+        Click(F + "/FlyBuyBtn");
+        Click(F + "/BuyUI/Yes");
+        Assert.True(Until(() => GameObject.Find(F + "/FlyBuyBtn") == null));
+        Assert.True(m_game.Printed("\"id\":20001"));
+    }
+
     const string L = "UI Root/LogIn(Clone)/";
     const string W = "UI Root/JiaoSeAll(Clone)";
 }
