@@ -26,7 +26,7 @@ public class WardrobeTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
-        // UIMoney (a plain singleton) keeps the money bar of the world before this test's
+        // plain statics outlive Engine.Reset: UIMoney's money bar, the current role
         typeof(UIMoney).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Role.curRoleID = -1;
         Scenes.Register();
@@ -132,8 +132,7 @@ public class WardrobeTests : IDisposable
         OpenWardrobe(ClothBuy);
         BuyTheFirstHead();
         Assert.True(Until(() => ClothNet.Instance.IsInEquipLists(102)));
-        Assert.True(m_game.Printed("gamelogic.equipment.buy"));
-        Assert.True(m_game.Printed("102"), "the piece asked for");
+        Assert.True(m_game.Printed("gamelogic.equipment.buy {\"equipment_id\":[102]}"));
         Assert.Null(GameObject.Find(W + "/BuySure"));
         Click(Head);
         Assert.Equal("7", Label(Head + "/Expire/Label"));    // days left
