@@ -8,6 +8,23 @@ public static class Scenes
         // scene 0: the company logo, which loads scene 1
         Engine.RegisterScene(0, "Logo", () => Engine.Spawn("Logo").AddComponent<CompanyLogo>());
         // scene 1: the main scene: the UI root with UIMgr
-        Engine.RegisterScene(1, "Main", () => Engine.Spawn("UI Root").AddComponent<UIMgr>());
+        Engine.RegisterScene(1, "Main", () => { Engine.Spawn("UI Root").AddComponent<UIMgr>(); RunWorld(); });
+    }
+
+    // the run's world in scene 1: the path with the player on it, the camera, and the run's managers
+    static void RunWorld()
+    {
+        foreach (string name in new[] { "CheckEnv", "Helper", "ScenePath", "MapCreator", "ScoreMgr", "BuffProcessor", "SkillEffectMgr", "BossLoader", "TouchController", "ItemResource" })
+            Engine.Spawn(name).AddComponent(typeof(Helper).Assembly.GetType(name));
+        GameObject cam = Engine.Spawn("Main Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        cam.AddComponent<CameraPosition>();
+        GameObject player = Engine.Spawn("Player");
+        player.transform.parent = GameObject.Find("ScenePath").transform;
+        player.AddComponent<MainPlayerController>();
+        player.AddComponent<FightGameController>();
+        player.AddComponent<BoxCollider>().isTrigger = true;
+        player.AddComponent<RoleCollision>();
     }
 }
