@@ -14,17 +14,20 @@ public static class Scenes
     // the run's world in scene 1: the path with the player on it, the camera, and the run's managers
     static void RunWorld()
     {
-        foreach (string name in new[] { "CheckEnv", "Helper", "ScenePath", "MapCreator", "ScoreMgr", "BuffProcessor", "SkillEffectMgr", "BossLoader", "TouchController", "ItemResource" })
+        foreach (string name in new[] { "CheckEnv", "Helper", "ScenePath", "MapCreator", "ScoreMgr", "EffectMgr", "SkillEffectMgr", "BossLoader", "TouchController", "ItemResource", "SoundManager" })
             Engine.Spawn(name).AddComponent(typeof(Helper).Assembly.GetType(name));
-        GameObject cam = Engine.Spawn("Main Camera");
+        GameObject cam = Engine.Spawn("MainCamera");
+        cam.transform.parent = Engine.Spawn("cam_view").transform;
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         cam.AddComponent<CameraPosition>();
+        cam.AddComponent<CameraEffectTrigger>();
         GameObject player = Engine.Spawn("Player");
         player.transform.parent = GameObject.Find("ScenePath").transform;
         player.AddComponent<MainPlayerController>();
         player.AddComponent<FightGameController>();
         player.AddComponent<BoxCollider>().isTrigger = true;
         player.AddComponent<RoleCollision>();
+        player.AddComponent<BuffProcessor>();
     }
 }

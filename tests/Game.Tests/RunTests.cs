@@ -1,25 +1,64 @@
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// The single-player run from the lobby's start button (Canvas/dating/start), driven as the host drives it.
 public class RunTests
 {
-    readonly ITestOutputHelper o;
-    public RunTests(ITestOutputHelper o) { this.o = o; }
-
-    [Fact]
-    public void Probe()
+    static void StartRun()
     {
         Engine.Reset();
         Engine.EchoLog = false;
-        Engine.Log += (t, s) => { if (t != LogType.Log) o.WriteLine(t + ": " + s); };
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
-        var go = new GameObject("start");
-        go.AddComponent<UIChangeScene>().Function = UIChangeScene.FunctionType.start;
-        UICamera.Notify(go, "OnClick", null);
-        Engine.Frames(200);
-        o.WriteLine(Program.Tree(null));
+        Program.Run("click Canvas/dating/start");
+    }
+
+    [Fact]
+    public void StartButtonRunsThePlayerAlongTheRoad()
+    {
+        StartRun();
+        Engine.Frames(30);
+        Assert.True(ScenePath.Instance.IsPlaying);
+        Assert.True(ScenePath.Instance.TotalPlayerRunDistance > 5);
+        Assert.True(int.Parse(GameObject.Find("Canvas/mainset/distance").GetComponent<UnityEngine.UI.Text>().text) > 5); // the HUD
+    }
+
+    [Fact]
+    public void SwipeLeftMovesToTheLeftLane()
+    {
+        StartRun();
+        Program.Run("swipe left");
+        Assert.Equal(RoadPosition.Left, MainPlayerController.Instance.RoadPos);
+    }
+
+    [Fact]
+    public void CoinsOnTheLaneAreCounted()
+    {
+        StartRun();
+        Engine.Frames(60);
+        Assert.Equal(2, ScoreMgr.Instance.GetSingleCoin());
+    }
+
+    [Fact]
+    public void HittingAnObstacleKillsAndOffersRevive()
+    {
+        StartRun();
+        Program.Run("swipe left");
+        Engine.Frames(150);
+        Assert.True(Helper.IsPlayerDie);
+        Assert.True(GameObject.Find("Canvas/FuHuoDaoJiShi").activeSelf);
+    }
+
+    [Fact]
+    public void PauseStopsTheRun()
+    {
+        StartRun();
+        Engine.Frames(10);
+        ButtonM.Instance.Pauses(true);
+        float d = ScenePath.Instance.TotalPlayerRunDistance;
+        Engine.Frames(30);
+        Assert.Equal(d, ScenePath.Instance.TotalPlayerRunDistance);
+        Assert.True(ButtonM.Instance.Pause.activeSelf);
     }
 }
