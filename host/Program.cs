@@ -67,7 +67,7 @@ public static class Program
             case "swipe":
             {
                 Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
-                Vector2 dir = p[1] == "left" ? new Vector2(-1, 0) : p[1] == "right" ? new Vector2(1, 0) : p[1] == "up" ? new Vector2(0, 1) : new Vector2(0, -1);
+                Vector2 dir = p[1] == "left" ? new Vector2(-1, 0) : p[1] == "right" ? new Vector2(1, 0) : p[1] == "up" ? new Vector2(0.05f, 1) : new Vector2(0.05f, -1); // a finger is never quite vertical (TouchController skips dx == 0)
                 Engine.MouseDown(start);
                 Engine.Frame(Dt);
                 Engine.MouseMove(start + dir * 200f);

@@ -21,7 +21,7 @@ public static class Scenes
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         cam.AddComponent<CameraPosition>();
-        cam.AddComponent<CameraEffectTrigger>();
+        cam.AddComponent<CameraEffectTrigger>().coef = new CameraEffectTriggerCoef { cameraCoef = new CameraCoef() };
         GameObject player = Engine.Spawn("Player");
         player.transform.parent = GameObject.Find("ScenePath").transform;
         player.AddComponent<MainPlayerController>();
