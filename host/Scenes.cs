@@ -22,12 +22,6 @@ public static class Scenes
         cam.AddComponent<Camera>();
         cam.AddComponent<CameraPosition>();
         cam.AddComponent<CameraEffectTrigger>().coef = new CameraEffectTriggerCoef { cameraCoef = new CameraCoef() };
-        GameObject player = Engine.Spawn("Player");
-        player.transform.parent = GameObject.Find("ScenePath").transform;
-        player.AddComponent<MainPlayerController>();
-        player.AddComponent<FightGameController>();
-        player.AddComponent<BoxCollider>().isTrigger = true;
-        player.AddComponent<RoleCollision>();
-        player.AddComponent<BuffProcessor>();
+        Engine.Spawn("Scene/Player").transform.parent = GameObject.Find("ScenePath").transform;
     }
 }

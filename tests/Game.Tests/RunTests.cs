@@ -41,6 +41,15 @@ public class RunTests
     }
 
     [Fact]
+    public void MagnetOnTheRightLanePullsTheMiddleCoins()
+    {
+        StartRun();
+        Program.Run("swipe right");
+        Engine.Frames(120); // the magnet (right, z 28) then the next piece's middle coins (z 80, 84)
+        Assert.Equal(2, ScoreMgr.Instance.GetSingleCoin());
+    }
+
+    [Fact]
     public void HittingAnObstacleKillsAndOffersRevive()
     {
         StartRun();
