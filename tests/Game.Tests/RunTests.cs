@@ -50,13 +50,15 @@ public class RunTests
     }
 
     [Fact]
-    public void HittingAnObstacleKillsAndOffersRevive()
+    public void HittingAnObstacleKillsOffersReviveThenTheResult()
     {
         StartRun();
         Program.Run("swipe left");
         Engine.Frames(150);
         Assert.True(Helper.IsPlayerDie);
         Assert.True(GameObject.Find("Canvas/FuHuoDaoJiShi").activeSelf);
+        Program.Run("click Canvas/FuHuoDaoJiShi/no"); // no revive: the result screen
+        Assert.True(ButtonM.Instance.jiesuan.activeSelf);
     }
 
     [Fact]
