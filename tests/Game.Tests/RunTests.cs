@@ -36,7 +36,7 @@ public class RunTests
     public void CoinsOnTheLaneAreCounted()
     {
         StartRun();
-        Engine.Frames(60);
+        Engine.Frames(150); // the start road, then the middle coins at z 20, 24 of the next piece
         Assert.Equal(2, ScoreMgr.Instance.GetSingleCoin());
     }
 
@@ -45,7 +45,7 @@ public class RunTests
     {
         StartRun();
         Program.Run("swipe right");
-        Engine.Frames(120); // the magnet (right, z 28) then the next piece's middle coins (z 80, 84)
+        Engine.Frames(240); // the magnet (right, z 28 of the second piece) then the third piece's middle coins
         Assert.Equal(2, ScoreMgr.Instance.GetSingleCoin());
     }
 
@@ -54,7 +54,7 @@ public class RunTests
     {
         StartRun();
         Program.Run("swipe left");
-        Engine.Frames(150);
+        Engine.Frames(200); // the obstacle on the left lane, z 40 of the second piece
         Assert.True(Helper.IsPlayerDie);
         Assert.True(GameObject.Find("Canvas/FuHuoDaoJiShi").activeSelf);
         Program.Run("click Canvas/FuHuoDaoJiShi/no"); // no revive: the result screen
