@@ -62,6 +62,20 @@ public class RunTests
     }
 
     [Fact]
+    public void RestartAfterTheResultRunsAFreshRoad()
+    {
+        StartRun();
+        Program.Run("swipe left");
+        Engine.Frames(200);
+        Program.Run("click Canvas/FuHuoDaoJiShi/no");
+        Helper.OnRestartGame(); // "again" (PauseUIItem.ReStart, JieSuanUIItem)
+        Engine.Frames(150);
+        Assert.False(Helper.IsPlayerDie);
+        Assert.Equal(RoadPosition.Middle, MainPlayerController.Instance.RoadPos);
+        Assert.Equal(2, ScoreMgr.Instance.GetSingleCoin());
+    }
+
+    [Fact]
     public void PauseStopsTheRun()
     {
         StartRun();
