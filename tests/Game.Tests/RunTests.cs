@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -6,6 +8,8 @@ public class RunTests
 {
     static void StartRun()
     {
+        // a new user: no saved data
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "run-tests-" + Guid.NewGuid().ToString("N")));
         Engine.Reset();
         Engine.EchoLog = false;
         Scenes.Register();
