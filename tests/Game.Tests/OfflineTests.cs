@@ -99,7 +99,7 @@ public class OfflineTests
     }
 
     // Helper.OnJieSuan needs the run's world in scene 1 (ScenePath, MainPlayerController): that comes with branch run.
-    [Fact(Skip = "needs the run's managers in scene 1 (branch run); un-skip after merging it")]
+    [Fact]
     public void ReviveWithNoVideoLoadedGoesToTheResultScreen()
     {
         Start();
