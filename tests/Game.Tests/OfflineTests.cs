@@ -98,7 +98,6 @@ public class OfflineTests
         Assert.Equal(0, MM_DATA.GetCoinData());
     }
 
-    // Helper.OnJieSuan needs the run's world in scene 1 (ScenePath, MainPlayerController): that comes with branch run.
     [Fact]
     public void ReviveWithNoVideoLoadedGoesToTheResultScreen()
     {
