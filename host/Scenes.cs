@@ -16,6 +16,10 @@ public static class Scenes
             Engine.Spawn("Scene/Sound");
             OfflineScene.Build();
             RunWorld();
+            // read by the login and the loading of the player's data
+            Engine.Spawn("UseForSDK").AddComponent<UseForSDK>();
+            Engine.Spawn("GameClock").AddComponent<GameClock>();
+            Engine.Spawn("RequireNetDate").AddComponent<RequireNetDate>();
         });
     }
 
