@@ -67,12 +67,22 @@ public class DaTingUIController : BinderHost {
     #region XinXi
     public void FreshXinXiNum()
     {
+        if (m_JiaoBiao)
+        {
+            MessageNet net = MessageNet.m_Instance;
+            int num = net.m_EmailNum + net.m_TiaoZhanNum + net.m_MeiLiNum + net.m_XiaoZhiTiaoNum;
+            m_TotalJiaoBiaoLabel.text = "" + num;
+            m_JiaoBiao.SetActive(num > 0);
+        }
     }
     #endregion
     #region 绑定
     public override void EnableBind()
     {
         base.EnableBind();
+        m_JiaoBiao = transform.Find("XinXi/JiaoBiao").gameObject;
+        m_TotalJiaoBiaoLabel = m_JiaoBiao.transform.Find("Label").GetComponent<UILabel>();
+        FreshXinXiNum();
     }
     public override void DisableBind()
     {

@@ -28,7 +28,7 @@ public class LingQuAttach : MonoBehaviour {
                     int id = m_EmailItem.GetComponent<EmailItem>().help_id;
                     int state = m_EmailItem.GetComponent<EmailItem>().help_state;
                     bool b = false;
-                    if (id == 1)
+                    if (state == 1)
                     {
                         b = true;
                     }

@@ -1,6 +1,6 @@
 /*
  * Drives startup loading. RequireData clears the success flags and fires the shop, activity,
- * admin, pet and ride requests. Update then polls every frame until the shop, pet and ride flags
+ * admin, pet, ride and mail-count requests. Update then polls every frame until the shop, pet and ride flags
  * are all true, clears them again and tells ZhuceRootNode that loading succeeded. The message flag
  * is consumed separately and never holds up completion.
  */
@@ -43,6 +43,7 @@ public class RequireNetDate : MonoBehaviour
         JiaoSheNet.m_Instance.RequirePetList();
         JiaoSheNet.m_Instance.RequireRideList();
         GameRefresh.Instance.Init();
+        MessageNet.m_Instance.Init();
     }
 
     public void Update()
