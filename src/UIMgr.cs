@@ -460,6 +460,7 @@ public class UIMgr : MonoBehaviour
             Resources.UnloadUnusedAssets();
         }
 
+        AddMoneyShowUI();
         StartGameMe();
     }
 

@@ -22,9 +22,10 @@ using MyNet;
 
         public UIMoney()
 	    {
-
-
- 
+            // the money bar: the Money view under the UI root, kept for the whole game
+            money = UIMgr.Instance.GetObject(UIMgr.UIType.Money);
+            m_JinBiLable = money.transform.Find("JinBi").GetComponent<UILabel>();
+            m_ZhuanShiLabel = money.transform.Find("ZhuanShi").GetComponent<UILabel>();
          }
 
 

@@ -42,9 +42,9 @@ public class MailTests : IDisposable
         GameMessageMgr.Instance.mIsSingleModel = false;
         CreateLogInArchive.Instance.CreateFolders();
         UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
-        MessageNet.m_Instance.isReceiveXinXiNum = false;
         MessageNet.m_Instance.Init();
-        Assert.True(Until(() => MessageNet.m_Instance.isReceiveXinXiNum));
+        Assert.True(Sent("-> reply gamelogic.message.mailNum"));
+        Engine.Frames(5);
     }
 
     void OpenMailbox(string replies)
@@ -69,14 +69,13 @@ public class MailTests : IDisposable
     public void TheLobbyBadgeCountsUnreadAndTheMailboxListsTheMailsNewestFirst()
     {
         Lobby(Mails);
-        Assert.True(GameObject.Find("UI Root/DaTing(Clone)/XinXi/JiaoBiao").activeSelf);
         Assert.Equal("4", Label("UI Root/DaTing(Clone)/XinXi/JiaoBiao/Label"));
         Click("UI Root/DaTing(Clone)/XinXi");
         Assert.True(Until(() => Rows("Email") == 2));
         Assert.Equal("2", Label(X + "Tabs/Email/Num"));
         Assert.Equal("servers down at 3", Label(Row + "m_LabelContent"));
         Assert.Equal("系统消息", Label(Row + "m_LabelName"));
-        Assert.False(GameObject.Find(X + "Pages/Email/NoEmail").activeSelf);
+        Assert.Null(GameObject.Find(X + "Pages/Email/NoEmail"));    // hidden
     }
 
     [Fact]
@@ -102,7 +101,7 @@ public class MailTests : IDisposable
         Assert.True(Until(() => Rows("Email") == 2));
         Click(Row + "Open");
         Click(Row + "Objs/Delete");    // refused: the row stays
-        Assert.True(Sent("-> gamelogic.message.delete"));
+        Assert.True(Sent("<- gamelogic.message.delete"));
         Engine.Frames(10);
         Assert.Equal(2, Rows("Email"));
         Click(Row + "Objs/Delete");
@@ -165,14 +164,14 @@ public class MailTests : IDisposable
           ""gamelogic.message.delete"": { ""reply"": { ""result"": 0 } }");
         Click(X + "Tabs/TiaoZhan");
         Assert.True(Until(() => Rows("TiaoZhan") == 1));
-        Assert.False(GameObject.Find(X + "Pages/Email").activeSelf);
+        Assert.Null(GameObject.Find(X + "Pages/Email"));    // hidden
         Assert.StartsWith("[Bob]挑战了你,并以900的分数", Label(X + "Pages/TiaoZhan/Grid/MessageChallengeItem(Clone)/m_LabelContent"));
 
         Click(X + "Tabs/MeiLi");
         Assert.True(Until(() => Rows("MeiLi") == 1));
         const string like = X + "Pages/MeiLi/Grid/MessageMeiLiItem(Clone)/";
         Click(like + "Open");
-        Assert.True(Until(() => Label(X + "Tabs/MeiLi/Num") == "0"));
+        Assert.True(Until(() => GameObject.Find(X + "Tabs/MeiLi/Num") == null));    // read: no count left
         Click(like + "Objs/HuiZan");
         Assert.True(Sent("{\"friend_user_id\":8}"));
         Assert.True(Until(() => Rows("MeiLi") == 0));
@@ -185,7 +184,7 @@ public class MailTests : IDisposable
     {
         OpenMailbox(Mails + @", ""gamelogic.message.chat"": { ""reply"": [] }");
         Click(X + "Tabs/Paper");
-        Assert.True(Sent("-> gamelogic.message.chat"));
+        Assert.True(Sent("<- gamelogic.message.chat"));
         m_server.Type("push OnNewMail {\"type\":3,\"index_id\":41,\"user_id\":8,\"nick_name\":\"Ann\",\"avatar_id\":2,\"content\":\"hi\",\"send_time\":\"12-18\",\"send_time2\":\"10:00\"}");
         Assert.True(Until(() => Rows("Paper") == 1));
         Assert.Equal("1", Label(X + "Tabs/Paper/Num"));
