@@ -204,4 +204,18 @@ public class MailTests : IDisposable
         Assert.True(Until(() => MessageNet.m_Instance.GongYongRole));
         Assert.Equal(0, Rows("Email"));
     }
+
+    [Fact]
+    public void AHelpRequestAlreadyAnsweredIsNotEnteredAgain()
+    {
+        OpenMailbox(@"""gamelogic.message.mailNum"": { ""reply"": { ""mail_num"": 1, ""challenge_num"": 0, ""charm_num"": 0, ""chat_num"": 0 } },
+          ""gamelogic.message.mail"": { ""reply"": [
+            { ""index_id"": 14, ""nick_name"": ""Ann"", ""send_time"": ""12-18"", ""type"": 2, ""help_id"": 5, ""help_state"": 1, ""attachment"": [[0, 0]] } ] },
+          ""gamelogic.task.enterHelp"": { ""reply"": { ""type"": 0 } }");
+        Assert.True(Until(() => Rows("Email") == 1));
+        Assert.Equal("[Ann]\n向你求助!\n12-18", Label(Row + "m_ZhuTi"));
+        Click(Row + "LingQu");
+        Engine.Frames(30);
+        Assert.False(m_server.Printed("<- gamelogic.task.enterHelp"));
+    }
 }
