@@ -17,6 +17,8 @@ public static class Scenes
             Engine.Spawn("CheckEnv").AddComponent<CheckEnv>();
             Engine.Spawn("ScenePath").AddComponent<ScenePath>();
             Engine.Spawn("Scene/Sound");
+            // the task pushes (updateTask) have their handlers from the start
+            Engine.Spawn("ResponseNet").AddComponent<ResponseNet>();
         });
     }
 }

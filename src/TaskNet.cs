@@ -37,6 +37,7 @@ public class TaskNet
         GameClock.Instance.SendMsg();
 
         RequireNetDate.Instance.RequireData();
+        UIMgr.Instance.CheckSetting();    // the player's setting.json (the task page saves into it)
         UIMgr.Instance.HideNetLoading();
     }
 

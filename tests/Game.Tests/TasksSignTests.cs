@@ -1,0 +1,68 @@
+// Daily tasks and daily sign-in as a player does them, with the server stand-in on a free loopback port.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class TasksSignTests : IDisposable
+{
+    const string TaskReplies = @"{
+      ""gamelogic.task.list"": { ""reply"": [
+        { ""task_id"": 1, ""state"": 0, ""value"": 1200, ""coin"": 100 },
+        { ""task_id"": 2, ""state"": 1, ""value"": 500, ""coin"": 100 },
+        { ""task_id"": 3, ""state"": 1, ""value"": 10, ""coin"": 100 } ] },
+      ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
+      ""gamelogic.task.getPrize"": { ""reply"": { ""result"": 0, ""add_coin"": 100 } } }";
+
+    readonly string m_data = Path.Combine(Path.GetTempPath(), "tasks-" + Guid.NewGuid().ToString("N"));
+    GameServerProcess m_server;
+
+    public TasksSignTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
+        Engine.Reset();
+        MyNet.SocketClient.Instance.Disconnect();
+        Engine.Log += (t, x) => Console.WriteLine("LOG " + t + " " + x);
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Frames(60);
+    }
+
+    public void Dispose()
+    {
+        MyNet.SocketClient.Instance.Disconnect();
+        if (m_server != null) m_server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+    }
+
+    void Serve(string replies)
+    {
+        m_server = new GameServerProcess(replies);
+        CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_server.Port;
+        MyNet.SocketClient.Instance.ConnectMasterSvr(CheckEnv.Instance.ipAddr);
+    }
+
+    static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
+    static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
+
+    const string T = "UI Root/Task(Clone)/";
+
+    [Fact]
+    public void TaskListFillsThePageAndAFinishedTaskGivesItsPrize()
+    {
+        Serve(TaskReplies);
+        new GameObject("GameClock").AddComponent<GameClock>(); new GameObject("RequireNetDate").AddComponent<RequireNetDate>(); // TEMP until account
+        TaskNet.Instance.SendMsg();
+        Assert.True(Until(() => CreateTask.Instance.mEveryDayTask.Count == 3));
+        UIMgr.Instance.ChangeUI(UIMgr.UIType.Task);
+        Engine.Frames(3);
+        Console.WriteLine(Program.Tree(null));
+        Assert.Equal("1200/3000", Label(T + "Task1/Progress"));
+        Click(T + "Task2/btn_go2");
+        Assert.True(Until(() => GameObject.Find(T + "ShowAward") != null));
+        Console.WriteLine(Program.Tree(null));
+        Assert.Equal("100", Label(T + "ShowAward/Panel/Sprite_coin/Label"));
+        Assert.Equal(2, CreateTask.Instance.mEveryDayTask[1].state);
+    }
+}
