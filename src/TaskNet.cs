@@ -33,11 +33,12 @@ public class TaskNet
         }
 
         CreateTask.Instance.CreateStateTask();
+        CreateLogInArchive.Instance.CreateFolders();
+        UIMgr.Instance.CheckSetting();    // the player's setting.json (the task page saves into it)
 
         GameClock.Instance.SendMsg();
 
         RequireNetDate.Instance.RequireData();
-        UIMgr.Instance.CheckSetting();    // the player's setting.json (the task page saves into it)
         UIMgr.Instance.HideNetLoading();
     }
 

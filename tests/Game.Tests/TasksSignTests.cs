@@ -52,7 +52,6 @@ public class TasksSignTests : IDisposable
     public void TaskListFillsThePageAndAFinishedTaskGivesItsPrize()
     {
         Serve(TaskReplies);
-        new GameObject("GameClock").AddComponent<GameClock>(); new GameObject("RequireNetDate").AddComponent<RequireNetDate>(); // TEMP until account
         TaskNet.Instance.SendMsg();
         Assert.True(Until(() => CreateTask.Instance.mEveryDayTask.Count == 3));
         UIMgr.Instance.ChangeUI(UIMgr.UIType.Task);
@@ -64,5 +63,32 @@ public class TasksSignTests : IDisposable
         Console.WriteLine(Program.Tree(null));
         Assert.Equal("100", Label(T + "ShowAward/Panel/Sprite_coin/Label"));
         Assert.Equal(2, CreateTask.Instance.mEveryDayTask[1].state);
+    }
+
+    const string SignReplies = @"{
+      ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
+      ""gamelogic.signin.submit"": { ""replies"": [
+        { ""result"": 0, ""item_id"": 702, ""count"": 300, ""day"": 1, ""continuous"": 5, ""cumulative"": 5 },
+        { ""result"": 1 } ] } }";
+
+    const string S = "UI Root/Sign(Clone)/";
+
+    [Fact]
+    public void SigningTodayMarksTheDayAndShowsItsRewardAndASecondSignIsRefused()
+    {
+        Serve(SignReplies);
+        GameClock.Instance.SendMsg();
+        UIMgr.Instance.ChangeUI(UIMgr.UIType.Sign);
+        Engine.Frames(3);
+        Click(S + "Queding");
+        Assert.True(Until(() => GameObject.Find("UI Root/RewardPanel(Clone)") != null));
+        Engine.Frames(3);
+        Console.WriteLine(Program.Tree(null));
+        Assert.False(GameObject.Find(S + "Days/diertianbianLabel").activeSelf);
+        Assert.Equal("fra_wupindiban_02", GameObject.Find(S + "Days/diertianSprite").GetComponent<UISprite>().spriteName);
+        Assert.Equal("x 300", Label("UI Root/RewardPanel(Clone)/Rewards/reward(Clone)/Label"));
+        Click(S + "Queding");
+        Assert.True(Until(() => GameObject.Find("UI Root/Tips(Clone)") != null));
+        Console.WriteLine(Program.Tree(null));
     }
 }
