@@ -25,6 +25,8 @@ public static class Scenes
             Engine.Spawn("MainPlayerController").AddComponent<MainPlayerController>();
             // the task pushes (updateTask) have their handlers from the start
             Engine.Spawn("ResponseNet").AddComponent<ResponseNet>();
+            // the player's scores and VIP level (read by the reward popups)
+            Engine.Spawn("ScoreMgr").AddComponent<ScoreMgr>();
         });
     }
 }

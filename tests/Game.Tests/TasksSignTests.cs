@@ -56,11 +56,9 @@ public class TasksSignTests : IDisposable
         Assert.True(Until(() => CreateTask.Instance.mEveryDayTask.Count == 3));
         UIMgr.Instance.ChangeUI(UIMgr.UIType.Task);
         Engine.Frames(3);
-        Console.WriteLine(Program.Tree(null));
         Assert.Equal("1200/3000", Label(T + "Task1/Progress"));
         Click(T + "Task2/btn_go2");
         Assert.True(Until(() => GameObject.Find(T + "ShowAward") != null));
-        Console.WriteLine(Program.Tree(null));
         Assert.Equal("100", Label(T + "ShowAward/Panel/Sprite_coin/Label"));
         Assert.Equal(2, CreateTask.Instance.mEveryDayTask[1].state);
     }
@@ -83,12 +81,11 @@ public class TasksSignTests : IDisposable
         Click(S + "Queding");
         Assert.True(Until(() => GameObject.Find("UI Root/RewardPanel(Clone)") != null));
         Engine.Frames(3);
-        Console.WriteLine(Program.Tree(null));
-        Assert.False(GameObject.Find(S + "Days/diertianbianLabel").activeSelf);
+        Assert.Null(GameObject.Find(S + "Days/diertianbianLabel"));    // day 2 signed
         Assert.Equal("fra_wupindiban_02", GameObject.Find(S + "Days/diertianSprite").GetComponent<UISprite>().spriteName);
         Assert.Equal("x 300", Label("UI Root/RewardPanel(Clone)/Rewards/reward(Clone)/Label"));
         Click(S + "Queding");
         Assert.True(Until(() => GameObject.Find("UI Root/Tips(Clone)") != null));
-        Console.WriteLine(Program.Tree(null));
+        Assert.Equal("今天已经签到过了!", Label("UI Root/Tips(Clone)/GameObject/Tips"));
     }
 }
