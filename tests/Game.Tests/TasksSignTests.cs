@@ -88,4 +88,21 @@ public class TasksSignTests : IDisposable
         Assert.True(Until(() => GameObject.Find("UI Root/Tips(Clone)") != null));
         Assert.Equal("今天已经签到过了!", Label("UI Root/Tips(Clone)/GameObject/Tips"));
     }
+
+    [Fact]
+    public void AnUpdateTaskPushFinishesATaskAndTheEggTakesTheThreeTaskPrize()
+    {
+        Serve(TaskReplies.Replace(@"""add_coin"": 100", @"""coin"": 300"));
+        TaskNet.Instance.SendMsg();
+        Assert.True(Until(() => CreateTask.Instance.mEveryDayTask.Count == 3));
+        m_server.Type(@"push gamelogic.task.updateTask {""finish_task"":[1],""process_task"":[]}");
+        Assert.True(Until(() => CreateTask.Instance.mEveryDayTask[0].state == 1));
+        UIMgr.Instance.ChangeUI(UIMgr.UIType.Task);
+        Engine.Frames(3);
+        Assert.Equal("3000/3000", Label(T + "Task1/Progress"));
+        Click(T + "img_backgr/egg");
+        Assert.True(Until(() => GameMessageMgr.Instance._taskAwardGet));
+        Assert.False(GameObject.Find(T + "img_backgr/egg").GetComponent<BoxCollider>().enabled);
+        Assert.Equal(300, GameMessageMgr.Instance._taskAwardCoint);
+    }
 }
