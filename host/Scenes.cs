@@ -25,7 +25,7 @@ public static class Scenes
             Engine.Spawn("MainPlayerController").AddComponent<MainPlayerController>();
             // the task pushes (updateTask) have their handlers from the start
             Engine.Spawn("ResponseNet").AddComponent<ResponseNet>();
-            // the player's scores and VIP level (read by the reward popups)
+            // the money and the bag the shop reads and writes
             Engine.Spawn("ScoreMgr").AddComponent<ScoreMgr>();
         });
     }

@@ -66,7 +66,7 @@ public class TasksSignTests : IDisposable
     const string SignReplies = @"{
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
       ""gamelogic.signin.submit"": { ""replies"": [
-        { ""result"": 0, ""item_id"": 702, ""count"": 300, ""day"": 1, ""continuous"": 5, ""cumulative"": 5 },
+        { ""result"": 0, ""item_id"": 100, ""count"": 300, ""day"": 1, ""continuous"": 5, ""cumulative"": 5 },
         { ""result"": 1 } ] } }";
 
     const string S = "UI Root/Sign(Clone)/";
