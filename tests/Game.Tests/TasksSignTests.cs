@@ -22,6 +22,7 @@ public class TasksSignTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
+        CreateTask.Instance.mEveryDayTask.Clear();    // a new player's day: no task list yet
         Engine.Log += (t, x) => Console.WriteLine("LOG " + t + " " + x);
         Scenes.Register();
         Engine.LoadScene(0);
