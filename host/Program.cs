@@ -59,8 +59,9 @@ public static class Program
             }
             case "type":
             {
-                UIInput input = Need(p[1]).GetComponent<UIInput>();
-                input.value = p.Length > 2 ? p[2] : "";
+                int cut = rest.LastIndexOf(' ');    // the path may hold spaces; the text is the last word
+                UIInput input = Need(rest.Substring(0, cut)).GetComponent<UIInput>();
+                input.value = rest.Substring(cut + 1);
                 input.Submit();
                 Engine.Frame(Dt);
                 return "ok";

@@ -211,7 +211,8 @@ public class TaskPage : MonoBehaviour
 
             CheckEnv.Instance.ForceGuideEndToDaing = true;
             CheckEnv.Instance.IsForceGuide = false;
-            NewComerUI.Instance.HideComerAllUI();
+            if (NewComerUI.Instance != null)    // only while the newcomer guide is up
+                NewComerUI.Instance.HideComerAllUI();
             MainPlayerController.Instance.m_GameType = GAMETYPE.NORMAL;
 
             if (MoneyControl.Instance != null)
