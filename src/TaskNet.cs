@@ -33,8 +33,6 @@ public class TaskNet
         }
 
         CreateTask.Instance.CreateStateTask();
-        CreateLogInArchive.Instance.CreateFolders();
-        UIMgr.Instance.CheckSetting();    // the player's setting.json (the task page saves into it)
 
         GameClock.Instance.SendMsg();
 
