@@ -22,6 +22,7 @@ public class AccountTests : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
+        FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         Scenes.Register();
         Engine.LoadScene(0);
@@ -30,11 +31,17 @@ public class AccountTests : IDisposable
 
     public void Dispose()
     {
-        Engine.Frames(60);    // the tips hide themselves (NoticeWindowsController counts them across tests)
+        FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
         if (m_game != null) m_game.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+    }
+
+    // tips dropped by Engine.Reset before they hid themselves stay counted: a fresh tip counter
+    static void FreshTips()
+    {
+        typeof(NoticeWindowsController).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
 
     // the login screen, reached from the single lobby: settings, the account list, change account
@@ -105,11 +112,42 @@ public class AccountTests : IDisposable
     [Fact]
     public void AfterLoginThePlayersDataIsLoadedIntoTheLobby()
     {
+        int tickets = ALLGameTables.ReadAllTables.Instance.GetNumByShopID(600);    // the bag is one static table
         OpenLogin(LoginReplies, DataReplies);
         Type(L + "Login/Account", "player01");
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
+        Assert.Equal(tickets + 3, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(600));
+    }
+
+    [Fact]
+    public void LogoutPushGoesBackToTheSingleLobby()
+    {
+        OpenLogin(LoginReplies, DataReplies);
+        Type(L + "Login/Account", "player01");
+        Type(L + "Login/Password", "secret01");
+        Click(L + "Login/LoginButton");
+        Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
+        m_game.Type("push OnLogout {}");
+        Assert.True(Until(() => GameObject.Find("UI Root/SingleDaTing(Clone)") != null));
+        Assert.False(MyNet.SocketClient.Instance.m_nState == 2);
+    }
+
+    [Fact]
+    public void RetryOnTheTimeOutPageEntersTheGameServerAgain()
+    {
+        OpenLogin(LoginReplies);
+        Type(L + "Login/Account", "player01");
+        Type(L + "Login/Password", "secret01");
+        Click(L + "Login/LoginButton");
+        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
+        MyNet.SocketClient.Instance.Disconnect();    // the connection is lost
+        MyNet.SocketClient.Instance.m_nState = 0;
+        UIMgr.Instance.ShowUI(UIMgr.UIType.TryConnect);
+        Assert.True(Until(() => GameObject.Find("UI Root/SingleModel(Clone)/TimeOutWithSingleModel/Retry") != null));
+        Click("UI Root/SingleModel(Clone)/TimeOutWithSingleModel/Retry");
+        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
     }
 
     [Fact]
