@@ -20,6 +20,8 @@ public static class Scenes
             Engine.Spawn("UseForSDK").AddComponent<UseForSDK>();
             Engine.Spawn("GameClock").AddComponent<GameClock>();
             Engine.Spawn("RequireNetDate").AddComponent<RequireNetDate>();
+            // the task pushes (updateTask) have their handlers from the start
+            Engine.Spawn("ResponseNet").AddComponent<ResponseNet>();
         });
     }
 

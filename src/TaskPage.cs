@@ -211,7 +211,8 @@ public class TaskPage : MonoBehaviour
 
             CheckEnv.Instance.ForceGuideEndToDaing = true;
             CheckEnv.Instance.IsForceGuide = false;
-            NewComerUI.Instance.HideComerAllUI();
+            if (NewComerUI.Instance != null)    // only while the newcomer guide is up
+                NewComerUI.Instance.HideComerAllUI();
             MainPlayerController.Instance.m_GameType = GAMETYPE.NORMAL;
 
             if (MoneyControl.Instance != null)
@@ -305,7 +306,7 @@ public class TaskPage : MonoBehaviour
             UnityEngine.Debug.Log("Task award has diamond~");
         }
 
-        if (result == 0)
+        if (result == 0 && _buttonIndex >= 0)    // -1: the egg's prize, not a row's
         {
             widgetList[_buttonIndex].GetChild(3).gameObject.SetActive(false);
             _spineAnimations[_buttonIndex].SetActive(false);
