@@ -39,7 +39,7 @@ public class AccountTests : IDisposable
     }
 
     // tips dropped by Engine.Reset before they hid themselves stay counted: a fresh tip counter
-    static void FreshTips()
+    internal static void FreshTips()
     {
         typeof(NoticeWindowsController).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
