@@ -20,6 +20,7 @@ public class ShopTests : IDisposable
         Engine.Reset();
         // the money bar of an earlier world (UIMoney keeps it in a static, as the one world of the game does)
         typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        ALLGameTables.ReadAllTables.Instance.Shops.Clear();    // and its bag
         MyNet.SocketClient.Instance.Disconnect();
         Scenes.Register();
         Engine.LoadScene(0);
