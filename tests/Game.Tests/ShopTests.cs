@@ -39,6 +39,7 @@ public class ShopTests : IDisposable
     {
         m_server = new Server(@"{ ""gamelogic.shop.list"": { ""reply"": [ { ""item_id"": 500, ""number"": 2 }, { ""item_id"": 600, ""number"": 0 } ] }, " + replies.TrimStart('{'));
         Assert.True(MyNet.SocketClient.Instance.ConnectMasterSvr("127.0.0.1:" + m_server.Port));
+        ShopNet.m_Instance.RequireSuccess = false;    // as RequireNetDate.Init
         ShopNet.m_Instance.RequireList();
         Assert.True(Until(() => ShopNet.m_Instance.RequireSuccess));
         ScoreMgr.Instance.SetTotalCoin(coin);
