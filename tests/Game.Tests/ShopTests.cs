@@ -29,6 +29,7 @@ public class ShopTests : IDisposable
 
     public void Dispose()
     {
+        Engine.Frames(90);    // the tips shown go away (their list outlives the world)
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
@@ -45,6 +46,9 @@ public class ShopTests : IDisposable
         ScoreMgr.Instance.SetTotalCoin(coin);
         ScoreMgr.Instance.SetTotalDaibi(diamond);
         ScoreMgr.Instance.SetVip(vip);
+        GameMessageMgr.Instance.mIsSingleModel = false;    // online, as after the login
+        UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);      // the lobby, with its money bar
+        Engine.Frames(2);
     }
 
     // the lobby's shop button: DaTingUIItem (itemType Shop) opens the page, DaTingGoShop shows the coin tab
@@ -56,7 +60,7 @@ public class ShopTests : IDisposable
     }
 
     static void Click(string path) { Program.Run("click " + path); }
-    static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    static string Label(string path) { GameObject go = GameObject.Find(path); return go == null ? null : go.GetComponent<UILabel>().text; }
     static bool Until(Func<bool> done) { return Server.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
     static bool Tip(string text) { return Program.Tree(null).Contains("\"" + text + "\""); }
 
@@ -87,6 +91,88 @@ public class ShopTests : IDisposable
         Assert.True(Until(() => Tip("购买失败")));
         Assert.Equal(100, ScoreMgr.Instance.GetTotalCoin());
         Assert.Equal(2, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(500));
+    }
+
+    [Fact]
+    public void ARechargeOrderIsAskedForAndStaysUnpaid()
+    {
+        Online(@"{ ""gamelogic.sdk.order"": { ""reply"": { ""result"": 0, ""order_id"": 77, ""amount"": 6, ""shop_id"": ""$shop_id"" } } }", 0, 5);
+        OpenShop();
+        Click(S + "Diamond");    // the diamond count's "+": the recharge panel on its diamond tab
+        Engine.Frames(2);
+        const string R = "UI Root/Money(Clone)/Recharge/DiamondPanel/Items/chongzhiitemorder(Clone)";
+        Assert.Equal("60", Label(R + "/Num"));
+        Click(R);
+        Assert.True(Until(() => Tip("支付未完成")));
+        Assert.True(m_server.Printed("\"shop_id\":401"));
+        Assert.Equal(5, ScoreMgr.Instance.GetTotalDaibi());
+    }
+
+    [Fact]
+    public void CoinsBoughtWithDiamondsAreAdded()
+    {
+        Online(@"{ ""gamelogic.shop.buy"": { ""reply"": { ""result"": 0, ""diamond"": 40 } } }", 100, 50);
+        OpenShop();
+        Click(S + "Coin");
+        Engine.Frames(2);
+        Click("UI Root/Money(Clone)/Recharge/CoinPanel/Items/chongzhiitem(Clone)");
+        Assert.True(Until(() => ScoreMgr.Instance.GetTotalCoin() == 1100));
+        Assert.Equal(40, ScoreMgr.Instance.GetTotalDaibi());
+        Assert.Equal("1100", Label("UI Root/Money(Clone)/JinBi"));
+    }
+
+    const string V = "UI Root/Vip(Clone)/";
+
+    [Fact]
+    public void BuyingBronzeVipAddsItsDaysAndTheLevel()
+    {
+        Online(@"{ ""gamelogic.shop.buy"": { ""replies"": [ { ""result"": 0, ""diamond"": 20 }, { ""result"": 1 } ] } }", 0, 50);
+        ScoreMgr.Instance.VipTime1 = 48;    // hours left, as the player's data gives them
+        UIMgr.Instance.ChangeUI(UIMgr.UIType.Vip);
+        Engine.Frames(2);
+        Assert.Equal("2", Label(V + "QingTongView/Buy/Days"));
+        Click(V + "QingTongView/Buy");
+        Assert.True(Until(() => ScoreMgr.Instance.GetVip() == 1));
+        Assert.Equal("32", Label(V + "QingTongView/Buy/Days"));
+        Assert.Equal(20, ScoreMgr.Instance.GetTotalDaibi());
+        // the gold level with too few diamonds: the server refuses, the page says so
+        Click(V + "HuangJinTab");
+        Click(V + "HuangJinView/Buy");
+        Assert.True(Until(() => GameObject.Find(V + "DiamondNotEnough") != null));
+        Assert.Equal(1, ScoreMgr.Instance.GetVip());
+    }
+
+    const string D = "UI Root/DouDouShop(Clone)/";
+
+    [Fact]
+    public void DouDouBuysAnItemAndTheFreeDailySpinWinsItsPrize()
+    {
+        Online(@"{ ""gamelogic.gamble.checkFirst"": { ""reply"": { ""result"": 0, ""first"": 1 } },
+                   ""gamelogic.gamble.ownList"": { ""reply"": [ { ""item_ids"": 3002, ""expire_time"": 0 } ] },
+                   ""gamelogic.gamble.buy"": { ""replies"": [ { ""result"": 2 }, { ""result"": 0, ""item_ids"": 3001, ""expire_time"": 0 } ] },
+                   ""gamelogic.gamble.do"": { ""reply"": { ""result"": 0, ""gamble_id"": 9 } },
+                   ""gamelogic.gamble.list"": { ""reply"": [ { ""gamble_id"": 9, ""create_time"": ""12-18 12:00"" } ] } }", 0, 10);
+        CreateLogInArchive.Instance.CreateFolders();    // the player's folder, as the loading does
+        Role.curRoleID = 1;
+        UIMgr.Instance.ShowUI(UIMgr.UIType.DouDouShop);
+        Assert.True(Until(() => GameObject.Find(D + "Free") != null));
+        string item = D + "Items/Grid/DDShopItem(Clone)";
+        Assert.Equal("已拥有", GameObject.Find(D + "Items/Grid").transform.GetChild(1).Find("Price").GetComponent<UILabel>().text);
+        Assert.Equal("限时头饰", Label(item + "/Name"));
+        Click(item);
+        Click(D + "ConfirmBuy/Ok");
+        Assert.True(Until(() => Tip("豆豆不足!")));
+        Click(item);
+        Click(D + "ConfirmBuy/Ok");
+        Assert.True(Until(() => Label(item + "/Price") == "已拥有"));
+
+        Click(D + "StartSlot");
+        Assert.True(Until(() => GameObject.Find(D + "PrizeTips") != null));
+        Assert.Equal("获得:钻石x5", Label(D + "PrizeTips/Label"));
+        Assert.Equal(15, ScoreMgr.Instance.GetTotalDaibi());
+        Assert.False(GameTime.Instance.judgeHasFreeSlot());    // the day's free spin is used
+        Click(D + "RecordButton");
+        Assert.True(Until(() => Label(D + "PrizeRecord/Bar0/timeval") == "钻石*5"));
     }
 
     public sealed class Server : IDisposable
