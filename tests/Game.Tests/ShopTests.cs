@@ -1,18 +1,14 @@
 // The shop jobs (coin/diamond shop, recharge, VIP, DouDou exchange and slot machine) through the views and the
 // server stand-in on a free loopback port.
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class ShopTests : IDisposable
 {
     readonly string m_data = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
-    Server m_server;
+    GameServerProcess m_server;
 
     public ShopTests()
     {
@@ -38,7 +34,7 @@ public class ShopTests : IDisposable
     // connected to the stand-in, the bag loaded (gamelogic.shop.list, as the loading page asks), with this money
     void Online(string replies, int coin, int diamond, int vip = 0)
     {
-        m_server = new Server(@"{ ""gamelogic.shop.list"": { ""reply"": [ { ""item_id"": 500, ""number"": 2 }, { ""item_id"": 600, ""number"": 0 } ] }, " + replies.TrimStart('{'));
+        m_server = new GameServerProcess(@"{ ""gamelogic.shop.list"": { ""reply"": [ { ""item_id"": 500, ""number"": 2 }, { ""item_id"": 600, ""number"": 0 } ] }, " + replies.TrimStart('{'));
         Assert.True(MyNet.SocketClient.Instance.ConnectMasterSvr("127.0.0.1:" + m_server.Port));
         ShopNet.m_Instance.RequireSuccess = false;    // as RequireNetDate.Init
         ShopNet.m_Instance.RequireList();
@@ -61,7 +57,7 @@ public class ShopTests : IDisposable
 
     static void Click(string path) { Program.Run("click " + path); }
     static string Label(string path) { GameObject go = GameObject.Find(path); return go == null ? null : go.GetComponent<UILabel>().text; }
-    static bool Until(Func<bool> done) { return Server.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
+    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
     static bool Tip(string text) { return Program.Tree(null).Contains("\"" + text + "\""); }
 
     const string S = "UI Root/Shop(Clone)/";
@@ -173,46 +169,5 @@ public class ShopTests : IDisposable
         Assert.False(GameTime.Instance.judgeHasFreeSlot());    // the day's free spin is used
         Click(D + "RecordButton");
         Assert.True(Until(() => Label(D + "PrizeRecord/Bar0/timeval") == "钻石*5"));
-    }
-
-    public sealed class Server : IDisposable
-    {
-        public readonly int Port;
-        readonly string m_file = Path.GetTempFileName();
-        readonly System.Collections.Generic.List<string> m_lines = new System.Collections.Generic.List<string>();
-        readonly Process m_proc;
-
-        public Server(string replies)
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            File.WriteAllText(m_file, replies);
-            var psi = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-            psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
-            psi.ArgumentList.Add(Port.ToString());
-            psi.ArgumentList.Add(m_file);
-            m_proc = Process.Start(psi);
-            m_proc.OutputDataReceived += (s, e) => { if (e.Data != null) lock (m_lines) m_lines.Add(e.Data); };
-            m_proc.BeginOutputReadLine();
-            if (!Wait(() => Printed("listening on"), 30)) throw new Exception("GameServer did not start");
-        }
-
-        public bool Printed(string text) { lock (m_lines) return m_lines.Exists(l => l.Contains(text)); }
-
-        public static bool Wait(Func<bool> done, double seconds)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds) Thread.Sleep(10);
-            return done();
-        }
-
-        public void Dispose()
-        {
-            if (!m_proc.HasExited) m_proc.Kill();
-            m_proc.WaitForExit();
-            File.Delete(m_file);
-        }
     }
 }
