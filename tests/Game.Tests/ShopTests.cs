@@ -17,6 +17,7 @@ public class ShopTests : IDisposable
         // the money bar of an earlier world (UIMoney keeps it in a static, as the one world of the game does)
         typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         ALLGameTables.ReadAllTables.Instance.Shops.Clear();    // and its bag
+        ShopNet.m_Instance.m_RequireFreshJinBi = true;         // and the price refresh a fresh ShopNet asks for
         MyNet.SocketClient.Instance.Disconnect();
         Scenes.Register();
         Engine.LoadScene(0);
@@ -48,12 +49,7 @@ public class ShopTests : IDisposable
     }
 
     // the lobby's shop button: DaTingUIItem (itemType Shop) opens the page, DaTingGoShop shows the coin tab
-    static void OpenShop()
-    {
-        UIMgr.Instance.ChangeUI(UIMgr.UIType.Shop);
-        UICamera.Notify(new GameObject("ShopButton").AddComponent<DaTingGoShop>().gameObject, "OnClick", null);
-        Engine.Frames(2);
-    }
+    static void OpenShop() { Click("UI Root/DaTing(Clone)/ShopButton"); Engine.Frames(2); }
 
     static void Click(string path) { Program.Run("click " + path); }
     static string Label(string path) { GameObject go = GameObject.Find(path); return go == null ? null : go.GetComponent<UILabel>().text; }
@@ -124,7 +120,7 @@ public class ShopTests : IDisposable
     {
         Online(@"{ ""gamelogic.shop.buy"": { ""replies"": [ { ""result"": 0, ""diamond"": 20 }, { ""result"": 1 } ] } }", 0, 50);
         ScoreMgr.Instance.VipTime1 = 48;    // hours left, as the player's data gives them
-        UIMgr.Instance.ChangeUI(UIMgr.UIType.Vip);
+        Click("UI Root/DaTing(Clone)/VipButton");
         Engine.Frames(2);
         Assert.Equal("2", Label(V + "QingTongView/Buy/Days"));
         Click(V + "QingTongView/Buy");
@@ -150,7 +146,7 @@ public class ShopTests : IDisposable
                    ""gamelogic.gamble.list"": { ""reply"": [ { ""gamble_id"": 9, ""create_time"": ""12-18 12:00"" } ] } }", 0, 10);
         CreateLogInArchive.Instance.CreateFolders();    // the player's folder, as the loading does
         Role.curRoleID = 1;
-        UIMgr.Instance.ShowUI(UIMgr.UIType.DouDouShop);
+        Click("UI Root/DaTing(Clone)/DouDouButton");
         Assert.True(Until(() => GameObject.Find(D + "Free") != null));
         string item = D + "Items/Grid/DDShopItem(Clone)";
         Assert.Equal("已拥有", GameObject.Find(D + "Items/Grid").transform.GetChild(1).Find("Price").GetComponent<UILabel>().text);
