@@ -27,6 +27,7 @@ public class ShopTests : IDisposable
     public void Dispose()
     {
         Engine.Frames(90);    // the tips shown go away (their list outlives the world)
+        GameMessageMgr.Instance.mIsSingleModel = true;    // as a fresh start has it
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
