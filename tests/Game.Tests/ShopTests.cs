@@ -1,18 +1,14 @@
 // The shop jobs (coin/diamond shop, recharge, VIP, DouDou exchange and slot machine) through the views and the
 // server stand-in on a free loopback port.
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class ShopTests : IDisposable
 {
     readonly string m_data = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
-    Server m_server;
+    GameServerProcess m_server;
 
     public ShopTests()
     {
@@ -20,6 +16,8 @@ public class ShopTests : IDisposable
         Engine.Reset();
         // the money bar of an earlier world (UIMoney keeps it in a static, as the one world of the game does)
         typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        ALLGameTables.ReadAllTables.Instance.Shops.Clear();    // and its bag
+        ShopNet.m_Instance.m_RequireFreshJinBi = true;         // and the price refresh a fresh ShopNet asks for
         MyNet.SocketClient.Instance.Disconnect();
         Scenes.Register();
         Engine.LoadScene(0);
@@ -28,6 +26,8 @@ public class ShopTests : IDisposable
 
     public void Dispose()
     {
+        Engine.Frames(90);    // the tips shown go away (their list outlives the world)
+        GameMessageMgr.Instance.mIsSingleModel = true;    // as a fresh start has it
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
@@ -36,26 +36,25 @@ public class ShopTests : IDisposable
     // connected to the stand-in, the bag loaded (gamelogic.shop.list, as the loading page asks), with this money
     void Online(string replies, int coin, int diamond, int vip = 0)
     {
-        m_server = new Server(@"{ ""gamelogic.shop.list"": { ""reply"": [ { ""item_id"": 500, ""number"": 2 }, { ""item_id"": 600, ""number"": 0 } ] }, " + replies.TrimStart('{'));
+        m_server = new GameServerProcess(@"{ ""gamelogic.shop.list"": { ""reply"": [ { ""item_id"": 500, ""number"": 2 }, { ""item_id"": 600, ""number"": 0 } ] }, " + replies.TrimStart('{'));
         Assert.True(MyNet.SocketClient.Instance.ConnectMasterSvr("127.0.0.1:" + m_server.Port));
+        ShopNet.m_Instance.RequireSuccess = false;    // as RequireNetDate.Init
         ShopNet.m_Instance.RequireList();
         Assert.True(Until(() => ShopNet.m_Instance.RequireSuccess));
         ScoreMgr.Instance.SetTotalCoin(coin);
         ScoreMgr.Instance.SetTotalDaibi(diamond);
         ScoreMgr.Instance.SetVip(vip);
-    }
-
-    // the lobby's shop button: DaTingUIItem (itemType Shop) opens the page, DaTingGoShop shows the coin tab
-    static void OpenShop()
-    {
-        UIMgr.Instance.ChangeUI(UIMgr.UIType.Shop);
-        UICamera.Notify(new GameObject("ShopButton").AddComponent<DaTingGoShop>().gameObject, "OnClick", null);
+        GameMessageMgr.Instance.mIsSingleModel = false;    // online, as after the login
+        UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);      // the lobby, with its money bar
         Engine.Frames(2);
     }
 
+    // the lobby's shop button: DaTingUIItem (itemType Shop) opens the page, DaTingGoShop shows the coin tab
+    static void OpenShop() { Click("UI Root/DaTing(Clone)/ShopButton"); Engine.Frames(2); }
+
     static void Click(string path) { Program.Run("click " + path); }
-    static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-    static bool Until(Func<bool> done) { return Server.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
+    static string Label(string path) { GameObject go = GameObject.Find(path); return go == null ? null : go.GetComponent<UILabel>().text; }
+    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
     static bool Tip(string text) { return Program.Tree(null).Contains("\"" + text + "\""); }
 
     const string S = "UI Root/Shop(Clone)/";
@@ -87,44 +86,85 @@ public class ShopTests : IDisposable
         Assert.Equal(2, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(500));
     }
 
-    public sealed class Server : IDisposable
+    [Fact]
+    public void ARechargeOrderIsAskedForAndStaysUnpaid()
     {
-        public readonly int Port;
-        readonly string m_file = Path.GetTempFileName();
-        readonly System.Collections.Generic.List<string> m_lines = new System.Collections.Generic.List<string>();
-        readonly Process m_proc;
+        Online(@"{ ""gamelogic.sdk.order"": { ""reply"": { ""result"": 0, ""order_id"": 77, ""amount"": 6, ""shop_id"": ""$shop_id"" } } }", 0, 5);
+        OpenShop();
+        Click(S + "Diamond");    // the diamond count's "+": the recharge panel on its diamond tab
+        Engine.Frames(2);
+        const string R = "UI Root/Money(Clone)/Recharge/DiamondPanel/Items/chongzhiitemorder(Clone)";
+        Assert.Equal("60", Label(R + "/Num"));
+        Click(R);
+        Assert.True(Until(() => Tip("支付未完成")));
+        Assert.True(m_server.Printed("\"shop_id\":401"));
+        Assert.Equal(5, ScoreMgr.Instance.GetTotalDaibi());
+    }
 
-        public Server(string replies)
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            File.WriteAllText(m_file, replies);
-            var psi = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-            psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
-            psi.ArgumentList.Add(Port.ToString());
-            psi.ArgumentList.Add(m_file);
-            m_proc = Process.Start(psi);
-            m_proc.OutputDataReceived += (s, e) => { if (e.Data != null) lock (m_lines) m_lines.Add(e.Data); };
-            m_proc.BeginOutputReadLine();
-            if (!Wait(() => Printed("listening on"), 30)) throw new Exception("GameServer did not start");
-        }
+    [Fact]
+    public void CoinsBoughtWithDiamondsAreAdded()
+    {
+        Online(@"{ ""gamelogic.shop.buy"": { ""reply"": { ""result"": 0, ""diamond"": 40 } } }", 100, 50);
+        OpenShop();
+        Click(S + "Coin");
+        Engine.Frames(2);
+        Click("UI Root/Money(Clone)/Recharge/CoinPanel/Items/chongzhiitem(Clone)");
+        Assert.True(Until(() => ScoreMgr.Instance.GetTotalCoin() == 1100));
+        Assert.Equal(40, ScoreMgr.Instance.GetTotalDaibi());
+        Assert.Equal("1100", Label("UI Root/Money(Clone)/JinBi"));
+    }
 
-        public bool Printed(string text) { lock (m_lines) return m_lines.Exists(l => l.Contains(text)); }
+    const string V = "UI Root/Vip(Clone)/";
 
-        public static bool Wait(Func<bool> done, double seconds)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds) Thread.Sleep(10);
-            return done();
-        }
+    [Fact]
+    public void BuyingBronzeVipAddsItsDaysAndTheLevel()
+    {
+        Online(@"{ ""gamelogic.shop.buy"": { ""replies"": [ { ""result"": 0, ""diamond"": 20 }, { ""result"": 1 } ] } }", 0, 50);
+        ScoreMgr.Instance.VipTime1 = 48;    // hours left, as the player's data gives them
+        Click("UI Root/DaTing(Clone)/VipButton");
+        Engine.Frames(2);
+        Assert.Equal("2", Label(V + "QingTongView/Buy/Days"));
+        Click(V + "QingTongView/Buy");
+        Assert.True(Until(() => ScoreMgr.Instance.GetVip() == 1));
+        Assert.Equal("32", Label(V + "QingTongView/Buy/Days"));
+        Assert.Equal(20, ScoreMgr.Instance.GetTotalDaibi());
+        // the gold level with too few diamonds: the server refuses, the page says so
+        Click(V + "HuangJinTab");
+        Click(V + "HuangJinView/Buy");
+        Assert.True(Until(() => GameObject.Find(V + "DiamondNotEnough") != null));
+        Assert.Equal(1, ScoreMgr.Instance.GetVip());
+    }
 
-        public void Dispose()
-        {
-            if (!m_proc.HasExited) m_proc.Kill();
-            m_proc.WaitForExit();
-            File.Delete(m_file);
-        }
+    const string D = "UI Root/DouDouShop(Clone)/";
+
+    [Fact]
+    public void DouDouBuysAnItemAndTheFreeDailySpinWinsItsPrize()
+    {
+        Online(@"{ ""gamelogic.gamble.checkFirst"": { ""reply"": { ""result"": 0, ""first"": 1 } },
+                   ""gamelogic.gamble.ownList"": { ""reply"": [ { ""item_ids"": 3002, ""expire_time"": 0 } ] },
+                   ""gamelogic.gamble.buy"": { ""replies"": [ { ""result"": 2 }, { ""result"": 0, ""item_ids"": 3001, ""expire_time"": 0 } ] },
+                   ""gamelogic.gamble.do"": { ""reply"": { ""result"": 0, ""gamble_id"": 9 } },
+                   ""gamelogic.gamble.list"": { ""reply"": [ { ""gamble_id"": 9, ""create_time"": ""12-18 12:00"" } ] } }", 0, 10);
+        CreateLogInArchive.Instance.CreateFolders();    // the player's folder, as the loading does
+        Role.curRoleID = 1;
+        Click("UI Root/DaTing(Clone)/DouDouButton");
+        Assert.True(Until(() => GameObject.Find(D + "Free") != null));
+        string item = D + "Items/Grid/DDShopItem(Clone)";
+        Assert.Equal("已拥有", GameObject.Find(D + "Items/Grid").transform.GetChild(1).Find("Price").GetComponent<UILabel>().text);
+        Assert.Equal("限时头饰", Label(item + "/Name"));
+        Click(item);
+        Click(D + "ConfirmBuy/Ok");
+        Assert.True(Until(() => Tip("豆豆不足!")));
+        Click(item);
+        Click(D + "ConfirmBuy/Ok");
+        Assert.True(Until(() => Label(item + "/Price") == "已拥有"));
+
+        Click(D + "StartSlot");
+        Assert.True(Until(() => GameObject.Find(D + "PrizeTips") != null));
+        Assert.Equal("获得:钻石x5", Label(D + "PrizeTips/Label"));
+        Assert.Equal(15, ScoreMgr.Instance.GetTotalDaibi());
+        Assert.False(GameTime.Instance.judgeHasFreeSlot());    // the day's free spin is used
+        Click(D + "RecordButton");
+        Assert.True(Until(() => Label(D + "PrizeRecord/Bar0/timeval") == "钻石*5"));
     }
 }
