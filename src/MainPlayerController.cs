@@ -1995,6 +1995,7 @@ public class MainPlayerController : BinderHost
 		ScenePath.Instance.mIsInSinkRoad = false;
 
         NormalMainSet.m_sInstance.InitFlyRoadDate();
+        StartCoroutine("Changeui"); // the skill bar (bamboo copter, pet skill): nothing else starts it
     }
 	
 	IEnumerator StarDiPan()

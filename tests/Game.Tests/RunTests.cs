@@ -90,4 +90,46 @@ public class RunTests
         Assert.Equal(d, ScenePath.Instance.TotalPlayerRunDistance);
         Assert.True(ButtonM.Instance.Pause.activeSelf);
     }
+
+    // job 5: the bamboo copter button of the skill bar (Skill_UI, shown 6.5 s into the run, the button 4 s later)
+    static GameObject CopterRun(GameServerProcess server)
+    {
+        StartRun();
+        MyNet.SocketClient.Instance.Disconnect();
+        Assert.True(MyNet.SocketClient.Instance.ConnectMasterSvr("127.0.0.1:" + server.Port));
+        Engine.Frames(330);
+        GameObject button = GameObject.Find("UI Root/Skill(Clone)/SkillButton");
+        Assert.True(button.activeInHierarchy);
+        Program.Run("click UI Root/Skill(Clone)/SkillButton");
+        Assert.True(GameServerProcess.Wait(() => server.Printed("pveUseItem {\"item_id\":300}"), 10));
+        return button;
+    }
+
+    [Fact]
+    public void BambooCopterAskedOfTheServerLiftsThePlayer()
+    {
+        using (GameServerProcess server = new GameServerProcess(@"{ ""gamelogic.gamepve.pveUseItem"": { ""reply"": { ""result"": 0 } } }"))
+        {
+            GameObject button = CopterRun(server);
+            Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return !button.activeSelf; }, 10));
+            Engine.Frames(2);
+            Assert.True(GameMessageMgr.Instance.isUseZhuqingting);
+            Assert.True(MainPlayerController.Instance.IsMainPlayerStatusSet(MainPlayerStatus.FLY));
+            MyNet.SocketClient.Instance.Disconnect();
+        }
+    }
+
+    [Fact]
+    public void BambooCopterTheServerRefusesChangesNothing()
+    {
+        using (GameServerProcess server = new GameServerProcess(@"{ ""gamelogic.gamepve.pveUseItem"": { ""reply"": { ""result"": 2 } } }"))
+        {
+            GameObject button = CopterRun(server);
+            Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return server.Printed("-> reply gamelogic.gamepve.pveUseItem"); }, 10));
+            Engine.Frames(5);
+            Assert.True(button.activeSelf);
+            Assert.False(GameMessageMgr.Instance.isUseZhuqingting);
+            MyNet.SocketClient.Instance.Disconnect();
+        }
+    }
 }
