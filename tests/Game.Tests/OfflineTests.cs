@@ -111,5 +111,18 @@ public class OfflineTests
         Assert.DoesNotContain("admob: interstitial asked for, none loaded", s_log);
         Engine.Frames(31);
         Assert.Contains("admob: interstitial asked for, none loaded", s_log);
+        Click("Canvas/jiesuan/doublecoin"); // watch a video for double coins: none loaded
+        Assert.Contains("admob: reward video asked for, none loaded", s_log);
+    }
+
+    [Fact]
+    public void TheLobbySettingsButtonOpensAndClosesTheSettings()
+    {
+        Start();
+        Engine.Frames(160);
+        Click("Canvas/dating/setting");
+        Assert.True(ButtonM.Instance.Setting.activeSelf);
+        Click("Canvas/Setting/close");
+        Assert.False(ButtonM.Instance.Setting.activeSelf);
     }
 }

@@ -80,15 +80,19 @@ public class RunTests
     }
 
     [Fact]
-    public void PauseStopsTheRun()
+    public void PauseButtonStopsTheRunAndContinueGoesOn()
     {
         StartRun();
         Engine.Frames(10);
-        ButtonM.Instance.Pauses(true);
+        Program.Run("click Canvas/mainset/pause");
         float d = ScenePath.Instance.TotalPlayerRunDistance;
         Engine.Frames(30);
         Assert.Equal(d, ScenePath.Instance.TotalPlayerRunDistance);
         Assert.True(ButtonM.Instance.Pause.activeSelf);
+        Program.Run("click Canvas/Pause/continue");
+        Engine.Frames(10);
+        Assert.False(ButtonM.Instance.Pause.activeSelf);
+        Assert.True(ScenePath.Instance.TotalPlayerRunDistance > d);
     }
 
     // job 5: the bamboo copter button of the skill bar (Skill_UI, shown 6.5 s into the run, the button 4 s later)
