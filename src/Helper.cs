@@ -393,6 +393,7 @@ public	class Helper : MonoBehaviour {
         //PVE开始界面模式下，双倍遗憾退出按钮才出现
         ButtonM.Instance.jiesuan.transform.Find("doublecoin").gameObject.SetActive(true);
         admobdemo.hidebanner();
+        if (!GameMessageMgr.Instance.mIsSingleModel) JieSuanNet.Instance.SendMsg(); // logged in: the result through the server
     }
 
     #region byte和string之间转换 

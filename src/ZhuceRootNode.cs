@@ -171,6 +171,7 @@ public class ZhuceRootNode : MonoBehaviour {
 	public void LoadSuccesFul()
 	{
 		mIsOver = true;
+		UIMgr.Instance.GotoDatingLoading(); // the result page's controller, read when a run ends
 		UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
 	}
 	

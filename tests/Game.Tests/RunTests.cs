@@ -136,4 +136,49 @@ public class RunTests
             MyNet.SocketClient.Instance.Disconnect();
         }
     }
+
+    // job 4: logged in, a run that ends without a revive sends its result (gamelogic.task.updateTask); the reply opens the result page
+    [Fact]
+    public void LoggedInTheResultGoesToTheServerAndItsReplyOpensTheResultPage()
+    {
+        StartRunLoggedIn(@"""gamelogic.task.updateTask"": { ""reply"": { ""finish_task"": [], ""process_task"": [], ""score"": 900, ""coin"": 12, ""level"": 5, ""oldLevel"": 5 } }", out GameServerProcess login, out GameServerProcess game);
+        using (login) using (game)
+        {
+            Program.Run("swipe left");
+            Engine.Frames(200);
+            Program.Run("click Canvas/FuHuoDaoJiShi/no");
+            Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameObject.Find("UI Root/JieSuan(Clone)") != null; }, 10));
+            Assert.True(game.Printed("gamelogic.task.updateTask"));
+            Assert.Equal(900, JieSuanNet.Instance.resultscore);
+            MyNet.SocketClient.Instance.Disconnect();
+        }
+    }
+
+    // the account's login from the single lobby's settings (as AccountTests), then the canvas' start button
+    static void StartRunLoggedIn(string replies, out GameServerProcess login, out GameServerProcess game)
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "run-tests-" + Guid.NewGuid().ToString("N")));
+        Engine.Reset();
+        Engine.EchoLog = false;
+        MyNet.SocketClient.Instance.Disconnect();
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Frames(60);
+        game = new GameServerProcess(@"{ ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
+          ""gamelogic.task.list"": { ""reply"": [] }, ""gamelogic.shop.list"": { ""reply"": [] },
+          ""gamelogic.pet.list"": { ""reply"": [] }, ""gamelogic.ride.list"": { ""reply"": [], ""pushes"": [ { ""route"": ""OnNewLevel"", ""body"": { ""level"": 5 } } ] },
+          ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
+          ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""cur_role_id"": 1 } }, " + replies + " }");
+        login = new GameServerProcess(@"{ ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": " + game.Port + @", ""user_id"": 7, ""username"": ""$username"" } } }");
+        CheckEnv.Instance.ipAddr = "127.0.0.1:" + login.Port;
+        Program.Run("click UI Root/SingleDaTing(Clone)/SettingButton");
+        Engine.Frames(40);
+        Program.Run("click UI Root/Setting(Clone)/Account/Down");
+        Program.Run("click UI Root/Setting(Clone)/Account/List/ChangeAccount");
+        Program.Run("type UI Root/LogIn(Clone)/Login/Account player01");
+        Program.Run("type UI Root/LogIn(Clone)/Login/Password secret01");
+        Program.Run("click UI Root/LogIn(Clone)/Login/LoginButton");
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameObject.Find("UI Root/DaTing(Clone)") != null; }, 10));
+        Program.Run("click Canvas/dating/start");
+    }
 }
