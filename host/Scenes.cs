@@ -16,7 +16,7 @@ public static class Scenes
             Engine.Spawn("Scene/Sound");
             OfflineScene.Build();
             RunWorld();
-            // read by the login and the loading of the player's data
+            // read by the login and the loading of the player's data (MainPlayerController and ScoreMgr: RunWorld)
             Engine.Spawn("UseForSDK").AddComponent<UseForSDK>();
             Engine.Spawn("GameClock").AddComponent<GameClock>();
             Engine.Spawn("RequireNetDate").AddComponent<RequireNetDate>();
