@@ -86,7 +86,7 @@ public class TasksSignTests : IDisposable
     public void AnUpdateTaskPushFinishesATaskAndTheEggTakesTheThreeTaskPrize()
     {
         LogIn(@"""gamelogic.task.getPrize"": { ""reply"": { ""result"": 0, ""coin"": 300 } }");
-        m_game.Type(@"push gamelogic.task.updateTask {""finish_task"":[1],""process_task"":[]}");
+        m_game.Type(@"push updateTask {""finish_task"":[1],""process_task"":[]}");
         Assert.True(Until(() => CreateTask.Instance.mEveryDayTask[0].state == 1));
         Click(D + "Task");
         Engine.Frames(3);
