@@ -64,6 +64,10 @@ public class AdminTools
             CreateOrLogin.Instance.AddSrcToXml();
         }
         CreateOrLogin.Instance.CheckDataFromLocal();
+        //当天的点赞记录(rank.xml)
+        RankXML.Instance.Init();
+        RankXML.Instance.SetServerIp(CheckEnv.Instance.ipAddr);
+        if (RankXML.Instance.ReadFromXml() == null) RankXML.Instance.AddSrcToXml();
 
         RequestFriendsList();
     }
