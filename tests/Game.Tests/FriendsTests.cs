@@ -53,8 +53,15 @@ public class FriendsTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 
-    // logs in as player01 through the login screen, waits for the lobby, then clicks its friends button
+    // logs in (below), then clicks the lobby's friends button
     void OpenFriends(string replies)
+    {
+        LogIn(replies);
+        Click("UI Root/DaTing(Clone)/haoyou");
+    }
+
+    // logs in as player01 through the login screen and waits for the lobby
+    void LogIn(string replies)
     {
         string all = "{" + Data + replies.TrimEnd().TrimEnd(',') + "}";
         m_game = new GameServerProcess(all.Replace("PORT", "0"));
@@ -68,7 +75,6 @@ public class FriendsTests : IDisposable
         GameObject.Find("UI Root/LogIn(Clone)/Login/Password").GetComponent<UIInput>().value = "secret01";
         Click("UI Root/LogIn(Clone)/Login/LoginButton");
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null && AdminTools.Instance.m_ListFriends.Count == 2));
-        Click("UI Root/DaTing(Clone)/haoyou");
     }
 
     void Push(string line) { m_login.Type(line); m_game.Type(line); }    // to whichever the client is on
@@ -217,5 +223,50 @@ public class FriendsTests : IDisposable
         Click(F + "background/BlackBtns/RemoveAll");
         Assert.Empty(AdminTools.Instance.m_ListBlacks);
         Assert.False(Shown(S + "3/Grid/0"));
+    }
+
+    // the rankings: the lobby's ranking button, the tabs, a like from the charm board
+    const string Boards = @"
+      ""gamelogic.rank.getScoreRank"": { ""reply"": { ""leftTime"": 30, ""array"": [
+        { ""user_id"": 7, ""nick_name"": ""Me"", ""avatar_id"": 1, ""max_score"": 500, ""level"": 5, ""rank"": RANK },
+        { ""user_id"": 21, ""nick_name"": ""Ann"", ""avatar_id"": 2, ""max_score"": 12345, ""level"": 3, ""vip"": 1, ""rank"": 1 },
+        { ""user_id"": 22, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""max_score"": 800, ""level"": 5, ""rank"": 2 }SELF ] } },
+      ""gamelogic.rank.getMeiLiRank"": { ""reply"": { ""leftTime"": 60, ""array"": [
+        { ""user_id"": 7, ""nick_name"": ""Me"", ""avatar_id"": 1, ""i_accept_num"": 0, ""level"": 5, ""praise"": 0, ""rank"": 0 },
+        { ""user_id"": 21, ""nick_name"": ""Ann"", ""avatar_id"": 2, ""i_accept_num"": 9, ""level"": 3, ""praise"": 0, ""rank"": 1 },
+        { ""user_id"": 22, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""i_accept_num"": 4, ""level"": 5, ""praise"": 1, ""rank"": 2 } ] } },
+      ""gamelogic.friend.praise"": { ""reply"": { ""result"": 0 } },";
+    const string R = "UI Root/Ranking(Clone)/";
+
+    [Fact]
+    public void TheBoardsShowTheirRankingsAndACharmRowIsLiked()
+    {
+        LogIn(Boards.Replace("RANK", "3").Replace("SELF", @", { ""user_id"": 7, ""nick_name"": ""Me"", ""avatar_id"": 1, ""max_score"": 500, ""level"": 5, ""rank"": 3 }"));
+        Click("UI Root/DaTing(Clone)/paihang");
+        Assert.True(Until(() => GameObject.Find(R + "Score/Grid").GetComponentsInChildren<ScoreItem>().Length == 3));    // slot 0 (the own row) is hidden
+        ScoreItem[] rows = GameObject.Find(R + "Score/Grid").GetComponentsInChildren<ScoreItem>();
+        Assert.Equal("Ann", rows[0].nameLabel.text);
+        Assert.Equal("12,345", rows[0].scoreLabel.text);
+        Assert.Equal("您的当前排名是3,请继续加油努力哦", Label(R + "Score/Ranking"));
+        Engine.Frames(40);    // the boards' first countdown tick has asked for all four
+        Click(R + "Tab1");
+        Assert.True(Until(() => GameObject.Find(R + "MeiLi/Grid").GetComponentsInChildren<MeiLiItem>().Length == 2));
+        MeiLiItem ann = GameObject.Find(R + "MeiLi/Grid").GetComponentsInChildren<MeiLiItem>()[0];
+        Assert.Equal(21, ann.user_id);
+        Assert.False(GameObject.Find(R + "MeiLi/Grid").GetComponentsInChildren<MeiLiItem>()[1].SpriteTiaoZhan.gameObject.activeSelf);    // Bob liked today
+        UICamera.Notify(ann.SpriteTiaoZhan.gameObject, "OnClick", null);
+        Assert.True(Sent("\"friend_user_id\":21"));
+        Assert.True(Until(() => Tipped("点赞成功")));
+        Assert.False(ann.SpriteTiaoZhan.gameObject.activeSelf);
+        Assert.Contains("<IP src=", File.ReadAllText(Directory.GetFiles(m_data, "rank.xml", SearchOption.AllDirectories)[0]));
+    }
+
+    [Fact]
+    public void AnUnrankedPlayerSeesTheNotRankedTip()
+    {
+        LogIn(Boards.Replace("RANK", "0").Replace("SELF", ""));
+        Click("UI Root/DaTing(Clone)/paihang");
+        Assert.True(Until(() => Shown(R + "weishengbangTips")));
+        Assert.False(Shown(R + "Score/Ranking"));
     }
 }
