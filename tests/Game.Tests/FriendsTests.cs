@@ -37,6 +37,7 @@ public class FriendsTests : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
+        FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         AdminTools.Instance.m_ListBlacks.Clear();
         Scenes.Register();
@@ -46,11 +47,18 @@ public class FriendsTests : IDisposable
 
     public void Dispose()
     {
-        Engine.Frames(60);    // the tips hide themselves
         MyNet.SocketClient.Instance.Disconnect();
+        Engine.Frames(60);    // the tips hide themselves
+        FreshTips();
         if (m_login != null) m_login.Dispose();
         if (m_game != null) m_game.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+    }
+
+    // the tip counts of an earlier world (NoticeWindowsController is one static, as in the game's one world)
+    static void FreshTips()
+    {
+        typeof(NoticeWindowsController).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new NoticeWindowsController());
     }
 
     // logs in (below), then clicks the lobby's friends button
