@@ -13,7 +13,7 @@ public class FriendsTests : IDisposable
       ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
       ""gamelogic.task.list"": { ""reply"": [] },
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
-      ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Me"", ""level"": 5, ""exp"": 30, ""role_id"": 1 } },
+      ""gamelogic.information.getUserInfo"": USERINFO,
       ""gamelogic.shop.list"": { ""reply"": [] },
       ""gamelogic.pet.list"": { ""reply"": [] },
       ""gamelogic.ride.list"": { ""reply"": [] },
@@ -21,6 +21,7 @@ public class FriendsTests : IDisposable
         { ""user_id"": 7, ""nick_name"": ""Me"" },
         { ""user_id"": 21, ""nick_name"": ""Ann"", ""avatar_id"": 2, ""max_score"": 12345, ""level"": 3, ""vip"": 1, ""praise"": 0 },
         { ""user_id"": 22, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""max_score"": 800, ""level"": 5, ""vip"": 0, ""praise"": 1 } ] } },";
+    const string SelfInfo = @"{ ""reply"": { ""nick_name"": ""Me"", ""level"": 5, ""exp"": 30, ""role_id"": 1 } }";
     const string Recommend = @"
       ""gamelogic.friend.ask"": { ""reply"": { ""friends"": [
         { ""user_id"": 31, ""nick_name"": ""Cat"", ""avatar_id"": 1, ""max_score"": 50, ""vip"": 0, ""level"": 1 },
@@ -62,16 +63,16 @@ public class FriendsTests : IDisposable
     }
 
     // logs in (below), then clicks the lobby's friends button
-    void OpenFriends(string replies)
+    void OpenFriends(string replies, string userInfo = SelfInfo)
     {
-        LogIn(replies);
+        LogIn(replies, userInfo);
         Click("UI Root/DaTing(Clone)/haoyou");
     }
 
     // logs in as player01 through the login screen and waits for the lobby
-    void LogIn(string replies)
+    void LogIn(string replies, string userInfo = SelfInfo)
     {
-        string all = "{" + Data + replies.TrimEnd().TrimEnd(',') + "}";
+        string all = "{" + Data.Replace("USERINFO", userInfo) + replies.TrimEnd().TrimEnd(',') + "}";
         m_game = new GameServerProcess(all.Replace("PORT", "0"));
         m_login = new GameServerProcess(all.Replace("PORT", m_game.Port.ToString()));
         CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_login.Port;
@@ -231,6 +232,20 @@ public class FriendsTests : IDisposable
         Click(F + "background/BlackBtns/RemoveAll");
         Assert.Empty(AdminTools.Instance.m_ListBlacks);
         Assert.False(Shown(S + "3/Grid/0"));
+    }
+
+    [Fact]
+    public void AnUnknownIdIsNotFound()
+    {
+        // the lobby's own card first, then the looked-up id is unknown
+        OpenFriends("", @"{ ""replies"": [ { ""nick_name"": ""Me"", ""level"": 5, ""exp"": 30, ""role_id"": 1 }, { ""result"": 1 } ] }");
+        Assert.True(Until(() => Shown(F + "Find/FindButton")));
+        Assert.Equal("7", Label(F + "Find/mineID"));    // the player's own id
+        GameObject.Find(F + "Find/Input").GetComponent<UIInput>().value = "99";
+        Click(F + "Find/FindButton");
+        Assert.True(Sent("{\"player_id\":99}"));
+        Assert.True(Until(() => Shown(F + "Find/nofind")));
+        Assert.False(RoleMsgNet.Instance.IsFindFriend);
     }
 
     // the rankings: the lobby's ranking button, the tabs, a like from the charm board
