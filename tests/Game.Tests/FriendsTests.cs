@@ -237,8 +237,7 @@ public class FriendsTests : IDisposable
     [Fact]
     public void AnUnknownIdIsNotFound()
     {
-        // the lobby's own card first, then the looked-up id is unknown
-        OpenFriends("", @"{ ""replies"": [ { ""nick_name"": ""Me"", ""level"": 5, ""exp"": 30, ""role_id"": 1 }, { ""result"": 1 } ] }");
+        OpenFriends("", @"{ ""reply"": { ""result"": 1 } }");    // no such player
         Assert.True(Until(() => Shown(F + "Find/FindButton")));
         Assert.Equal("7", Label(F + "Find/mineID"));    // the player's own id
         GameObject.Find(F + "Find/Input").GetComponent<UIInput>().value = "99";
