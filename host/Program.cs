@@ -59,10 +59,10 @@ public static class Program
             }
             case "type":
             {
-                int cut = rest.Length; // the path is the longest start of the rest naming an object ("UI Root/..."); the text follows
-                while (cut > 0 && GameObject.Find(rest.Substring(0, cut)) == null) cut = rest.LastIndexOf(' ', cut - 1);
-                UIInput input = Need(cut > 0 ? rest.Substring(0, cut) : p[1]).GetComponent<UIInput>();
-                input.value = cut > 0 && cut < rest.Length ? rest.Substring(cut + 1) : "";
+                // the text is the last word, the path (which may hold spaces) the rest
+                int cut = GameObject.Find(rest) == null ? rest.LastIndexOf(' ') : -1;
+                UIInput input = Need(cut < 0 ? rest : rest.Substring(0, cut)).GetComponent<UIInput>();
+                input.value = cut < 0 ? "" : rest.Substring(cut + 1);
                 input.Submit();
                 Engine.Frame(Dt);
                 return "ok";
