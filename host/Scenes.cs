@@ -13,18 +13,30 @@ public static class Scenes
             GameObject root = Engine.Spawn("UI Root");
             root.AddComponent<UIRoot>();
             root.AddComponent<UIMgr>();
-            // managers read before anything creates them
-            Engine.Spawn("CheckEnv").AddComponent<CheckEnv>();
-            Engine.Spawn("ScenePath").AddComponent<ScenePath>();
             Engine.Spawn("Scene/Sound");
             OfflineScene.Build();
-            // read by the login and the loading of the player's data
+            RunWorld();
+            // read by the login and the loading of the player's data (MainPlayerController and ScoreMgr: RunWorld)
             Engine.Spawn("UseForSDK").AddComponent<UseForSDK>();
             Engine.Spawn("GameClock").AddComponent<GameClock>();
             Engine.Spawn("RequireNetDate").AddComponent<RequireNetDate>();
-            Engine.Spawn("MainPlayerController").AddComponent<MainPlayerController>();
-            // the money and the bag the shop reads and writes
-            Engine.Spawn("ScoreMgr").AddComponent<ScoreMgr>();
+            // the task pushes (updateTask) have their handlers from the start
+            Engine.Spawn("ResponseNet").AddComponent<ResponseNet>();
         });
+    }
+
+    // the run's world in scene 1, and the managers read before anything creates them: the path with the player
+    // on it, the camera, and the run's managers
+    static void RunWorld()
+    {
+        foreach (string name in new[] { "CheckEnv", "Helper", "ScenePath", "MapCreator", "ScoreMgr", "EffectMgr", "SkillEffectMgr", "BossLoader", "TouchController", "ItemResource" })
+            Engine.Spawn(name).AddComponent(typeof(Helper).Assembly.GetType(name));
+        GameObject cam = Engine.Spawn("MainCamera");
+        cam.transform.parent = Engine.Spawn("cam_view").transform;
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        cam.AddComponent<CameraPosition>();
+        cam.AddComponent<CameraEffectTrigger>().coef = new CameraEffectTriggerCoef { cameraCoef = new CameraCoef() };
+        Engine.Spawn("Scene/Player").transform.parent = GameObject.Find("ScenePath").transform;
     }
 }
