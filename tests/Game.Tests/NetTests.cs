@@ -16,6 +16,7 @@ public class NetTests
         new GameObject("UI Root").AddComponent<UIMgr>();
         CheckEnv env = new GameObject("CheckEnv").AddComponent<CheckEnv>();
         env.ipAddr = IPAddress.Loopback + ":" + server.Port;    // the inspector's address, over the setting
+        Engine.Frame(1f / 30);    // their Start, as in the scene
         env.StartGameNet();
         MessageNet messages = MessageNet.m_Instance;
         messages.isReceiveXinXiNum = false;
