@@ -85,6 +85,7 @@ public class ManagersTests
         roomGo.SetActive(true);
         new GameObject("Fight").AddComponent<FightGameController>().AddPlayerToList(7, 1, "Bad", 0);
         AdminTools.Instance.RemoveAllBlackList();
+        AdminTools.Instance.m_ListFriends.Clear();    // friends of earlier tests in this process
         using var peer = new Peer();
 
         peer.Push("pvp.chat.room", "{\"user_id\":7,\"nick_name\":\"Bad\",\"content\":\"spam\"}");
