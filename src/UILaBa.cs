@@ -29,6 +29,7 @@ public class UILaBa
 
         // The LaBa object needs at least one child, because its first child becomes labaControl.
         labaControl = laba.transform.GetChild(0).gameObject;
+        m_LaBaChatList = laba.GetComponentInChildren<UIScrollMessageView>(true); // the banner's scrolling line
         laba.transform.localPosition = Top;
         laba.SetActive(true);
 
