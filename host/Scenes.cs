@@ -18,6 +18,11 @@ public static class Scenes
             Engine.Spawn("ScenePath").AddComponent<ScenePath>();
             Engine.Spawn("Scene/Sound");
             OfflineScene.Build();
+            // read by the login and the loading of the player's data
+            Engine.Spawn("UseForSDK").AddComponent<UseForSDK>();
+            Engine.Spawn("GameClock").AddComponent<GameClock>();
+            Engine.Spawn("RequireNetDate").AddComponent<RequireNetDate>();
+            Engine.Spawn("MainPlayerController").AddComponent<MainPlayerController>();
         });
     }
 }
