@@ -59,8 +59,10 @@ public static class Program
             }
             case "type":
             {
-                UIInput input = Need(p[1]).GetComponent<UIInput>();
-                input.value = p.Length > 2 ? p[2] : "";
+                int cut = rest.Length; // the path is the longest start of the rest naming an object ("UI Root/..."); the text follows
+                while (cut > 0 && GameObject.Find(rest.Substring(0, cut)) == null) cut = rest.LastIndexOf(' ', cut - 1);
+                UIInput input = Need(cut > 0 ? rest.Substring(0, cut) : p[1]).GetComponent<UIInput>();
+                input.value = cut > 0 && cut < rest.Length ? rest.Substring(cut + 1) : "";
                 input.Submit();
                 Engine.Frame(Dt);
                 return "ok";

@@ -23,6 +23,7 @@ public static class Scenes
             Engine.Spawn("GameClock").AddComponent<GameClock>();
             Engine.Spawn("RequireNetDate").AddComponent<RequireNetDate>();
             Engine.Spawn("MainPlayerController").AddComponent<MainPlayerController>();
+            Engine.Spawn("ScoreMgr").AddComponent<ScoreMgr>();    // its QVip is in every chat line
         });
     }
 }
