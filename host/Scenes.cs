@@ -23,7 +23,8 @@ public static class Scenes
             Engine.Spawn("GameClock").AddComponent<GameClock>();
             Engine.Spawn("RequireNetDate").AddComponent<RequireNetDate>();
             Engine.Spawn("MainPlayerController").AddComponent<MainPlayerController>();
-            Engine.Spawn("ScoreMgr").AddComponent<ScoreMgr>();    // its QVip is in every chat line
+            // the money and the bag the shop reads and writes
+            Engine.Spawn("ScoreMgr").AddComponent<ScoreMgr>();
         });
     }
 }

@@ -1,6 +1,7 @@
 // The chat jobs as a player does them, through the scenes the host builds and the server stand-in on a loopback port.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,9 @@ public class ChatTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
+        // the game's lazy singletons start over as in a new process (they hold the old world's objects and handlers)
+        foreach (Type t in new[] { typeof(MyNet.GameMsgHandler), typeof(ChatManage), typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatNet), typeof(ChatData) })
+            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
@@ -36,12 +40,21 @@ public class ChatTests : IDisposable
         MainPlayerController.Instance.m_strUserName = "Dou";
     }
 
+    // the lobby's chat button: DaTingUIItem (Chat) and DaTingChat.Click, which brings the banner
+    static void OpenChat()
+    {
+        UIMgr.Instance.ChangeUI(UIMgr.UIType.Chat);
+        UILaBa.Instance.SetChatPosition();
+        Engine.Frame(1f / 30);
+    }
+
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
     static void Type(string path, string text) { Program.Run("type " + path + " " + text); }
     static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
     static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
 
     const string C = "UI Root/Chat(Clone)/";
+    const string Banner = "UI Root/LaBa(Clone)/LaBaControl/Message/panel/text2";
     const string World = "UI Root/ChatListWorld(Clone)/List/Label";
 
     [Fact]
@@ -51,13 +64,57 @@ public class ChatTests : IDisposable
           ""gamelogic.chat.getWorld"": { ""reply"": { ""contents"": [ { ""user_id"": 9, ""nick_name"": ""Bob"", ""content"": ""hi all"" } ] } },
           ""gamelogic.chat.world"": { ""reply"": { ""user_id"": 7, ""nick_name"": ""Dou"", ""content"": ""$content"" } },
           ""gamelogic.chat.announceClient"": { ""reply"": { ""announce"": [ { ""interval"": 5, ""content"": ""Welcome"" } ] } } }");
-        UIMgr.Instance.ChangeUI(UIMgr.UIType.Chat);    // the lobby's chat button (DaTingUIItem Chat, DaTingChat)
-        UILaBa.Instance.SetChatPosition();
+        OpenChat();
         Assert.True(Until(() => Label(World) == "Bob: hi all"));
         Type(C + "Input", "hello {3}");
         Assert.True(Until(() => Label(World) == "Bob: hi all\nDou: hello {3}"));
         Assert.Equal("", GameObject.Find(C + "Input").GetComponent<UIInput>().value);
         Assert.True(m_server.Printed("gamelogic.chat.world"));
         Assert.True(Until(() => GameObject.Find("UI Root/LaBa(Clone)/LaBaControl/Message/text") != null));
+    }
+
+    [Fact]
+    public void AHornNeedsStockTheShopOffersItAndTheServerCountsIt()
+    {
+        Online(@"{
+          ""gamelogic.chat.getHorn"": { ""replies"": [ { ""num"": 2 }, { ""num"": 1 } ] },
+          ""gamelogic.chat.useHorn"": { ""replies"": [ { ""result"": 0 }, { ""result"": 3 } ],
+            ""pushes"": [ { ""route"": ""gamelogic.chat.hornWorld"", ""body"": { ""user_id"": 7, ""nick_name"": ""Dou"", ""content"": ""$content"" } } ] } }");
+        OpenChat();
+        Assert.Equal("0", Label(C + "LaBaNum"));
+        GameObject.Find(C + "Input").GetComponent<UIInput>().value = "big news";
+        Click(C + "SendLaBa");    // no horns: nothing is sent, the shop is offered
+        Assert.True(Until(() => GameObject.Find("UI Root/NoticeWindows(Clone)/Label") != null));
+        Assert.Equal("道具不足,是否去商城购买", Label("UI Root/NoticeWindows(Clone)/Label"));
+        Assert.Equal("big news", GameObject.Find(C + "Input").GetComponent<UIInput>().value);
+        Click("UI Root/NoticeWindows(Clone)/YesButton");
+        Assert.True(Until(() => GameObject.Find("UI Root/Shop(Clone)") != null), Program.Tree("UI Root"));
+        Assert.False(m_server.Printed("gamelogic.chat.useHorn"));
+
+        OpenChat();
+        ChatManage.Instance.SendChatLaBaNumData();
+        Assert.True(Until(() => Label(C + "LaBaNum") == "2"));
+        Click(C + "SendLaBa");
+        Assert.True(Until(() => Label(C + "LaBaNum") == "1"));    // used, then counted again by the server
+        Assert.True(Until(() => GameObject.Find(Banner) != null && Label(Banner) == "big news"));
+        GameObject.Find(C + "Input").GetComponent<UIInput>().value = "again";
+        Click(C + "SendLaBa");
+        Assert.True(Until(() => GameObject.Find(C + "Tips/Label") != null && Label(C + "Tips/Label") == "金币不足"));
+    }
+
+    [Fact]
+    public void PrivateLinesReachEveryListAndTheBadgeButABlacklistedSenderIsSkipped()
+    {
+        Online(@"{ ""gamelogic.chat.getWorld"": { ""reply"": { ""contents"": [] } } }");
+        OpenChat();
+        Click(C + "SiLiao");
+        AdminTools.Instance.AddPeopleToBlackList(9);
+        m_server.Type("push gamelogic.chat.world {\"user_id\":9,\"nick_name\":\"Bob\",\"content\":\"spam\"}");
+        m_server.Type("push gamelogic.chat.private {\"user_id\":8,\"nick_name\":\"Ann\",\"content\":\"psst\"}");
+        Assert.True(Until(() => Label("UI Root/ChatListPrivate(Clone)/List/Label") == "Ann说: psst"));
+        Assert.Equal("Ann说: psst", Label(World));
+        Assert.Equal("1", Label(C + "SiLiao/JiaoBiao/Num"));
+        Click(C + "SiLiao");    // seen: the badge goes
+        Assert.Null(GameObject.Find(C + "SiLiao/JiaoBiao"));
     }
 }
