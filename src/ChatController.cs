@@ -16,6 +16,8 @@ public class ChatController : MonoBehaviour
 
 	void Awake ()
 	{
+		// the conversations kept under the player's folder
+		ChatData.Instance().ReadFile();
 	}
 
 	void Start ()

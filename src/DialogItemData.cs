@@ -15,4 +15,10 @@ public class DialogItemData : MonoBehaviour
         msgLabel.text = d.lastMsg;
         timeLabel.text = d.lastTime;
     }
+
+    // opens this conversation
+    void OnClick()
+    {
+        ChatData.Instance().ChangeToDialog(dialog.userID);
+    }
 }

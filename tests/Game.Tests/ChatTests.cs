@@ -16,7 +16,7 @@ public class ChatTests : IDisposable
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
         // the game's lazy singletons start over as in a new process (they hold the old world's objects and handlers)
-        foreach (Type t in new[] { typeof(MyNet.GameMsgHandler), typeof(ChatManage), typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatNet), typeof(ChatData) })
+        foreach (Type t in new[] { typeof(MyNet.GameMsgHandler), typeof(ChatManage), typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatNet), typeof(ChatData), typeof(ChatStore) })
             t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Scenes.Register();
         Engine.LoadScene(0);
@@ -38,6 +38,7 @@ public class ChatTests : IDisposable
         Assert.True(MyNet.SocketClient.Instance.Connect("127.0.0.1", m_server.Port));
         MainPlayerController.Instance.m_iUserId = 7;
         MainPlayerController.Instance.m_strUserName = "Dou";
+        CreateLogInArchive.Instance.CreateFolders();    // the player's folder, made by the data load (AdminTools.Init)
     }
 
     // the lobby's chat button: DaTingUIItem (Chat) and DaTingChat.Click, which brings the banner
@@ -51,6 +52,15 @@ public class ChatTests : IDisposable
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
     static void Type(string path, string text) { Program.Run("type " + path + " " + text); }
     static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    // the texts of a UIChatView's bubbles, in order
+    static string Bubbles(string path)
+    {
+        var texts = new System.Collections.Generic.List<string>();
+        foreach (Transform t in GameObject.Find(path).transform)
+            if (t.name == "node") texts.Add(t.Find("text").GetComponent<UILabel>().text);
+        return string.Join("|", texts);
+    }
+
     static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
 
     const string C = "UI Root/Chat(Clone)/";
@@ -116,5 +126,40 @@ public class ChatTests : IDisposable
         Assert.Equal("1", Label(C + "SiLiao/JiaoBiao/Num"));
         Click(C + "SiLiao");    // seen: the badge goes
         Assert.Null(GameObject.Find(C + "SiLiao/JiaoBiao"));
+    }
+
+    const string D = "UI Root/Dialog(Clone)/";
+    const string Tip = "UI Root/Tips(Clone)/GameObject/Tips";
+
+    [Fact]
+    public void PrivateMessagesListOpenAConversationReadAndSendAndKeepIt()
+    {
+        Online(@"{
+          ""gamelogic.chat.getWorld"": { ""reply"": { ""contents"": [] } },
+          ""gamelogic.paper.list"": { ""reply"": { ""result"": 0, ""paper"": [
+            { ""user_id"": 8, ""send_name"": ""Ann"", ""avatar_id"": 2, ""content"": ""see you"", ""send_time"": ""10:00"" },
+            { ""user_id"": 9, ""send_name"": ""Bob"", ""avatar_id"": 3, ""content"": ""gg"", ""send_time"": ""09:00"" } ] } },
+          ""gamelogic.paper.read"": { ""reply"": { ""paper"": [ { ""user_id"": 8, ""send_name"": ""Ann"", ""avatar_id"": 2, ""content"": ""are you there"", ""send_time"": ""10:01"" } ] } },
+          ""gamelogic.paper.send"": { ""replies"": [ { ""result"": 0, ""send_time"": ""10:05"" }, { ""result"": 1 } ] } }");
+        OpenChat();
+        Click(C + "Paper");
+        const string A = "UI Root/AllChat(Clone)/Rows/";
+        Assert.True(Until(() => GameObject.Find(A + "1") != null));
+        Assert.Equal("Ann", Label(A + "0/Name"));
+        Assert.Equal("gg", Label(A + "1/Msg"));
+        Click(A + "0");
+        Assert.True(Until(() => GameObject.Find(D + "View/node/text") != null));
+        Assert.Equal("Ann", Label(D + "Name"));
+        Assert.Equal("are you there", Label(D + "View/node/text"));
+        Type(D + "Input", "hi Ann");
+        Assert.True(Until(() => Bubbles(D + "View") == "are you there|hi Ann"));
+        Assert.Equal("", GameObject.Find(D + "Input").GetComponent<UIInput>().value);
+        Assert.True(m_server.Printed("\"to_user_id\":8,\"content\":\"hi Ann\""));
+        Type(D + "Input", "again");
+        Assert.True(Until(() => GameObject.Find(Tip) != null && Label(Tip) == "发送失败！"));
+        Click(D + "Close");
+        string saved = File.ReadAllText(Path.Combine(m_data, "7", "ChatStore", "message.json"));
+        Assert.Contains("hi Ann", saved);
+        Assert.DoesNotContain("again", saved);
     }
 }
