@@ -31,11 +31,15 @@ public class ChatTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 
+    const string Time = @"""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } }";
+
     // the game connected to the server stand-in as after login, as player 7 "Dou"
     void Online(string replies)
     {
-        m_server = new GameServerProcess(replies);
+        m_server = new GameServerProcess("{ " + Time + ", " + replies.Trim().Substring(1));
         Assert.True(MyNet.SocketClient.Instance.Connect("127.0.0.1", m_server.Port));
+        GameClock.Instance.SendMsg();    // the server's clock, asked in the data load
+        Assert.True(Until(() => GameClock.Instance.GetYear() == 2026));
         MainPlayerController.Instance.m_iUserId = 7;
         MainPlayerController.Instance.m_strUserName = "Dou";
         CreateLogInArchive.Instance.CreateFolders();    // the player's folder, made by the data load (AdminTools.Init)
@@ -60,6 +64,8 @@ public class ChatTests : IDisposable
             if (t.name == "node") texts.Add(t.Find("text").GetComponent<UILabel>().text);
         return string.Join("|", texts);
     }
+
+    static void Settle() { for (int i = 0; i < 10; i++) { Engine.Frame(1f / 30); System.Threading.Thread.Sleep(20); } }
 
     static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
 
@@ -161,5 +167,44 @@ public class ChatTests : IDisposable
         string saved = File.ReadAllText(Path.Combine(m_data, "7", "ChatStore", "message.json"));
         Assert.Contains("hi Ann", saved);
         Assert.DoesNotContain("again", saved);
+    }
+
+    const string X = "UI Root/XiaoZhiTiao(Clone)/";
+
+    // a mailbox note row's reply button (SmallPaperDetail on a PaperItem of that sender)
+    static void OpenNotes(int userId, string name)
+    {
+        GameObject row = new GameObject("PaperItem");
+        PaperItem item = row.AddComponent<PaperItem>();
+        item.user_id = userId;
+        item.nick_name = name;
+        row.AddComponent<SmallPaperDetail>().item = item;
+        Click("PaperItem");
+        UnityEngine.Object.Destroy(row);
+    }
+
+    [Fact]
+    public void NotesAreSentWithEmoticonsAndFiledInTheHistory()
+    {
+        Online(@"{ ""gamelogic.message.sendChat"": { ""replies"": [ { ""result"": 0, ""index_id"": 11 }, { ""result"": 0, ""index_id"": 12 } ] } }");
+        OpenNotes(8, "Ann");
+        Assert.Equal("Ann", Label(X + "Name"));
+        Type(X + "Input", "");    // nothing typed: nothing sent
+        Click(X + "Face");
+        Click(X + "BiaoQingKu/0(Clone)");
+        Assert.Equal("{0}", GameObject.Find(X + "Input").GetComponent<UIInput>().value);
+        Click(X + "Send");
+        Assert.True(Until(() => m_server.Printed("-> reply gamelogic.message.sendChat")));
+        Settle();    // its reply files the note before the next one is typed
+        Type(X + "Input", "thanks");
+        Assert.True(Until(() => m_server.Printed("\"content\":\"thanks\"")));
+        Assert.Equal("{0}|thanks", Bubbles(X + "View"));
+        Settle();
+        Click(X + "Close");
+        Assert.Null(GameObject.Find(X + "View"));
+
+        OpenNotes(8, "Ann");
+        Assert.Equal("{0}|thanks", Bubbles(X + "View"));
+        Assert.False(m_server.Printed("\"content\":\"\""));
     }
 }
