@@ -207,4 +207,33 @@ public class ChatTests : IDisposable
         Assert.Equal("{0}|thanks", Bubbles(X + "View"));
         Assert.False(m_server.Printed("\"content\":\"\""));
     }
+
+    const string R = "UI Root/WaitingRoom(Clone)/ChatUI/";
+
+    [Fact]
+    public void RoomChatSendsWaitsBetweenLinesAndOffersHornsWhenNoneAreLeft()
+    {
+        Online(@"{
+          ""pvp.chat.room"": { ""reply"": { ""user_id"": 7, ""nick_name"": ""Dou"", ""content"": ""$content"" } },
+          ""pvp.chat.buyHorn"": { ""reply"": { ""result"": 1 } } }");
+        // the waiting room as UIMgr makes it when a room is joined (ShowRoom), the banner moved over it
+        GameObject room = UnityEngine.Object.Instantiate(Resources.Load("UI/WaitingRoom/WaitingRoom")) as GameObject;
+        room.transform.parent = UIMgr.Instance.transform;
+        UILaBa.Instance.SetRoomChatPosition();
+        Engine.Frame(1f / 30);
+        Type(R + "Input", "gl hf {Bq_butt_2}");
+        Assert.True(Until(() => Label(R + "List/Label") == "Dou:gl hf {Bq_butt_2}"));
+        Type(R + "Input", "again");    // within 2 s of the last line
+        Assert.Contains("秒内不可发送", Label(R + "Tips/Label"));
+        Assert.Equal("again", GameObject.Find(R + "Input").GetComponent<UIInput>().value);
+        Click(R + "History");
+        Assert.Equal("gl hf {Bq_butt_2}", GameObject.Find(R + "Input").GetComponent<UIInput>().value);
+
+        Click(R + "NormalInput/LaBa");
+        Click(R + "LaBaInput/Send");    // no horns: the go-to-shop tip, nothing sent
+        Assert.NotNull(GameObject.Find(R + "TipsGoShop"));
+        Assert.False(m_server.Printed("gamelogic.chat.useHorn"));
+        Click(R + "TipsGoShop/Buy");
+        Assert.True(Until(() => GameObject.Find(Tip) != null && Label(Tip) == "购买失败 钻石不足！"));
+    }
 }
