@@ -59,10 +59,10 @@ public static class Program
             }
             case "type":
             {
-                int cut = rest.Length; // the path is the longest start of the rest naming an object ("UI Root/..."); the text follows
-                while (cut > 0 && GameObject.Find(rest.Substring(0, cut)) == null) cut = rest.LastIndexOf(' ', cut - 1);
-                UIInput input = Need(cut > 0 ? rest.Substring(0, cut) : p[1]).GetComponent<UIInput>();
-                input.value = cut > 0 && cut < rest.Length ? rest.Substring(cut + 1) : "";
+                // the text is the last word, the path (which may hold spaces) the rest
+                int cut = GameObject.Find(rest) == null ? rest.LastIndexOf(' ') : -1;
+                UIInput input = Need(cut < 0 ? rest : rest.Substring(0, cut)).GetComponent<UIInput>();
+                input.value = cut < 0 ? "" : rest.Substring(cut + 1);
                 input.Submit();
                 Engine.Frame(Dt);
                 return "ok";
@@ -70,7 +70,7 @@ public static class Program
             case "swipe":
             {
                 Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
-                Vector2 dir = p[1] == "left" ? new Vector2(-1, 0) : p[1] == "right" ? new Vector2(1, 0) : p[1] == "up" ? new Vector2(0, 1) : new Vector2(0, -1);
+                Vector2 dir = p[1] == "left" ? new Vector2(-1, 0) : p[1] == "right" ? new Vector2(1, 0) : p[1] == "up" ? new Vector2(0.05f, 1) : new Vector2(0.05f, -1); // a finger is never quite vertical (TouchController skips dx == 0)
                 Engine.MouseDown(start);
                 Engine.Frame(Dt);
                 Engine.MouseMove(start + dir * 200f);
