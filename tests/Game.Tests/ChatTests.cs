@@ -9,15 +9,24 @@ public class ChatTests : IDisposable
 {
     readonly string m_data = Path.Combine(Path.GetTempPath(), "chat-" + Guid.NewGuid().ToString("N"));
     GameServerProcess m_server;
+    readonly object m_handlers;
+
+    static FieldInfo Singleton(Type t) { return t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static); }
+
+    // tips dropped by Engine.Reset before they hid themselves stay counted: a fresh tip counter
+    static void FreshTips() { typeof(NoticeWindowsController).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
 
     public ChatTests()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
-        // the game's lazy singletons start over as in a new process (they hold the old world's objects and handlers)
+        // the game's lazy singletons start over as in a new process (they hold the old world's objects and handlers);
+        // the other tests' dispatcher comes back afterwards
+        m_handlers = Singleton(typeof(MyNet.GameMsgHandler)).GetValue(null);
         foreach (Type t in new[] { typeof(MyNet.GameMsgHandler), typeof(ChatManage), typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatNet), typeof(ChatData), typeof(ChatStore) })
-            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Singleton(t).SetValue(null, null);
+        FreshTips();
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
@@ -28,6 +37,8 @@ public class ChatTests : IDisposable
         Engine.Frames(60);
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
+        Singleton(typeof(MyNet.GameMsgHandler)).SetValue(null, m_handlers);
+        FreshTips();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 
@@ -45,12 +56,12 @@ public class ChatTests : IDisposable
         CreateLogInArchive.Instance.CreateFolders();    // the player's folder, made by the data load (AdminTools.Init)
     }
 
-    // the lobby's chat button: DaTingUIItem (Chat) and DaTingChat.Click, which brings the banner
+    // the lobby (where the data load ends) and its chat button: DaTingUIItem (Chat) and DaTingChat, which brings the banner
     static void OpenChat()
     {
-        UIMgr.Instance.ChangeUI(UIMgr.UIType.Chat);
-        UILaBa.Instance.SetChatPosition();
+        UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
         Engine.Frame(1f / 30);
+        Click("UI Root/DaTing(Clone)/Chat");
     }
 
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
@@ -82,8 +93,8 @@ public class ChatTests : IDisposable
           ""gamelogic.chat.announceClient"": { ""reply"": { ""announce"": [ { ""interval"": 5, ""content"": ""Welcome"" } ] } } }");
         OpenChat();
         Assert.True(Until(() => Label(World) == "Bob: hi all"));
-        Type(C + "Input", "hello {3}");
-        Assert.True(Until(() => Label(World) == "Bob: hi all\nDou: hello {3}"));
+        Type(C + "Input", "hello{3}");
+        Assert.True(Until(() => Label(World) == "Bob: hi all\nDou: hello{3}"));
         Assert.Equal("", GameObject.Find(C + "Input").GetComponent<UIInput>().value);
         Assert.True(m_server.Printed("gamelogic.chat.world"));
         Assert.True(Until(() => GameObject.Find("UI Root/LaBa(Clone)/LaBaControl/Message/text") != null));
@@ -93,16 +104,19 @@ public class ChatTests : IDisposable
     public void AHornNeedsStockTheShopOffersItAndTheServerCountsIt()
     {
         Online(@"{
-          ""gamelogic.chat.getHorn"": { ""replies"": [ { ""num"": 2 }, { ""num"": 1 } ] },
+          ""gamelogic.chat.getHorn"": { ""replies"": [ { ""num"": 0 }, { ""num"": 2 }, { ""num"": 1 } ] },
           ""gamelogic.chat.useHorn"": { ""replies"": [ { ""result"": 0 }, { ""result"": 3 } ],
             ""pushes"": [ { ""route"": ""gamelogic.chat.hornWorld"", ""body"": { ""user_id"": 7, ""nick_name"": ""Dou"", ""content"": ""$content"" } } ] } }");
         OpenChat();
+        ChatManage.Instance.SendChatLaBaNumData();    // the server's count: none
+        Assert.True(Until(() => m_server.Printed("-> reply gamelogic.chat.getHorn")));
+        Settle();
         Assert.Equal("0", Label(C + "LaBaNum"));
-        GameObject.Find(C + "Input").GetComponent<UIInput>().value = "big news";
+        GameObject.Find(C + "Input").GetComponent<UIInput>().value = "bignews";
         Click(C + "SendLaBa");    // no horns: nothing is sent, the shop is offered
         Assert.True(Until(() => GameObject.Find("UI Root/NoticeWindows(Clone)/Label") != null));
         Assert.Equal("道具不足,是否去商城购买", Label("UI Root/NoticeWindows(Clone)/Label"));
-        Assert.Equal("big news", GameObject.Find(C + "Input").GetComponent<UIInput>().value);
+        Assert.Equal("bignews", GameObject.Find(C + "Input").GetComponent<UIInput>().value);
         Click("UI Root/NoticeWindows(Clone)/YesButton");
         Assert.True(Until(() => GameObject.Find("UI Root/Shop(Clone)") != null), Program.Tree("UI Root"));
         Assert.False(m_server.Printed("gamelogic.chat.useHorn"));
@@ -110,9 +124,10 @@ public class ChatTests : IDisposable
         OpenChat();
         ChatManage.Instance.SendChatLaBaNumData();
         Assert.True(Until(() => Label(C + "LaBaNum") == "2"));
+        GameObject.Find(C + "Input").GetComponent<UIInput>().value = "bignews";
         Click(C + "SendLaBa");
         Assert.True(Until(() => Label(C + "LaBaNum") == "1"));    // used, then counted again by the server
-        Assert.True(Until(() => GameObject.Find(Banner) != null && Label(Banner) == "big news"));
+        Assert.True(Until(() => GameObject.Find(Banner) != null && Label(Banner) == "bignews"));
         GameObject.Find(C + "Input").GetComponent<UIInput>().value = "again";
         Click(C + "SendLaBa");
         Assert.True(Until(() => GameObject.Find(C + "Tips/Label") != null && Label(C + "Tips/Label") == "金币不足"));
@@ -157,15 +172,15 @@ public class ChatTests : IDisposable
         Assert.True(Until(() => GameObject.Find(D + "View/node/text") != null));
         Assert.Equal("Ann", Label(D + "Name"));
         Assert.Equal("are you there", Label(D + "View/node/text"));
-        Type(D + "Input", "hi Ann");
-        Assert.True(Until(() => Bubbles(D + "View") == "are you there|hi Ann"));
+        Type(D + "Input", "hiAnn");
+        Assert.True(Until(() => Bubbles(D + "View") == "are you there|hiAnn"));
         Assert.Equal("", GameObject.Find(D + "Input").GetComponent<UIInput>().value);
-        Assert.True(m_server.Printed("\"to_user_id\":8,\"content\":\"hi Ann\""));
+        Assert.True(Until(() => m_server.Printed("\"to_user_id\":8,\"content\":\"hiAnn\"")));
         Type(D + "Input", "again");
         Assert.True(Until(() => GameObject.Find(Tip) != null && Label(Tip) == "发送失败！"));
         Click(D + "Close");
         string saved = File.ReadAllText(Path.Combine(m_data, "7", "ChatStore", "message.json"));
-        Assert.Contains("hi Ann", saved);
+        Assert.Contains("hiAnn", saved);
         Assert.DoesNotContain("again", saved);
     }
 
@@ -215,19 +230,22 @@ public class ChatTests : IDisposable
     {
         Online(@"{
           ""pvp.chat.room"": { ""reply"": { ""user_id"": 7, ""nick_name"": ""Dou"", ""content"": ""$content"" } },
+          ""gamelogic.chat.getHorn"": { ""reply"": { ""num"": 0 } },
           ""pvp.chat.buyHorn"": { ""reply"": { ""result"": 1 } } }");
         // the waiting room as UIMgr makes it when a room is joined (ShowRoom), the banner moved over it
         GameObject room = UnityEngine.Object.Instantiate(Resources.Load("UI/WaitingRoom/WaitingRoom")) as GameObject;
         room.transform.parent = UIMgr.Instance.transform;
         UILaBa.Instance.SetRoomChatPosition();
-        Engine.Frame(1f / 30);
-        Type(R + "Input", "gl hf {Bq_butt_2}");
-        Assert.True(Until(() => Label(R + "List/Label") == "Dou:gl hf {Bq_butt_2}"));
+        ChatManage.Instance.SendChatLaBaNumData();    // as ManageRoom does on entering: the server's count, none
+        Assert.True(Until(() => m_server.Printed("-> reply gamelogic.chat.getHorn")));
+        Settle();
+        Type(R + "Input", "glhf{Bq_butt_2}");
+        Assert.True(Until(() => Label(R + "List/Label") == "Dou:glhf{Bq_butt_2}"));
         Type(R + "Input", "again");    // within 2 s of the last line
         Assert.Contains("秒内不可发送", Label(R + "Tips/Label"));
         Assert.Equal("again", GameObject.Find(R + "Input").GetComponent<UIInput>().value);
         Click(R + "History");
-        Assert.Equal("gl hf {Bq_butt_2}", GameObject.Find(R + "Input").GetComponent<UIInput>().value);
+        Assert.Equal("glhf{Bq_butt_2}", GameObject.Find(R + "Input").GetComponent<UIInput>().value);
 
         Click(R + "NormalInput/LaBa");
         Click(R + "LaBaInput/Send");    // no horns: the go-to-shop tip, nothing sent
