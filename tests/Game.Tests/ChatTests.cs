@@ -9,9 +9,6 @@ public class ChatTests : IDisposable
 {
     readonly string m_data = Path.Combine(Path.GetTempPath(), "chat-" + Guid.NewGuid().ToString("N"));
     GameServerProcess m_server;
-    readonly object m_handlers;
-
-    static FieldInfo Singleton(Type t) { return t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static); }
 
     // tips dropped by Engine.Reset before they hid themselves stay counted: a fresh tip counter
     static void FreshTips() { typeof(NoticeWindowsController).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
@@ -21,11 +18,9 @@ public class ChatTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
-        // the game's lazy singletons start over as in a new process (they hold the old world's objects and handlers);
-        // the other tests' dispatcher comes back afterwards
-        m_handlers = Singleton(typeof(MyNet.GameMsgHandler)).GetValue(null);
-        foreach (Type t in new[] { typeof(MyNet.GameMsgHandler), typeof(ChatManage), typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatNet), typeof(ChatData), typeof(ChatStore) })
-            Singleton(t).SetValue(null, null);
+        // the lazy holders of the old world's panels and of the old player's folder start over
+        foreach (Type t in new[] { typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatStore) })
+            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         FreshTips();
         Scenes.Register();
         Engine.LoadScene(0);
@@ -37,7 +32,6 @@ public class ChatTests : IDisposable
         Engine.Frames(60);
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
-        Singleton(typeof(MyNet.GameMsgHandler)).SetValue(null, m_handlers);
         FreshTips();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
@@ -98,6 +92,9 @@ public class ChatTests : IDisposable
         Assert.Equal("", GameObject.Find(C + "Input").GetComponent<UIInput>().value);
         Assert.True(m_server.Printed("gamelogic.chat.world"));
         Assert.True(Until(() => GameObject.Find("UI Root/LaBa(Clone)/LaBaControl/Message/text") != null));
+        Assert.True(ChatManage.Instance.isXunHuanGongGao);
+        m_server.Type("push gamelogic.chat.announceEnd {}");
+        Assert.True(Until(() => !ChatManage.Instance.isXunHuanGongGao));
     }
 
     [Fact]
