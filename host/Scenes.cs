@@ -16,10 +16,12 @@ public static class Scenes
             Engine.Spawn("Scene/Sound");
             OfflineScene.Build();
             RunWorld();
-            // read by the login and the loading of the player's data
+            // read by the login and the loading of the player's data (MainPlayerController and ScoreMgr: RunWorld)
             Engine.Spawn("UseForSDK").AddComponent<UseForSDK>();
             Engine.Spawn("GameClock").AddComponent<GameClock>();
             Engine.Spawn("RequireNetDate").AddComponent<RequireNetDate>();
+            // the task pushes (updateTask) have their handlers from the start
+            Engine.Spawn("ResponseNet").AddComponent<ResponseNet>();
         });
     }
 
