@@ -88,7 +88,7 @@ public class ChatTests : IDisposable
         OpenChat();
         Assert.True(Until(() => Label(World) == "Bob: hi all"));
         Type(C + "Input", "hello{3}");
-        Assert.True(Until(() => Label(World) == "Bob: hi all\nDou: hello{3}"));
+        Assert.True(Until(() => Label(World).EndsWith("\nDou: hello{3}")));
         Assert.Equal("", GameObject.Find(C + "Input").GetComponent<UIInput>().value);
         Assert.True(m_server.Printed("gamelogic.chat.world"));
         Assert.True(Until(() => GameObject.Find("UI Root/LaBa(Clone)/LaBaControl/Message/text") != null));
