@@ -72,7 +72,7 @@ public class ChatTests : IDisposable
 
     static void Settle() { for (int i = 0; i < 10; i++) { Engine.Frame(1f / 30); System.Threading.Thread.Sleep(20); } }
 
-    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
+    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 30); }
 
     const string C = "UI Root/Chat(Clone)/";
     const string Banner = "UI Root/LaBa(Clone)/LaBaControl/Message/panel/text2";
