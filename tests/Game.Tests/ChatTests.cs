@@ -22,6 +22,10 @@ public class ChatTests : IDisposable
         foreach (Type t in new[] { typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatStore) })
             t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         FreshTips();
+        // banner state that earlier logged-in tests leave in the chat singleton: no rotation, no queued horns
+        ChatManage.Instance.isXunHuanGongGao = false;
+        ChatManage.Instance.GongGaoStop = false;
+        ChatManage.Instance.HornList.Clear();
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
