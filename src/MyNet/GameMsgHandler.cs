@@ -3,6 +3,7 @@
  * frames; NetDispatcher's Update decodes them and calls every handler of the route on the main
  * thread. A reply goes to the route of its request (matched by request id), a push to its own route.
  * Also enters the game server named by the login reply (connector.main.enter {user_id, token}).
+ * A connection the server closes while online opens the reconnect page (TryConnect).
  */
 using System;
 using System.Collections.Generic;
@@ -35,6 +36,7 @@ namespace MyNet
         private NetDispatcher m_pDispatcher;
         private string m_strToken;
         private int m_iUserId;
+        private volatile bool m_bLost;
 
         public GameMsgHandler()
         {
@@ -124,6 +126,7 @@ namespace MyNet
                 // online now; saves the account typed on the login screen, then loads the player's data
                 GameMessageMgr.Instance.mIsSingleModel = false;
                 if (UILoginButton.Instance != null) UILoginButton.Instance.ReLoginSuccess();
+                UIMgr.Instance.ShowMainUIAfterReConnect();
                 TaskNet.Instance.SendMsg();
             }
         }
@@ -152,9 +155,25 @@ namespace MyNet
             }
         }
 
+        // socket thread: the server closed the connection
+        internal void Lost()
+        {
+            m_bLost = true;
+        }
+
         // main thread, each frame
         internal void Dispatch()
         {
+            if (m_bLost)
+            {
+                m_bLost = false;
+                if (SocketClient.Instance.m_nState == 2)
+                {
+                    // online: a race pauses and the reconnect page shows (after 3 s it leaves for the time-out page)
+                    UIMgr.Instance.PauseWhenOffline();
+                    UIMgr.Instance.ShowUI(UIMgr.UIType.TryConnect);
+                }
+            }
             List<Packet> packets;
             lock (m_Incoming)
             {

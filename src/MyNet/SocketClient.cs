@@ -210,6 +210,7 @@ namespace MyNet
             if (client == m_pClient)
             {
                 m_bConnected = false;
+                GameMsgHandler.Instance.Lost();
             }
         }
 

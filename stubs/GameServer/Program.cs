@@ -7,7 +7,8 @@
 //                 "<route>": { "reply": ..., "pushes": [ { "route": "<route>", "body": <body> } ] } }
 // In a reply or push, a string "$name" becomes the request's field name (with its JSON type);
 // "$name" inside a longer string is replaced by the field's text. A route with no entry gets no reply.
-// Standard input: "push <route> <json>" sends a push to every connected client.
+// Standard input: "push <route> <json>" sends a push to every connected client; "drop" closes every
+// connection (a lost connection, as the client sees it).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -88,9 +89,21 @@ static class GameServer
             return;
         }
         string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (parts[0] == "drop")
+        {
+            lock (s_lock)
+            {
+                foreach (Client client in s_clients)
+                {
+                    client.Tcp.Close();
+                }
+            }
+            Print("dropped every connection");
+            return;
+        }
         if (parts[0] != "push" || parts.Length < 2)
         {
-            Print("commands: push <route> <json>");
+            Print("commands: push <route> <json> | drop");
             return;
         }
         JsonNode body;

@@ -142,12 +142,11 @@ public class AccountTests : IDisposable
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
         Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
-        MyNet.SocketClient.Instance.Disconnect();    // the connection is lost
-        MyNet.SocketClient.Instance.m_nState = 0;
-        UIMgr.Instance.ShowUI(UIMgr.UIType.TryConnect);
+        m_game.Type("drop");    // the game server loses the connection: the reconnect page, then the time-out page
+        Assert.True(Until(() => GameObject.Find("UI Root/TryConnect(Clone)") != null));
         Assert.True(Until(() => GameObject.Find("UI Root/SingleModel(Clone)/TimeOutWithSingleModel/Retry") != null));
         Click("UI Root/SingleModel(Clone)/TimeOutWithSingleModel/Retry");
-        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
+        Assert.True(Until(() => m_game.Printed("[2] <- connector.main.enter")));    // entered again on a new connection
     }
 
     [Fact]

@@ -128,7 +128,7 @@ public class ChatTests : IDisposable
         GameObject.Find(C + "Input").GetComponent<UIInput>().value = "bignews";
         Click(C + "SendLaBa");
         Assert.True(Until(() => Label(C + "LaBaNum") == "1"));    // used, then counted again by the server
-        Assert.True(Until(() => GameObject.Find(Banner) != null && Label(Banner) == "bignews"));
+        Assert.True(Until(() => GameObject.Find(Banner) != null && Label(Banner) == "bignews"), Program.Tree("UI Root/LaBa(Clone)") + " horns " + ChatManage.Instance.HornList.Count + " rotating " + ChatManage.Instance.isXunHuanGongGao);
         GameObject.Find(C + "Input").GetComponent<UIInput>().value = "again";
         Click(C + "SendLaBa");
         Assert.True(Until(() => GameObject.Find(C + "Tips/Label") != null && Label(C + "Tips/Label") == "金币不足"));
