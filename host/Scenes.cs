@@ -38,5 +38,6 @@ public static class Scenes
         cam.AddComponent<CameraPosition>();
         cam.AddComponent<CameraEffectTrigger>().coef = new CameraEffectTriggerCoef { cameraCoef = new CameraCoef() };
         Engine.Spawn("Scene/Player").transform.parent = GameObject.Find("ScenePath").transform;
+        Engine.Spawn("Scene/AIPlayer");    // the rival's runner of an AI challenge (AIPlayerController)
     }
 }

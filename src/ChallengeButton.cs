@@ -8,6 +8,7 @@ public class ChallengeButton : MonoBehaviour
 		{
 				int iScore = m_obj.GetComponent<ChallengeItem> ().m_maxScore;
 				int iUserId = m_obj.GetComponent<ChallengeItem> ().m_user_id;
+				ChallengeController.Instance.SetType(iScore, iUserId);    // the rival's score and id, read by the result
 				Helper.StartAIChallange(iUserId);
 		}
 }
