@@ -323,6 +323,7 @@ public	class Helper : MonoBehaviour {
         ModelData mData = new ModelData(userInfo.role_id, userInfo.head_id, userInfo.body_id, userInfo.leg_id,
             moveAsset, moveAsset2, userInfo.pet_id, userInfo.ride_id);
         AIPlayerController.Instance.Init(mData,userInfo);
+        ButtonM.Instance.mainset.SetActive(true); // the run's HUD (NormalMainSet, read by OnStartGame), as the canvas start shows it
         OnStartGame();
         // Runs after OnStartGame, overriding the NORMAL type it set.
         MainPlayerController.Instance.m_GameType = GAMETYPE.AICHALLENGE;
