@@ -130,6 +130,24 @@ public class AITests : IDisposable
         Assert.NotEqual(player.position, rival.position);
     }
 
+    [Fact]
+    public void AnObstacleToGoRoundOnTheRivalsLaneTurnsTheRivalAside()
+    {
+        LogIn(Rivals + Enter);
+        OpenList();
+        Challenge("1");
+        Engine.Frames(30);
+        Transform rival = GameObject.Find("AIPlayer/AIRoadPos/AIPlayer").transform;
+        Assert.Equal(0f, rival.parent.localPosition.x);    // the middle lane
+        // an obstacle that only a change of lane passes, 6 m ahead on the rival's lane (its layer as the road's prefabs have it)
+        GameObject obstacle = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Item/Obstacle"));
+        obstacle.GetComponent<Item>().changeRoad = true;
+        obstacle.layer = LayerMask.NameToLayer("Item_Obstacle");
+        obstacle.transform.position = rival.position + rival.forward * 6 + new Vector3(0, 1, 0);
+        Engine.Frames(5);
+        Assert.Equal(3f, Mathf.Abs(rival.parent.localPosition.x));    // one lane aside
+    }
+
     // the run ends on the left lane's obstacle; no revive: the result
     static void Die()
     {
