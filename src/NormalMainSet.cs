@@ -271,6 +271,15 @@ public class NormalMainSet : MonoBehaviour {
 	}
 
 	void Start () {
+		// the combo table and the combo HUD (ComboSys), counted from here
+		mComboMap = new Dictionary<int, ComboInfo>();
+		foreach (ComboInfo c in JSonTable.ReadFromJSonFile<ComboInfo>("Combo"))
+			mComboMap.Add(c.ID, c);
+		m_Combo = transform.FindChild("ComboSys/Combo").gameObject;
+		m_Combotimes = transform.FindChild("ComboSys/Combo/times").gameObject;
+		m_CoidAddCombo = transform.FindChild("ComboSys/CoinAdd").GetComponent<UILabel>();
+		StartCoroutine("showNum");
+		StartCoroutine("DaojishiCombo");
 	}
 	public void suspendCombo()
 	{

@@ -219,9 +219,9 @@ public class RoleCollision : MonoBehaviour
         // SpeedInc is zeroed before the restart, so an earlier pad's boost does not stack with the
         // new one.
         MainPlayerController.Instance.SpeedInc = 0f;
-        StartCoroutine("ChangeSpeed");
-        timeJiaSuTai = time;
+        timeJiaSuTai = time;  // set before ChangeSpeed runs to its first wait, which reads it
         speedMax = speed_max;
+        StartCoroutine("ChangeSpeed");
     }
 
     IEnumerator ChangeSpeed()

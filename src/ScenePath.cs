@@ -330,6 +330,7 @@ public class ScenePath : MonoBehaviour
             }
             else if (i == (splines.Length-1))
             {
+                splineNode.nextObj = path_node_t_;  // the last piece follows the one before it too
                 mEndTempObj = mEndObj;
                 mEndCloudObj = path_node_t_;
                 mEndObj = path_node_t_;
@@ -343,6 +344,7 @@ public class ScenePath : MonoBehaviour
         }
 
         setCurrentPlayerSpline();
+        mTrans.position = currentPlayerSpline.GetPostionByDistance(0f);  // as EnterVineRoad (this also measures the first piece)
         GameObject.Destroy(roadPosTransform.gameObject);
     }
 

@@ -154,6 +154,42 @@ public class RunTests
         }
     }
 
+    // job 1, special roads on the road (Scenes/3, 4): the speed pad (JumpPlatform), then the vine road, which holds the
+    // seven-second road and its own way back; single player has no combo energy
+    [Fact]
+    public void TheSpeedPadSpeedsUpAndTheVineRoadTakesThePlayerUpAndBack()
+    {
+        StartRun();
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return MainPlayerController.Instance.SpeedInc > 0; }, 10));
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return ScenePath.Instance.mIsInVineRoad; }, 10));
+        Assert.True(ScenePath.Instance.transform.position.y > 900);
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameMessageMgr.Instance.isOnSevenRoad; }, 10));
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return !ScenePath.Instance.mIsInVineRoad; }, 10));
+        Assert.False(GameMessageMgr.Instance.isOnSevenRoad);
+        Assert.True(ScenePath.Instance.transform.position.y < 1);
+        Assert.Equal(0, NormalMainSet.m_sInstance.ComboEnergy);
+    }
+
+    // job 1, combo: logged in, each coin adds combo energy (Combo.json); a full bar opens the cloud road for 15 s
+    [Fact]
+    public void LoggedInCoinsFillTheComboBarWhichOpensTheCloudRoad()
+    {
+        StartRunLoggedIn(@"""gamelogic.gamepve.start"": { ""reply"": { ""result"": 0 } }", out GameServerProcess login, out GameServerProcess game);
+        using (login) using (game)
+        {
+            Engine.Frames(150);
+            Assert.Equal(2, ScoreMgr.Instance.GetSingleCoin());
+            Assert.Equal(200, NormalMainSet.m_sInstance.ComboEnergy);
+            Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return ScenePath.Instance.mIsInCloud; }, 10));
+            Assert.True(ScenePath.Instance.transform.position.y > 900);
+            Engine.Frames(15 * 30 + 5);
+            Assert.False(ScenePath.Instance.mIsInCloud);
+            Assert.True(ScenePath.Instance.transform.position.y < 1);
+            Assert.True(ScenePath.Instance.IsPlaying);
+            MyNet.SocketClient.Instance.Disconnect();
+        }
+    }
+
     // the account's login from the single lobby's settings (as AccountTests), then the canvas' start button
     static void StartRunLoggedIn(string replies, out GameServerProcess login, out GameServerProcess game)
     {
