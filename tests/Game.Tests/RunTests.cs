@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -190,8 +191,67 @@ public class RunTests
         }
     }
 
+    // job 5, the pet skill: logged in, a pet bought in the wardrobe becomes the current one (pet.setCurrent); in the run
+    // the skill bar then offers the pet's skill (Pet.json Skill1 1: speed-up) once the bamboo copter has gone
+    static GameObject RunWithABoughtPet(string setCurrentReply, out GameServerProcess login, out GameServerProcess game)
+    {
+        // plain statics outlive Engine.Reset: the pets owned and the current one
+        object pets = typeof(Pet).Assembly.GetType("QPetData").GetProperty("Instance").GetValue(null);
+        foreach (string f in new[] { "Pets", "mPetObjLists" }) ((System.Collections.IList)pets.GetType().GetField(f).GetValue(pets)).Clear();
+        typeof(Pet).Assembly.GetType("QPetCtrl").GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ALLGameTables.ReadAllTables.Instance.Pets.Clear();
+        Pet.curPetID = -1;
+        StartRunLoggedIn(@"""gamelogic.equipment.list"": { ""reply"": { ""equipments"": [], ""expire_time"": [] } },
+          ""gamelogic.pet.buy"": { ""reply"": { ""result"": 0, ""coin"": 700, ""item"": { ""pet_id"": ""$id"", ""expire_time"": 0, ""forever"": 1, ""level"": 1 } } },
+          ""gamelogic.pet.setCurrent"": { ""reply"": " + setCurrentReply + " }", out login, out game, false);
+        const string P = "UI Root/JiaoSeAll(Clone)/Panel/2PanelPet/PetUI";
+        Program.Run("click UI Root/DaTing(Clone)/zhuangban");
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameObject.Find("UI Root/JiaoSeAll(Clone)") != null; }, 10));
+        Engine.Frames(5);
+        Program.Run("click UI Root/JiaoSeAll(Clone)/2PetTab");
+        Program.Run("click " + P + "/PetBuyBtn");
+        Program.Run("click " + P + "/BuyUI/Yes");
+        GameServerProcess g = game;
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return g.Printed("-> reply gamelogic.pet.setCurrent"); }, 10));
+        Engine.Frames(5);
+        Program.Run("click Canvas/dating/start");
+        Engine.Frames(450); // the skill bar at 6.5 s, the copter leaves 10 s later, then the pet's button comes
+        return GameObject.Find("UI Root/Skill(Clone)/PetSkill");
+    }
+
+    [Fact]
+    public void TheCurrentPetsSkillDoublesTheSpeedThenCoolsDown()
+    {
+        GameObject button = RunWithABoughtPet(@"{ ""result"": 0 }", out GameServerProcess login, out GameServerProcess game);
+        using (login) using (game)
+        {
+            Assert.Equal(30001, Pet.curPetID);
+            Assert.True(button.activeInHierarchy);
+            float speed = MainPlayerController.Instance.Speed;
+            Program.Run("click UI Root/Skill(Clone)/PetSkill");
+            Engine.Frames(2);
+            Assert.True(MainPlayerController.Instance.Speed > 1.8f * speed); // Skill.json BuffTime 5 s, skill.ini AddSpeedCoef 2
+            Assert.False(button.GetComponent<Collider>().enabled);           // cooling down (Skill.json CDTime)
+            Engine.Frames(6 * 30);
+            Assert.True(MainPlayerController.Instance.Speed < 1.5f * speed);
+            MyNet.SocketClient.Instance.Disconnect();
+        }
+    }
+
+    [Fact]
+    public void APetTheServerDoesNotSetGivesNoPetSkill()
+    {
+        GameObject button = RunWithABoughtPet(@"{ ""result"": 1 }", out GameServerProcess login, out GameServerProcess game);
+        using (login) using (game)
+        {
+            Assert.Equal(-1, Pet.curPetID);
+            Assert.False(button != null && button.activeInHierarchy);
+            MyNet.SocketClient.Instance.Disconnect();
+        }
+    }
+
     // the account's login from the single lobby's settings (as AccountTests), then the canvas' start button
-    static void StartRunLoggedIn(string replies, out GameServerProcess login, out GameServerProcess game)
+    static void StartRunLoggedIn(string replies, out GameServerProcess login, out GameServerProcess game, bool start = true)
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "run-tests-" + Guid.NewGuid().ToString("N")));
         Engine.Reset();
@@ -215,6 +275,6 @@ public class RunTests
         Program.Run("type UI Root/LogIn(Clone)/Login/Password secret01");
         Program.Run("click UI Root/LogIn(Clone)/Login/LoginButton");
         Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameObject.Find("UI Root/DaTing(Clone)") != null; }, 10));
-        Program.Run("click Canvas/dating/start");
+        if (start) Program.Run("click Canvas/dating/start");
     }
 }
