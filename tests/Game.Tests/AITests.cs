@@ -94,7 +94,7 @@ public class AITests : IDisposable
     {
         LogIn(Rivals);
         OpenList();
-        Assert.True(m_game.Printed("<- gamelogic.challenge.list"));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("<- gamelogic.challenge.list"), 10));
         Assert.Equal("Bob", Label(L + "0/Name"));
         Assert.Equal("1500", Label(L + "0/Score"));
         Assert.Equal("Ann", Label(L + "1/Name"));
@@ -109,7 +109,7 @@ public class AITests : IDisposable
         LogIn(Rivals + Enter);
         OpenList();
         Challenge("1");
-        Assert.True(m_game.Printed("<- gamelogic.challenge.enter {\"user_id\":22}"));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("<- gamelogic.challenge.enter {\"user_id\":22}"), 10));
         Assert.Equal(80, ChallengeController.Instance.score);    // the rival to beat
         Assert.Equal(22, ChallengeController.Instance.user_id);
         GameObject ai = GameObject.Find("AIPlayer/AIRoadPos/AIPlayer");
@@ -168,7 +168,7 @@ public class AITests : IDisposable
         Challenge("1");    // Ann, 80
         Die();
         Assert.True(Until(() => m_game.Printed("<- gamelogic.challenge.challenge")));
-        Assert.True(m_game.Printed("\"user_id\":22,\"success\":1}"));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("\"user_id\":22,\"success\":1}"), 10));
         Assert.True(Shown(Page + "Pvp/halo"));
         Assert.True(Shown(Page + "Pvp/pvpnormal/getRewards"));
         Assert.Equal("butt_xuanyao_01", GameObject.Find(Page + "btnHelpAndFlaunt").GetComponent<UISprite>().spriteName);
@@ -200,7 +200,7 @@ public class AITests : IDisposable
         Assert.Equal(31, cid.user_id);
         UICamera.Notify(cid.SpriteTiaoZhan.gameObject, "OnClick", null);
         Assert.True(Until(() => MainPlayerController.Instance.m_GameType == GAMETYPE.AICHALLENGE));
-        Assert.True(m_game.Printed("<- gamelogic.challenge.enter {\"user_id\":31}"));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("<- gamelogic.challenge.enter {\"user_id\":31}"), 10));
         Assert.NotNull(GameObject.Find("AIPlayer/AIRoadPos/AIPlayer"));
     }
 

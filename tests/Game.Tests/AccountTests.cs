@@ -90,7 +90,7 @@ public class AccountTests : IDisposable
         Type(R + "Email", "13800000000");
         Click(R + "GetCode");
         Assert.True(Until(() => Label(R + "TimeSprite/Time") == "119秒"));
-        Assert.True(m_game.Printed("\"user_id\":7,\"mobile\":\"13800000000\""));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("\"user_id\":7,\"mobile\":\"13800000000\""), 10));
         Type(R + "Password", "secret01");
         Type(R + "PasswordCheck", "secret01");
         Type(R + "Code", "123456");

@@ -26,6 +26,8 @@ public class ChatTests : IDisposable
         ChatManage.Instance.isXunHuanGongGao = false;
         ChatManage.Instance.GongGaoStop = false;
         ChatManage.Instance.HornList.Clear();
+        // the data load of an earlier login counts as done: a new world would take it for its own and leave for the lobby
+        ShopNet.m_Instance.RequireSuccess = JiaoSheNet.m_Instance.PetRequireSuccess = JiaoSheNet.m_Instance.FlyRequireSuccess = false;
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
@@ -94,7 +96,7 @@ public class ChatTests : IDisposable
         Type(C + "Input", "hello{3}");
         Assert.True(Until(() => Label(World).EndsWith("\nDou: hello{3}")));
         Assert.Equal("", GameObject.Find(C + "Input").GetComponent<UIInput>().value);
-        Assert.True(m_server.Printed("gamelogic.chat.world"));
+        Assert.True(GameServerProcess.Wait(() => m_server.Printed("gamelogic.chat.world"), 10));
         Assert.True(Until(() => GameObject.Find("UI Root/LaBa(Clone)/LaBaControl/Message/text") != null));
         Assert.True(ChatManage.Instance.isXunHuanGongGao);
         m_server.Type("push gamelogic.chat.announceEnd {}");

@@ -54,8 +54,12 @@ sealed class GameServerProcess : IDisposable
     public static bool Wait(Func<bool> done, double seconds)
     {
         Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < seconds) Thread.Sleep(20);
-        return done();
+        while (!done())    // done may run a frame: true once is enough
+        {
+            if (clock.Elapsed.TotalSeconds >= seconds) return false;
+            Thread.Sleep(20);
+        }
+        return true;
     }
 
     public void Dispose()

@@ -23,7 +23,7 @@ public class NetTests
 
         messages.Init();
         Assert.True(FramesUntil(() => messages.isReceiveXinXiNum));
-        Assert.True(server.Printed("<- gamelogic.message.mailNum"));
+        Assert.True(GameServerProcess.Wait(() => server.Printed("<- gamelogic.message.mailNum"), 10));
         Assert.Equal(2, messages.m_EmailNum);
         Assert.Equal(5, messages.m_XiaoZhiTiaoNum);
 

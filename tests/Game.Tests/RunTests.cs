@@ -149,7 +149,7 @@ public class RunTests
             Engine.Frames(200);
             Program.Run("click Canvas/FuHuoDaoJiShi/no");
             Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameObject.Find("UI Root/JieSuan(Clone)") != null; }, 10));
-            Assert.True(game.Printed("gamelogic.task.updateTask"));
+            Assert.True(GameServerProcess.Wait(() => game.Printed("gamelogic.task.updateTask"), 10));
             Assert.Equal(900, JieSuanNet.Instance.resultscore);
             MyNet.SocketClient.Instance.Disconnect();
         }

@@ -18,6 +18,7 @@ public class ShopTests : IDisposable
         typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         ALLGameTables.ReadAllTables.Instance.Shops.Clear();    // and its bag
         ShopNet.m_Instance.m_RequireFreshJinBi = true;         // and the price refresh a fresh ShopNet asks for
+        JiaoSheNet.m_Instance.PetRequireSuccess = JiaoSheNet.m_Instance.FlyRequireSuccess = false;    // and the pet and ride lists of an earlier login
         MyNet.SocketClient.Instance.Disconnect();
         Scenes.Register();
         Engine.LoadScene(0);
@@ -70,7 +71,7 @@ public class ShopTests : IDisposable
         Assert.Equal("2", Label(item + "/Own"));
         Click(item + "/Buy");
         Assert.True(Until(() => ScoreMgr.Instance.GetTotalCoin() == 730));
-        Assert.True(m_server.Printed("\"id\":101"));
+        Assert.True(GameServerProcess.Wait(() => m_server.Printed("\"id\":101"), 10));
         Assert.Equal("3", Label(item + "/Own"));
         Assert.Equal(3, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(500));
     }
@@ -97,7 +98,7 @@ public class ShopTests : IDisposable
         Assert.Equal("60", Label(R + "/Num"));
         Click(R);
         Assert.True(Until(() => Tip("支付未完成")));
-        Assert.True(m_server.Printed("\"shop_id\":401"));
+        Assert.True(GameServerProcess.Wait(() => m_server.Printed("\"shop_id\":401"), 10));
         Assert.Equal(5, ScoreMgr.Instance.GetTotalDaibi());
     }
 

@@ -132,7 +132,7 @@ public class WardrobeTests : IDisposable
         OpenWardrobe(ClothBuy);
         BuyTheFirstHead();
         Assert.True(Until(() => ClothNet.Instance.IsInEquipLists(102)));
-        Assert.True(m_game.Printed("gamelogic.equipment.buy {\"equipment_id\":[102]}"));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("gamelogic.equipment.buy {\"equipment_id\":[102]}"), 10));
         Assert.Null(GameObject.Find(W + "/BuySure"));
         Click(Head);
         Assert.Equal("7", Label(Head + "/Expire/Label"));    // days left
@@ -167,7 +167,7 @@ public class WardrobeTests : IDisposable
         Click(P + "/PetBuyBtn");
         Click(P + "/BuyUI/Yes");
         Assert.True(Until(() => GameObject.Find(P + "/PetBuyBtn") == null));
-        Assert.True(m_game.Printed("\"id\":30001"));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("\"id\":30001"), 10));
         Assert.NotNull(GameObject.Find(P + "/m_pObjPetLevelUp"));
     }
 
@@ -189,7 +189,7 @@ public class WardrobeTests : IDisposable
         Click(F + "/FlyBuyBtn");
         Click(F + "/BuyUI/Yes");
         Assert.True(Until(() => GameObject.Find(F + "/FlyBuyBtn") == null));
-        Assert.True(m_game.Printed("\"id\":20001"));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("\"id\":20001"), 10));
     }
 
     const string L = "UI Root/LogIn(Clone)/";
