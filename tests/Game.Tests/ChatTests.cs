@@ -130,7 +130,7 @@ public class ChatTests : IDisposable
         GameObject.Find(C + "Input").GetComponent<UIInput>().value = "bignews";
         Click(C + "SendLaBa");
         Assert.True(Until(() => Label(C + "LaBaNum") == "1"));    // used, then counted again by the server
-        Assert.True(Until(() => GameObject.Find(Banner) != null && Label(Banner) == "bignews"), Program.Tree("UI Root/LaBa(Clone)") + " horns " + ChatManage.Instance.HornList.Count + " rotating " + ChatManage.Instance.isXunHuanGongGao);
+        Assert.True(Until(() => GameObject.Find(Banner) != null && Label(Banner) == "bignews"));
         GameObject.Find(C + "Input").GetComponent<UIInput>().value = "again";
         Click(C + "SendLaBa");
         Assert.True(Until(() => GameObject.Find(C + "Tips/Label") != null && Label(C + "Tips/Label") == "金币不足"));
@@ -172,9 +172,8 @@ public class ChatTests : IDisposable
         Assert.Equal("Ann", Label(A + "0/Name"));
         Assert.Equal("gg", Label(A + "1/Msg"));
         Click(A + "0");
-        Assert.True(Until(() => GameObject.Find(D + "View/node/text") != null));
+        Assert.True(Until(() => GameObject.Find(D + "View/node/text") != null && Bubbles(D + "View") == "are you there"));
         Assert.Equal("Ann", Label(D + "Name"));
-        Assert.Equal("are you there", Label(D + "View/node/text"));
         Type(D + "Input", "hiAnn");
         Assert.True(Until(() => Bubbles(D + "View") == "are you there|hiAnn"));
         Assert.Equal("", GameObject.Find(D + "Input").GetComponent<UIInput>().value);
