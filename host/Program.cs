@@ -79,6 +79,15 @@ public static class Program
                 Engine.Frame(Dt);
                 return "ok";
             }
+            case "tap":    // a finger on a screen point (x from the left, y from the bottom), as the game's raycasts read it
+            {
+                string[] d = rest.Split(' ');
+                Engine.MouseDown(new Vector2(F(d[0]), F(d[1])));
+                Engine.Frame(Dt);
+                Engine.MouseUp();
+                Engine.Frame(Dt);
+                return "ok";
+            }
             case "key":
                 Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1]));
                 Engine.Frames(2, Dt);

@@ -419,6 +419,7 @@ public class NewComerGuideRootNode : MonoBehaviour {
         UIMgr.Instance.RegisterUICache(UIMgr.UIType.NewComer);
         UIMgr.Instance.RegisterSceneCache(UIMgr.UIType.NewComer);
         NewComerUI.Instance.HideComerAllUI();
+        ButtonM.Instance.mainset.SetActive(true);   // the run's HUD (NormalMainSet), as ButtonM.startgame shows it
         Helper.OnStartGame(GAMETYPE.NewComerGuide);       
 
     }

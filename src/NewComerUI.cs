@@ -22,7 +22,7 @@ public class NewComerUI : MonoBehaviour {
         if (com != comerUI.SmallHelper)
         {
             GameObject obj = Help_Start.GetChild((int)com).gameObject;
-            obj.SetActive(false);
+            obj.SetActive(true);
         }
     }
 

@@ -196,6 +196,7 @@ public class ScenePath : MonoBehaviour
 
     public void Reset(MAP_STATE mode = MAP_STATE.MAP_STATE_NORMAL)
     {
+        StopCoroutine("TimeSpeed");   // the last road's speed steps end with it (the guide's road has none)
         MapCreator.Instance._roadType = ROAD_TYPE.ROAD_NORMAL;
         MapCreator.Instance._SpecialRoadIndex = 0;
         mMapState = mode;

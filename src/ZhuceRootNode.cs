@@ -172,7 +172,8 @@ public class ZhuceRootNode : MonoBehaviour {
 	{
 		mIsOver = true;
 		UIMgr.Instance.GotoDatingLoading(); // the result page's controller, read when a run ends
-		UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
+		if (!NewComerGuide.Instance.IsStartGuide(NewComerGuide.GuideState.Story))   // a new player goes through the guide first
+			UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
 	}
 	
 	private void MakeProgress()

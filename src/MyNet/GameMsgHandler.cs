@@ -123,6 +123,8 @@ namespace MyNet
             {
                 // online now; saves the account typed on the login screen, then loads the player's data
                 GameMessageMgr.Instance.mIsSingleModel = false;
+                // the player's guide status (without it CheckEnv's value stands: the guide done)
+                if (j.HasField("guide_status")) GameMessageMgr.Instance.NewComerGuideState = (int)j.GetField("guide_status").n;
                 if (UILoginButton.Instance != null) UILoginButton.Instance.ReLoginSuccess();
                 TaskNet.Instance.SendMsg();
             }

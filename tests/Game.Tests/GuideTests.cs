@@ -1,0 +1,156 @@
+// The new-player guide as a new player meets it: logged in from the start, the guide status coming with the game
+// server's enter reply; the story, the character pick, the guided first run, the nickname, the lobby.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class GuideTests : IDisposable
+{
+    const string LoginReplies = @"{
+      ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": PORT, ""user_id"": 9, ""username"": ""$username"" } } }";
+    // a new player's data: no tasks, goods, pets or rides
+    const string GameReplies = @"{
+      ""connector.main.enter"": { ""reply"": { ""result"": 0, ""guide_status"": STATUS } },
+      ""gamelogic.task.list"": { ""reply"": [] },
+      ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
+      ""gamelogic.shop.list"": { ""reply"": [] },
+      ""gamelogic.pet.list"": { ""reply"": [] },
+      ""gamelogic.ride.list"": { ""reply"": [] },
+      ""gamelogic.guide.setStatus"": { ""reply"": { ""result"": SETSTATUS } },
+      ""gamelogic.information.getName"": { ""replies"": [ { ""nickname"": ""飞毛腿"" }, { ""nickname"": ""小豆豆"" } ] },
+      ""gamelogic.information.changeName"": { ""replies"": [ { ""result"": 2 }, { ""result"": 0 } ] } }";
+    const string L = "UI Root/LogIn(Clone)/Login/";
+    const string H = "UI Root/NewComer(Clone)/Help_Start/";
+    const string N = "UI Root/NewComerDating(Clone)/SetName/";
+
+    readonly string m_data = Path.Combine(Path.GetTempPath(), "guide-" + Guid.NewGuid().ToString("N"));
+    GameServerProcess m_login, m_game;
+
+    public GuideTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
+        Engine.Reset();
+        AccountTests.FreshTips();
+        MyNet.SocketClient.Instance.Disconnect();
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Frames(60);
+    }
+
+    public void Dispose()
+    {
+        AccountTests.FreshTips();
+        MyNet.SocketClient.Instance.Disconnect();
+        if (m_login != null) m_login.Dispose();
+        if (m_game != null) m_game.Dispose();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+    }
+
+    // logs in from the single lobby (settings, account list, change account) with a fresh account
+    void LogIn(int guideStatus, int setStatusResult = 0)
+    {
+        m_game = new GameServerProcess(GameReplies.Replace("SETSTATUS", setStatusResult.ToString()).Replace("STATUS", guideStatus.ToString()));
+        m_login = new GameServerProcess(LoginReplies.Replace("PORT", m_game.Port.ToString()));
+        CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_login.Port;
+        Click("UI Root/SingleDaTing(Clone)/SettingButton");
+        Engine.Frames(40);
+        Click("UI Root/Setting(Clone)/Account/Down");
+        Click("UI Root/Setting(Clone)/Account/List/ChangeAccount");
+        Find(L + "Account").GetComponent<UIInput>().value = "newbie01";
+        Find(L + "Password").GetComponent<UIInput>().value = "secret01";
+        Click(L + "LoginButton");
+    }
+
+    // the guided run: each tip stops the runner until its swipe, then the guide ends in the single lobby
+    void RunTheGuide()
+    {
+        foreach (string dir in new[] { "left", "right", "up", "down" })
+        {
+            Assert.True(Until(() => Find(H + "TipBox") != null));
+            Program.Run("swipe " + dir);
+        }
+        Assert.True(Until(() => Find("UI Root/SingleDaTing(Clone)") != null));
+    }
+
+    static GameObject Find(string path) { return GameObject.Find(path); }
+    static string Label(string path) { return Find(path).GetComponent<UILabel>().text; }
+    static void Click(string path) { UICamera.Notify(Find(path), "OnClick", null); Engine.Frame(1f / 30); }
+    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 30); }
+
+    [Fact]
+    public void ANewPlayerPicksACharacterAndIsGuidedThroughTheFirstRun()
+    {
+        LogIn(0);
+        Assert.True(Until(() => Find(H + "selectTip") != null));           // story done: the capsules wait for a pick
+        Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":1}")));
+        Engine.Frames(15);                                                    // the capsules open to taps after 0.3 s
+        Program.Run("tap 516 568");                                           // the right capsule: role 2
+        Assert.True(Until(() => Find(H + "ConfirmBtn") != null));
+        Assert.Equal(2, Role.curRoleID);
+        Click(H + "ConfirmBtn");
+        Assert.True(Until(() => Find(H + "BeginGameBtn") != null));          // after the helper's tips
+        Click(H + "BeginGameBtn");
+        Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":3}")));
+
+        Assert.True(Until(() => Find(H + "TipBox") != null));
+        Assert.Equal("向左滑动，躲开障碍", Label(H + "TipBox/Text"));
+        Assert.Equal(0f, MainPlayerController.Instance.Speed);               // held at the tip
+        Program.Run("swipe right");                                           // locked: only left is open
+        Assert.NotNull(Find(H + "TipBox"));
+        RunTheGuide();
+        Assert.NotNull(Find("UI Root/SingleDaTing(Clone)/DaTingButton/XinShouEffect"));   // the way on, marked
+    }
+
+    [Fact]
+    public void AfterTheGuidedRunTheNewPlayerNamesThemselvesAndEntersTheLobby()
+    {
+        LogIn(3);                                                             // came back after the pick: the guided run again
+        RunTheGuide();
+        Click("UI Root/SingleDaTing(Clone)/DaTingButton");
+        Assert.True(Until(() => Label(N + "InputBox/Label") == "飞毛腿"));  // the server's first name for the player
+        Click(N + "Sprite");                                                  // the dice: another name
+        Assert.True(Until(() => Label(N + "InputBox/Label") == "小豆豆"));
+
+        Click(N + "butt");
+        Assert.True(Until(() => Find(N + "FeiFaLabel") != null));
+        Assert.Equal("昵称已被使用，请重新输入！", Label(N + "FeiFaLabel"));  // result 2: taken
+        Click(N + "butt");
+        Assert.True(Until(() => Find("UI Root/DaTing(Clone)") != null));
+        Assert.True(m_game.Printed(@"gamelogic.information.changeName {""name"":""小豆豆""}"));
+        Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":11}")));
+        Assert.Null(Find("UI Root/NewComerDating(Clone)"));
+        Assert.Equal("小豆豆", MainPlayerController.Instance.m_strUserName);
+    }
+
+    [Fact]
+    public void AnEmptyNicknameIsNotSent()
+    {
+        LogIn(3);
+        RunTheGuide();
+        Click("UI Root/SingleDaTing(Clone)/DaTingButton");
+        Assert.True(Until(() => Label(N + "InputBox/Label") == "飞毛腿"));
+        Find(N + "InputBox").GetComponent<UIInput>().value = "";
+        Click(N + "butt");
+        Assert.Equal("请输入昵称！", Label(N + "FeiFaLabel"));
+        Engine.Frames(30);
+        Assert.False(m_game.Printed("gamelogic.information.changeName"));
+    }
+
+    [Fact]
+    public void APlayerWhoseGuideIsDoneGoesStraightToTheLobby()
+    {
+        LogIn(11);
+        Assert.True(Until(() => Find("UI Root/DaTing(Clone)") != null));
+        Assert.Null(Find("UI Root/NewComer(Clone)"));
+        Assert.False(CheckEnv.Instance.IsForceGuide);
+    }
+
+    [Fact]
+    public void AGuideStatusTheServerRefusesShowsATip()
+    {
+        LogIn(0, 1);
+        Assert.True(Until(() => Find("UI Root/Tips(Clone)") != null));
+        Assert.Contains("连接不上服务器数据发送失败", Program.Tree("UI Root/Tips(Clone)"));
+    }
+}
