@@ -12,7 +12,7 @@ public class GuideTests : IDisposable
     // a new player's data: no tasks, goods, pets or rides
     const string GameReplies = @"{
       ""connector.main.enter"": { ""reply"": { ""result"": 0, ""guide_status"": STATUS } },
-      ""gamelogic.task.list"": { ""reply"": [] },
+      ""gamelogic.task.list"": { ""reply"": [ { ""task_id"": 1, ""state"": 0, ""value"": 0, ""coin"": 100 }, { ""task_id"": 2, ""state"": 0, ""value"": 0, ""coin"": 100 }, { ""task_id"": 4, ""state"": 0, ""value"": 0, ""coin"": 100 } ] },
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
       ""gamelogic.shop.list"": { ""reply"": [] },
       ""gamelogic.pet.list"": { ""reply"": [] },
@@ -33,6 +33,7 @@ public class GuideTests : IDisposable
         Engine.Reset();
         AccountTests.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
+        ZhuceRootNode.IsGoPVE = false;          // a task's "go" of an earlier test holds the next runner at the start
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
@@ -103,7 +104,7 @@ public class GuideTests : IDisposable
     }
 
     [Fact]
-    public void AfterTheGuidedRunTheNewPlayerNamesThemselvesAndEntersTheLobby()
+    public void AfterTheGuidedRunTheNewPlayerNamesThemselvesAndTheFirstTaskEndsTheGuide()
     {
         LogIn(3);                                                             // came back after the pick: the guided run again
         RunTheGuide();
@@ -121,6 +122,12 @@ public class GuideTests : IDisposable
         Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":11}")));
         Assert.Null(Find("UI Root/NewComerDating(Clone)"));
         Assert.Equal("小豆豆", MainPlayerController.Instance.m_strUserName);
+
+        Assert.NotNull(Find(H + "back"));                                     // the guide's shade stays over the lobby
+        Click("UI Root/DaTing(Clone)/Task");                                  // until the first task's "go" ends the guide
+        Click("UI Root/Task(Clone)/Task1/Go/btn_go1");
+        Assert.False(CheckEnv.Instance.IsForceGuide);
+        Assert.Null(Find(H + "back"));
     }
 
     [Fact]
