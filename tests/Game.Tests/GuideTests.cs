@@ -63,10 +63,11 @@ public class GuideTests : IDisposable
         Click(L + "LoginButton");
     }
 
-    // the guided run: each tip stops the runner until its swipe, then the guide ends in the single lobby
+    // the guided run: each tip stops the runner until its swipe (the last, the sinking road's, takes any), then the guide
+    // ends in the single lobby
     void RunTheGuide()
     {
-        foreach (string dir in new[] { "left", "right", "up", "down" })
+        foreach (string dir in new[] { "left", "right", "up", "down", "up" })
         {
             Assert.True(Until(() => Find(H + "TipBox") != null));
             Program.Run("swipe " + dir);
@@ -100,6 +101,7 @@ public class GuideTests : IDisposable
         Program.Run("swipe right");                                           // locked: only left is open
         Assert.NotNull(Find(H + "TipBox"));
         RunTheGuide();
+        Assert.True(m_game.Printed(@"gamelogic.guide.setStatus {""status"":2051}"));   // the sinking road's tip seen
         Assert.NotNull(Find("UI Root/SingleDaTing(Clone)/DaTingButton/XinShouEffect"));   // the way on, marked
     }
 
@@ -119,7 +121,7 @@ public class GuideTests : IDisposable
         Click(N + "butt");
         Assert.True(Until(() => Find("UI Root/DaTing(Clone)") != null));
         Assert.True(m_game.Printed(@"gamelogic.information.changeName {""name"":""小豆豆""}"));
-        Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":11}")));
+        Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":2059}")));
         Assert.Null(Find("UI Root/NewComerDating(Clone)"));
         Assert.Equal("小豆豆", MainPlayerController.Instance.m_strUserName);
 
