@@ -97,9 +97,11 @@ public class GuideTests : IDisposable
 
         Assert.True(Until(() => Find(H + "TipBox") != null));
         Assert.Equal("向左滑动，躲开障碍", Label(H + "TipBox/Text"));
-        Assert.Equal(0f, MainPlayerController.Instance.Speed);               // held at the tip
+        float z = MainPlayerController.Instance.transform.position.z;
         Program.Run("swipe right");                                           // locked: only left is open
+        Engine.Frames(30);
         Assert.NotNull(Find(H + "TipBox"));
+        Assert.Equal(z, MainPlayerController.Instance.transform.position.z);  // held at the tip
         RunTheGuide();
         Assert.True(m_game.Printed(@"gamelogic.guide.setStatus {""status"":2051}"));   // the sinking road's tip seen
         Assert.NotNull(Find("UI Root/SingleDaTing(Clone)/DaTingButton/XinShouEffect"));   // the way on, marked
