@@ -94,6 +94,7 @@ public class GuideTests : IDisposable
         Assert.True(Until(() => Find(H + "BeginGameBtn") != null));          // after the helper's tips
         Click(H + "BeginGameBtn");
         Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":3}")));
+        Assert.NotNull(Find("Canvas/mainset"));                              // the run's HUD
 
         Assert.True(Until(() => Find(H + "TipBox") != null));
         Assert.Equal("向左滑动，躲开障碍", Label(H + "TipBox/Text"));
