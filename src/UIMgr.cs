@@ -1007,6 +1007,7 @@ public class UIMgr : MonoBehaviour
                 WaitingRoom.transform.parent = base.transform;
             }
             WaitingRoom.SetActive(true);
+            AfterZhuceInPvp();
 
             //普通对战房    
             if (mm_private == 0)
