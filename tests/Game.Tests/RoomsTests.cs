@@ -18,6 +18,11 @@ public class RoomsTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
+        // handlers that earlier worlds' rooms left with the dispatcher, and the old AdminTools' (invitation, friend list)
+        var handlers = (System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<MyNet.GameMsgHandler.CustomHandler>>)typeof(MyNet.GameMsgHandler)
+            .GetField("m_Handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MyNet.GameMsgHandler.Instance);
+        foreach (var list in handlers.Values) list.RemoveAll(h => h.Target is UnityEngine.Object o && o == null);
+        AdminTools.Instance.UnInit();
         // the lazy holders of the old world's panels, the app status (in a room or not) and the friend list start over
         foreach (Type t in new[] { typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatStore), typeof(AdminTools) })
             t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -207,5 +212,54 @@ public class RoomsTests : IDisposable
         Assert.True(Until(() => Shown("UI Root/FuHuoDaoJiShi(Clone)")));
         m_fight.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":4}");
         Assert.True(Until(() => Shown("UI Root/FightItemMain(Clone)")));    // the race's screen: the race is [race]'s
+    }
+
+    [Fact]
+    public void APlayerNotReadyWithinThirtySecondsIsPutOutOfTheRoom()
+    {
+        Lobby(EnterPvp(), "{ " + WithAnn + @", ""pvp.room.updateSend"": { ""reply"": { ""result"": ""$action"" } } }");
+        Click("UI Root/ChooseModel(Clone)/Speed");
+        Assert.True(Until(() => Shown(W + "Seat1/RealPic")));
+        Engine.Frames(29 * 30, 1f / 30);
+        Assert.InRange(int.Parse(DatingReady.instance.NumObj.GetComponent<UILabel>().text), 1, 2);    // the count shown
+        Assert.True(Shown("UI Root/WaitingRoom(Clone)"));
+        Assert.True(Until(() => Shown(Tip)));
+        Assert.Equal("你因为未准备而被踢出房间！", Label(Tip));
+        Assert.True(Until(() => Shown("UI Root/DaTing(Clone)")));
+        Assert.True(m_fight.Printed("<- pvp.room.updateSend {\"room_id\":12,\"action\":1"));
+    }
+
+    [Fact]
+    public void AFailedMatchSaysSoAndLeavesTheFightServer()
+    {
+        Lobby(EnterPvp(), @"{ ""pvp.room.systemCreate"": { ""reply"": { ""result"": 1 } }, ""pvp.room.updateSend"": { ""reply"": { ""result"": ""$action"" } } }");
+        Click("UI Root/ChooseModel(Clone)/Item");
+        Assert.True(Until(() => Shown(Tip) && Label(Tip) == "连接对战服务器失败 请重新登录"));
+        Assert.True(Until(() => Shown("UI Root/DaTing(Clone)")));
+        Assert.True(m_fight.Printed("<- pvp.room.updateSend {\"room_id\":0,\"action\":1"));
+        Assert.False(m_fight.Printed("pvp.room.addRobot"));
+    }
+
+    [Fact]
+    public void APrivateRoomsHostMayStartOnlyWhenEveryoneElseIsReady()
+    {
+        Lobby(EnterPvp(), @"{ ""pvp.room.privateCreate"": { ""reply"": { ""room_id"": 345 } },
+            ""pvp.gamepvp.pvpReadyBc"": { ""reply"": { ""user_id"": 7, ""action"": ""$action"" } } }");
+        Click("UI Root/ChooseModel(Clone)/CreatePrivate");
+        Click("UI Root/CreatePrivateRoom(Clone)/Create");
+        Assert.True(Until(() => Shown(W + "RoomID/ID")));
+        UIButton start = DatingReady.instance.GetComponent<UIButton>();
+        m_fight.Type("push pvp.room.updateBroadcast {\"result\":0,\"user_id\":23,\"nick_name\":\"Cid\",\"avatar_id\":1,\"attachment\":\"1;0,0,0;-1;-1;\"}");
+        m_fight.Type("push pvp.room.updateBroadcast {\"result\":0,\"user_id\":24,\"nick_name\":\"Dee\",\"avatar_id\":1,\"attachment\":\"1;0,0,0;-1;-1;\"}");
+        Assert.True(Until(() => Shown(W + "Seat2/RealPic")));
+        m_fight.Type("push pvp.gamepvp.pvpReadyBc {\"user_id\":23,\"action\":0}");
+        Assert.True(Until(() => Shown(W + "Seat1/Ready")));
+        Assert.False(start.enabled);    // Dee is not ready
+        m_fight.Type("push pvp.gamepvp.pvpReadyBc {\"user_id\":24,\"action\":0}");
+        Assert.True(Until(() => start.enabled));
+        Assert.True(DatingReady.instance.m_tipstart.enabled);
+        UICamera.Notify(start.gameObject, "OnClick", null);
+        Assert.True(Until(() => m_fight.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
+        Assert.False(start.enabled);
     }
 }
