@@ -262,4 +262,32 @@ public class RoomsTests : IDisposable
         Assert.True(Until(() => m_fight.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
         Assert.False(start.enabled);
     }
+
+    [Fact]
+    public void ARealPlayerJoiningTakesTheRobotsSeat()
+    {
+        Lobby(EnterPvp(), "{ " + Robot + @", ""pvp.room.systemCreate"": { ""reply"": " + Alone + " } }");
+        Click("UI Root/ChooseModel(Clone)/Speed");
+        Assert.True(Until(() => Shown(W + "Seat1/RealPic/Name") && Label(W + "Seat1/RealPic/Name") == "Robo"));
+        Assert.True(CheckEnv.Instance.AIOpen);
+        m_fight.Type("push pvp.room.updateBroadcast {\"result\":0,\"user_id\":21,\"nick_name\":\"Ann\",\"avatar_id\":2,\"attachment\":\"2;0,0,0;-1;-1;\"}");
+        Assert.True(Until(() => Label(W + "Seat1/RealPic/Name") == "Ann"));
+        Assert.False(CheckEnv.Instance.AIOpen);
+        Assert.False(Shown(W + "Seat1/Ready"));
+        Assert.Equal(new[] { 7, 21 }, FightGameController.Instance.m_PlayerList.ConvertAll(p => p.PlayerId).ToArray());
+    }
+
+    [Fact]
+    public void AFullPrivateRoomIsNotEntered()
+    {
+        Lobby(EnterPvp(@", ""gamelogic.room.searchRoom"": { ""reply"": " + Room345 + " }"), @"{ ""pvp.room.updateSend"": { ""reply"": { ""result"": 3 } } }");
+        Click("UI Root/ChooseModel(Clone)/SearchPrivate");
+        Program.Run("type UI Root/SearchPrivate(Clone)/Search/Input 0345");
+        Click("UI Root/SearchPrivate(Clone)/Search/Find");
+        Assert.True(Until(() => CheckEnv.Instance.RoomFull == 11));
+        Assert.True(m_fight.Printed("<- pvp.room.updateSend {\"room_id\":345,\"action\":0"));
+        Engine.Frames(10, 1f / 30);
+        Assert.False(Shown("UI Root/WaitingRoom(Clone)"));
+        Assert.Equal(APPSTATUS.UI, AdminTools.Instance.GetGameStatus());
+    }
 }
