@@ -62,6 +62,7 @@ public class RoomsTests : IDisposable
         MainPlayerController.Instance.m_strToken = "tk1";
         GameMessageMgr.Instance.mIsSingleModel = false;
         AdminTools.Instance.Init();    // the data load's: the invitation's handler, the friend list (getFriendRank)
+        Assert.True(Until(() => m_main.Printed("<- gamelogic.rank.getFriendRank")));    // the server has this client (pushes reach it)
         UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
         Engine.Frame(1f / 30);
         Click("UI Root/DaTing(Clone)/Pvp");
