@@ -10,6 +10,10 @@ public static class OfflineScene
     {
         GameObject canvas = Engine.Spawn("Scene/Canvas");
         GameObject dating = canvas.transform.Find("dating").gameObject, shop = canvas.transform.Find("shop").gameObject;
+        // the run HUD is awake from the start (NormalMainSet.m_sInstance), as UIMgr's preloaded panels are: the PvP race reads it
+        GameObject hud = canvas.transform.Find("mainset").gameObject;
+        hud.SetActive(true);
+        hud.SetActive(false);
         BehaviorTree tree = canvas.AddComponent<BehaviorTree>();
         tree.tasks.Add(new ui_be());
         tree.tasks.Add(new actionui { Maindating = { shop }, unMaindating = { dating } });

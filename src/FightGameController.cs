@@ -408,6 +408,7 @@ public class FightGameController : MonoBehaviour
         m_bFighting = true;
         UIMgr.Instance.ChangeUI(m_GameType == GAMETYPE.ITEM_MODE ? UIMgr.UIType.FightItemMain : UIMgr.UIType.FightMain);
 
+        m_MPController.PlayerStatus = MainPlayerStatus.RUN;    // Reset leaves the runners standing (DEAD) until the start
         m_MPController.SetRun();
         m_MPController.CoFightSpeedingAtStart();
         for (int i = 0; i < m_Animators.Length; i++)

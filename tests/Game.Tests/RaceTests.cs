@@ -1,0 +1,86 @@
+// The PvP race as a player runs it: from the room's countdown, through the scenes the host builds and the server
+// stand-in on a loopback port (it is the fight server too).
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class RaceTests : IDisposable
+{
+    readonly string m_data = Path.Combine(Path.GetTempPath(), "race-" + Guid.NewGuid().ToString("N"));
+    GameServerProcess m_server;
+
+    public RaceTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
+        Engine.Reset();
+        MyNet.SocketClient.Instance.Disconnect();
+        foreach (Type t in new[] { typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatStore) })
+            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // the item table and effects of an earlier world
+        typeof(FightItemEffect).GetField("RealInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Frames(60);
+    }
+
+    public void Dispose()
+    {
+        MyNet.SocketClient.Instance.Disconnect();
+        if (m_server != null) m_server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+    }
+
+    // a rival in the room: Bob, user 9, role 1
+    const string Room = @"""pvp.room.systemCreate"": { ""reply"": { ""room_id"": 12, ""num"": 2, ""type"": 0, ""host_user_id"": 9,
+        ""players"": { ""0"": { ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""ready"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"" } } } }";
+    // the race map: two road pieces, the first with two item boxes and a coin (items 2), the second with the finish (items 3)
+    const string Countdown = @"""pvp.gamepvp.pvpReadyBc"": { ""reply"": { ""user_id"": 7, ""action"": 0 }, ""pushes"": [
+          { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 1 } },
+          { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 2, ""FileId"": 0, ""mapData"": ""1001_2,1002_3,"" } } ] },
+        ""pvp.gamepvp.pvpLoadEnd"": { ""reply"": {}, ""pushes"": [
+          { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 3 } },
+          { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 4 } } ] }";
+
+    // logged in as player 7 "Dou", in a matched room with Bob, ready: the countdown runs and the race starts
+    void RaceStarted(string replies)
+    {
+        m_server = new GameServerProcess("{ " + Room + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
+        Assert.True(MyNet.SocketClient.Instance.Connect("127.0.0.1", m_server.Port));
+        MainPlayerController.Instance.m_iUserId = 7;
+        MainPlayerController.Instance.m_strUserName = "Dou";
+        GameMessageMgr.Instance.mIsSingleModel = false;
+        UIMgr.Instance.ShowWaitingRoomAfterConnect(0);
+        Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count == 2));
+        Click(W + "WaitingUI/BeReady");
+        Assert.True(Until(() => GameObject.Find("UI Root/FightItemMain(Clone)") != null));
+    }
+
+    static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
+    static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 30); }
+
+    const string W = "UI Root/WaitingRoom(Clone)/";
+    const string F = "UI Root/FightItemMain(Clone)/";
+
+    [Fact]
+    public void TheCountdownStartsTheRaceOnTheRoomsMapAndTheActionsGoBothWays()
+    {
+        RaceStarted("");
+        Assert.True(m_server.Printed("<- pvp.gamepvp.pvpLoadEnd"));
+        Assert.NotNull(GameObject.Find("1001(Clone)"));    // the map of the countdown's mapData
+        Assert.NotNull(GameObject.Find("1002(Clone)"));
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpActionBc {\"user_id\":7,\"horizontal\":0")));
+        Program.Run("swipe left");
+        Assert.True(Until(() => m_server.Printed("\"horizontal\":-1")));
+        // Bob ahead on the rank rows, then his broadcast: he stops and moves from the middle lane to the right
+        Assert.True(Until(() => GameObject.Find(F + "Rank/R1") != null && Label(F + "Rank/R1/Name") == "自己"));
+        Assert.Equal("Bob", Label(F + "Rank/R0/Name"));
+        OtherPlayerAnimatorController bob = FightGameController.Instance.m_Animators[0];
+        Assert.Equal(25f, bob.ParentPlayerController.WalkSpeed);
+        m_server.Type("push pvp.gamepvp.pvpActionBc {\"user_id\":9,\"horizontal\":1,\"vertical\":0,\"action\":0,\"speed\":0,\"distance\":60,\"road_pos\":1}");
+        Assert.True(Until(() => bob.ParentPlayerController.WalkSpeed == 0f));
+        Assert.True(Until(() => Mathf.Abs(bob.transform.localPosition.x - 3f) < 0.01f));    // from the middle lane to the right
+    }
+}
