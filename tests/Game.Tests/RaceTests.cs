@@ -83,4 +83,29 @@ public class RaceTests : IDisposable
         Assert.True(Until(() => bob.ParentPlayerController.WalkSpeed == 0f));
         Assert.True(Until(() => Mathf.Abs(bob.transform.localPosition.x - 3f) < 0.01f));    // from the middle lane to the right
     }
+
+    // the item fight as the server broadcasts it: the request echoed to the room
+    const string Echo = @"""pvp.gamepvp.pvpItemFightBc"": { ""reply"": { ""item_id"": ""$item_id"", ""item_time"": ""$item_time"",
+        ""release_user_id"": ""$release_user_id"", ""attachment"": ""$attachment"", ""attack_players"": ""$attack_players"" } }";
+
+    [Fact]
+    public void ItemBoxesGiveItemsThatSpeedUpThePlayerAndStopTheRivalAhead()
+    {
+        RaceStarted(@"""pvp.gamepvp.pvpGetItemBc"": { ""replies"": [ { ""item_id"": 809 }, { ""item_id"": 806 } ] }, " + Echo);
+        // the first box: a speed-up (range 0: on himself)
+        Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null));
+        Assert.Equal("butt_daoju_809", GameObject.Find(F + "ItemBtn").GetComponent<UISprite>().spriteName);
+        Click(F + "ItemBtn");
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpItemFightBc {\"item_id\":809,\"item_time\":3,\"release_user_id\":7,\"attachment\":-1,\"attack_players\":[7]}")));
+        Assert.True(Until(() => GameObject.Find(F + "Props0") != null));
+        Assert.Equal("butt_daoju_809", GameObject.Find(F + "Props0/Head").GetComponent<UISprite>().spriteName);
+        Assert.NotNull(MainPlayerController.Instance.PlayerObject.transform.Find("Effect_jiasu(Clone)"));
+        // the second box: a snowball, thrown at the nearest rival ahead (Bob), who stands still under it
+        Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null && GameObject.Find(F + "ItemBtn").GetComponent<UISprite>().spriteName == "butt_daoju_806"));
+        Click(F + "ItemBtn");
+        Assert.True(Until(() => m_server.Printed("\"release_user_id\":7,\"attachment\":-1,\"attack_players\":[9]}")));
+        OtherPlayerAnimatorController bob = FightGameController.Instance.m_Animators[0];
+        Assert.True(Until(() => bob.ParentPlayerController.InStill));
+        Assert.NotNull(bob.transform.Find("Effect_xueqiu(Clone)"));
+    }
 }
