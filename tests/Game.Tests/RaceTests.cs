@@ -20,6 +20,10 @@ public class RaceTests : IDisposable
             t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         // the item table and effects of an earlier world
         typeof(FightItemEffect).GetField("RealInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // handlers that the rooms and race screens of earlier worlds left with the dispatcher (one world in the game)
+        var handlers = (System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<MyNet.GameMsgHandler.CustomHandler>>)typeof(MyNet.GameMsgHandler)
+            .GetField("m_Handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MyNet.GameMsgHandler.Instance);
+        foreach (var list in handlers.Values) list.RemoveAll(h => h.Target is UnityEngine.Object o && o == null);
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
@@ -35,10 +39,8 @@ public class RaceTests : IDisposable
     // a rival in the room: Bob, user 9, role 1
     const string Room = @"""pvp.room.systemCreate"": { ""reply"": { ""room_id"": 12, ""num"": 2, ""type"": 0, ""host_user_id"": 9,
         ""players"": { ""0"": { ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""ready"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"" } } } }";
-    // the race map: two road pieces, the first with two item boxes and a coin (items 2), the second with the finish (items 3)
-    const string Countdown = @"""pvp.gamepvp.pvpReadyBc"": { ""reply"": { ""user_id"": 7, ""action"": 0 }, ""pushes"": [
-          { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 1 } },
-          { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 2, ""FileId"": 0, ""mapData"": ""1001_2,1002_3,"" } } ] },
+    // ready: the server's answer; all loaded: the last two steps of the countdown
+    const string Countdown = @"""pvp.gamepvp.pvpReadyBc"": { ""reply"": { ""user_id"": 7, ""action"": ""$action"" } },
         ""pvp.gamepvp.pvpLoadEnd"": { ""reply"": {}, ""pushes"": [
           { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 3 } },
           { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 4 } } ] }";
@@ -54,6 +56,11 @@ public class RaceTests : IDisposable
         UIMgr.Instance.ShowWaitingRoomAfterConnect(0);
         Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count == 2));
         Click(W + "WaitingUI/BeReady");
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
+        // all ready: the countdown, then the map: two road pieces, the first with two item boxes and a coin (items 2),
+        // the second with a box and the finish (items 3)
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":0,\"mapData\":\"1001_2,1002_3,\"}");
         Assert.True(Until(() => GameObject.Find("UI Root/FightItemMain(Clone)") != null));
     }
 
@@ -107,5 +114,30 @@ public class RaceTests : IDisposable
         OtherPlayerAnimatorController bob = FightGameController.Instance.m_Animators[0];
         Assert.True(Until(() => bob.ParentPlayerController.InStill));
         Assert.NotNull(bob.transform.Find("Effect_xueqiu(Clone)"));
+    }
+
+    // the end of the race as the server broadcasts it: Bob first, Dou second
+    const string End = @"""pvp.gamepvp.pvpGameEndBc"": { ""reply"": { ""players"": [
+        { ""user_id"": 9, ""rank"": 1, ""coin"": 120, ""coin_add"": 0.2, ""exp"": 30, ""exp_add"": 10, ""credit"": 8, ""credit_add"": 5 },
+        { ""user_id"": 7, ""rank"": 2, ""coin"": 60, ""coin_add"": 0, ""exp"": 15, ""exp_add"": 0, ""credit"": 3, ""credit_add"": 0 } ] } }";
+
+    [Fact]
+    public void TheFinishLineEndsTheRaceThePodiumShowsTheRanksAndBackLeadsToTheRoom()
+    {
+        RaceStarted(End);
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpGameEndBc {\"user_id\":7,\"rank\":2}")));
+        Assert.True(Until(() => GameObject.Find(W + "JiesuanUI/Panel/Rank1") != null));
+        Assert.Null(GameObject.Find(W + "WaitingUI"));
+        Assert.Null(GameObject.Find(F));
+        Assert.Equal("Bob", Label(W + "JiesuanUI/Panel/Rank0/Name"));
+        Assert.Equal("+20%", Label(W + "JiesuanUI/Panel/Rank0/AddCoin"));
+        Assert.Equal("Dou", Label(W + "JiesuanUI/Panel/Rank1/Name"));
+        Assert.Null(GameObject.Find(W + "JiesuanUI/Panel/Rank2"));
+        Assert.True(Until(() => Label(W + "JiesuanUI/Panel/Rank0/Coin") == "120"));    // counted up
+        Assert.Equal(2, FightGameController.Instance.m_iRank);
+        Click(W + "JiesuanUI/Panel/Back");
+        Assert.NotNull(GameObject.Find(W + "WaitingUI/BeReady"));
+        Assert.Null(GameObject.Find(W + "JiesuanUI"));
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":1}")));
     }
 }
