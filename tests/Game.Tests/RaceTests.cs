@@ -9,14 +9,14 @@ using Xunit;
 public class RaceTests : IDisposable
 {
     readonly string m_data = Path.Combine(Path.GetTempPath(), "race-" + Guid.NewGuid().ToString("N"));
-    GameServerProcess m_server;
+    GameServerProcess m_main, m_server;    // the game server; the fight server (m_server) that its enterPvp names
 
     public RaceTests()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
-        foreach (Type t in new[] { typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatStore) })
+        foreach (Type t in new[] { typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatStore), typeof(AdminTools) })
             t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         // the item table and effects of an earlier world
         typeof(FightItemEffect).GetField("RealInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -33,6 +33,7 @@ public class RaceTests : IDisposable
     {
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
+        if (m_main != null) m_main.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 
@@ -45,17 +46,22 @@ public class RaceTests : IDisposable
           { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 3 } },
           { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 4 } } ] }";
 
-    // logged in as player 7 "Dou", in a matched room with Bob, ready: the countdown runs and the race starts
+    // logged in as player 7 "Dou", from the lobby into a matched room with Bob, ready: the countdown runs and the race starts
     void RaceStarted(string replies)
     {
         m_server = new GameServerProcess("{ " + Room + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
-        Assert.True(MyNet.SocketClient.Instance.Connect("127.0.0.1", m_server.Port));
+        m_main = new GameServerProcess(@"{ ""gamelogic.room.enterPvp"": { ""reply"": { ""host"": ""127.0.0.1"", ""port"": " + m_server.Port + " } } }");
+        Assert.True(MyNet.SocketClient.Instance.ConnectMainSvr("127.0.0.1", m_main.Port));
         MainPlayerController.Instance.m_iUserId = 7;
         MainPlayerController.Instance.m_strUserName = "Dou";
         GameMessageMgr.Instance.mIsSingleModel = false;
-        UIMgr.Instance.ShowWaitingRoomAfterConnect(0);
+        // the lobby's Pvp page: a quick match in item mode
+        UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
+        Engine.Frame(1f / 30);
+        Click("UI Root/DaTing(Clone)/Pvp");
+        Click("UI Root/ChooseModel(Clone)/Item");
         Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count == 2));
-        Click(W + "WaitingUI/BeReady");
+        Click(W + "WaitingUI/Ready");
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
         // all ready: the countdown, then the map: two road pieces, the first with two item boxes and a coin (items 2),
         // the second with a box and the finish (items 3)
@@ -136,7 +142,7 @@ public class RaceTests : IDisposable
         Assert.True(Until(() => Label(W + "JiesuanUI/Panel/Rank0/Coin") == "120"));    // counted up
         Assert.Equal(2, FightGameController.Instance.m_iRank);
         Click(W + "JiesuanUI/Panel/Back");
-        Assert.NotNull(GameObject.Find(W + "WaitingUI/BeReady"));
+        Assert.NotNull(GameObject.Find(W + "WaitingUI/Ready"));
         Assert.Null(GameObject.Find(W + "JiesuanUI"));
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":1}")));
     }
