@@ -61,7 +61,7 @@ public class RaceTests : IDisposable
         Click("UI Root/DaTing(Clone)/Pvp");
         Click("UI Root/ChooseModel(Clone)/Item");
         Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count == 2));
-        Click(W + "WaitingUI/Ready");
+        Click(W + "WaitingUI/BeReady");
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
         // all ready: the countdown, then the map: two road pieces, the first with two item boxes and a coin (items 2),
         // the second with a box and the finish (items 3)
@@ -142,7 +142,7 @@ public class RaceTests : IDisposable
         Assert.True(Until(() => Label(W + "JiesuanUI/Panel/Rank0/Coin") == "120"));    // counted up
         Assert.Equal(2, FightGameController.Instance.m_iRank);
         Click(W + "JiesuanUI/Panel/Back");
-        Assert.NotNull(GameObject.Find(W + "WaitingUI/Ready"));
+        Assert.NotNull(GameObject.Find(W + "WaitingUI/BeReady"));
         Assert.Null(GameObject.Find(W + "JiesuanUI"));
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":1}")));
     }
