@@ -63,11 +63,12 @@ namespace UnityEngine
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-        // Find by name or "a/b" path among the children; objects built from a view get the blank child created.
+        // Find by name or "a/b" path among the children; objects built from a view get the blank child created
+        // (not a "(Clone)": such a child is only ever made by Instantiate, so asking for it asks whether it is there).
         public Transform Find(string n)
         {
             var t = FindStrict(n);
-            if (t == null && m_gameObject.m_blank && !string.IsNullOrEmpty(n))
+            if (t == null && m_gameObject.m_blank && !string.IsNullOrEmpty(n) && !n.EndsWith("(Clone)"))
             {
                 t = this;
                 foreach (var part in n.Split('/'))

@@ -146,4 +146,32 @@ public class RaceTests : IDisposable
         Assert.Null(GameObject.Find(W + "JiesuanUI"));
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":1}")));
     }
+
+    [Fact]
+    public void AnEmptyBoxGivesNothingAndAShieldTurnsAwayARivalsSnowball()
+    {
+        RaceStarted(@"""pvp.gamepvp.pvpGetItemBc"": { ""replies"": [ { ""item_id"": 0 }, { ""item_id"": 807 } ] }, " + Echo);
+        Assert.True(Until(() => m_server.Printed("-> reply pvp.gamepvp.pvpGetItemBc {\"item_id\":0}")));
+        Engine.Frames(10);
+        Assert.Null(GameObject.Find(F + "ItemBtn"));    // item 0: no item in hand
+        Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null));
+        Click(F + "ItemBtn");    // the shield (807), on himself
+        Assert.True(Until(() => MainPlayerController.Instance.IsShieldProtecting()));
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":806,\"item_time\":2,\"release_user_id\":9,\"attachment\":-1,\"attack_players\":[7]}");
+        Assert.True(Until(() => GameObject.Find(F + "ItemAlarm") != null));    // the warning of the coming snowball
+        Assert.Equal("butt_daoju_806", GameObject.Find(F + "ItemAlarm").GetComponent<UISprite>().spriteName);
+        Engine.Frames(60);    // it lands after 1.5 s: turned away
+        Assert.Null(MainPlayerController.Instance.PlayerObject.transform.Find("Effect_xueqiu(Clone)"));
+    }
+
+    [Fact]
+    public void AGameEndWithoutTheRanksLeavesTheRaceRunning()
+    {
+        RaceStarted("");
+        m_server.Type("push pvp.gamepvp.pvpGameEndBc {\"result\":0}");
+        Engine.Frames(30);
+        Assert.NotNull(GameObject.Find(F));
+        Assert.Null(GameObject.Find(W + "JiesuanUI"));
+        Assert.True(ScenePath.Instance.IsPlaying);
+    }
 }
