@@ -174,4 +174,22 @@ public class RaceTests : IDisposable
         Assert.Null(GameObject.Find(W + "JiesuanUI"));
         Assert.True(ScenePath.Instance.IsPlaying);
     }
+
+    [Fact]
+    public void ACountdownBombOverThePlayerExplodesUnlessATapPassesItOn()
+    {
+        RaceStarted(Echo);
+        // Bob's bomb on Dou, 5 s: it counts down over him and stops him when it goes off
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":803,\"item_time\":0,\"release_user_id\":9,\"attachment\":5,\"attack_players\":[7]}");
+        Assert.True(Until(() => GameObject.Find(F + "BoomCount/CountPic") != null));
+        Assert.True(Until(() => GameObject.Find(F + "BoomCount/CountPic") == null));
+        Assert.True(Until(() => m_server.Printed("\"action\":0,\"speed\":0,")));
+        Assert.NotNull(MainPlayerController.Instance.PlayerObject.transform.Find("Effect_baozha(Clone)"));
+        // the next one is tapped away: to the nearest rival, with the time that is left
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":803,\"item_time\":0,\"release_user_id\":9,\"attachment\":5,\"attack_players\":[7]}");
+        Assert.True(Until(() => GameObject.Find(F + "BoomCount/CountPic") != null));
+        Click(F + "BoomCount/CountPic");
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpItemFightBc {\"item_id\":803,")));
+        Assert.True(m_server.Printed("\"attack_players\":[9]}"));
+    }
 }
