@@ -843,6 +843,7 @@ public class Item : MonoBehaviour
 		{
 			ScoreMgr.Instance.PlusScoreByCoin(iCoinNum);
 		}
+		if (MainPlayerController.Instance.m_GameType == GAMETYPE.ITEM_MODE) UIMgr.Instance.ShowItemFightScoreAndCoin();    // the race screen's coins
 		HideObj();
 	}
 	

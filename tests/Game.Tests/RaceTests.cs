@@ -66,7 +66,7 @@ public class RaceTests : IDisposable
         // all ready: the countdown, then the map: two road pieces, the first with two item boxes and a coin (items 2),
         // the second with a box and the finish (items 3)
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
-        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":0,\"mapData\":\"1001_2,1002_3,\"}");
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":5,\"mapData\":\"1001_2,1002_3,\"}");
         Assert.True(Until(() => GameObject.Find("UI Root/FightItemMain(Clone)") != null));
     }
 
@@ -120,6 +120,7 @@ public class RaceTests : IDisposable
         OtherPlayerAnimatorController bob = FightGameController.Instance.m_Animators[0];
         Assert.True(Until(() => bob.ParentPlayerController.InStill));
         Assert.NotNull(bob.transform.Find("Effect_xueqiu(Clone)"));
+        Assert.Equal("1", Label(F + "Coin"));    // the coin on his lane between the boxes
     }
 
     // the end of the race as the server broadcasts it: Bob first, Dou second
