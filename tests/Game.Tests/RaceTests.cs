@@ -47,9 +47,9 @@ public class RaceTests : IDisposable
           { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 4 } } ] }";
 
     // logged in as player 7 "Dou", from the lobby into a matched room with Bob, ready: the countdown runs and the race starts
-    void RaceStarted(string replies)
+    void RaceStarted(string replies, string room = Room, string map = "1001_2,1002_3,")
     {
-        m_server = new GameServerProcess("{ " + Room + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
+        m_server = new GameServerProcess("{ " + room + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
         m_main = new GameServerProcess(@"{ ""gamelogic.room.enterPvp"": { ""reply"": { ""host"": ""127.0.0.1"", ""port"": " + m_server.Port + " } } }");
         Assert.True(MyNet.SocketClient.Instance.ConnectMainSvr("127.0.0.1", m_main.Port));
         MainPlayerController.Instance.m_iUserId = 7;
@@ -66,7 +66,7 @@ public class RaceTests : IDisposable
         // all ready: the countdown, then the map: two road pieces, the first with two item boxes and a coin (items 2),
         // the second with a box and the finish (items 3)
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
-        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":5,\"mapData\":\"1001_2,1002_3,\"}");
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":5,\"mapData\":\"" + map + "\"}");
         Assert.True(Until(() => GameObject.Find("UI Root/FightItemMain(Clone)") != null));
     }
 
@@ -192,5 +192,23 @@ public class RaceTests : IDisposable
         Click(F + "BoomCount/CountPic");
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpItemFightBc {\"item_id\":803,")));
         Assert.True(m_server.Printed("\"attack_players\":[9]}"));
+    }
+
+    // alone in the room for 5 s: the server seats a robot
+    const string RobotRoom = @"""pvp.room.systemCreate"": { ""reply"": { ""room_id"": 12, ""type"": 0, ""num"": 1, ""host_user_id"": 7, ""players"": {} } },
+        ""pvp.room.addRobot"": { ""reply"": {}, ""pushes"": [ { ""route"": ""pvp.room.updateBroadcast"",
+          ""body"": { ""result"": 0, ""user_id"": 900, ""nick_name"": ""Robo"", ""avatar_id"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"", ""bot"": 1 } } ] }";
+
+    [Fact]
+    public void WithARobotTheBoxesAskTheRobotRouteAndTheRobotThrowsItemsToo()
+    {
+        // a longer map with no finish: boxes only
+        RaceStarted(@"""pvp.gamepvp.pvpBotGetItemBc"": { ""reply"": { ""item_id"": 805 } }", RobotRoom, "1001_2,1002_2,1001_2,");
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpBotGetItemBc {\"roomNum\":2,\"rank\":")));
+        Assert.False(m_server.Printed("<- pvp.gamepvp.pvpGetItemBc"));
+        Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null));
+        Assert.Equal("butt_daoju_805", GameObject.Find(F + "ItemBtn").GetComponent<UISprite>().spriteName);
+        // 8 s into the race and then every 5 s the robot's own item goes out under its id
+        Assert.True(Until(() => m_server.Printed("\"release_user_id\":900,")));
     }
 }
