@@ -211,4 +211,15 @@ public class RaceTests : IDisposable
         // 8 s into the race and then every 5 s the robot's own item goes out under its id
         Assert.True(Until(() => m_server.Printed("\"release_user_id\":900,")));
     }
+
+    [Fact]
+    public void ARivalsMinesLieAcrossTheRoadAndRunningIntoOneStopsThePlayer()
+    {
+        RaceStarted("");
+        // Bob's item 808 on himself: 1.5 s later three mines across the road where he is, ahead of Dou
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":808,\"item_time\":5,\"release_user_id\":9,\"attachment\":-1,\"attack_players\":[9]}");
+        Assert.True(Until(() => Array.FindAll(UnityEngine.Object.FindObjectsOfType<Item>(), i => i.name == "Effect_daoju_dilei(Clone)").Length == 3));
+        Assert.True(Until(() => m_server.Printed("\"action\":100,\"speed\":0,")));    // Dou runs into one: his rivals see it
+        Assert.Equal(0f, MainPlayerController.Instance.Speed);    // stopped for 1.5 s
+    }
 }
