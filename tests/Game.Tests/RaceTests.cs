@@ -222,4 +222,17 @@ public class RaceTests : IDisposable
         Assert.True(Until(() => m_server.Printed("\"action\":100,\"speed\":0,")));    // Dou runs into one: his rivals see it
         Assert.Equal(0f, MainPlayerController.Instance.Speed);    // stopped for 1.5 s
     }
+
+    [Fact]
+    public void ARivalsUfoSlowsThePlayerAndHisDarkCloudCoversTheView()
+    {
+        RaceStarted("");
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":802,\"item_time\":3,\"release_user_id\":9,\"attachment\":-1,\"attack_players\":[7]}");
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":804,\"item_time\":4,\"release_user_id\":9,\"attachment\":-1,\"attack_players\":[7]}");
+        // both land 1.5 s later: half speed under the UFO, the cloud over the camera
+        Assert.True(Until(() => MainPlayerController.Instance.speedRatio == 0.5f));
+        Assert.True(Until(() => MainPlayerController.Instance.transform.Find("cam_view/Effect_wuyun(Clone)") != null));
+        Assert.NotNull(MainPlayerController.Instance.PlayerObject.transform.Find("Effect_UFO(Clone)"));
+        Assert.True(Until(() => MainPlayerController.Instance.speedRatio == 1f));    // the UFO's 3 s are over
+    }
 }
