@@ -47,7 +47,7 @@ public class RaceTests : IDisposable
           { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 4 } } ] }";
 
     // logged in as player 7 "Dou", from the lobby into a matched room with Bob, ready: the countdown runs and the race starts
-    void RaceStarted(string replies, string room = Room, string map = "1001_2,1002_3,")
+    void RaceStarted(string replies, string room = Room, string map = "1001_2,1002_3,", string vip = "")
     {
         m_server = new GameServerProcess("{ " + room + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
         m_main = new GameServerProcess(@"{ ""gamelogic.room.enterPvp"": { ""reply"": { ""host"": ""127.0.0.1"", ""port"": " + m_server.Port + " } } }");
@@ -66,7 +66,7 @@ public class RaceTests : IDisposable
         // all ready: the countdown, then the map: two road pieces, the first with two item boxes and a coin (items 2),
         // the second with a box and the finish (items 3)
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
-        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":5,\"mapData\":\"" + map + "\"}");
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":5,\"mapData\":\"" + map + "\"" + vip + "}");
         Assert.True(Until(() => GameObject.Find("UI Root/FightItemMain(Clone)") != null));
     }
 
@@ -234,5 +234,13 @@ public class RaceTests : IDisposable
         Assert.True(Until(() => MainPlayerController.Instance.transform.Find("cam_view/Effect_wuyun(Clone)") != null));
         Assert.NotNull(MainPlayerController.Instance.PlayerObject.transform.Find("Effect_UFO(Clone)"));
         Assert.True(Until(() => MainPlayerController.Instance.speedRatio == 1f));    // the UFO's 3 s are over
+    }
+
+    [Fact]
+    public void AVipRaceHandsItsItemAtTheStart()
+    {
+        RaceStarted("", vip: ",\"itemId\":807");    // the countdown's map names the VIP item; the boxes give nothing here
+        Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null));
+        Assert.Equal("butt_daoju_807", GameObject.Find(F + "ItemBtn").GetComponent<UISprite>().spriteName);
     }
 }
