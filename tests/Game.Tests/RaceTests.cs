@@ -129,7 +129,7 @@ public class RaceTests : IDisposable
         { ""user_id"": 7, ""rank"": 2, ""coin"": 60, ""coin_add"": 0, ""exp"": 15, ""exp_add"": 0, ""credit"": 3, ""credit_add"": 0 } ] } }";
 
     [Fact]
-    public void TheFinishLineEndsTheRaceThePodiumShowsTheRanksAndBackLeadsToTheRoom()
+    public void TheFinishLineEndsTheRaceThePodiumShowsTheRanksAndBackLeadsToTheRoomForTheNextRace()
     {
         RaceStarted(End);
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpGameEndBc {\"user_id\":7,\"rank\":2}")));
@@ -146,6 +146,13 @@ public class RaceTests : IDisposable
         Assert.NotNull(GameObject.Find(W + "WaitingUI/BeReady"));
         Assert.Null(GameObject.Find(W + "JiesuanUI"));
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":1}")));
+        // ready again: the next race on a fresh map, Bob on the road again
+        Click(W + "WaitingUI/BeReady");
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":5,\"mapData\":\"1001_2,1002_3,\"}");
+        Assert.True(Until(() => GameObject.Find(F) != null));
+        Assert.True(Until(() => MainPlayerController.Instance.transform.parent.localPosition.z > 30));
+        Assert.Equal(25f, FightGameController.Instance.m_Animators[0].ParentPlayerController.WalkSpeed);
     }
 
     [Fact]
