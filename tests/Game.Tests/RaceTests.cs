@@ -1,0 +1,253 @@
+// The PvP race as a player runs it: from the room's countdown, through the scenes the host builds and the server
+// stand-in on a loopback port (it is the fight server too).
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class RaceTests : IDisposable
+{
+    readonly string m_data = Path.Combine(Path.GetTempPath(), "race-" + Guid.NewGuid().ToString("N"));
+    GameServerProcess m_main, m_server;    // the game server; the fight server (m_server) that its enterPvp names
+
+    public RaceTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
+        Engine.Reset();
+        MyNet.SocketClient.Instance.Disconnect();
+        foreach (Type t in new[] { typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatStore), typeof(AdminTools) })
+            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // the item table and effects of an earlier world
+        typeof(FightItemEffect).GetField("RealInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // handlers that the rooms and race screens of earlier worlds left with the dispatcher (one world in the game)
+        var handlers = (System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<MyNet.GameMsgHandler.CustomHandler>>)typeof(MyNet.GameMsgHandler)
+            .GetField("m_Handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MyNet.GameMsgHandler.Instance);
+        foreach (var list in handlers.Values) list.RemoveAll(h => h.Target is UnityEngine.Object o && o == null);
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Frames(60);
+    }
+
+    public void Dispose()
+    {
+        MyNet.SocketClient.Instance.Disconnect();
+        if (m_server != null) m_server.Dispose();
+        if (m_main != null) m_main.Dispose();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+    }
+
+    // a rival in the room: Bob, user 9, role 1
+    const string Room = @"""pvp.room.systemCreate"": { ""reply"": { ""room_id"": 12, ""num"": 2, ""type"": 0, ""host_user_id"": 9,
+        ""players"": { ""0"": { ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""ready"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"" } } } }";
+    // ready: the server's answer; all loaded: the last two steps of the countdown
+    const string Countdown = @"""pvp.gamepvp.pvpReadyBc"": { ""reply"": { ""user_id"": 7, ""action"": ""$action"" } },
+        ""pvp.gamepvp.pvpLoadEnd"": { ""reply"": {}, ""pushes"": [
+          { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 3 } },
+          { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 4 } } ] }";
+
+    // logged in as player 7 "Dou", from the lobby into a matched room with Bob, ready: the countdown runs and the race starts
+    void RaceStarted(string replies, string room = Room, string map = "1001_11,1002_12,", string vip = "")
+    {
+        m_server = new GameServerProcess("{ " + room + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
+        m_main = new GameServerProcess(@"{ ""gamelogic.room.enterPvp"": { ""reply"": { ""host"": ""127.0.0.1"", ""port"": " + m_server.Port + " } } }");
+        Assert.True(MyNet.SocketClient.Instance.ConnectMainSvr("127.0.0.1", m_main.Port));
+        MainPlayerController.Instance.m_iUserId = 7;
+        MainPlayerController.Instance.m_strUserName = "Dou";
+        GameMessageMgr.Instance.mIsSingleModel = false;
+        // the lobby's Pvp page: a quick match in item mode
+        UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
+        Engine.Frame(1f / 30);
+        Click("UI Root/DaTing(Clone)/Pvp");
+        Click("UI Root/ChooseModel(Clone)/Item");
+        Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count == 2));
+        Click(W + "WaitingUI/BeReady");
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
+        // all ready: the countdown, then the map: two road pieces, the first with two item boxes and a coin (items 11),
+        // the second with a box and the finish (items 3)
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":9,\"mapData\":\"" + map + "\"" + vip + "}");
+        Assert.True(Until(() => GameObject.Find("UI Root/FightItemMain(Clone)") != null));
+    }
+
+    static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
+    static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 30); }
+
+    const string W = "UI Root/WaitingRoom(Clone)/";
+    const string F = "UI Root/FightItemMain(Clone)/";
+
+    [Fact]
+    public void TheCountdownStartsTheRaceOnTheRoomsMapAndTheActionsGoBothWays()
+    {
+        RaceStarted("");
+        Assert.True(m_server.Printed("<- pvp.gamepvp.pvpLoadEnd"));
+        Assert.NotNull(GameObject.Find("1001(Clone)"));    // the map of the countdown's mapData
+        Assert.NotNull(GameObject.Find("1002(Clone)"));
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpActionBc {\"user_id\":7,\"horizontal\":0")));
+        Program.Run("swipe left");
+        Assert.True(Until(() => m_server.Printed("\"horizontal\":-1")));
+        // Bob ahead on the rank rows, then his broadcast: he stops and moves from the middle lane to the right
+        Assert.True(Until(() => GameObject.Find(F + "Rank/R1") != null && Label(F + "Rank/R1/Name") == "自己"));
+        Assert.Equal("Bob", Label(F + "Rank/R0/Name"));
+        OtherPlayerAnimatorController bob = FightGameController.Instance.m_Animators[0];
+        Assert.Equal(25f, bob.ParentPlayerController.WalkSpeed);
+        m_server.Type("push pvp.gamepvp.pvpActionBc {\"user_id\":9,\"horizontal\":1,\"vertical\":0,\"action\":0,\"speed\":0,\"distance\":60,\"road_pos\":1}");
+        Assert.True(Until(() => bob.ParentPlayerController.WalkSpeed == 0f));
+        Assert.True(Until(() => Mathf.Abs(bob.transform.localPosition.x - 3f) < 0.01f));    // from the middle lane to the right
+    }
+
+    // the item fight as the server broadcasts it: the request echoed to the room
+    const string Echo = @"""pvp.gamepvp.pvpItemFightBc"": { ""reply"": { ""item_id"": ""$item_id"", ""item_time"": ""$item_time"",
+        ""release_user_id"": ""$release_user_id"", ""attachment"": ""$attachment"", ""attack_players"": ""$attack_players"" } }";
+
+    [Fact]
+    public void ItemBoxesGiveItemsThatSpeedUpThePlayerAndStopTheRivalAhead()
+    {
+        RaceStarted(@"""pvp.gamepvp.pvpGetItemBc"": { ""replies"": [ { ""item_id"": 809 }, { ""item_id"": 806 } ] }, " + Echo);
+        // the first box: a speed-up (range 0: on himself)
+        Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null));
+        Assert.Equal("butt_daoju_809", GameObject.Find(F + "ItemBtn").GetComponent<UISprite>().spriteName);
+        Click(F + "ItemBtn");
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpItemFightBc {\"item_id\":809,\"item_time\":3,\"release_user_id\":7,\"attachment\":-1,\"attack_players\":[7]}")));
+        Assert.True(Until(() => GameObject.Find(F + "Props0") != null));
+        Assert.Equal("butt_daoju_809", GameObject.Find(F + "Props0/Head").GetComponent<UISprite>().spriteName);
+        Assert.NotNull(MainPlayerController.Instance.PlayerObject.transform.Find("Effect_jiasu(Clone)"));
+        // the second box: a snowball, thrown at the nearest rival ahead (Bob), who stands still under it
+        Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null && GameObject.Find(F + "ItemBtn").GetComponent<UISprite>().spriteName == "butt_daoju_806"));
+        Click(F + "ItemBtn");
+        Assert.True(Until(() => m_server.Printed("\"release_user_id\":7,\"attachment\":-1,\"attack_players\":[9]}")));
+        OtherPlayerAnimatorController bob = FightGameController.Instance.m_Animators[0];
+        Assert.True(Until(() => bob.ParentPlayerController.InStill));
+        Assert.NotNull(bob.transform.Find("Effect_xueqiu(Clone)"));
+        Assert.Equal("1", Label(F + "Coin"));    // the coin on his lane between the boxes
+    }
+
+    // the end of the race as the server broadcasts it: Bob first, Dou second
+    const string End = @"""pvp.gamepvp.pvpGameEndBc"": { ""reply"": { ""players"": [
+        { ""user_id"": 9, ""rank"": 1, ""coin"": 120, ""coin_add"": 0.2, ""exp"": 30, ""exp_add"": 10, ""credit"": 8, ""credit_add"": 5 },
+        { ""user_id"": 7, ""rank"": 2, ""coin"": 60, ""coin_add"": 0, ""exp"": 15, ""exp_add"": 0, ""credit"": 3, ""credit_add"": 0 } ] } }";
+
+    [Fact]
+    public void TheFinishLineEndsTheRaceThePodiumShowsTheRanksAndBackLeadsToTheRoomForTheNextRace()
+    {
+        RaceStarted(End);
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpGameEndBc {\"user_id\":7,\"rank\":2}")));
+        Assert.True(Until(() => GameObject.Find(W + "JiesuanUI/Panel/Rank1") != null));
+        Assert.Null(GameObject.Find(W + "WaitingUI"));
+        Assert.Null(GameObject.Find(F));
+        Assert.Equal("Bob", Label(W + "JiesuanUI/Panel/Rank0/Name"));
+        Assert.Equal("+20%", Label(W + "JiesuanUI/Panel/Rank0/AddCoin"));
+        Assert.Equal("Dou", Label(W + "JiesuanUI/Panel/Rank1/Name"));
+        Assert.Null(GameObject.Find(W + "JiesuanUI/Panel/Rank2"));
+        Assert.True(Until(() => Label(W + "JiesuanUI/Panel/Rank0/Coin") == "120"));    // counted up
+        Assert.Equal(2, FightGameController.Instance.m_iRank);
+        Click(W + "JiesuanUI/Panel/Back");
+        Assert.NotNull(GameObject.Find(W + "WaitingUI/BeReady"));
+        Assert.Null(GameObject.Find(W + "JiesuanUI"));
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":1}")));
+        // ready again: the next race on a fresh map, Bob on the road again
+        Click(W + "WaitingUI/BeReady");
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
+        m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":9,\"mapData\":\"1001_11,1002_12,\"}");
+        Assert.True(Until(() => GameObject.Find(F) != null));
+        Assert.True(Until(() => MainPlayerController.Instance.transform.parent.localPosition.z > 30));
+        Assert.Equal(25f, FightGameController.Instance.m_Animators[0].ParentPlayerController.WalkSpeed);
+    }
+
+    [Fact]
+    public void AnEmptyBoxGivesNothingAndAShieldTurnsAwayARivalsSnowball()
+    {
+        RaceStarted(@"""pvp.gamepvp.pvpGetItemBc"": { ""replies"": [ { ""item_id"": 0 }, { ""item_id"": 807 } ] }, " + Echo);
+        Assert.True(Until(() => m_server.Printed("-> reply pvp.gamepvp.pvpGetItemBc {\"item_id\":0}")));
+        Engine.Frames(10);
+        Assert.Null(GameObject.Find(F + "ItemBtn"));    // item 0: no item in hand
+        Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null));
+        Click(F + "ItemBtn");    // the shield (807), on himself
+        Assert.True(Until(() => MainPlayerController.Instance.IsShieldProtecting()));
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":806,\"item_time\":2,\"release_user_id\":9,\"attachment\":-1,\"attack_players\":[7]}");
+        Assert.True(Until(() => GameObject.Find(F + "ItemAlarm") != null));    // the warning of the coming snowball
+        Assert.Equal("butt_daoju_806", GameObject.Find(F + "ItemAlarm").GetComponent<UISprite>().spriteName);
+        Engine.Frames(60);    // it lands after 1.5 s: turned away
+        Assert.Null(MainPlayerController.Instance.PlayerObject.transform.Find("Effect_xueqiu(Clone)"));
+    }
+
+    [Fact]
+    public void AGameEndWithoutTheRanksLeavesTheRaceRunning()
+    {
+        RaceStarted("");
+        m_server.Type("push pvp.gamepvp.pvpGameEndBc {\"result\":0}");
+        Engine.Frames(30);
+        Assert.NotNull(GameObject.Find(F));
+        Assert.Null(GameObject.Find(W + "JiesuanUI"));
+        Assert.True(ScenePath.Instance.IsPlaying);
+    }
+
+    [Fact]
+    public void ACountdownBombOverThePlayerExplodesUnlessATapPassesItOn()
+    {
+        RaceStarted(Echo);
+        // Bob's bomb on Dou, 5 s: it counts down over him and stops him when it goes off
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":803,\"item_time\":0,\"release_user_id\":9,\"attachment\":5,\"attack_players\":[7]}");
+        Assert.True(Until(() => GameObject.Find(F + "BoomCount/CountPic") != null));
+        Assert.True(Until(() => GameObject.Find(F + "BoomCount/CountPic") == null));
+        Assert.True(Until(() => m_server.Printed("\"action\":0,\"speed\":0,")));
+        Assert.NotNull(MainPlayerController.Instance.PlayerObject.transform.Find("Effect_baozha(Clone)"));
+        // the next one is tapped away: to the nearest rival, with the time that is left
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":803,\"item_time\":0,\"release_user_id\":9,\"attachment\":5,\"attack_players\":[7]}");
+        Assert.True(Until(() => GameObject.Find(F + "BoomCount/CountPic") != null));
+        Click(F + "BoomCount/CountPic");
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpItemFightBc {\"item_id\":803,")));
+        Assert.True(m_server.Printed("\"attack_players\":[9]}"));
+    }
+
+    // alone in the room for 5 s: the server seats a robot
+    const string RobotRoom = @"""pvp.room.systemCreate"": { ""reply"": { ""room_id"": 12, ""type"": 0, ""num"": 1, ""host_user_id"": 7, ""players"": {} } },
+        ""pvp.room.addRobot"": { ""reply"": {}, ""pushes"": [ { ""route"": ""pvp.room.updateBroadcast"",
+          ""body"": { ""result"": 0, ""user_id"": 900, ""nick_name"": ""Robo"", ""avatar_id"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"", ""bot"": 1 } } ] }";
+
+    [Fact]
+    public void WithARobotTheBoxesAskTheRobotRouteAndTheRobotThrowsItemsToo()
+    {
+        // a longer map with no finish: boxes only
+        RaceStarted(@"""pvp.gamepvp.pvpBotGetItemBc"": { ""reply"": { ""item_id"": 805 } }", RobotRoom, "1001_11,1002_11,1001_11,");
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpBotGetItemBc {\"roomNum\":2,\"rank\":")));
+        Assert.False(m_server.Printed("<- pvp.gamepvp.pvpGetItemBc"));
+        Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null));
+        Assert.Equal("butt_daoju_805", GameObject.Find(F + "ItemBtn").GetComponent<UISprite>().spriteName);
+        // 8 s into the race and then every 5 s the robot's own item goes out under its id
+        Assert.True(Until(() => m_server.Printed("\"release_user_id\":900,")));
+    }
+
+    [Fact]
+    public void ARivalsMinesLieAcrossTheRoadAndRunningIntoOneStopsThePlayer()
+    {
+        RaceStarted("");
+        // Bob's item 808 on himself: 1.5 s later three mines across the road where he is, ahead of Dou
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":808,\"item_time\":5,\"release_user_id\":9,\"attachment\":-1,\"attack_players\":[9]}");
+        Assert.True(Until(() => Array.FindAll(UnityEngine.Object.FindObjectsOfType<Item>(), i => i.name == "Effect_daoju_dilei(Clone)").Length == 3));
+        Assert.True(Until(() => m_server.Printed("\"action\":100,\"speed\":0,")));    // Dou runs into one: his rivals see it
+        Assert.Equal(0f, MainPlayerController.Instance.Speed);    // stopped for 1.5 s
+    }
+
+    [Fact]
+    public void ARivalsUfoSlowsThePlayerAndHisDarkCloudCoversTheView()
+    {
+        RaceStarted("");
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":802,\"item_time\":3,\"release_user_id\":9,\"attachment\":-1,\"attack_players\":[7]}");
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":804,\"item_time\":4,\"release_user_id\":9,\"attachment\":-1,\"attack_players\":[7]}");
+        // both land 1.5 s later: half speed under the UFO, the cloud over the camera
+        Assert.True(Until(() => MainPlayerController.Instance.speedRatio == 0.5f));
+        Assert.True(Until(() => MainPlayerController.Instance.transform.Find("cam_view/Effect_wuyun(Clone)") != null));
+        Assert.NotNull(MainPlayerController.Instance.PlayerObject.transform.Find("Effect_UFO(Clone)"));
+        Assert.True(Until(() => MainPlayerController.Instance.speedRatio == 1f));    // the UFO's 3 s are over
+    }
+
+    [Fact]
+    public void AVipRaceHandsItsItemAtTheStart()
+    {
+        RaceStarted("", vip: ",\"itemId\":807");    // the countdown's map names the VIP item; the boxes give nothing here
+        Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null));
+        Assert.Equal("butt_daoju_807", GameObject.Find(F + "ItemBtn").GetComponent<UISprite>().spriteName);
+    }
+}
