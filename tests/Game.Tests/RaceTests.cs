@@ -64,7 +64,7 @@ public class RaceTests : IDisposable
         Click(W + "WaitingUI/BeReady");
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
         // all ready: the countdown, then the map: two road pieces, the first with two item boxes and a coin (items 11),
-        // the second with a box and the finish (items 3)
+        // the second with a box and the finish (items 12)
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":9,\"mapData\":\"" + map + "\"" + vip + "}");
         Assert.True(Until(() => GameObject.Find("UI Root/FightItemMain(Clone)") != null));
