@@ -32,11 +32,15 @@ public static class Scenes
         foreach (string name in new[] { "CheckEnv", "Helper", "ScenePath", "MapCreator", "ScoreMgr", "EffectMgr", "SkillEffectMgr", "BossLoader", "TouchController", "ItemResource" })
             Engine.Spawn(name).AddComponent(typeof(Helper).Assembly.GetType(name));
         GameObject cam = Engine.Spawn("MainCamera");
-        cam.transform.parent = Engine.Spawn("cam_view").transform;
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         cam.AddComponent<CameraPosition>();
         cam.AddComponent<CameraEffectTrigger>().coef = new CameraEffectTriggerCoef { cameraCoef = new CameraCoef() };
         Engine.Spawn("Scene/Player").transform.parent = GameObject.Find("ScenePath").transform;
+        // the point the camera follows rides with the player (MainPlayerController finds "cam_view", FightItemEffect finds it under the player)
+        GameObject view = Engine.Spawn("cam_view");
+        view.transform.parent = GameObject.Find("ScenePath/Player").transform;
+        cam.GetComponent<CameraPosition>().mCamViw = view;
+        GameObject.Find("BossLoader").transform.parent = GameObject.Find("ScenePath").transform; // the boss goes along with the runner
     }
 }
