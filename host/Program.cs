@@ -79,6 +79,16 @@ public static class Program
                 Engine.Frame(Dt);
                 return "ok";
             }
+            case "tap":
+            {
+                // a finger on an object of the 3D scene: down and up at its point on the main camera's screen
+                Vector3 at = Camera.main.WorldToScreenPoint(Need(rest).transform.position);
+                Engine.MouseDown(new Vector2(at.x, at.y));
+                Engine.Frame(Dt);
+                Engine.MouseUp();
+                Engine.Frame(Dt);
+                return "ok";
+            }
             case "key":
                 Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1]));
                 Engine.Frames(2, Dt);
