@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The boss fight of the single-player run, driven as the host drives it: after distanceA2 metres (ini/BossConfig.ini)
+// BossCombat puts a BossTrigger on the road where a coin was; running into it brings the boss road, the boss's coming,
+// the fight (bombs thrown at the lanes, star stones on the road) and its end.
+public class BossTests
+{
+    // a new user's run from the canvas' start button, until the fight is on; the road's scene (MapCreator.scene_id, rolled
+    // at random as the road is laid) is held at 0 for boss 4 (the motorbike) or 1 for boss 2 (the monkey)
+    static BossCombatBase RunToTheBoss(uint scene, Func<bool> until)
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "boss-tests-" + Guid.NewGuid().ToString("N")));
+        Engine.Reset();
+        Engine.EchoLog = false;
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Frames(60);
+        Program.Run("click Canvas/dating/start");
+        s_scene = scene;
+        FramesUntil(until, 3000);
+        return BossLoader.Instance.bossCombat;
+    }
+
+    static uint s_scene;
+
+    static bool Fighting() { return GameObject.Find("UI Root/Boss(Clone)") != null; }
+
+    static void FramesUntil(Func<bool> done, int max)
+    {
+        var b = BossLoader.Instance.bossCombat;
+        for (int i = 0; i < max && !done(); i++)
+        {
+            if (b.mBossID == 0) MapCreator.Instance.scene_id = s_scene;
+            Engine.Frame(1f / 30);
+        }
+        Assert.True(done(), "hp " + b.BossHp + " state " + b.BossState + " d " + ScenePath.Instance.TotalPlayerRunDistance + " combat " + b.IsOnBossCombating + " die " + Helper.IsPlayerDie + " ui " + Fighting() + " " + GameObject.Find("UI Root/Boss(Clone)/HpBar/Thumb/Label")?.GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void TheTriggerOnTheRoadBringsBoss2WhomTheStarStonesBeat()
+    {
+        BossCombatBase boss = RunToTheBoss(1, () => GameObject.Find("BossTrigger(Clone)") != null);
+        Assert.True(ScenePath.Instance.TotalPlayerRunDistance >= 300);          // [CheckCondition] distanceA2
+        Assert.Equal(0, boss.mBossID);                                          // not yet: the player runs into it
+        FramesUntil(() => GameObject.Find("MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)") != null, 900);
+        Engine.Frames(150);
+        Program.Run("tap ScenePath/Player");                                    // beside the monkey: no hit
+        Engine.Frames(60);
+        Assert.False(Fighting());
+        for (int i = 0; i < 3; i++)
+        {
+            Program.Run("tap MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)");
+            Engine.Frames(20);
+        }
+        FramesUntil(Fighting, 300);                                             // the monkey flies off, the big one rushes in
+        Assert.Equal(2, boss.mBossID);
+        Assert.Equal("100%", HpLabel());
+        FramesUntil(() => boss.BossHp == 2, 600);                               // a star stone in the middle lane of the boss road
+        Assert.Equal("66%", HpLabel());
+        FramesUntil(() => GameObject.Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultWin") != null, 600);
+        Assert.Equal(0, boss.BossHp);
+        Assert.Equal(800, ScoreMgr.Instance.GetBossScore());                    // KillRewards, the first boss in a row
+        FramesUntil(() => !boss.IsOnBossCombating, 900);                        // the treasure chest on the road, its prize, Reset
+        Assert.Single(Array.FindAll(boss.GetBossProfs, n => n > 0));
+        FramesUntil(() => !Fighting(), 60);                                     // the panel slides out
+    }
+
+    static string HpLabel() { return GameObject.Find("UI Root/Boss(Clone)/HpBar/Thumb/Label").GetComponent<UILabel>().text; }
+
+    // boss 4's bomb, once it can be tapped (its TouchEffect shows)
+    static bool BombTappable()
+    {
+        GameObject bomb = GameObject.Find("ScenePath/BossLoader/BossRoot/New Game Object/ZhaDan(Clone)");
+        return bomb != null && bomb.transform.GetChild(0).gameObject.activeSelf;
+    }
+
+    [Fact]
+    public void Boss4IsBeatenByItsBombsTappedBack()
+    {
+        BossCombatBase boss = RunToTheBoss(0, Fighting);
+        Assert.Equal(4, boss.mBossID);
+        for (int hp = 2; hp >= 0; hp--)
+        {
+            FramesUntil(BombTappable, 300);
+            Program.Run("tap ScenePath/BossLoader/BossRoot/New Game Object/ZhaDan(Clone)");
+            FramesUntil(() => boss.BossHp == hp, 150);
+        }
+        FramesUntil(() => GameObject.Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultWin") != null, 600);
+        Assert.Equal(1000, ScoreMgr.Instance.GetBossScore());
+    }
+
+    [Fact]
+    public void UntouchedBombsLeaveTheBossWholeAndAfterTheTimeLimitTheFightIsLost()
+    {
+        BossCombatBase boss = RunToTheBoss(0, Fighting);
+        FramesUntil(() => GameObject.Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultLose") != null, 40 * 30 + 300); // TimeLimit 40 s
+        Assert.Equal(3, boss.BossHp);
+        Assert.Equal(0, ScoreMgr.Instance.GetBossScore());
+        FramesUntil(() => !boss.IsOnBossCombating, 300);
+        Assert.False(Helper.IsPlayerDie);
+    }
+}
