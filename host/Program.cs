@@ -79,10 +79,21 @@ public static class Program
                 Engine.Frame(Dt);
                 return "ok";
             }
-            case "tap":    // a finger on a screen point (x from the left, y from the bottom), as the game's raycasts read it
+            case "tap":    // a finger on a 3D object (its point on the main camera's screen), or on a screen point "x y" (y from the bottom)
             {
-                string[] d = rest.Split(' ');
-                Engine.MouseDown(new Vector2(F(d[0]), F(d[1])));
+                GameObject target = GameObject.Find(rest);
+                Vector2 at;
+                if (target != null)
+                {
+                    Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position);
+                    at = new Vector2(p.x, p.y);
+                }
+                else
+                {
+                    string[] d = rest.Split(' ');
+                    at = new Vector2(F(d[0]), F(d[1]));
+                }
+                Engine.MouseDown(at);
                 Engine.Frame(Dt);
                 Engine.MouseUp();
                 Engine.Frame(Dt);
