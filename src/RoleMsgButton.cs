@@ -22,7 +22,7 @@ public class RoleMsgButton : MonoBehaviour {
         }
         else if (buttonType == ButtonType.submit)
         {
-
+            RoleMsgNet.Instance.ChangeSign(transform.parent.GetComponentInChildren<UIInput>().value);
         }
         else if (buttonType == ButtonType.pagebutton)
         {

@@ -227,10 +227,11 @@ public class RoleMsgNet  {
             }
         }
 
-        if(UIMgr.Instance.panels[(int)UIMgr.UIType.Friends]!=null&& UIMgr.Instance.panels[(int)UIMgr.UIType.RoleMsg]!=null)
+        // the room's kick page (TiChuRoom, shown before this request) names the kicker; was Friends: hid every card opened there
+        if(UIMgr.Instance.panels[(int)UIMgr.UIType.TiChuRoom]!=null&& UIMgr.Instance.panels[(int)UIMgr.UIType.RoleMsg]!=null)
             {
 
-               UIMgr.Instance.panels[(int)UIMgr.UIType.Friends].transform.FindChild("TiChuFangJian/TiChuLabel/PlayerLabel/Label").GetComponent<UILabel>().text = mName;
+               UIMgr.Instance.panels[(int)UIMgr.UIType.TiChuRoom].transform.FindChild("TiChuFangJian/TiChuLabel/PlayerLabel/Label").GetComponent<UILabel>().text = mName;
                UIMgr.Instance.panels[(int)UIMgr.UIType.RoleMsg].SetActive(false);
             }
          
@@ -677,6 +678,7 @@ public class RoleMsgRootNode : MonoBehaviour {
 
     public void ShowSignPage()
     {
+        transform.FindChild("ChangeSign").gameObject.SetActive(true);
     }
     /// <summary>
     /// 这是好友列表中，删除得页面里的东西
@@ -718,6 +720,7 @@ public class RoleMsgRootNode : MonoBehaviour {
     }
     public void HideSignPage()
     {
+        transform.FindChild("ChangeSign").gameObject.SetActive(false);
     }
 
     public void AddModel(RoleMsg r)
