@@ -218,4 +218,33 @@ public class MailTests : IDisposable
         Engine.Frames(30);
         Assert.False(m_server.Printed("<- gamelogic.task.enterHelp"));
     }
+
+    // accepting an open help request enters it: its id goes to the server and the reply sets the result page's help mode
+    [Fact]
+    public void AcceptingAnOpenHelpRequestEntersItInTheRepliedMode()
+    {
+        OpenMailbox(@"""gamelogic.message.mailNum"": { ""reply"": { ""mail_num"": 1, ""challenge_num"": 0, ""charm_num"": 0, ""chat_num"": 0 } },
+          ""gamelogic.message.mail"": { ""reply"": [
+            { ""index_id"": 15, ""nick_name"": ""Bob"", ""send_time"": ""12-18"", ""type"": 2, ""help_id"": 6, ""help_state"": 0, ""attachment"": [[0, 0]] } ] },
+          ""gamelogic.task.enterHelp"": { ""reply"": { ""type"": 1, ""value"": 2 } }");
+        UIMgr.Instance.GotoDatingLoading();    // as the login's data load does: the result page made once, beforehand
+        Assert.True(Until(() => Rows("Email") == 1));
+        Click(Row + "LingQu");
+        Assert.True(Sent("<- gamelogic.task.enterHelp {\"help_id\":6}"));
+        Assert.True(Until(() => JieSuanUIController.Instance.cur_model == Cur_Model.pvphelp));
+        Assert.Equal(6, JieSuanUIController.Instance.mHelpID);
+    }
+
+    // a notes row opens the notes conversation with its sender, the note in it
+    [Fact]
+    public void ANotesRowOpensTheConversationWithItsSender()
+    {
+        OpenMailbox(Mails + @", ""gamelogic.message.chat"": { ""reply"": [
+            { ""type"": 3, ""index_id"": 41, ""user_id"": 8, ""nick_name"": ""Ann"", ""avatar_id"": 2, ""content"": ""race me tonight?"", ""send_time"": ""12-18"", ""send_time2"": ""10:00"", ""new_flag"": 1 } ] }");
+        Click(X + "Tabs/Paper");
+        Assert.True(Until(() => Rows("Paper") == 1));
+        Click(X + "Pages/Paper/Grid/PaperItem(Clone)/Detail");
+        Assert.Equal("Ann", Label("UI Root/XiaoZhiTiao(Clone)/Name"));
+        Assert.Equal("race me tonight?", Label("UI Root/XiaoZhiTiao(Clone)/View/node/text"));
+    }
 }
