@@ -239,4 +239,39 @@ public class SocialTests : IDisposable
         Assert.True(Shown("UI Root/Share(Clone)/Label"));
         Assert.Equal("5", Label("UI Root/Money(Clone)/ZhuanShi"));
     }
+
+    // the lobby's gift button: a gift chosen first, then the friend from the page's list; too few coins is tipped
+    [Fact]
+    public void AGiftFromTheLobbyGoesToAFriendChosenFromTheList()
+    {
+        LogIn(Self, @"""gamelogic.gift.send"": { ""reply"": { ""result"": 3 } }");
+        Assert.True(Until(() => AdminTools.Instance.m_ListFriends.Count == 1));
+        Click("UI Root/DaTing(Clone)/Present");
+        Click(P + "Grids/Fly/PresentItem(Clone)");
+        Click(P + "Send");
+        Assert.Equal("飞毯", Label(P + "List/Name"));
+        Assert.Equal("Ann", Label(P + "List/Friends/FriendItem(Clone)/Name"));
+        Click(P + "List/Friends/FriendItem(Clone)/Btn");
+        Assert.Equal("Ann", Label(P + "SureFrame/FriendName"));
+        Click(P + "SureFrame/Sure");
+        Assert.True(Sent("<- gamelogic.gift.send {\"id\":20001,\"type\":1,\"to_user_id\":21"));
+        Assert.True(Until(() => Tipped("金币不足！")));
+    }
+
+    // in a room's item mode a gift sent is announced to the room and the gift page closes
+    [Fact]
+    public void AGiftSentInARoomIsAnnouncedThere()
+    {
+        OpenAnnsCard(@"""gamelogic.gift.send"": { ""reply"": { ""result"": 0 } }, ""pvp.chat.room"": { ""reply"": { ""result"": 0 } }");
+        GameObject room = UnityEngine.Object.Instantiate(Resources.Load("UI/WaitingRoom/WaitingRoom")) as GameObject;    // as a joined room
+        room.transform.parent = UIMgr.Instance.transform;
+        MainPlayerController.Instance.m_GameType = GAMETYPE.ITEM_MODE;
+        Click(Card + "ZengSongButton");
+        Click(P + "Grids/Pet/PresentItem(Clone)");
+        Click(P + "Send");
+        Click(P + "SureFrame/Sure");
+        Assert.True(Sent("<- pvp.chat.room"));
+        Assert.True(m_game.Printed("\"attachment\":\"21,小猫\""));
+        Assert.True(Until(() => !Shown(P + "Send")));
+    }
 }
