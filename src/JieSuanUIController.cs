@@ -133,7 +133,7 @@ public class JieSuanUIController : MonoBehaviour {
 	
 	void Awake()
 	{
-		
+		if ((object)Instance != null) cur_model = Instance.cur_model; // the mode the lobby set on the earlier page (preloaded, then destroyed)
 		
 		mSpriteIsWin = Pvp.transform.FindChild("IsWin").gameObject;
 		mPvpNormal = Pvp.transform.FindChild("pvpnormal").gameObject;
@@ -203,7 +203,7 @@ public class JieSuanUIController : MonoBehaviour {
 				if (_id==3000101) {
                     ChongWuAward.SetActive(true);
                 }
-                else
+                else if (_id != 0)  // 0: no reward prop in this run (nothing in this version sets one)
 
 				jianglispriteProp.spriteName = JsonReadClass.Instance.mSpecialItemMap[_id].Icon;
 				

@@ -90,7 +90,7 @@ public class AccountTests : IDisposable
         Type(R + "Email", "13800000000");
         Click(R + "GetCode");
         Assert.True(Until(() => Label(R + "TimeSprite/Time") == "119秒"));
-        Assert.True(m_game.Printed("\"user_id\":7,\"mobile\":\"13800000000\""));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("\"user_id\":7,\"mobile\":\"13800000000\""), 10));
         Type(R + "Password", "secret01");
         Type(R + "PasswordCheck", "secret01");
         Type(R + "Code", "123456");
@@ -142,12 +142,11 @@ public class AccountTests : IDisposable
         Type(L + "Login/Password", "secret01");
         Click(L + "Login/LoginButton");
         Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
-        MyNet.SocketClient.Instance.Disconnect();    // the connection is lost
-        MyNet.SocketClient.Instance.m_nState = 0;
-        UIMgr.Instance.ShowUI(UIMgr.UIType.TryConnect);
+        m_game.Type("drop");    // the game server loses the connection: the reconnect page, then the time-out page
+        Assert.True(Until(() => GameObject.Find("UI Root/TryConnect(Clone)") != null));
         Assert.True(Until(() => GameObject.Find("UI Root/SingleModel(Clone)/TimeOutWithSingleModel/Retry") != null));
         Click("UI Root/SingleModel(Clone)/TimeOutWithSingleModel/Retry");
-        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
+        Assert.True(Until(() => m_game.Printed("[2] <- connector.main.enter")));    // entered again on a new connection
     }
 
     [Fact]
