@@ -227,6 +227,7 @@ public class MailTests : IDisposable
           ""gamelogic.message.mail"": { ""reply"": [
             { ""index_id"": 15, ""nick_name"": ""Bob"", ""send_time"": ""12-18"", ""type"": 2, ""help_id"": 6, ""help_state"": 0, ""attachment"": [[0, 0]] } ] },
           ""gamelogic.task.enterHelp"": { ""reply"": { ""type"": 1, ""value"": 2 } }");
+        JieSuanUIController.Instance = null;    // the result page of an earlier world (its mode is carried to the next page)
         UIMgr.Instance.GotoDatingLoading();    // as the login's data load does: the result page made once, beforehand
         Assert.True(Until(() => Rows("Email") == 1));
         Click(Row + "LingQu");
