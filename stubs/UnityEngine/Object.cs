@@ -25,8 +25,7 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && m_destroyed); }
         public override int GetHashCode() { return m_id; }
 
-        // a component made with `new` (on no GameObject) is null, as in Unity
-        static bool IsNull(Object o) { return (object)o == null || o.m_destroyed || (o is Component c && (object)c.m_gameObject == null); }
+        static bool IsNull(Object o) { return (object)o == null || o.m_destroyed; }
 
         public static bool operator ==(Object x, Object y)
         {
