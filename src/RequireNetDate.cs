@@ -29,6 +29,7 @@ public class RequireNetDate : MonoBehaviour
         MessageNet.m_Instance.RequireSuccess = false;
         JiaoSheNet.m_Instance.PetRequireSuccess = false;
         JiaoSheNet.m_Instance.FlyRequireSuccess = false;
+        ActivityNet.Instance.RequireSuccess = false;    // the older activity centre reads the same list
     }
 
     public void RequireData()

@@ -1453,6 +1453,7 @@ public class UIMgr : MonoBehaviour
 
     public void ChangeToSysNotice()
     {
+        ShowUI(UIType.SysNotice, ActionType.ScaleInBack);
     }
 
     private void Destroy(UIMgr.UIType type)

@@ -172,6 +172,7 @@ public class ZhuceRootNode : MonoBehaviour {
 	{
 		mIsOver = true;
 		UIMgr.Instance.GotoDatingLoading(); // the result page's controller, read when a run ends
+		UIMgr.Instance.Sign(); // the activity centre, sign-in and notice on the first entry to the lobby
 		UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
 	}
 	

@@ -25,7 +25,8 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && m_destroyed); }
         public override int GetHashCode() { return m_id; }
 
-        static bool IsNull(Object o) { return (object)o == null || o.m_destroyed; }
+        // as in Unity, a component made with `new` (on no GameObject) compares equal to null
+        static bool IsNull(Object o) { return (object)o == null || o.m_destroyed || (o is Component c && c.m_gameObject == null); }
 
         public static bool operator ==(Object x, Object y)
         {
