@@ -1454,6 +1454,7 @@ public class UIMgr : MonoBehaviour
 
     public void ChangeToSysNotice()
     {
+        ShowUI(UIType.SysNotice, ActionType.ScaleInBack);
     }
 
     private void Destroy(UIMgr.UIType type)

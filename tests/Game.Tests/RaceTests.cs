@@ -81,7 +81,7 @@ public class RaceTests : IDisposable
     public void TheCountdownStartsTheRaceOnTheRoomsMapAndTheActionsGoBothWays()
     {
         RaceStarted("");
-        Assert.True(m_server.Printed("<- pvp.gamepvp.pvpLoadEnd"));
+        Assert.True(GameServerProcess.Wait(() => m_server.Printed("<- pvp.gamepvp.pvpLoadEnd"), 10));
         Assert.NotNull(GameObject.Find("1001(Clone)"));    // the map of the countdown's mapData
         Assert.NotNull(GameObject.Find("1002(Clone)"));
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpActionBc {\"user_id\":7,\"horizontal\":0")));
@@ -198,7 +198,7 @@ public class RaceTests : IDisposable
         Assert.True(Until(() => GameObject.Find(F + "BoomCount/CountPic") != null));
         Click(F + "BoomCount/CountPic");
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpItemFightBc {\"item_id\":803,")));
-        Assert.True(m_server.Printed("\"attack_players\":[9]}"));
+        Assert.True(GameServerProcess.Wait(() => m_server.Printed("\"attack_players\":[9]}"), 10));
     }
 
     // alone in the room for 5 s: the server seats a robot

@@ -82,8 +82,8 @@ public class RoomsTests : IDisposable
             ""pvp.room.updateSend"": { ""reply"": { ""result"": ""$action"" } } }");
         Click("UI Root/ChooseModel(Clone)/Speed");
         Assert.True(Until(() => Shown(W + "Seat0/RealPic/mine")));
-        Assert.True(m_main.Printed("gamelogic.room.enterPvp {\"type\":1,\"private\":0,\"room_id\":0}"));
-        Assert.True(m_fight.Printed("<- pvp.room.systemCreate {\"type\":0,\"user_id\":7,\"token\":\"tk1\""));
+        Assert.True(GameServerProcess.Wait(() => m_main.Printed("gamelogic.room.enterPvp {\"type\":1,\"private\":0,\"room_id\":0}"), 10));
+        Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.systemCreate {\"type\":0,\"user_id\":7,\"token\":\"tk1\""), 10));
         Assert.False(Shown("UI Root/DaTing(Clone)"));
         Assert.False(m_fight.Printed("pvp.room.addRobot"));
         Assert.True(Until(() => Shown(W + "Seat1/RealPic/Name") && Label(W + "Seat1/RealPic/Name") == "Robo"));
@@ -92,7 +92,7 @@ public class RoomsTests : IDisposable
 
         Click(W + "Close");
         Assert.True(Until(() => Shown("UI Root/DaTing(Clone)")));
-        Assert.True(m_fight.Printed("<- pvp.room.updateSend {\"room_id\":12,\"action\":1"));
+        Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.updateSend {\"room_id\":12,\"action\":1"), 10));
         Assert.False(Shown("UI Root/WaitingRoom(Clone)"));
         Assert.Equal(APPSTATUS.UI, AdminTools.Instance.GetGameStatus());
     }
@@ -112,7 +112,7 @@ public class RoomsTests : IDisposable
         Click(C + "Speed");
         Click(C + "Create");
         Assert.True(Until(() => Shown(W + "RoomID/ID") && Label(W + "RoomID/ID") == "0345"));
-        Assert.True(m_fight.Printed("<- pvp.room.privateCreate {\"type\":1,"));
+        Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.privateCreate {\"type\":1,"), 10));
         Assert.False(DatingReady.instance.NumObj.activeInHierarchy);    // no 30 s count for the host
         Assert.False(DatingReady.instance.GetComponent<UIButton>().enabled);
 
@@ -131,7 +131,7 @@ public class RoomsTests : IDisposable
         Assert.True(Shown(W + "Seat1/xiala/AddFriend") && Shown(W + "Seat1/xiala/KickOut"));
         Click(W + "Seat1/xiala/KickOut");
         Assert.True(Until(() => !Shown(W + "Seat1/RealPic")));
-        Assert.True(m_fight.Printed("<- pvp.room.kick {\"room_id\":345,\"user_id\":23}"));
+        Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.kick {\"room_id\":345,\"user_id\":23}"), 10));
     }
 
     [Fact]
@@ -148,8 +148,8 @@ public class RoomsTests : IDisposable
         Assert.Equal("该房间已开始游戏，请更换房间或者稍后再试！", Label(S + "bg/roomfull"));
         Click(S + "Find");
         Assert.True(Until(() => Shown(W + "Seat0/RealPic/Name") && Label(W + "Seat0/RealPic/Name") == "Bob"));
-        Assert.True(m_main.Printed("<- gamelogic.room.searchRoom {\"room_id\":\"0345\"}"));
-        Assert.True(m_fight.Printed("<- pvp.room.updateSend {\"room_id\":345,\"action\":0,\"user_id\":7"));
+        Assert.True(GameServerProcess.Wait(() => m_main.Printed("<- gamelogic.room.searchRoom {\"room_id\":\"0345\"}"), 10));
+        Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.updateSend {\"room_id\":345,\"action\":0,\"user_id\":7"), 10));
         Assert.True(Shown(W + "Seat0/RealPic/mine"));    // Bob is the host
         Assert.True(Shown(W + "Seat1/RealPic"));
         Assert.Equal("0345", Label(W + "RoomID/ID"));
@@ -173,7 +173,7 @@ public class RoomsTests : IDisposable
 
         m_fight.Type("push pvp.room.kick {\"user_id\":7}");
         Assert.True(Until(() => Shown("UI Root/TiChuRoom(Clone)")));
-        Assert.True(m_fight.Printed("<- pvp.room.updateSend {\"room_id\":345,\"action\":1"));
+        Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.updateSend {\"room_id\":345,\"action\":1"), 10));
         Assert.True(Shown("UI Root/DaTing(Clone)"));
         Assert.True(Until(() => m_main.Printed("<- gamelogic.information.getUserInfo {\"player_id\":8}")));    // the host's card
     }
@@ -227,7 +227,7 @@ public class RoomsTests : IDisposable
         Assert.True(Until(() => Shown(Tip)));
         Assert.Equal("你因为未准备而被踢出房间！", Label(Tip));
         Assert.True(Until(() => Shown("UI Root/DaTing(Clone)")));
-        Assert.True(m_fight.Printed("<- pvp.room.updateSend {\"room_id\":12,\"action\":1"));
+        Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.updateSend {\"room_id\":12,\"action\":1"), 10));
     }
 
     [Fact]
@@ -237,7 +237,7 @@ public class RoomsTests : IDisposable
         Click("UI Root/ChooseModel(Clone)/Item");
         Assert.True(Until(() => Shown(Tip) && Label(Tip) == "连接对战服务器失败 请重新登录"));
         Assert.True(Until(() => Shown("UI Root/DaTing(Clone)")));
-        Assert.True(m_fight.Printed("<- pvp.room.updateSend {\"room_id\":0,\"action\":1"));
+        Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.updateSend {\"room_id\":0,\"action\":1"), 10));
         Assert.False(m_fight.Printed("pvp.room.addRobot"));
     }
 
@@ -286,7 +286,7 @@ public class RoomsTests : IDisposable
         Program.Run("type UI Root/SearchPrivate(Clone)/Search/Input 0345");
         Click("UI Root/SearchPrivate(Clone)/Search/Find");
         Assert.True(Until(() => CheckEnv.Instance.RoomFull == 11));
-        Assert.True(m_fight.Printed("<- pvp.room.updateSend {\"room_id\":345,\"action\":0"));
+        Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.updateSend {\"room_id\":345,\"action\":0"), 10));
         Engine.Frames(10, 1f / 30);
         Assert.False(Shown("UI Root/WaitingRoom(Clone)"));
         Assert.Equal(APPSTATUS.UI, AdminTools.Instance.GetGameStatus());

@@ -272,7 +272,7 @@ public class SocialTests : IDisposable
         Click(P + "Send");
         Click(P + "SureFrame/Sure");
         Assert.True(Sent("<- pvp.chat.room"));
-        Assert.True(m_game.Printed("\"attachment\":\"21,小猫\""));
+        Assert.True(GameServerProcess.Wait(() => m_game.Printed("\"attachment\":\"21,小猫\""), 10));
         Assert.True(Until(() => !Shown(P + "Send")));
     }
 }
