@@ -85,8 +85,8 @@ public static class Program
                 Vector2 at;
                 if (target != null)
                 {
-                    Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position);
-                    at = new Vector2(p.x, p.y);
+                    Vector3 point = Camera.main.WorldToScreenPoint(target.transform.position);
+                    at = new Vector2(point.x, point.y);
                 }
                 else
                 {
