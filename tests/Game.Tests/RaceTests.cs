@@ -118,8 +118,7 @@ public class RaceTests : IDisposable
         Click(F + "ItemBtn");
         Assert.True(Until(() => m_server.Printed("\"release_user_id\":7,\"attachment\":-1,\"attack_players\":[9]}")));
         OtherPlayerAnimatorController bob = FightGameController.Instance.m_Animators[0];
-        Assert.True(Until(() => bob.ParentPlayerController.InStill));
-        Assert.NotNull(bob.transform.Find("Effect_xueqiu(Clone)"));
+        Assert.True(Until(() => bob.ParentPlayerController.InStill && bob.transform.Find("Effect_xueqiu(Clone)") != null));
         Assert.Equal("1", Label(F + "Coin"));    // the coin on his lane between the boxes
     }
 
