@@ -22,7 +22,7 @@ public class AccountTests : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
-        FreshTips();
+        Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         Scenes.Register();
         Engine.LoadScene(0);
@@ -31,29 +31,20 @@ public class AccountTests : IDisposable
 
     public void Dispose()
     {
-        FreshTips();
+        Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
         if (m_game != null) m_game.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 
-    // tips dropped by Engine.Reset before they hid themselves stay counted: a fresh tip counter
-    internal static void FreshTips()
-    {
-        typeof(NoticeWindowsController).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-    }
 
     // the login screen, reached from the single lobby: settings, the account list, change account
     void OpenLogin(string replies, string gameReplies = "{ " + Enter + " }")
     {
         m_game = new GameServerProcess(gameReplies);
         m_server = new GameServerProcess(replies.Replace("PORT", m_game.Port.ToString()));
-        CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_server.Port;
-        Click("UI Root/SingleDaTing(Clone)/SettingButton");
-        Engine.Frames(40);
-        Click("UI Root/Setting(Clone)/Account/Down");
-        Click("UI Root/Setting(Clone)/Account/List/ChangeAccount");
+        Lobby.OpenLogin(m_server.Port);
     }
 
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }

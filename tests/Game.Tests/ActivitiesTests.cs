@@ -65,14 +65,7 @@ public class ActivitiesTests : IDisposable
     {
         m_game = new GameServerProcess("{" + Data + List.Replace("FIRST", first) + jobReplies + "}");
         m_login = new GameServerProcess(Login.Replace("PORT", m_game.Port.ToString()));
-        CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_login.Port;
-        Click("UI Root/SingleDaTing(Clone)/SettingButton");
-        Engine.Frames(40);
-        Click("UI Root/Setting(Clone)/Account/Down");
-        Click("UI Root/Setting(Clone)/Account/List/ChangeAccount");
-        GameObject.Find("UI Root/LogIn(Clone)/Login/Account").GetComponent<UIInput>().value = "newbie01";
-        GameObject.Find("UI Root/LogIn(Clone)/Login/Password").GetComponent<UIInput>().value = "secret01";
-        Click("UI Root/LogIn(Clone)/Login/LoginButton");
+        Lobby.LogIn(m_login.Port, "newbie01");
         Assert.True(Until(() => GameObject.Find(A + "Center/List/Grid/ActivityChildShow(Clone)") != null));
         Engine.Frames(20);    // the centre's scale-in
     }

@@ -10,8 +10,6 @@ public class ChatTests : IDisposable
     readonly string m_data = Path.Combine(Path.GetTempPath(), "chat-" + Guid.NewGuid().ToString("N"));
     GameServerProcess m_server;
 
-    // tips dropped by Engine.Reset before they hid themselves stay counted: a fresh tip counter
-    static void FreshTips() { typeof(NoticeWindowsController).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
 
     public ChatTests()
     {
@@ -21,7 +19,7 @@ public class ChatTests : IDisposable
         // the lazy holders of the old world's panels and of the old player's folder start over
         foreach (Type t in new[] { typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatStore) })
             t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        FreshTips();
+        Lobby.FreshTips();
         // banner state that earlier logged-in tests leave in the chat singleton: no rotation, no queued horns
         ChatManage.Instance.isXunHuanGongGao = false;
         ChatManage.Instance.GongGaoStop = false;
@@ -38,7 +36,7 @@ public class ChatTests : IDisposable
         Engine.Frames(60);
         MyNet.SocketClient.Instance.Disconnect();
         if (m_server != null) m_server.Dispose();
-        FreshTips();
+        Lobby.FreshTips();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 

@@ -38,7 +38,7 @@ public class FriendsTests : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
-        FreshTips();
+        Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         AdminTools.Instance.m_ListBlacks.Clear();
         Scenes.Register();
@@ -50,17 +50,12 @@ public class FriendsTests : IDisposable
     {
         MyNet.SocketClient.Instance.Disconnect();
         Engine.Frames(60);    // the tips hide themselves
-        FreshTips();
+        Lobby.FreshTips();
         if (m_login != null) m_login.Dispose();
         if (m_game != null) m_game.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 
-    // the tip counts of an earlier world (NoticeWindowsController is one static, as in the game's one world)
-    static void FreshTips()
-    {
-        typeof(NoticeWindowsController).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new NoticeWindowsController());
-    }
 
     // logs in (below), then clicks the lobby's friends button
     void OpenFriends(string replies, string userInfo = SelfInfo)
@@ -75,14 +70,7 @@ public class FriendsTests : IDisposable
         string all = "{" + Data.Replace("USERINFO", userInfo) + replies.TrimEnd().TrimEnd(',') + "}";
         m_game = new GameServerProcess(all.Replace("PORT", "0"));
         m_login = new GameServerProcess(all.Replace("PORT", m_game.Port.ToString()));
-        CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_login.Port;
-        Click("UI Root/SingleDaTing(Clone)/SettingButton");
-        Engine.Frames(40);
-        Click("UI Root/Setting(Clone)/Account/Down");
-        Click("UI Root/Setting(Clone)/Account/List/ChangeAccount");
-        GameObject.Find("UI Root/LogIn(Clone)/Login/Account").GetComponent<UIInput>().value = "player01";
-        GameObject.Find("UI Root/LogIn(Clone)/Login/Password").GetComponent<UIInput>().value = "secret01";
-        Click("UI Root/LogIn(Clone)/Login/LoginButton");
+        Lobby.LogIn(m_login.Port, "player01");
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null && AdminTools.Instance.m_ListFriends.Count == 2));
     }
 

@@ -31,7 +31,7 @@ public class GuideTests : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
-        AccountTests.FreshTips();
+        Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         ZhuceRootNode.IsGoPVE = false;          // a task's "go" of an earlier test holds the next runner at the start
         Scenes.Register();
@@ -41,7 +41,7 @@ public class GuideTests : IDisposable
 
     public void Dispose()
     {
-        AccountTests.FreshTips();
+        Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         if (m_login != null) m_login.Dispose();
         if (m_game != null) m_game.Dispose();
@@ -53,14 +53,7 @@ public class GuideTests : IDisposable
     {
         m_game = new GameServerProcess(GameReplies.Replace("SETSTATUS", setStatusResult.ToString()).Replace("STATUS", guideStatus.ToString()));
         m_login = new GameServerProcess(LoginReplies.Replace("PORT", m_game.Port.ToString()));
-        CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_login.Port;
-        Click("UI Root/SingleDaTing(Clone)/SettingButton");
-        Engine.Frames(40);
-        Click("UI Root/Setting(Clone)/Account/Down");
-        Click("UI Root/Setting(Clone)/Account/List/ChangeAccount");
-        Find(L + "Account").GetComponent<UIInput>().value = "newbie01";
-        Find(L + "Password").GetComponent<UIInput>().value = "secret01";
-        Click(L + "LoginButton");
+        Lobby.LogIn(m_login.Port, "newbie01");
     }
 
     // the guided run: each tip stops the runner until its swipe (the last, the sinking road's, takes any), then the guide

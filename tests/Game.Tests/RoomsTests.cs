@@ -11,7 +11,6 @@ public class RoomsTests : IDisposable
     readonly string m_data = Path.Combine(Path.GetTempPath(), "rooms-" + Guid.NewGuid().ToString("N"));
     GameServerProcess m_main, m_fight;
 
-    static void FreshTips() { typeof(NoticeWindowsController).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
 
     public RoomsTests()
     {
@@ -26,7 +25,7 @@ public class RoomsTests : IDisposable
         // the lazy holders of the old world's panels, the app status (in a room or not) and the friend list start over
         foreach (Type t in new[] { typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatStore), typeof(AdminTools) })
             t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        FreshTips();
+        global::Lobby.FreshTips();
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60);
@@ -38,7 +37,7 @@ public class RoomsTests : IDisposable
         MyNet.SocketClient.Instance.Disconnect();
         if (m_main != null) m_main.Dispose();
         if (m_fight != null) m_fight.Dispose();
-        FreshTips();
+        global::Lobby.FreshTips();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 

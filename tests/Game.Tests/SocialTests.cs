@@ -29,7 +29,7 @@ public class SocialTests : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
-        FreshTips();
+        Lobby.FreshTips();
         // the money bar of an earlier world (UIMoney keeps it in a static, as the one world of the game does)
         typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         JieSuanUIController.Instance = null;    // the result page of an earlier world (its mode is carried to the next page)
@@ -43,17 +43,12 @@ public class SocialTests : IDisposable
     {
         MyNet.SocketClient.Instance.Disconnect();
         Engine.Frames(90);    // the tips hide themselves
-        FreshTips();
+        Lobby.FreshTips();
         if (m_login != null) m_login.Dispose();
         if (m_game != null) m_game.Dispose();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
     }
 
-    // the tip counts of an earlier world (NoticeWindowsController is one static, as in the game's one world)
-    static void FreshTips()
-    {
-        typeof(NoticeWindowsController).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new NoticeWindowsController());
-    }
 
     // logs in as player01 through the login screen and waits for the lobby and the player's own info;
     // userInfo: the getUserInfo replies in turn, the player's own first
@@ -62,14 +57,7 @@ public class SocialTests : IDisposable
         string all = "{" + Data + @"""gamelogic.information.getUserInfo"": { ""replies"": [ " + userInfo + " ] }," + replies.TrimEnd().TrimEnd(',') + "}";
         m_game = new GameServerProcess(all.Replace("PORT", "0"));
         m_login = new GameServerProcess(all.Replace("PORT", m_game.Port.ToString()));
-        CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_login.Port;
-        Click("UI Root/SingleDaTing(Clone)/SettingButton");
-        Engine.Frames(40);
-        Click("UI Root/Setting(Clone)/Account/Down");
-        Click("UI Root/Setting(Clone)/Account/List/ChangeAccount");
-        GameObject.Find("UI Root/LogIn(Clone)/Login/Account").GetComponent<UIInput>().value = "player01";
-        GameObject.Find("UI Root/LogIn(Clone)/Login/Password").GetComponent<UIInput>().value = "secret01";
-        Click("UI Root/LogIn(Clone)/Login/LoginButton");
+        Lobby.LogIn(m_login.Port, "player01");
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null && !DaTingRootNode.Instance.FirstDaT));
     }
 

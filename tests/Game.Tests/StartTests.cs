@@ -11,7 +11,7 @@ public class StartTests
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         Engine.Reset();
-        AccountTests.FreshTips();
+        Lobby.FreshTips();
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60, 1f / 30);

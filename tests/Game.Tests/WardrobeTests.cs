@@ -48,14 +48,7 @@ public class WardrobeTests : IDisposable
     {
         m_game = new GameServerProcess("{" + Login.Replace("PORT", "0") + extra + "}");
         m_server = new GameServerProcess("{" + Login.Replace("PORT", m_game.Port.ToString()) + "}");
-        CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_server.Port;
-        Click("UI Root/SingleDaTing(Clone)/SettingButton");
-        Engine.Frames(40);
-        Click("UI Root/Setting(Clone)/Account/Down");
-        Click("UI Root/Setting(Clone)/Account/List/ChangeAccount");
-        Type(L + "Login/Account", "player01");
-        Type(L + "Login/Password", "secret01");
-        Click(L + "Login/LoginButton");
+        Lobby.LogIn(m_server.Port, "player01");
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
         Assert.True(Until(() => Role.curRoleID == 1));    // the lobby's info reply: the player's current role
         Engine.Frames(30);
