@@ -151,7 +151,7 @@ public class ShopTests : IDisposable
         Click("UI Root/DaTing(Clone)/DouDouButton");
         Assert.True(Until(() => GameObject.Find(D + "Free") != null));
         string item = D + "Items/Grid/DDShopItem(Clone)";
-        Assert.Equal("已拥有", GameObject.Find(D + "Items/Grid").transform.GetChild(1).Find("Price").GetComponent<UILabel>().text);
+        Assert.True(Until(() => GameObject.Find(D + "Items/Grid").transform.GetChild(1).Find("Price").GetComponent<UILabel>().text == "已拥有"));    // the own list's reply
         Assert.Equal("限时头饰", Label(item + "/Name"));
         Click(item);
         Click(D + "ConfirmBuy/Ok");
