@@ -1,41 +1,13 @@
 /*
- * 私聊聊天列表: the private lines, shown in the chat screen on its private page.
- * Its panel is made once (DaTingCtrl) and kept across screens, so it moves instead of closing:
- * the positions per screen come from the view, and far away means hidden.
+ * 私聊聊天列表: the private lines, shown in the chat screen on its private page (UIChatListPanelCtrl).
  */
-using UnityEngine;
-
-public class UIChatListPrivateCtrl : MonoBehaviour
+public class UIChatListPrivateCtrl : UIChatListPanelCtrl
 {
     public static UIChatListPrivateCtrl m_sInstance;
 
-    public UIChatList m_pChatList;
-
-    static readonly Vector3 m_FarAway = new Vector3(-100000, -1000, -1000);
-    public Vector3 m_DaTingPosition = m_FarAway;       //大厅位置(大厅不显示)
-    public Vector3 m_MainChatPosition = Vector3.zero;  //聊天界面位置
-
-    void Awake()
+    protected override void Awake()
     {
         m_sInstance = this;
-        if (m_pChatList == null)
-        {
-            m_pChatList = GetComponentInChildren<UIChatList>();
-        }
-    }
-
-    public void SetDaTingPosition()
-    {
-        transform.localPosition = m_DaTingPosition;
-    }
-
-    public void SetMainChatPosition()
-    {
-        transform.localPosition = m_MainChatPosition;
-    }
-
-    public void SetPositionFarAway()
-    {
-        transform.localPosition = m_FarAway;
+        base.Awake();
     }
 }
