@@ -110,22 +110,32 @@ public class BiaoQingManage : MonoBehaviour
         }
     }
 
-    //综合
-    public void SendWorldData()
+    // takes the typed line into text, unless it is empty or the last line was too recent (then the wait is shown)
+    bool TakeInput()
     {
         text = m_Input.value;
         if (string.IsNullOrEmpty(text))
         {
-            return;
+            return false;
         }
         if (IsLimiteTime())
         {
             ShowLimiteTimeTips();
-            return;
+            return false;
         }
         m_LastWords = text;
         m_Input.value = string.Empty;
         m_Input.isSelected = false;
+        return true;
+    }
+
+    //综合
+    public void SendWorldData()
+    {
+        if (!TakeInput())
+        {
+            return;
+        }
         JSONObject data = new JSONObject(JSONObject.Type.OBJECT);
         data.AddField("content", text);
         MyNet.SocketClient.Instance.RequestAsyn("gamelogic.chat.world", data);
@@ -135,23 +145,10 @@ public class BiaoQingManage : MonoBehaviour
     //私聊
     public void SendChatPrivateData()
     {
-        if (m_User_id == 0)
+        if (m_User_id == 0 || !TakeInput())
         {
             return;
         }
-        text = m_Input.value;
-        if (string.IsNullOrEmpty(text))
-        {
-            return;
-        }
-        if (IsLimiteTime())
-        {
-            ShowLimiteTimeTips();
-            return;
-        }
-        m_LastWords = text;
-        m_Input.value = string.Empty;
-        m_Input.isSelected = false;
         // names the target in the echo of this line
         ChatManage.Instance.m_PrivatePlayerName = m_UserName;
         JSONObject data = new JSONObject(JSONObject.Type.OBJECT);
