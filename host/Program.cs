@@ -8,11 +8,17 @@ public static class Program
 {
     const float Dt = 1f / 30;
 
-    public static void Main()
+    // scene 0 built and two seconds run: the logo has loaded scene 1 and its lobby
+    public static void Start()
     {
         Scenes.Register();
         Engine.LoadScene(0);
         Engine.Frames(60, Dt);
+    }
+
+    public static void Main()
+    {
+        Start();
         string line;
         while ((line = Console.ReadLine()) != null)
         {

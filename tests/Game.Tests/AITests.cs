@@ -33,9 +33,7 @@ public class AITests : IDisposable
         Engine.Log += Logged;
         MyNet.SocketClient.Instance.Disconnect();
         FreshSingletons();
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
         m_game = new GameServerProcess(@"{ ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
           ""gamelogic.task.list"": { ""reply"": [] }, ""gamelogic.shop.list"": { ""reply"": [] },
           ""gamelogic.pet.list"": { ""reply"": [] }, ""gamelogic.ride.list"": { ""reply"": [], ""pushes"": [ { ""route"": ""OnNewLevel"", ""body"": { ""level"": 5 } } ] },

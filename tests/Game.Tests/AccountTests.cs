@@ -24,9 +24,7 @@ public class AccountTests : IDisposable
         Engine.Reset();
         Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
     }
 
     public void Dispose()

@@ -45,9 +45,7 @@ public class ActivitiesTests : IDisposable
         GameMessageMgr.Instance.SignState = 0;
         // the money bar of an earlier world (UIMoney keeps it in a static)
         typeof(UIMoney).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
     }
 
     public void Dispose()

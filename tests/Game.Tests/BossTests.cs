@@ -15,9 +15,7 @@ public class BossTests
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "boss-tests-" + Guid.NewGuid().ToString("N")));
         Engine.Reset();
         Engine.EchoLog = false;
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
         Program.Run("click Canvas/dating/start");
         s_scene = scene;
         FramesUntil(until, 3000);

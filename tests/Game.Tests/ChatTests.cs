@@ -26,9 +26,7 @@ public class ChatTests : IDisposable
         ChatManage.Instance.HornList.Clear();
         // the data load of an earlier login counts as done: a new world would take it for its own and leave for the lobby
         ShopNet.m_Instance.RequireSuccess = JiaoSheNet.m_Instance.PetRequireSuccess = JiaoSheNet.m_Instance.FlyRequireSuccess = false;
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
     }
 
     public void Dispose()

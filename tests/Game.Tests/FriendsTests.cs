@@ -41,9 +41,7 @@ public class FriendsTests : IDisposable
         Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         AdminTools.Instance.m_ListBlacks.Clear();
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
     }
 
     public void Dispose()

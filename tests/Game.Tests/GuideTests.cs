@@ -34,9 +34,7 @@ public class GuideTests : IDisposable
         Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         ZhuceRootNode.IsGoPVE = false;          // a task's "go" of an earlier test holds the next runner at the start
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
     }
 
     public void Dispose()

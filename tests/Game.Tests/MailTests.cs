@@ -33,9 +33,7 @@ public class MailTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
         m_server = new GameServerProcess("{ " + replies + " }");
         CheckEnv.Instance.ipAddr = "127.0.0.1:" + m_server.Port;
         CheckEnv.Instance.StartGameNet();

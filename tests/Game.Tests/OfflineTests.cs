@@ -19,9 +19,7 @@ public class OfflineTests
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
         Engine.Reset();
         Engine.EchoLog = false;
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
         s_log.Clear();
     }
 

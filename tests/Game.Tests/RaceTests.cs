@@ -24,9 +24,7 @@ public class RaceTests : IDisposable
         var handlers = (System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<MyNet.GameMsgHandler.CustomHandler>>)typeof(MyNet.GameMsgHandler)
             .GetField("m_Handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MyNet.GameMsgHandler.Instance);
         foreach (var list in handlers.Values) list.RemoveAll(h => h.Target is UnityEngine.Object o && o == null);
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
     }
 
     public void Dispose()

@@ -20,9 +20,7 @@ public class ShopTests : IDisposable
         ShopNet.m_Instance.m_RequireFreshJinBi = true;         // and the price refresh a fresh ShopNet asks for
         JiaoSheNet.m_Instance.PetRequireSuccess = JiaoSheNet.m_Instance.FlyRequireSuccess = false;    // and the pet and ride lists of an earlier login
         MyNet.SocketClient.Instance.Disconnect();
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
     }
 
     public void Dispose()

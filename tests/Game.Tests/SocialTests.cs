@@ -34,9 +34,7 @@ public class SocialTests : IDisposable
         typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         JieSuanUIController.Instance = null;    // the result page of an earlier world (its mode is carried to the next page)
         MyNet.SocketClient.Instance.Disconnect();
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
     }
 
     public void Dispose()

@@ -12,9 +12,7 @@ public class StartTests
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         Engine.Reset();
         Lobby.FreshTips();
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60, 1f / 30);
+        Program.Start();
     }
 
     static string NewDataDir() { return Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N")); }

@@ -30,9 +30,7 @@ public class TasksSignTests : IDisposable
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
         CreateTask.Instance.mEveryDayTask.Clear();    // a new player's day: no task list yet
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
     }
 
     public void Dispose()

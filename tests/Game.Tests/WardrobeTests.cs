@@ -29,9 +29,7 @@ public class WardrobeTests : IDisposable
         // plain statics outlive Engine.Reset: UIMoney's money bar, the current role
         typeof(UIMoney).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Role.curRoleID = -1;
-        Scenes.Register();
-        Engine.LoadScene(0);
-        Engine.Frames(60);
+        Program.Start();
     }
 
     public void Dispose()
