@@ -1,12 +1,30 @@
-// Stand-in for the Unity engine: Animator and legacy Animation. There are no clips or state graphs here;
-// they record what was asked (parameters, the state or clip last played) so code reading it back gets it.
+// Stand-in for the Unity engine: Animator and legacy Animation. There are no clips; they record what was asked
+// (parameters, the state or clip last played) so code reading it back gets it. A controller loaded from a data file
+// (<path>.controller.json) gives the Animator the state graph's transitions the game relies on.
 using System.Collections.Generic;
 using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine
 {
     public class RuntimeAnimatorController : Object
     {
+        // {"default": "Run", "transitions": [{"from": "*", "to": "Scare", "when": "Scare", "is": true}, ...]}:
+        // the state entered first, and a move to "to" when bool "when" has the value "is" ("from": "*" = any state)
+        internal string m_Default;
+        internal readonly List<(string from, string to, string when, bool value)> m_Transitions = new List<(string, string, string, bool)>();
+
+        internal static RuntimeAnimatorController FromJson(string json, string name)
+        {
+            using var doc = JsonDocument.Parse(json, new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip });
+            var c = new RuntimeAnimatorController { name = name };
+            var root = doc.RootElement;
+            if (root.TryGetProperty("default", out var d)) c.m_Default = d.GetString();
+            if (root.TryGetProperty("transitions", out var ts))
+                foreach (var t in ts.EnumerateArray())
+                    c.m_Transitions.Add((t.GetProperty("from").GetString(), t.GetProperty("to").GetString(), t.GetProperty("when").GetString(), t.GetProperty("is").GetBoolean()));
+            return c;
+        }
     }
 
     public struct AnimatorClipInfo
@@ -44,7 +62,14 @@ namespace UnityEngine
         float m_StateTime, m_Since;
         float m_Speed = 1f;
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        RuntimeAnimatorController m_Controller;
+
+        // a controller with a state graph starts at its default state; one without keeps the state played last
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get => m_Controller;
+            set { m_Controller = value; if (value?.m_Default != null) Play(value.m_Default); }
+        }
 
         public float speed
         {
@@ -75,8 +100,21 @@ namespace UnityEngine
             m_Since = now;
         }
 
+        // the first declared transition whose bool has its value moves the state (any state: not into itself)
+        void Transit()
+        {
+            if (m_Controller == null) return;
+            foreach (var t in m_Controller.m_Transitions)
+                if ((t.from == "*" ? t.to != m_State : t.from == m_State) && GetBool(t.when) == t.value)
+                {
+                    Play(t.to);
+                    return;
+                }
+        }
+
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
+            Transit();
             if (m_State == null) return new AnimatorStateInfo();
             Advance();
             string full = m_State.Contains(".") ? m_State : "Base Layer." + m_State;
