@@ -100,4 +100,31 @@ public class BossTests
         FramesUntil(() => !boss.IsOnBossCombating, 300);
         Assert.False(Helper.IsPlayerDie);
     }
+
+    // a new user's first boss 4: the scare at its coming and its warning card hold the player; then swipes change lanes,
+    // mirrored while the camera looks back at the boss behind
+    [Fact]
+    public void AfterTheScareAndTheWarningCardThePlayerChangesLanesDuringTheFight()
+    {
+        MainPlayerController player = null;
+        RunToTheBoss(0, () => (player = MainPlayerController.Instance).mNoControl && BossLoader.Instance.bossCombat.mBossID == 4);
+        Program.Run("swipe left");
+        Engine.Frames(10);
+        Assert.Equal(RoadPosition.Middle, player.RoadPos);
+        FramesUntil(() => GameObject.Find("UI Root/BossAttention(Clone)") != null, 300);
+        Assert.Equal("Boss_img_02", GameObject.Find("UI Root/BossAttention(Clone)/NameSprite").GetComponent<UISprite>().spriteName);
+        Assert.Equal("1000", GameObject.Find("UI Root/BossAttention(Clone)/FenShu").GetComponent<UILabel>().text);
+        Program.Run("swipe left");
+        Engine.Frames(10);
+        Assert.Equal(RoadPosition.Middle, player.RoadPos);
+        FramesUntil(() => GameObject.Find("UI Root/BossAttention(Clone)") == null, 150);
+        Program.Run("swipe left");
+        Engine.Frames(15);
+        Assert.Equal(RoadPosition.Right, player.RoadPos);
+        Program.Run("swipe right");
+        Engine.Frames(15);
+        Program.Run("swipe right");
+        Engine.Frames(15);
+        Assert.Equal(RoadPosition.Left, player.RoadPos);
+    }
 }
