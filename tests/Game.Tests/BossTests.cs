@@ -26,12 +26,13 @@ public class BossTests
 
     static bool Fighting() { return GameObject.Find("UI Root/Boss(Clone)") != null; }
 
-    static void FramesUntil(Func<bool> done, int max)
+    // hold: the scene is held for a later boss of the run too
+    static void FramesUntil(Func<bool> done, int max, bool hold = false)
     {
         var b = BossLoader.Instance.bossCombat;
         for (int i = 0; i < max && !done(); i++)
         {
-            if (b.mBossID == 0) MapCreator.Instance.scene_id = s_scene;
+            if (b.mBossID == 0 || hold) MapCreator.Instance.scene_id = s_scene;
             Engine.Frame(1f / 30);
         }
         Assert.True(done(), "hp " + b.BossHp + " state " + b.BossState + " d " + ScenePath.Instance.TotalPlayerRunDistance + " combat " + b.IsOnBossCombating + " die " + Helper.IsPlayerDie + " ui " + Fighting() + " " + GameObject.Find("UI Root/Boss(Clone)/HpBar/Thumb/Label")?.GetComponent<UILabel>().text);
@@ -75,17 +76,22 @@ public class BossTests
         return bomb != null && bomb.transform.GetChild(0).gameObject.activeSelf;
     }
 
-    [Fact]
-    public void Boss4IsBeatenByItsBombsTappedBack()
+    static void TapTheBombsBack(BossCombatBase boss)
     {
-        BossCombatBase boss = RunToTheBoss(0, Fighting);
-        Assert.Equal(4, boss.mBossID);
         for (int hp = 2; hp >= 0; hp--)
         {
             FramesUntil(BombTappable, 300);
             Program.Run("tap ScenePath/BossLoader/BossRoot/New Game Object/ZhaDan(Clone)");
             FramesUntil(() => boss.BossHp == hp, 150);
         }
+    }
+
+    [Fact]
+    public void Boss4IsBeatenByItsBombsTappedBack()
+    {
+        BossCombatBase boss = RunToTheBoss(0, Fighting);
+        Assert.Equal(4, boss.mBossID);
+        TapTheBombsBack(boss);
         FramesUntil(() => GameObject.Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultWin") != null, 600);
         Assert.Equal(1000, ScoreMgr.Instance.GetBossScore());
     }
@@ -126,5 +132,42 @@ public class BossTests
         Program.Run("swipe right");
         Engine.Frames(15);
         Assert.Equal(RoadPosition.Left, player.RoadPos);
+    }
+
+    // boss 4 beaten once (Dead: the difficulty goes up), the next boss 4 of the run comes at difficulty 2, whose back set is
+    // a charge (obstacle 103, BumpType 2) at the player's lane; the road tip shows that lane
+    static BossCombatBase RunToTheSecondBoss4sCharge()
+    {
+        BossCombatBase boss = RunToTheBoss(0, Fighting);
+        TapTheBombsBack(boss);
+        FramesUntil(() => !boss.IsOnBossCombating, 1500);
+        FramesUntil(() => GameObject.Find("Effect_Boss_QTE(Clone)") != null, 3000, true);
+        Assert.Equal(0f, GameObject.Find("Effect_Boss_QTE(Clone)").transform.localPosition.x);
+        return boss;
+    }
+
+    [Fact]
+    public void TheChargeIsDodgedByALaneChangeThenTheBossFightsFromTheFrontWithItsLaneSets()
+    {
+        BossCombatBase boss = RunToTheSecondBoss4sCharge();
+        Program.Run("swipe left");                                              // the camera looks back: the road's right
+        FramesUntil(() => boss.BossState == BossState.Front, 300);              // ChangeSide
+        Assert.Equal(RoadPosition.Right, MainPlayerController.Instance.RoadPos);
+        Assert.False(Helper.IsPlayerDie);
+        FramesUntil(BombTappable, 300);                                         // a lane set's bomb (ObstacleProbability 1 -> set 1)
+        Program.Run("tap ScenePath/BossLoader/BossRoot/New Game Object/ZhaDan(Clone)");
+        FramesUntil(() => boss.BossHp == 2, 150);
+        Program.Run("swipe left");                                              // the camera looks ahead again
+        Engine.Frames(15);
+        Assert.Equal(RoadPosition.Middle, MainPlayerController.Instance.RoadPos);
+    }
+
+    [Fact]
+    public void TheChargeKillsAPlayerWhoStaysInItsLane()
+    {
+        BossCombatBase boss = RunToTheSecondBoss4sCharge();
+        FramesUntil(() => Helper.IsPlayerDie, 150);
+        Assert.Equal(RoadPosition.Middle, MainPlayerController.Instance.RoadPos);
+        Assert.Equal(3, boss.BossHp);
     }
 }
