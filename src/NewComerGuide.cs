@@ -12,6 +12,7 @@ public class NewComerGuide
         NewComerFuncMap.Add(GuideState.SinkRoad, EnterSinkRoad);
         NewComerFuncMap.Add(GuideState.FlyScene, EnterCloudRoad);
         NewComerFuncMap.Add(GuideState.DouDou, douDouNewLogic);
+        NewComerFuncMap.Add(GuideState.PetWickSkill, PetWickSkillGuide);   // PetSkillUIItem.Show starts it by name
     }
     #region 状态
 
@@ -224,6 +225,14 @@ public class NewComerGuide
         if (NewComerGuideRootNode.Instance != null)
         {
             NewComerGuideRootNode.Instance.EnterCloudRoadUpTips();
+        }
+    }
+
+    private void PetWickSkillGuide()
+    {
+        if (NewComerGuideRootNode.Instance != null)
+        {
+            NewComerGuideRootNode.Instance.PetWickSkillGuide();
         }
     }
 
