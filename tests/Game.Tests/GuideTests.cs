@@ -19,7 +19,10 @@ public class GuideTests : IDisposable
       ""gamelogic.ride.list"": { ""reply"": [] },
       ""gamelogic.guide.setStatus"": { ""reply"": { ""result"": SETSTATUS } },
       ""gamelogic.information.getName"": { ""replies"": [ { ""nickname"": ""飞毛腿"" }, { ""nickname"": ""小豆豆"" } ] },
-      ""gamelogic.information.changeName"": { ""replies"": [ { ""result"": 2 }, { ""result"": 0 } ] } }";
+      ""gamelogic.information.changeName"": { ""replies"": [ { ""result"": 2 }, { ""result"": 0 } ] },
+      ""gamelogic.equipment.list"": { ""reply"": { ""equipments"": [], ""expire_time"": [] } },
+      ""gamelogic.pet.buy"": { ""reply"": { ""result"": 0, ""coin"": 700, ""item"": { ""pet_id"": ""$id"", ""expire_time"": 0, ""forever"": 1, ""level"": 1 } } },
+      ""gamelogic.pet.setCurrent"": { ""reply"": { ""result"": 0 } } }";
     const string L = "UI Root/LogIn(Clone)/Login/";
     const string H = "UI Root/NewComer(Clone)/Help_Start/";
     const string N = "UI Root/NewComerDating(Clone)/SetName/";
@@ -39,6 +42,7 @@ public class GuideTests : IDisposable
 
     public void Dispose()
     {
+        Engine.Log -= Logged;
         Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
         if (m_login != null) m_login.Dispose();
@@ -64,6 +68,41 @@ public class GuideTests : IDisposable
             Program.Run("swipe " + dir);
         }
         Assert.True(Until(() => Find("UI Root/SingleDaTing(Clone)") != null));
+    }
+
+    // a player back from the guided run names themselves (the server's first name) and is in the lobby; the guide's
+    // helper (NewComer) stays
+    void ToTheLobbyAfterTheGuidedRun()
+    {
+        LogIn(3);
+        RunTheGuide();
+        Click("UI Root/SingleDaTing(Clone)/DaTingButton");
+        Assert.True(Until(() => Label(N + "InputBox/Label") == "飞毛腿"));
+        Click(N + "butt");
+        Assert.True(Until(() => Find(N + "FeiFaLabel") != null));            // result 2 first
+        Click(N + "butt");
+        Assert.True(Until(() => Find("UI Root/DaTing(Clone)") != null));
+        Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":2059}")));
+        Engine.Log += Logged;
+    }
+
+    readonly System.Collections.Generic.List<string> m_log = new System.Collections.Generic.List<string>();
+    void Logged(LogType type, string text) { m_log.Add(text); }
+
+    string Tip() { return Find(H + "TipBox") != null ? Label(H + "TipBox/Text") : null; }
+
+    // frames (no waiting on the server) until done, at most a minute of the game
+    static bool FramesUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 1800 && !done(); i++) Engine.Frame(1f / 30);
+        return done();
+    }
+
+    // until the guide stops the time for a tip
+    string PausedTip()
+    {
+        FramesUntil(() => Time.timeScale == 0 && Tip() != null);
+        return Tip();
     }
 
     static GameObject Find(string path) { return GameObject.Find(path); }
@@ -155,5 +194,67 @@ public class GuideTests : IDisposable
         LogIn(0, 1);
         Assert.True(Until(() => Find("UI Root/Tips(Clone)") != null));
         Assert.Contains("连接不上服务器数据发送失败", Program.Tree("UI Root/Tips(Clone)"));
+    }
+
+    // the first boss of a new player (online, the StartBossOrangutan bit not set) is boss 2 with the guide: its tips
+    // stop the time and open one direction, until the fight ends with the bit set
+    [Fact]
+    public void TheFirstBossIsFoughtWithTheGuidesTips()
+    {
+        ToTheLobbyAfterTheGuidedRun();
+        Program.Run("click Canvas/dating/start");
+        Assert.True(FramesUntil(() => Tip() == "小心，Boss来了！"));                   // as the boss road comes
+        Assert.Contains("新引Boss", m_log);
+        Assert.True(FramesUntil(() => Find("MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)") != null));
+        Engine.Frames(150);
+        for (int i = 0; i < 3; i++)
+        {
+            Program.Run("tap MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)");
+            Engine.Frames(20);
+        }
+        Assert.True(FramesUntil(() => Find("UI Root/BossAttention(Clone)") != null));   // the boss's card on the first meeting
+        Assert.Equal("Boss_img_01", Find("UI Root/BossAttention(Clone)/NameSprite").GetComponent<UISprite>().spriteName);
+
+        Assert.Equal("向左滑动，躲开Boss的冲撞", PausedTip());                  // the charge (obstacle 105)
+        Program.Run("swipe right");                                              // locked: only left is open
+        Engine.Frames(10);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal("向左滑动，躲开Boss的冲撞", Tip());
+        Program.Run("swipe left");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal("向右滑动，躲开Boss的攻击", PausedTip());                  // obstacle 103 at the right lane
+        Program.Run("swipe right");
+        Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":2075}")));   // StartBossOrangutan
+        Assert.NotNull(Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultWin"));
+        Assert.False(Helper.IsPlayerDie);
+    }
+
+    // the pet skill's weak guide: the first time the pet's skill button comes, it is marked and the guide's state named;
+    // the first use clears the mark and sets the PetWickSkill bit
+    [Fact]
+    public void ThePetSkillButtonIsMarkedUntilItsFirstUse()
+    {
+        object pets = typeof(Pet).Assembly.GetType("QPetData").GetProperty("Instance").GetValue(null);
+        foreach (string f in new[] { "Pets", "mPetObjLists" }) ((System.Collections.IList)pets.GetType().GetField(f).GetValue(pets)).Clear();
+        typeof(Pet).Assembly.GetType("QPetCtrl").GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        ALLGameTables.ReadAllTables.Instance.Pets.Clear();
+        Pet.curPetID = -1;
+        ToTheLobbyAfterTheGuidedRun();
+        const string P = "UI Root/JiaoSeAll(Clone)/Panel/2PanelPet/PetUI/";
+        Click("UI Root/DaTing(Clone)/zhuangban");
+        Assert.True(Until(() => Find("UI Root/JiaoSeAll(Clone)") != null));
+        Engine.Frames(5);
+        Click("UI Root/JiaoSeAll(Clone)/2PetTab");
+        Click(P + "PetBuyBtn");
+        Click(P + "BuyUI/Yes");
+        Assert.True(Until(() => m_game.Printed("-> reply gamelogic.pet.setCurrent")));
+        Engine.Frames(5);
+        Program.Run("click Canvas/dating/start");
+        Assert.True(FramesUntil(() => Find("UI Root/Skill(Clone)/PetSkill") != null));
+        Assert.NotNull(Find("UI Root/Skill(Clone)/PetSkill/XinShouEffect"));
+        Assert.Contains("播放宠物技能的弱性引导序列帧", m_log);
+        Program.Run("click UI Root/Skill(Clone)/PetSkill");
+        Assert.Null(Find("UI Root/Skill(Clone)/PetSkill/XinShouEffect"));
+        Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":2571}")));   // 2059 | PetWickSkill
     }
 }
