@@ -257,4 +257,20 @@ public class GuideTests : IDisposable
         Assert.Null(Find("UI Root/Skill(Clone)/PetSkill/XinShouEffect"));
         Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":2571}")));   // 2059 | PetWickSkill
     }
+
+    // boss 4's weak guide (StartBossLocomotive, not set in a single player's CheckEnv status): its card on the first meeting
+    [Fact]
+    public void TheFirstMeetingWithBoss4ShowsItsCard()
+    {
+        Program.Run("click Canvas/dating/start");
+        Assert.True(FramesUntil(() =>
+        {
+            if (BossLoader.Instance.bossCombat.mBossID == 0) MapCreator.Instance.scene_id = 0;   // the road's scene: boss 4
+            return Find("UI Root/BossAttention(Clone)") != null;
+        }));
+        Assert.Equal("Boss_img_02", Find("UI Root/BossAttention(Clone)/NameSprite").GetComponent<UISprite>().spriteName);
+        Assert.Equal("1000", Label("UI Root/BossAttention(Clone)/FenShu"));                          // KillRewards
+        Assert.True(NewComerGuide.Instance.WhetherEndGuideState(NewComerGuide.GuideState.StartBossLocomotive));
+        Assert.True(FramesUntil(() => Find("UI Root/BossAttention(Clone)") == null));               // it goes after 2 s
+    }
 }
