@@ -117,9 +117,7 @@ public class BossTests
         Program.Run("swipe left");
         Engine.Frames(10);
         Assert.Equal(RoadPosition.Middle, player.RoadPos);
-        FramesUntil(() => GameObject.Find("UI Root/BossAttention(Clone)") != null, 300);
-        Assert.Equal("Boss_img_02", GameObject.Find("UI Root/BossAttention(Clone)/NameSprite").GetComponent<UISprite>().spriteName);
-        Assert.Equal("1000", GameObject.Find("UI Root/BossAttention(Clone)/FenShu").GetComponent<UILabel>().text);
+        FramesUntil(() => GameObject.Find("UI Root/BossAttention(Clone)") != null, 300);  // its content: GuideTests
         Program.Run("swipe left");
         Engine.Frames(10);
         Assert.Equal(RoadPosition.Middle, player.RoadPos);
@@ -135,7 +133,7 @@ public class BossTests
     }
 
     // boss 4 beaten once (Dead: the difficulty goes up), the next boss 4 of the run comes at difficulty 2, whose back set is
-    // a charge (obstacle 103, BumpType 2) at the player's lane; the road tip shows that lane
+    // a charge (obstacle 106, BumpType 2) at the player's lane; the road tip shows that lane
     static BossCombatBase RunToTheSecondBoss4sCharge()
     {
         BossCombatBase boss = RunToTheBoss(0, Fighting);
