@@ -131,6 +131,7 @@ public static int mShowType;
 		{
 
 		    Debug.Log ("FuHuoNet.m_Instance.SendFuHuoBuy  --0 :");
+			f_Instance.SendFuHuoBuy (1); // type 1: a potion
 			mShowType = 1;
 
 
@@ -139,6 +140,7 @@ public static int mShowType;
 			//购买钻石
 			Debug.Log ("FuHuoNet.m_Instance.SendFuHuoBuy  --1");
 			Debug.Log ("FuHuoNet.m_Instance.SendFuHuoBuy  zuanshi"+zuanshi);
+			f_Instance.SendFuHuoBuy (2); // type 2: diamonds
 
 
 			mShowType = 2;

@@ -273,4 +273,47 @@ public class RunTests
         Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameObject.Find("UI Root/DaTing(Clone)") != null; }, 10));
         if (start) Program.Run("click Canvas/dating/start");
     }
+
+    // job 2, the revive online: logged in, a death with a potion in the bag (item 400) asks the server to revive with it
+    // (gamelogic.gamepve.revive, type 1); its result 0 takes the potion off the bag; the revive tips come up
+    static void DieLoggedIn(string reviveReply, string push, out GameServerProcess login, out GameServerProcess game)
+    {
+        ALLGameTables.ReadAllTables.Instance.Shops.Clear(); // the bag and the diamonds are plain statics
+        ScoreMgr.zuanshinum = 0;
+        FuHuoNet.mShowType = 0;
+        StartRunLoggedIn(@"""gamelogic.gamepve.revive"": { ""reply"": " + reviveReply + " }", out login, out game);
+        game.Type("push " + push);
+        GameServerProcess g = game;
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return g.Printed("-> push"); }, 10));
+        Engine.Frames(5);
+        Program.Run("swipe left");
+        Engine.Frames(200); // the obstacle on the left lane
+        Assert.True(Helper.IsPlayerDie);
+    }
+
+    [Fact]
+    public void LoggedInADeathWithAPotionAsksTheServerToReviveWhoseAcceptTakesThePotion()
+    {
+        DieLoggedIn(@"{ ""result"": 0 }", @"OnAddItems { ""items"": [400], ""itemNums"": [2] }", out GameServerProcess login, out GameServerProcess game);
+        using (login) using (game)
+        {
+            Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return ALLGameTables.ReadAllTables.Instance.GetNumByShopID(400) == 1; }, 10));
+            Assert.True(game.Printed(@"gamelogic.gamepve.revive {""type"":1}"));
+            Assert.True(GameObject.Find("Canvas/FuHuoDaoJiShi").activeSelf);
+            MyNet.SocketClient.Instance.Disconnect();
+        }
+    }
+
+    // the server refuses (result 1): the potion stays in the bag and the tips turn to type 3 (no potion, no diamonds)
+    [Fact]
+    public void LoggedInARefusedReviveKeepsThePotion()
+    {
+        DieLoggedIn(@"{ ""result"": 1 }", @"OnAddItems { ""items"": [400], ""itemNums"": [2] }", out GameServerProcess login, out GameServerProcess game);
+        using (login) using (game)
+        {
+            Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return FuHuoNet.mShowType == 3; }, 10));
+            Assert.Equal(2, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(400));
+            MyNet.SocketClient.Instance.Disconnect();
+        }
+    }
 }
