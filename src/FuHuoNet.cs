@@ -90,6 +90,7 @@ public static int mShowType;
 			} else if (Result==2) {
 				NoticeWindowsController.Instance.ShowTips ("购买VIP获得额外复活次数");
 				UIMgr.Instance.HideUI (UIMgr.UIType.FuHuoDaoJiShi);
+				NormalMainSet.m_sInstance.StopCoroutine ("ShowFuHuoTipsCoroutine"); // the canvas' tips, not up yet when this comes
 				Helper.OnJieSuan ();
 			}
 	   }

@@ -316,4 +316,18 @@ public class RunTests
             MyNet.SocketClient.Instance.Disconnect();
         }
     }
+
+    // the server's revives for non-VIPs are used up (result 2): the result, and no revive tips after it
+    [Fact]
+    public void LoggedInNoRevivesLeftEndsTheRun()
+    {
+        DieLoggedIn(@"{ ""result"": 2 }", @"OnAddItems { ""items"": [400], ""itemNums"": [2] }", out GameServerProcess login, out GameServerProcess game);
+        using (login) using (game)
+        {
+            Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return ButtonM.Instance.jiesuan.activeSelf; }, 10));
+            Engine.Frames(60);
+            Assert.False(ButtonM.Instance.fuhuodaojishi.activeSelf);
+            MyNet.SocketClient.Instance.Disconnect();
+        }
+    }
 }
