@@ -90,6 +90,7 @@ public static int mShowType;
 			} else if (Result==2) {
 				NoticeWindowsController.Instance.ShowTips ("购买VIP获得额外复活次数");
 				UIMgr.Instance.HideUI (UIMgr.UIType.FuHuoDaoJiShi);
+				NormalMainSet.m_sInstance.StopCoroutine ("ShowFuHuoTipsCoroutine"); // the canvas' tips, not up yet when this comes
 				Helper.OnJieSuan ();
 			}
 	   }
@@ -131,6 +132,7 @@ public static int mShowType;
 		{
 
 		    Debug.Log ("FuHuoNet.m_Instance.SendFuHuoBuy  --0 :");
+			f_Instance.SendFuHuoBuy (1); // type 1: a potion
 			mShowType = 1;
 
 
@@ -139,6 +141,7 @@ public static int mShowType;
 			//购买钻石
 			Debug.Log ("FuHuoNet.m_Instance.SendFuHuoBuy  --1");
 			Debug.Log ("FuHuoNet.m_Instance.SendFuHuoBuy  zuanshi"+zuanshi);
+			f_Instance.SendFuHuoBuy (2); // type 2: diamonds
 
 
 			mShowType = 2;
