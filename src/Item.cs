@@ -844,6 +844,7 @@ public class Item : MonoBehaviour
 			ScoreMgr.Instance.PlusScoreByCoin(iCoinNum);
 		}
 		if (MainPlayerController.Instance.m_GameType == GAMETYPE.ITEM_MODE) UIMgr.Instance.ShowItemFightScoreAndCoin();    // the race screen's coins
+		else if (MainPlayerController.Instance.m_GameType == GAMETYPE.SPEED_MODE) UIMgr.Instance.ShowFightScoreAndCoin();    // the speed race's energy
 		HideObj();
 	}
 	

@@ -200,6 +200,13 @@ public class NormalMainSet : MonoBehaviour {
 		{
 			m_sInstance = this;
 		}
+		// the combo table and the combo HUD (ComboSys), counted from here (awake: the speed race counts coins on it unseen)
+		mComboMap = new Dictionary<int, ComboInfo>();
+		foreach (ComboInfo c in JSonTable.ReadFromJSonFile<ComboInfo>("Combo"))
+			mComboMap.Add(c.ID, c);
+		m_Combo = transform.FindChild("ComboSys/Combo").gameObject;
+		m_Combotimes = transform.FindChild("ComboSys/Combo/times").gameObject;
+		m_CoidAddCombo = transform.FindChild("ComboSys/CoinAdd").GetComponent<UILabel>();
 	}
 
 	void FixedUpdate()
@@ -271,13 +278,6 @@ public class NormalMainSet : MonoBehaviour {
 	}
 
 	void Start () {
-		// the combo table and the combo HUD (ComboSys), counted from here
-		mComboMap = new Dictionary<int, ComboInfo>();
-		foreach (ComboInfo c in JSonTable.ReadFromJSonFile<ComboInfo>("Combo"))
-			mComboMap.Add(c.ID, c);
-		m_Combo = transform.FindChild("ComboSys/Combo").gameObject;
-		m_Combotimes = transform.FindChild("ComboSys/Combo/times").gameObject;
-		m_CoidAddCombo = transform.FindChild("ComboSys/CoinAdd").GetComponent<UILabel>();
 		StartCoroutine("showNum");
 		StartCoroutine("DaojishiCombo");
 	}

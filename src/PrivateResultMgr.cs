@@ -92,7 +92,7 @@ public class PrivateResultMgr : MonoBehaviour
                         int gameType = roomArray[i].GetField("pattern").n;
                         string strFightIp = roomArray[i].GetField("host").str;
                         int iFightPort = roomArray[i].GetField("port").n;
-                        objResult = new PriResult(roomId, roomname, string.Empty, 0, strFightIp, iFightPort);
+                        objResult = new PriResult(roomId, roomname, string.Empty, gameType, strFightIp, iFightPort);
                         m_ResultList.Add(objResult);
                     }
                 }

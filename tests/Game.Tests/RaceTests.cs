@@ -44,20 +44,32 @@ public class RaceTests : IDisposable
           { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 3 } },
           { ""route"": ""pvp.gamepvp.pvpTimeCountdownBc"", ""body"": { ""action"": 4 } } ] }";
 
-    // logged in as player 7 "Dou", from the lobby into a matched room with Bob, ready: the countdown runs and the race starts
-    void RaceStarted(string replies, string room = Room, string map = "1001_11,1002_12,", string vip = "")
+    // Bob's private room 345 in speed mode (pattern 1), as the game server finds it; the fight server's answer to the join
+    const string Found = @"""gamelogic.room.searchRoom"": { ""reply"": { ""rooms"": [ { ""room_id"": 345, ""room_name"": ""r"", ""pattern"": 1, ""host"": ""127.0.0.1"", ""port"": PORT } ] } }";
+    const string Joined = @"""pvp.room.updateSend"": { ""reply"": { ""result"": 0, ""room_id"": 345, ""num"": 2, ""type"": 1, ""host_user_id"": 9,
+        ""players"": { ""0"": { ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""ready"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"" } } } }";
+
+    // logged in as player 7, whose own card names him "Dou", from the lobby into a matched room with Bob (or, speed, into
+    // Bob's room found by its id), ready: the countdown runs and the race starts
+    void RaceStarted(string replies, string room = Room, string map = "1001_11,1002_12,", string vip = "", bool speed = false)
     {
-        m_server = new GameServerProcess("{ " + room + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
-        m_main = new GameServerProcess(@"{ ""gamelogic.room.enterPvp"": { ""reply"": { ""host"": ""127.0.0.1"", ""port"": " + m_server.Port + " } } }");
+        m_server = new GameServerProcess("{ " + (speed ? Joined : room) + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
+        m_main = new GameServerProcess((@"{ ""gamelogic.room.enterPvp"": { ""reply"": { ""host"": ""127.0.0.1"", ""port"": PORT } }, " + Found + @",
+          ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""cur_role_id"": 1 } } }").Replace("PORT", m_server.Port.ToString()));
         Assert.True(MyNet.SocketClient.Instance.ConnectMainSvr("127.0.0.1", m_main.Port));
         MainPlayerController.Instance.m_iUserId = 7;
-        MainPlayerController.Instance.m_strUserName = "Dou";
         GameMessageMgr.Instance.mIsSingleModel = false;
-        // the lobby's Pvp page: a quick match in item mode
         UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
-        Engine.Frame(1f / 30);
+        Assert.True(Until(() => MainPlayerController.Instance.m_strUserName == "Dou"));    // the lobby asks for his card
+        // the lobby's Pvp page: a quick match in item mode, or the search by id
         Click("UI Root/DaTing(Clone)/Pvp");
-        Click("UI Root/ChooseModel(Clone)/Item");
+        if (speed)
+        {
+            Click("UI Root/ChooseModel(Clone)/SearchPrivate");
+            Program.Run("type UI Root/SearchPrivate(Clone)/Search/Input 0345");
+            Click("UI Root/SearchPrivate(Clone)/Search/Find");
+        }
+        else Click("UI Root/ChooseModel(Clone)/Item");
         Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count == 2));
         Click(W + "WaitingUI/BeReady");
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
@@ -65,7 +77,7 @@ public class RaceTests : IDisposable
         // the second with a box and the finish (items 12)
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":9,\"mapData\":\"" + map + "\"" + vip + "}");
-        Assert.True(Until(() => GameObject.Find("UI Root/FightItemMain(Clone)") != null));
+        Assert.True(Until(() => GameObject.Find(speed ? S : F) != null));
     }
 
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
@@ -74,6 +86,30 @@ public class RaceTests : IDisposable
 
     const string W = "UI Root/WaitingRoom(Clone)/";
     const string F = "UI Root/FightItemMain(Clone)/";
+    const string S = "UI Root/FightMain(Clone)/";
+
+    [Fact]
+    public void AFoundSpeedRoomRacesOnCoinsThatFillTheSpeedBoost()
+    {
+        // six road pieces with ten coins a lane (items 15), then the finish (items 16)
+        RaceStarted(End, map: "1001_15,1001_15,1001_15,1001_15,1001_15,1001_15,1002_16,", speed: true);
+        Assert.Equal(GAMETYPE.SPEED_MODE, MainPlayerController.Instance.m_GameType);
+        Assert.Null(GameObject.Find(F));
+        Click(S + "SpeedingBtn");    // no boost yet: the button is off
+        Assert.Equal(1f, MainPlayerController.Instance.speedRatio);
+        UISlider bar = GameObject.Find(S + "SpeedingBtn").GetComponent<UISlider>();
+        Assert.True(Until(() => bar.value > 0));
+        Assert.Equal(0.02f, bar.value, 3);    // a coin: 100 of the 5000 a boost takes
+        // fifty coins: a boost in hand; a click runs half as fast again for 5 s, and the rivals are told
+        Assert.True(Until(() => GameObject.Find(S + "SpeedingBtn/Get") != null));
+        Assert.Equal("1", Label(S + "SpeedingBtn/Get/Num"));
+        Click(S + "SpeedingBtn");
+        Assert.Equal(1.5f, MainPlayerController.Instance.speedRatio);
+        Assert.Null(GameObject.Find(S + "SpeedingBtn/Get"));
+        Assert.True(Until(() => MainPlayerController.Instance.speedRatio == 1f));
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpGameEndBc {\"user_id\":7,")));
+        Assert.True(Until(() => GameObject.Find(W + "JiesuanUI/Panel/Rank1") != null));
+    }
 
     [Fact]
     public void TheCountdownStartsTheRaceOnTheRoomsMapAndTheActionsGoBothWays()
