@@ -277,6 +277,19 @@ public class RaceTests : IDisposable
     }
 
     [Fact]
+    public void ARivalsSlowStripStandsThePlayerStillForItsTime()
+    {
+        RaceStarted("");
+        m_server.Type("push pvp.gamepvp.pvpItemFightBc {\"item_id\":805,\"item_time\":3,\"release_user_id\":9,\"attachment\":-1,\"attack_players\":[7]}");
+        // it lands 1.5 s later and flashes 0.6 s after: the player stands for its 3 s, then runs at 25 again
+        Assert.True(Until(() => BuffProcessor.Instance.InStill));
+        Assert.Equal(0f, MainPlayerController.Instance.Speed);
+        Assert.NotNull(MainPlayerController.Instance.PlayerObject.transform.Find("Effect_jiansu(Clone)"));
+        Assert.True(Until(() => !BuffProcessor.Instance.InStill));
+        Assert.Equal(1f, MainPlayerController.Instance.speedRatio);
+    }
+
+    [Fact]
     public void AVipRaceHandsItsItemAtTheStart()
     {
         RaceStarted("", vip: ",\"itemId\":807");    // the countdown's map names the VIP item; the boxes give nothing here
