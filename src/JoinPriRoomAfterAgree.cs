@@ -64,7 +64,7 @@ public class JoinPriRoomAfterAgree : MonoBehaviour
                         int RoomGameType = jArray[i].GetField("pattern").n;
                         string strFightIp = jArray[i].GetField("host").str;
                         int iFightPort = jArray[i].GetField("port").n;
-                        iPriReuslt = new PriResult(iRoomID, RoomName, string.Empty, 0, strFightIp, iFightPort);
+                        iPriReuslt = new PriResult(iRoomID, RoomName, string.Empty, RoomGameType, strFightIp, iFightPort);
                     }
                 }
             }
