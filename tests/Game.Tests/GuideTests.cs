@@ -224,8 +224,18 @@ public class GuideTests : IDisposable
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("向右滑动，躲开Boss的攻击", PausedTip());                  // obstacle 103 at the right lane
         Program.Run("swipe right");
+        Assert.Equal("向上滑动，跳过Boss的金箍棒", PausedTip());                // the bomb (obstacle 102) thrown at the middle lane
+        Program.Run("swipe up");
+        Assert.Equal("划开飞来的东西", PausedTip());                            // at 70 % of its flight: tap it
+        Assert.Equal("100%", Label("UI Root/Boss(Clone)/HpBar/Thumb/Label"));    // the star stones lie in the lane the guide sent the player to
+        Vector3 bomb = Camera.main.WorldToScreenPoint(UnityEngine.Object.FindObjectOfType<TouchableBossItem>().transform.position);
+        Program.Run("tap " + bomb.x + " " + bomb.y);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(Tip());
         Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":2075}")));   // StartBossOrangutan
         Assert.NotNull(Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultWin"));
+        Assert.True(FramesUntil(() => !BossLoader.Instance.bossCombat.IsOnBossCombating));      // the fight is over, the run goes on
+        Assert.Equal(1, Time.timeScale);
         Assert.False(Helper.IsPlayerDie);
     }
 
