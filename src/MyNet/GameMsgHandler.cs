@@ -127,6 +127,8 @@ namespace MyNet
                 GameMessageMgr.Instance.mIsSingleModel = false;
                 // the player's guide status (without it CheckEnv's value stands: the guide done)
                 if (j.HasField("guide_status")) GameMessageMgr.Instance.NewComerGuideState = (int)j.GetField("guide_status").n;
+                // the player's name, which the lobby shows on entry (DaTingRootNode.OnEnable) before its own info comes
+                if (j.HasField("nick_name")) MainPlayerController.Instance.m_strUserName = j.GetField("nick_name").str;
                 if (UILoginButton.Instance != null) UILoginButton.Instance.ReLoginSuccess();
                 UIMgr.Instance.ShowMainUIAfterReConnect();
                 TaskNet.Instance.SendMsg();

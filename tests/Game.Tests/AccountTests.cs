@@ -90,7 +90,7 @@ public class AccountTests : IDisposable
     }
 
     const string DataReplies = @"{
-      ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
+      ""connector.main.enter"": { ""reply"": { ""result"": 0, ""nick_name"": ""Dou"" } },
       ""gamelogic.task.list"": { ""reply"": [ { ""task_id"": 1, ""state"": 0, ""value"": 1, ""coin"": 100 } ] },
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
       ""gamelogic.shop.list"": { ""reply"": [ { ""item_id"": 600, ""number"": 3 } ] },
@@ -108,6 +108,7 @@ public class AccountTests : IDisposable
         Click(L + "Login/LoginButton");
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
         Assert.Equal(tickets + 3, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(600));
+        Assert.Equal("Dou", GameObject.Find("UI Root/DaTing(Clone)/Name").GetComponent<UILabel>().text);    // shown on the first entry
     }
 
     [Fact]
