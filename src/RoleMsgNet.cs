@@ -196,7 +196,6 @@ public class RoleMsgNet  {
             {
                 PlayerMessage.Instance.mRole_id = (int)j.GetField("cur_role_id").n;
                 Role.curRoleID = PlayerMessage.Instance.mRole_id;    // the wardrobe's carousel starts at it
-                MainPlayerController.Instance.m_strUserName = role.RoleName;    // the player's own name (lobby, rooms, podium)
                 PlayerMessage.Instance.mCur_lv = (int)j.GetField("level").n;
                 PlayerMessage.Instance.mCur_exp = (int)j.GetField("exp").n;
             }

@@ -49,18 +49,17 @@ public class RaceTests : IDisposable
     const string Joined = @"""pvp.room.updateSend"": { ""reply"": { ""result"": 0, ""room_id"": 345, ""num"": 2, ""type"": 1, ""host_user_id"": 9,
         ""players"": { ""0"": { ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""ready"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"" } } } }";
 
-    // logged in as player 7, whose own card names him "Dou", from the lobby into a matched room with Bob (or, speed, into
+    // logged in as player 7, whom the enter reply names "Dou", from the lobby into a matched room with Bob (or, speed, into
     // Bob's room found by its id), ready: the countdown runs and the race starts
     void RaceStarted(string replies, string room = Room, string map = "1001_11,1002_12,", string vip = "", bool speed = false)
     {
         m_server = new GameServerProcess("{ " + (speed ? Joined : room) + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
         m_main = new GameServerProcess((@"{ ""gamelogic.room.enterPvp"": { ""reply"": { ""host"": ""127.0.0.1"", ""port"": PORT } }, " + Found + @",
+          ""connector.main.enter"": { ""reply"": { ""result"": 0, ""nick_name"": ""Dou"" } },
           ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""cur_role_id"": 1 } } }").Replace("PORT", m_server.Port.ToString()));
-        Assert.True(MyNet.SocketClient.Instance.ConnectMainSvr("127.0.0.1", m_main.Port));
-        MainPlayerController.Instance.m_iUserId = 7;
-        GameMessageMgr.Instance.mIsSingleModel = false;
+        MyNet.GameMsgHandler.Instance.OnServerLoginRemote("tk", "127.0.0.1", m_main.Port, 7);
+        Assert.True(Until(() => MainPlayerController.Instance.m_strUserName == "Dou"));    // the enter reply names him
         UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
-        Assert.True(Until(() => MainPlayerController.Instance.m_strUserName == "Dou"));    // the lobby asks for his card
         // the lobby's Pvp page: a quick match in item mode, or the search by id
         Click("UI Root/DaTing(Clone)/Pvp");
         if (speed)
