@@ -1,8 +1,8 @@
-// UI is 0: the rolling obstacles test GetGameStatus() != 0
 public enum APPSTATUS
 {
     UI = 0,
     GAMING,
     FIGHTROOM,
     FIGHTGAMING,
+    Pause,
 }

@@ -1,4 +1,2 @@
-public enum GameStatus
-{
-    Pause,
-}
+// The app's status under the name that GameManager and SpecialRoadItemRolling use.
+global using GameStatus = APPSTATUS;

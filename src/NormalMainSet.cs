@@ -24,7 +24,7 @@ public class NormalMainSet : MonoBehaviour {
 	private string J = string.Empty;
    
 	private GameObject m_Combotimes;
-	[SerializeField] private GameObject m_Combo; // the inspector's combo sprite
+	private GameObject m_Combo;
 	private int ComboId = 1;
 	public UISlider m_EnergyCombo;
 	public int FullEnergySize = 40000;

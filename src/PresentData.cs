@@ -42,7 +42,7 @@ class PresentData
 
     public void Init()
     {
-        curItem = null;    // was new PresentItem(): a component made with new is null in Unity (none chosen)
+        curItem = new PresentItem();
         curSendId = 0;
         ItemName = string.Empty;
         curFriendName = string.Empty;

@@ -104,7 +104,7 @@ public class SpecialRoadItemRolling : MonoBehaviour
     }
     void FixedUpdate()
     {
-        if (AdminTools.Instance.GetGameStatus() != 0)
+        if (AdminTools.Instance.GetGameStatus() != GameStatus.Pause)
         {
             if (bStartRolling == false)
             {

@@ -1,5 +1,5 @@
 // Stand-in for Behavior Designer's BehaviorDesigner.Runtime.Tasks: the base of the game's tasks
-// (src/BehaviorDesigner/Runtime/Tasks). No behaviour tree in the game runs them, so there is no runner.
+// (src/BehaviorDesigner/Runtime/Tasks), which the BehaviorTree stand-in runs.
 using System;
 
 namespace BehaviorDesigner.Runtime.Tasks

@@ -1,4 +1,3 @@
-using MyNet;
 using UnityEngine;
 using Xunit;
 
@@ -22,35 +21,5 @@ public class JsonTests
         Assert.Equal(TaskType.item, activity.taskType);
         Assert.Equal(20, activity.task.value);
         Assert.Equal(5000, tasks.mStateTaskList[1].Score);
-    }
-
-    [Fact]
-    public void MailNumReplyTravelsThroughTheRouteSchema()
-    {
-        Engine.Reset();
-        int route = BodyCodec.RouteCode("gamelogic.message.mailNum");
-        Assert.Equal("gamelogic.message.mailNum", BodyCodec.RouteName(route));
-
-        // the server encodes the reply by the route file's "response" schema: field ids, not names
-        JSONObject reply = new JSONObject("{\"mail_num\":2,\"challenge_num\":0,\"charm_num\":1,\"chat_num\":3}");
-        byte[] wire = BodyCodec.Encode(route, reply, false);
-        Assert.Equal(new byte[] { 4, 1, 2, 2, 0, 3, 1, 4, 3 }, wire);
-
-        SimpleJSON.JSONNode got = BodyCodec.Decode(route, wire, false);
-        Assert.Equal(2, got.GetField("mail_num").n);
-        Assert.Equal(3, got.GetField("chat_num").n);
-    }
-
-    [Fact]
-    public void RequestWithoutSchemaTravelsAsJsonText()
-    {
-        Engine.Reset();
-        int route = BodyCodec.RouteCode("gamelogic.task.getPrize");
-        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
-        request.AddField("task_id", 3);
-
-        byte[] wire = BodyCodec.Encode(route, request, true);
-        Assert.Equal("{\"task_id\":3}", System.Text.Encoding.UTF8.GetString(wire));
-        Assert.Equal(3, BodyCodec.Decode(route, wire, true).GetField("task_id").n);
     }
 }

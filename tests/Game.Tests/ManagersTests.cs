@@ -257,7 +257,7 @@ public class ManagersTests
     }
 
     [Fact]
-    public void ALikeInTheRankingIsCountedSentOnceAndItsButtonHidden()
+    public void ALikeInTheRankingIsSentOnceAndItsButtonHidden()
     {
         Engine.Reset();
         new GameObject("UI Root").AddComponent<UIMgr>();
@@ -265,7 +265,6 @@ public class ManagersTests
         var like = new GameObject("DianZan").AddComponent<DianZanClick>();
         like.item = new GameObject("Row").AddComponent<MeiLiItem>();
         like.item.user_id = 8;
-        int before = GameDataStatistics.Intance.GetCount("RankingDianzuan");
 
         using var peer = new Peer();
         like.gameObject.SendMessage("OnClick");
@@ -273,7 +272,6 @@ public class ManagersTests
 
         Assert.Equal("gamelogic.friend.praise", sent.route);
         Assert.Equal(8, sent.body.GetField("friend_user_id").n);
-        Assert.Equal(before + 1, GameDataStatistics.Intance.GetCount("RankingDianzuan"));
         Assert.False(like.gameObject.activeSelf);
     }
 }

@@ -108,13 +108,22 @@ public class StartTests
     }
 
     [Fact]
-    public void NetLoadingShowsUntilHidden()
+    public void AnOnlineWaitPastNineSecondsTellsOfTheNetworkUntilItsPageIsHidden()
     {
         Boot(NewDataDir());
-        UIMgr.Instance.ShowNetLoading();
-        Assert.NotNull(GameObject.Find("UI Root/NetLoading(Clone)"));
-        UIMgr.Instance.HideNetLoading();
-        Assert.Null(GameObject.Find("UI Root/NetLoading(Clone)"));
+        GameMessageMgr.Instance.mIsSingleModel = false;
+        try
+        {
+            UIMgr.Instance.ShowNetLoading();
+            Engine.Frames(300, 1f / 30);    // 10 s: the countdown is still running
+            Assert.DoesNotContain("网络出了点问题", Program.Tree(null));
+            Engine.Frames(30, 1f / 30);
+            Assert.Contains("\"网络出了点问题 请点击重试\"", Program.Tree(null));
+            UIMgr.Instance.HideNetLoading();
+            Engine.Frames(150, 1f / 30);    // the tips shown go away, no new one comes
+            Assert.DoesNotContain("网络出了点问题", Program.Tree(null));
+        }
+        finally { GameMessageMgr.Instance.mIsSingleModel = true; }
     }
 
     [Fact]
