@@ -203,7 +203,7 @@ public class JieSuanUIController : MonoBehaviour {
 				if (_id==3000101) {
                     ChongWuAward.SetActive(true);
                 }
-                else if (_id != 0)  // 0: no reward prop in this run (nothing in this version sets one)
+                else
 
 				jianglispriteProp.spriteName = JsonReadClass.Instance.mSpecialItemMap[_id].Icon;
 				

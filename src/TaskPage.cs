@@ -306,7 +306,7 @@ public class TaskPage : MonoBehaviour
             UnityEngine.Debug.Log("Task award has diamond~");
         }
 
-        if (result == 0 && _buttonIndex >= 0)    // -1: the egg's prize, not a row's
+        if (result == 0)
         {
             widgetList[_buttonIndex].GetChild(3).gameObject.SetActive(false);
             _spineAnimations[_buttonIndex].SetActive(false);

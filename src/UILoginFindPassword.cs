@@ -16,8 +16,7 @@ public class UILoginFindPassword : MonoBehaviour
 	}
 	// Use this for initialization
 	void Start () {
-        if (CreateLogInArchive.Instance.accountList.Count > 0)
-            Account.GetComponent<UIInput>().value = ExClass.GetLast(CreateLogInArchive.Instance.accountList).account;
+        Account.GetComponent<UIInput>().value = ExClass.GetLast(CreateLogInArchive.Instance.accountList).account;
 	}
 
 	public static UILoginFindPassword Instance

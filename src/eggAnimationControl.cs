@@ -47,7 +47,6 @@ public class eggAnimationControl : MonoBehaviour {
 
     void ParseTaskAward(int cmd,JSONNode j)
     {
-        GameMsgHandler.Instance.RemoveCustomHandler("gamelogic.task.getPrize", ParseTaskAward);    // the rows' prizes are not the egg's
         UIMgr.Instance.HideNetLoading();
         int result=-1;
         if (j.HasField("result"))
