@@ -5,7 +5,7 @@ public abstract class UIBasicSprite : UIWidget
 {
 	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
 	public enum Flip { Nothing, Horizontally, Vertically, Both }
-	public enum AdvancedType { Invisible, Sliced, Tiled }
+	public enum AdvancedType { Invisible, Sliced }
 
 	[HideInInspector][SerializeField] protected Type mType = Type.Simple;
 	[HideInInspector][SerializeField] protected Flip mFlip = Flip.Nothing;

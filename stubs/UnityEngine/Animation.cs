@@ -37,10 +37,7 @@ namespace UnityEngine
         internal float m_Time;
 
         public int nameHash => m_Full;
-        public int shortNameHash => m_Short;
-        public int fullPathHash => m_Full;
         public float normalizedTime => m_Time;
-        public float length => Animator.StateLength;
 
         public bool IsName(string name)
         {
@@ -80,9 +77,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => m_Bools[name] = value;
         public bool GetBool(string name) => m_Bools.TryGetValue(name, out var v) && v;
         public void SetInteger(string name, int value) => m_Ints[name] = value;
-        public int GetInteger(string name) => m_Ints.TryGetValue(name, out var v) ? v : 0;
         public void SetFloat(string name, float value) => m_Floats[name] = value;
-        public float GetFloat(string name) => m_Floats.TryGetValue(name, out var v) ? v : 0f;
         public void SetTrigger(string name) => m_Bools[name] = true;
 
         public void Play(string stateName)
@@ -145,7 +140,7 @@ namespace UnityEngine
         }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1 }
 
     public class Animation : Behaviour
     {
@@ -153,8 +148,6 @@ namespace UnityEngine
 
         string m_Playing;   // the clip asked for last, or null once stopped
 
-        public bool isPlaying => m_Playing != null;
-        public bool IsPlaying(string name) => m_Playing == name;
 
         public bool Play() => Play("");
         public bool Play(string animation)

@@ -27,33 +27,7 @@ namespace UnityEngine
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float m_until;
-        public WaitForSecondsRealtime(float time) { m_until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_until; } }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting { get { return !m_predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting { get { return m_predicate(); } }
-    }
-
-    // A scene load in progress (Application.LoadLevelAsync, SceneManager.LoadSceneAsync).
+    // A scene load in progress (Application.LoadLevelAsync).
     public class AsyncOperation : YieldInstruction
     {
         internal int m_sceneIndex = -1;
@@ -127,9 +101,7 @@ namespace UnityEngine
                     case Coroutine other: c.waitFor = other; return;
                     case AsyncOperation op: c.waitFor = op; return;
                     case IEnumerator nested:
-                        if (nested is CustomYieldInstruction cy && !cy.keepWaiting) continue;
                         c.stack.Push(nested);
-                        if (nested is CustomYieldInstruction) return;
                         continue;
                     default: return;
                 }
@@ -144,11 +116,6 @@ namespace UnityEngine
             if (c.resumeTime > 0f && Time.time < c.resumeTime) return false;
             if (c.waitFor is Coroutine o && !o.done) return false;
             if (c.waitFor is AsyncOperation op && !op.isDone) return false;
-            if (c.stack.Count > 0 && c.stack.Peek() is CustomYieldInstruction cy)
-            {
-                if (cy.keepWaiting) return false;
-                c.stack.Pop();
-            }
             return true;
         }
 
@@ -172,10 +139,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour mb, string name)
         {
             s_invokes.RemoveAll(e => e.mb == (object)mb && (name == null || e.name == name));
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            return s_invokes.Exists(e => e.mb == (object)mb && (name == null || e.name == name));
         }
         internal static void RunInvokes()
         {

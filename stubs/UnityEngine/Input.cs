@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: Input, fed by the host or a test through Engine (no device here).
 // Feeding API (each call takes effect at the start of the next Engine.Frame):
 //   Engine.PressKey(KeyCode.Space)    GetKeyDown and GetKey true for the next frame, GetKeyUp the frame after
-//   Engine.KeyDown(k) / Engine.KeyUp(k)   hold / release a key over frames
 //   Engine.MouseDown(pos[, button])   button pressed at pos (GetMouseButtonDown that frame, GetMouseButton while held)
 //   Engine.MouseMove(pos)             the pointer moves (a finger drag: MouseDown, Frame, MouseMove, Frame..., MouseUp, Frame)
 //   Engine.MouseUp([button])          button released (GetMouseButtonUp that frame)
@@ -11,7 +10,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Escape = 27, Space = 32,
+        Escape = 27, Space = 32,
         A = 97, D = 100, G = 103, S = 115, W = 119,
         F1 = 282, F5 = 286
     }
@@ -68,8 +67,6 @@ namespace UnityEngine
     public static partial class Engine
     {
         public static void PressKey(KeyCode key) { Input.s_keyQueue.Add((key, 2)); }
-        public static void KeyDown(KeyCode key) { Input.s_keyQueue.Add((key, 1)); }
-        public static void KeyUp(KeyCode key) { Input.s_keyQueue.Add((key, 0)); }
         public static void MouseDown(Vector2 position, int button = 0) { Input.s_pendingMousePos = position; Input.s_mouseQueue.Add((button, true)); }
         public static void MouseMove(Vector2 position) { Input.s_pendingMousePos = position; }
         public static void MouseUp(int button = 0) { Input.s_mouseQueue.Add((button, false)); }

@@ -19,7 +19,6 @@ namespace UnityEngine
         internal virtual string GetName() { return m_name; }
         internal virtual void SetName(string value) { m_name = value; }
 
-        public int GetInstanceID() { return m_id; }
 
         public override string ToString() { return (object)this == null || m_destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && m_destroyed); }
@@ -40,14 +39,8 @@ namespace UnityEngine
         // ---- Instantiate: a deep copy of the hierarchy (see CoreClone.cs)
         public static Object Instantiate(Object original) { return Clone.Instantiate(original, null, false, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Instantiate(original, null, false, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone.Instantiate(original, parent, true, position, rotation); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone.Instantiate(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone.Instantiate(original, parent, instantiateInWorldSpace, null, null); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Instantiate(original, null, false, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone.Instantiate(original, null, false, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone.Instantiate(original, parent, true, position, rotation); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone.Instantiate(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone.Instantiate(original, parent, worldPositionStays, null, null); }
 
         // ---- Destroy: deferred to the end of the frame (or t seconds of scaled time later)
         public static void Destroy(Object obj) { Destroy(obj, 0f); }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, Impulse = 1 }
 
     public class Collider : Component
     {
@@ -47,7 +47,6 @@ namespace UnityEngine
         internal readonly List<(Vector3 force, ForceMode mode)> forces = new List<(Vector3, ForceMode)>();
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode) { forces.Add((force, mode)); }
-        public void AddRelativeForce(Vector3 force) { AddRelativeForce(force, ForceMode.Force); }
         public void AddRelativeForce(Vector3 force, ForceMode mode) { forces.Add((transform.TransformDirection(force), mode)); }
     }
 

@@ -41,14 +41,6 @@ namespace UnityEngine
         readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
         public Material() { }
-        public Material(Material source)
-        {
-            name = source.name;
-            renderQueue = source.renderQueue;
-            foreach (var kv in source.m_Textures) m_Textures[kv.Key] = kv.Value;
-            foreach (var kv in source.m_Offsets) m_Offsets[kv.Key] = kv.Value;
-            foreach (var kv in source.m_Scales) m_Scales[kv.Key] = kv.Value;
-        }
 
         public int renderQueue { get; set; } = 2000;
 

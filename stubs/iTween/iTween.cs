@@ -11,7 +11,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeInCubic, easeInQuart, easeInExpo, easeOutBack, easeInOutBack, easeOutBounce }
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong = 2 }
 
     enum Kind { MoveTo, MoveBy, ScaleTo, RotateTo, ShakeRotation, ValueTo, FadeTo }
 

@@ -1,2 +1,0 @@
-// Stand-in for the Unity engine: placeholder so the library builds.
-namespace UnityEngine { }
