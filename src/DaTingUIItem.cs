@@ -170,6 +170,7 @@ public class DaTingUIItem : MonoBehaviour
                 // Sets the mode before starting, so JieSuanUIController holds pve when
                 // Helper.OnStartGame runs; the AIChallenge_UI case sets pvp instead.
                 JieSuanUIController.Instance.cur_model = Cur_Model.pve;
+                ButtonM.Instance.mainset.SetActive(true); // the run's HUD (NormalMainSet), as the canvas start shows it
                 Helper.OnStartGame();
                 break;
             case ItemType.AIChallenge_UI:
