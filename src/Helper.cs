@@ -219,6 +219,7 @@ public	class Helper : MonoBehaviour {
 	/// 复活10秒倒计时调用的方法
 	public static void OnDaoJiShi()
 	{
+		UIMgr.Instance.ShowUI(UIMgr.UIType.FuHuoDaoJiShi); // the 3-2-1 page: after a pause (_isPause) it goes on with the run
 	}
 	
 	public static void OnStartRoleSelect()

@@ -26,6 +26,7 @@ public class PauseUIItem : MonoBehaviour
     void OnClick()
     {
         UIMgr.Instance.HideUI(UIMgr.UIType.Pause);
+        ButtonM.Instance.Pause.SetActive(false); // the canvas' pause panel, which the HUD's pause button opened with this page
         if (type == ItemType.Continue)
         {
             //继续游戏
