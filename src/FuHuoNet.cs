@@ -75,6 +75,12 @@ public static int mShowType;
 //				2、vip复活次数用完了
 			Debug.Log("resultfuohu"+Result);
 			if (Result==0) {
+				// paid: the revive page and the canvas' offer (and its countdown) go, the 3-2-1 (FuHuoDaoJiShi) revives
+				UIMgr.Instance.HideUI (UIMgr.UIType.FuHuo_UI);
+				NormalMainSet.m_sInstance.StopCoroutine ("ShowFuHuoTipsCoroutine");
+				if (FuHUOShanXingDAOJiShi.instance != null) FuHUOShanXingDAOJiShi.instance.DissInvoke ();
+				ButtonM.Instance.fuhuodaojishi.SetActive (false);
+				ButtonM.Instance.fuhuo.SetActive (true);
 				if (mShowType==1) {
 					ALLGameTables.OneShop pdhy= ALLGameTables.ReadAllTables.Instance.Shops.Find((ALLGameTables.OneShop item) => {
 
@@ -124,6 +130,7 @@ public static int mShowType;
 
 
 
+	UIMgr.Instance.ShowUI (UIMgr.UIType.FuHuo_UI); // the revive page (its countdowns)
 	int num=ALLGameTables.ReadAllTables.Instance.GetNumByShopID (400);
 		Debug.Log ("----复活药水数量----:"+num);
 		Debug.Log ("yaoshuizhanshiFuHuo  zuanshi::"+ScoreMgr.zuanshinum);
