@@ -7,6 +7,9 @@ using Xunit;
 // The single-player run from the lobby's start button (Canvas/dating/start), driven as the host drives it.
 public class RunTests
 {
+    static int s_exceptions; // exceptions logged since the last login
+    static RunTests() { Engine.Log += (t, text) => { if (t == LogType.Exception) s_exceptions++; }; }
+
     static void StartRun()
     {
         // a new user: no saved data
@@ -137,6 +140,7 @@ public class RunTests
     }
 
     // job 4: logged in, a run that ends without a revive sends its result (gamelogic.task.updateTask); the reply opens the result page
+    // (JieSuanUIController, JieSuanUIItem)
     [Fact]
     public void LoggedInTheResultGoesToTheServerAndItsReplyOpensTheResultPage()
     {
@@ -149,6 +153,16 @@ public class RunTests
             Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameObject.Find("UI Root/JieSuan(Clone)") != null; }, 10));
             Assert.True(GameServerProcess.Wait(() => game.Printed("gamelogic.task.updateTask"), 10));
             Assert.Equal(900, JieSuanNet.Instance.resultscore);
+            // no level-up (5 from 5), no record: their marks stay hidden; again runs a fresh road
+            Transform page = GameObject.Find("UI Root/JieSuan(Clone)").transform;
+            Engine.Frames(90);
+            foreach (string mark in new[] { "xinjilu", "ShengjiSprite", "ShengjiLabel", "JiangyanTiaoTeXiao", "shengjiTexiao2" })
+                Assert.False(page.Find(mark).gameObject.activeSelf);
+            Program.Run("click UI Root/JieSuan(Clone)/btn_PlayAgain");
+            Engine.Frames(90);
+            Assert.Null(GameObject.Find("UI Root/JieSuan(Clone)"));
+            Assert.True(int.Parse(GameObject.Find("Canvas/mainset/distance").GetComponent<UnityEngine.UI.Text>().text) > 5);
+            Assert.Equal(0, s_exceptions);
             MyNet.SocketClient.Instance.Disconnect();
         }
     }
@@ -271,11 +285,40 @@ public class RunTests
         Program.Run("type UI Root/LogIn(Clone)/Login/Password secret01");
         Program.Run("click UI Root/LogIn(Clone)/Login/LoginButton");
         Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameObject.Find("UI Root/DaTing(Clone)") != null; }, 10));
+        s_exceptions = 0;
         if (start) Program.Run("click Canvas/dating/start");
     }
 
+    // the online lobby's start: the run with its HUD; pausing opens the pause page, whose continue counts 3-2-1 (the
+    // FuHuoDaoJiShi page) and goes on, and whose back returns to the lobby
+    [Fact]
+    public void LoggedInTheLobbysStartRunsAndThePausePageContinuesOrGoesBack()
+    {
+        StartRunLoggedIn(@"""gamelogic.gamepve.start"": { ""reply"": { ""result"": 0 } }", out GameServerProcess login, out GameServerProcess game, false);
+        using (login) using (game)
+        {
+            Program.Run("click UI Root/DaTing(Clone)/StartGame");
+            Engine.Frames(30);
+            Assert.True(GameServerProcess.Wait(() => game.Printed("<- gamelogic.gamepve.start {\"type\":0}"), 10));
+            Assert.True(int.Parse(GameObject.Find("Canvas/mainset/distance").GetComponent<UnityEngine.UI.Text>().text) > 5);
+            Program.Run("click Canvas/mainset/pause");
+            float d = ScenePath.Instance.TotalPlayerRunDistance;
+            Program.Run("click UI Root/Pause(Clone)/Continue");
+            Engine.Frames(60);
+            Assert.Equal(d, ScenePath.Instance.TotalPlayerRunDistance);
+            Engine.Frames(60);
+            Assert.True(ScenePath.Instance.TotalPlayerRunDistance > d);
+            Assert.False(ButtonM.Instance.Pause.activeSelf);
+            Program.Run("click Canvas/mainset/pause");
+            Program.Run("click UI Root/Pause(Clone)/BackToMainPage");
+            Assert.NotNull(GameObject.Find("UI Root/DaTing(Clone)"));
+            Assert.False(ScenePath.Instance.IsPlaying);
+            MyNet.SocketClient.Instance.Disconnect();
+        }
+    }
+
     // job 2, the revive online: logged in, a death with a potion in the bag (item 400) asks the server to revive with it
-    // (gamelogic.gamepve.revive, type 1); its result 0 takes the potion off the bag; the revive tips come up
+    // (gamelogic.gamepve.revive, type 1); its result 0 takes the potion off the bag, and the 3-2-1 (Canvas/fuhuo) revives
     static void DieLoggedIn(string reviveReply, string push, out GameServerProcess login, out GameServerProcess game)
     {
         ALLGameTables.ReadAllTables.Instance.Shops.Clear(); // the bag and the diamonds are plain statics
@@ -299,12 +342,17 @@ public class RunTests
         {
             Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return ALLGameTables.ReadAllTables.Instance.GetNumByShopID(400) == 1; }, 10));
             Assert.True(game.Printed(@"gamelogic.gamepve.revive {""type"":1}"));
-            Assert.True(GameObject.Find("Canvas/FuHuoDaoJiShi").activeSelf);
+            float d = ScenePath.Instance.TotalPlayerRunDistance;
+            Engine.Frames(150);
+            Assert.False(Helper.IsPlayerDie);
+            Assert.True(ScenePath.Instance.TotalPlayerRunDistance > d + 10);
+            Assert.False(ButtonM.Instance.fuhuodaojishi.activeSelf);
             MyNet.SocketClient.Instance.Disconnect();
         }
     }
 
-    // the server refuses (result 1): the potion stays in the bag and the tips turn to type 3 (no potion, no diamonds)
+    // the server refuses (result 1): the potion stays in the bag and the tips turn to type 3 (no potion, no diamonds):
+    // 4 s on, the revive page's recharge countdown runs
     [Fact]
     public void LoggedInARefusedReviveKeepsThePotion()
     {
@@ -313,6 +361,9 @@ public class RunTests
         {
             Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return FuHuoNet.mShowType == 3; }, 10));
             Assert.Equal(2, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(400));
+            Engine.Frames(160);
+            Assert.StartsWith("Wuj_text_0", GameObject.Find("UI Root/FuHuo(Clone)/Chongzhi/Num").GetComponent<UISprite>().spriteName);
+            Assert.Equal(0, s_exceptions);
             MyNet.SocketClient.Instance.Disconnect();
         }
     }
