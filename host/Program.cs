@@ -66,7 +66,7 @@ public static class Program
             case "type":
             {
                 // the text is the last word, the path (which may hold spaces) the rest
-                int cut = GameObject.Find(rest) == null ? rest.LastIndexOf(' ') : -1;
+                int cut = Find(rest) == null ? rest.LastIndexOf(' ') : -1;
                 UIInput input = Need(cut < 0 ? rest : rest.Substring(0, cut)).GetComponent<UIInput>();
                 input.value = cut < 0 ? "" : rest.Substring(cut + 1);
                 input.Submit();
@@ -87,7 +87,7 @@ public static class Program
             }
             case "tap":    // a finger on a 3D object (its point on the main camera's screen), or on a screen point "x y" (y from the bottom)
             {
-                GameObject target = GameObject.Find(rest);
+                GameObject target = Find(rest);
                 Vector2 at;
                 if (target != null)
                 {
@@ -120,9 +120,30 @@ public static class Program
 
     static GameObject Need(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Find(path);
         if (go == null) throw new Exception("no active object at " + path);
         return go;
+    }
+
+    // A path as GameObject.Find takes it, where a step "name#n" is the n-th active child of that name, as tree lists
+    // them (from 1): the second of several rows is Grid/EmailItem(Clone)#2.
+    static GameObject Find(string path)
+    {
+        int hash = path.IndexOf('#'), cut = hash < 0 ? -1 : path.LastIndexOf('/', hash);
+        if (cut < 0) return GameObject.Find(path);
+        GameObject from = GameObject.Find(path.Substring(0, cut));
+        Transform t = from == null ? null : from.transform;
+        foreach (string step in path.Substring(cut + 1).Split('/'))
+        {
+            int h = step.IndexOf('#'), n = 1;
+            if (h >= 0 && !int.TryParse(step.Substring(h + 1), out n)) n = 0;
+            Transform next = null;
+            if (t != null)
+                foreach (Transform c in t)
+                    if (c.name == (h < 0 ? step : step.Substring(0, h)) && c.gameObject.activeSelf && --n == 0) { next = c; break; }
+            t = next;
+        }
+        return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
     }
 
     // The active objects with their labels' text and sprites' names: the screen.

@@ -73,6 +73,7 @@ public class MailTests : IDisposable
         Assert.Equal("2", Label(X + "Tabs/Email/Num"));
         Assert.Equal("servers down at 3", Label(Row + "m_LabelContent"));
         Assert.Equal("系统消息", Label(Row + "m_LabelName"));
+        Assert.Contains("m_LabelContent \"50 gold\"", Program.Run("tree " + X + "Pages/Email/Grid/EmailItem(Clone)#2"));    // the second row, as the host names it
         Assert.Null(GameObject.Find(X + "Pages/Email/NoEmail"));    // hidden
     }
 
