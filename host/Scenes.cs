@@ -13,6 +13,7 @@ public static class Scenes
             GameObject root = Engine.Spawn("UI Root");
             root.AddComponent<UIRoot>();
             root.AddComponent<UIMgr>();
+            UICameraOf(root);
             Engine.Spawn("Scene/Sound");
             OfflineScene.Build();
             RunWorld();
@@ -23,6 +24,17 @@ public static class Scenes
             // the task pushes (updateTask) have their handlers from the start
             Engine.Spawn("ResponseNet").AddComponent<ResponseNet>();
         });
+    }
+
+    // NGUI's camera of the UI root, on the UI layer, spanning the screen's 1136 pixels of a panel (UIMgr scales its panels
+    // by 5): NGUIMath.ScreenToPixels turns a screen point into a widget's pixels through it (a chat line picked)
+    static void UICameraOf(GameObject root)
+    {
+        GameObject go = new GameObject("Camera") { layer = 5 };
+        go.transform.SetParent(root.transform, false);
+        Camera cam = go.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = 5f * Screen.height / root.GetComponent<UIRoot>().manualHeight;
     }
 
     // the run's world in scene 1, and the managers read before anything creates them: the path with the player

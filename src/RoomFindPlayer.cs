@@ -4,5 +4,6 @@ public class RoomFindPlayer : MonoBehaviour {
 
     public void OnClick()
     {
+        RoomChatControl.Instance.GetUserInfo(RoomChatControl.Instance.PressMousePosition);
     }
 }

@@ -4,7 +4,7 @@
 //   Engine.Spawn("UI/UIRoot")       // in a builder: a scene object built from the view at that Resources path, or a
 //                                   //   blank placeholder named after it when there is none (see View.cs)
 //   Engine.Frame(1f / 30);          // one frame: Start, FixedUpdate, triggers, Update, coroutines, Invoke, LateUpdate,
-//   Engine.Frames(30);              //   end-of-frame coroutines, deferred Destroy, pending scene load
+//   Engine.Frames(30);              //   OnGUI for the mouse events (GUI.cs), end-of-frame coroutines, deferred Destroy, pending scene load
 //   Engine.Log += (type, text) => ...;  Engine.EchoLog = false;   // Debug.Log* lines
 //   Engine.Reset();                 // drops every object (DontDestroyOnLoad too) and resets Time/Input/scene state
 //   Engine.Pause(true)              // OnApplicationPause(true) to every live script
@@ -111,6 +111,7 @@ namespace UnityEngine
                 Scheduler.RunInvokes();
                 RunStarts();
                 Each("LateUpdate");
+                GUIEvents();
                 Scheduler.RunPhase(Scheduler.Phase.EndOfFrame);
                 RunDestroys();
                 RunAsyncLoads();

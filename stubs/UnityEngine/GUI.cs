@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: immediate-mode GUI, Graphics and Gizmos. Nothing is drawn here.
+// Stand-in for the Unity engine: immediate-mode GUI (the mouse events reach OnGUI), Graphics and Gizmos. Nothing is drawn here.
 namespace UnityEngine
 {
     public enum EventType
@@ -9,13 +9,35 @@ namespace UnityEngine
 
     public class Event
     {
-        // no GUI input reaches the stand-in: the current event is a layout pass
+        // between the mouse events that Engine.GUIEvents hands to OnGUI, the current event is a layout pass
         static readonly Event s_Current = new Event { type = EventType.Layout };
 
         public static Event current => s_Current;
 
         public EventType type { get; set; }
         public Vector2 mousePosition { get; set; }
+    }
+
+    public static partial class Engine
+    {
+        // After LateUpdate, as Unity does: each mouse-down and -up of the frame reaches every OnGUI as the current
+        // event, at the pointer in GUI space (y from the top).
+        static void GUIEvents()
+        {
+            for (int b = 0; b < 3; b++)
+            {
+                if (Input.GetMouseButtonDown(b)) GUIEvent(EventType.MouseDown);
+                if (Input.GetMouseButtonUp(b)) GUIEvent(EventType.MouseUp);
+            }
+        }
+
+        static void GUIEvent(EventType type)
+        {
+            Event.current.type = type;
+            Event.current.mousePosition = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+            Each("OnGUI");
+            Event.current.type = EventType.Layout;
+        }
     }
 
     public static class GUI

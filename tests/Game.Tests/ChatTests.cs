@@ -148,6 +148,27 @@ public class ChatTests : IDisposable
         Assert.Null(GameObject.Find(C + "SiLiao/JiaoBiao"));
     }
 
+    [Fact]
+    public void ATapOnALinePicksItsPlayerToAskAsAFriendAndTheOwnLineShowsTheCard()
+    {
+        Online(@"{
+          ""gamelogic.chat.getWorld"": { ""reply"": { ""contents"": [ { ""user_id"": 12, ""nick_name"": ""Cy"", ""content"": ""hi"" }, { ""user_id"": 7, ""nick_name"": ""Dou"", ""content"": ""yo"" } ] } },
+          ""gamelogic.friend.askFriends"": { ""reply"": { ""result"": 0 } },
+          ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""cur_role_id"": 1 } } }");
+        OpenChat();
+        Assert.True(Until(() => Label(World) == "Cy: hi\nDou: yo"));
+        Program.Run("tap 320 96");    // the first line: the mouse-down reaches BiaoQingManage.OnGUI, the click FindPlayer
+        Click("UI Root/ChatListWorld(Clone)/List");
+        Click(C + "ChaKan/AddFriend");
+        Assert.True(Until(() => m_server.Printed("<- gamelogic.friend.askFriends {\"ids\":[12]}")));
+        Program.Run("tap 320 300");    // beside the lines: nobody
+        Click("UI Root/ChatListWorld(Clone)/List");
+        Assert.Null(GameObject.Find(C + "ChaKan"));
+        Program.Run("tap 320 75");    // the own line
+        Click("UI Root/ChatListWorld(Clone)/List");
+        Assert.True(Until(() => GameObject.Find("UI Root/RoleMsg(Clone)/Page/RoleNameLabel") != null));
+    }
+
     const string D = "UI Root/Dialog(Clone)/";
     const string Tip = "UI Root/Tips(Clone)/GameObject/Tips";
 
@@ -233,6 +254,7 @@ public class ChatTests : IDisposable
         // the waiting room as UIMgr makes it when a room is joined (ShowRoom), the banner moved over it
         GameObject room = UnityEngine.Object.Instantiate(Resources.Load("UI/WaitingRoom/WaitingRoom")) as GameObject;
         room.transform.parent = UIMgr.Instance.transform;
+        room.transform.localScale = new Vector3(5, 5, 5);
         UILaBa.Instance.SetRoomChatPosition();
         ChatManage.Instance.SendChatLaBaNumData();    // as ManageRoom does on entering: the server's count, none
         Assert.True(Until(() => m_server.Printed("-> reply gamelogic.chat.getHorn")));
@@ -244,6 +266,12 @@ public class ChatTests : IDisposable
         Assert.Equal("again", GameObject.Find(R + "Input").GetComponent<UIInput>().value);
         Click(R + "History");
         Assert.Equal("glhf{Bq_butt_2}", GameObject.Find(R + "Input").GetComponent<UIInput>().value);
+        m_server.Type("push pvp.chat.room {\"user_id\":11,\"nick_name\":\"Eve\",\"content\":\"spam\"}");
+        Assert.True(Until(() => Label(R + "List/Label").EndsWith("Eve:spam")));
+        Program.Run("tap 320 54");    // Eve's line, below the emoticon's two-line one: picked (RoomFindPlayer), blacklisted
+        Click(R + "List");
+        Click(R + "ChaKan/Black");
+        Assert.True(AdminTools.Instance.IsInBlackList(11));
 
         Click(R + "NormalInput/LaBa");
         Click(R + "LaBaInput/Send");    // no horns: the go-to-shop tip, nothing sent
