@@ -184,7 +184,7 @@ public class DaTingUIItem : MonoBehaviour
                 // each later branch clears its own flag. For example, with _isInAcitity and IsZB
                 // both true, one click shows the lobby, hides Vip and clears _isInAcitity, and the
                 // next click goes to JiaoSeAll. When the sign tag is 1, no flag is cleared.
-                if (SignRootNode.Instance.tag==1)
+                if (SignRootNode.Instance != null && SignRootNode.Instance.tag==1)    // no sign panel yet (signed in today, or no activity list): none to go back to
                 {
                     UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
                     UIMgr.Instance.ShowUI(UIMgr.UIType.Sign);

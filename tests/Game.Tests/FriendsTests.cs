@@ -129,6 +129,21 @@ public class FriendsTests : IDisposable
         Click(S + "1/Grid/0/Add");
         Assert.True(Until(() => GameObject.Find("UI Root/FriendLimitWarn(Clone)") != null));
         Assert.Equal("Cat", Label(S + "1/Grid/0/Name/name"));
+        Click("UI Root/FriendLimitWarn(Clone)/Close");
+        Assert.Null(GameObject.Find("UI Root/FriendLimitWarn(Clone)"));
+    }
+
+    [Fact]
+    public void TheRankingsFriendsPageGoesBackToTheRankingAndTheRankingToTheLobby()
+    {
+        LogIn("");
+        Click("UI Root/DaTing(Clone)/paihang");
+        Click("UI Root/Ranking(Clone)/Tab3");
+        Click("UI Root/Ranking(Clone)/HaoYou/Friends");
+        Click(F + "Back");
+        Assert.NotNull(GameObject.Find("UI Root/Ranking(Clone)/HaoYou"));    // back on the friends board
+        Click("UI Root/Ranking(Clone)/Back");
+        Assert.NotNull(GameObject.Find("UI Root/DaTing(Clone)"));
     }
 
     [Fact]
