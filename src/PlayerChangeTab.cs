@@ -50,6 +50,11 @@ public class PlayerChangeTab : MonoBehaviour {
 	        default:
 	            break;
 	    }
+        // the lobby's ride and pet buttons open the wardrobe on their tab (once this frame's Update has shown the outfit grids' pieces)
+        if ((iIndex == 1 && JiaoSeAllUI.Instance.tabType == JiaoSeAllUI.TabType.Ride) || (iIndex == 2 && JiaoSeAllUI.Instance.tabType == JiaoSeAllUI.TabType.Pet))
+        {
+            Invoke("OnClick", 0f);
+        }
 	}
 
     void OnClick()

@@ -196,6 +196,7 @@ public class RoleMsgNet  {
             {
                 PlayerMessage.Instance.mRole_id = (int)j.GetField("cur_role_id").n;
                 Role.curRoleID = PlayerMessage.Instance.mRole_id;    // the wardrobe's carousel starts at it
+                PlayerClothData.RoleId = Role.curRoleID;              // and its Return restores it
                 PlayerMessage.Instance.mCur_lv = (int)j.GetField("level").n;
                 PlayerMessage.Instance.mCur_exp = (int)j.GetField("exp").n;
             }

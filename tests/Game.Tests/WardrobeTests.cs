@@ -9,8 +9,8 @@ public class WardrobeTests : IDisposable
 {
     const string Login = @"
       ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": PORT, ""user_id"": 7, ""username"": ""$username"" } },
-      ""connector.main.enter"": { ""reply"": { ""result"": 0 }, ""pushes"": [ { ""route"": ""OnAddRoles"", ""body"": { ""roles"": [ 1 ], ""expire_time"": [ -1 ] } } ] },
-      ""gamelogic.shop.list"": { ""reply"": [] },
+      ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
+      ""gamelogic.shop.list"": { ""reply"": [], ""pushes"": [ { ""route"": ""OnAddRoles"", ""body"": { ""roles"": [ 1 ], ""expire_time"": [ -1 ] } } ] },
       ""gamelogic.task.list"": { ""reply"": [ { ""task_id"": 1, ""state"": 0, ""value"": 1, ""coin"": 100 } ] },
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
       ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""cur_role_id"": 1 } },
@@ -181,6 +181,18 @@ public class WardrobeTests : IDisposable
         Click(F + "/BuyUI/Yes");
         Assert.True(Until(() => GameObject.Find(F + "/FlyBuyBtn") == null));
         Assert.True(GameServerProcess.Wait(() => m_game.Printed("\"id\":20001"), 10));
+    }
+
+    [Fact]
+    public void ThePetButtonOpensThePetTabAndReturnGoesBackToTheLobby()
+    {
+        LogIn();
+        Click("UI Root/DaTing(Clone)/chongwu");
+        Engine.Frames(2);
+        Assert.Equal("小狗", Label(P + "/Name"));
+        Assert.Null(GameObject.Find(W + "/Panel/0PanelCloth"));
+        Click(W + "/Return");    // the player's role (the info's cur_role_id) is restored
+        Assert.NotNull(GameObject.Find("UI Root/DaTing(Clone)"));
     }
 
     const string L = "UI Root/LogIn(Clone)/";
