@@ -206,6 +206,7 @@ public class RoleMsgNet  {
                 if (mIsSelf)
                     DaTingRootNode.Instance.FirstDaT = false;
                 UnityEngine.Debug.Log("大厅个人信息");
+                DaTingRootNode.Instance.SetUserInfo(role, mIsSelf);
             if (DaTingRootNode.Instance.IsJieSuanToRoleXinxi)
             {
                 IsFindFriend = true;
