@@ -19,19 +19,20 @@ public class MoneyControl : MonoBehaviour {
 	private void  Awake()
 	{
 		Instance = this;
+		// the bar's own labels: money pushed before it first shows (Start) lands on them
+		m_labelJinBi = transform.FindChild("JinBi").GetComponent<UILabel>();
+		m_labelZhuanShi = transform.FindChild("ZhuanShi").GetComponent<UILabel>();
 	}
 
     private void Start()
     {
         int diamondCounts = ScoreMgr.Instance.GetTotalDaibi();
         int coinCounts = ScoreMgr.Instance.GetTotalCoin();
-        if (UIMoney.Instance != null)
-        {
-            m_labelJinBi = UIMoney.Instance.m_JinBiLable.GetComponent<UILabel>();
-            m_labelZhuanShi = UIMoney.Instance.m_ZhuanShiLabel.GetComponent<UILabel>();
-        }
 
-        SetMoneyShow(MM_DATA.GetCoinData(), 0);
+        if (GameMessageMgr.Instance.mIsSingleModel)
+            SetMoneyShow(MM_DATA.GetCoinData(), 0);
+        else
+            SetMoneyShow(coinCounts, diamondCounts);    // online: the money the server pushed
     }
 
 	public void HideBoxCollider()
