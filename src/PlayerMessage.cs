@@ -13,7 +13,7 @@ public class PlayerMessage{
 	public int mRole_pet_id;
 	public int mCur_lv;
 	public int mCur_exp;
-    public int AccountType = 1;//账号类型1-游客帐号 2-邮箱帐号
+    public int AccountType = 1;//账号类型: the login's type, 0 a quick login (guest), 1 an account (a bind sets it)
     public float mItemSpeed= 0;//道具对速度的影响
     public float mForeverSpeed = 0;//永久速度
     public float mChanllengeSpeed = 0;//竞技时速度

@@ -2,8 +2,8 @@
  * The sender behind SocketClient.GetGameSender(): sends ConchScript Mars lists as requests, each
  * element under the field name its method gives. Login and LoginWithAccount go to the login server
  * (login.main.login {type 0 quick / 1 account, uid, username, password}); its reply
- * {result, token, host, port, user_id[, username]} leads to GameMsgHandler.OnServerLoginRemote (and to
- * Entergame's SetData/ShowAccount); result 1 (no such account) or 2 (wrong password) to UILoginButton's warnings.
+ * {result, token, host, port, user_id[, username]} sets PlayerMessage.AccountType to the type and leads to
+ * GameMsgHandler.OnServerLoginRemote (and to Entergame's SetData/ShowAccount); result 1 (no such account) or 2 (wrong password) to UILoginButton's warnings.
  */
 using ConchScript;
 using UnityEngine;
@@ -85,6 +85,7 @@ namespace MyNet
             if (j.HasField("result") && j.GetField("result").n == 0
                 && j.HasField("token") && j.HasField("host") && j.HasField("port") && j.HasField("user_id"))
             {
+                PlayerMessage.Instance.AccountType = m_iLoginType;    // a quick login is a guest's (the settings offer the bind), an account's is bound (1)
                 if (Entergame.instance != null)
                 {
                     Entergame.instance.SetData(j.GetField("token").str, j.GetField("host").str, j.GetField("port").n, j.GetField("user_id").n);

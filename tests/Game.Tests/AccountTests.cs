@@ -24,6 +24,7 @@ public class AccountTests : IDisposable
         Engine.Reset();
         Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
+        typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);    // the money bar of an earlier world
         Program.Start();
     }
 
@@ -64,16 +65,16 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
-    public void BindingAPhoneMarksTheAccountBound()
+    public void AGuestBindsAPhoneFromTheSettings()
     {
-        OpenLogin(LoginReplies, "{ " + Enter + @", ""gamelogic.account.getSecurityCode"": { ""reply"": { ""result"": 0 } }, ""gamelogic.account.update"": { ""reply"": { ""result"": 0 } } }");
-        Type(L + "Login/Account", "player01");
-        Type(L + "Login/Password", "secret01");
-        Click(L + "Login/LoginButton");
-        Assert.True(Until(() => MyNet.SocketClient.Instance.m_nState == 2));
-        PlayerMessage.Instance.AccountType = 0;
-        UIMgr.Instance.ShowUI(UIMgr.UIType.Register);    // the settings page's bind button
-        Engine.Frame(1f / 30);
+        OpenLogin(LoginReplies, DataReplies.TrimEnd('}') + @", ""gamelogic.account.getSecurityCode"": { ""reply"": { ""result"": 0 } }, ""gamelogic.account.update"": { ""reply"": { ""result"": 0 } } }");
+        Click(L + "Login/Exit");
+        Click(L + "LogInStart/Start");    // the quick login: a guest
+        Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
+        Click("UI Root/DaTing(Clone)/SettingButton");
+        Engine.Frames(40);
+        Click("UI Root/Setting(Clone)/Account/Down");
+        Click("UI Root/Setting(Clone)/Account/UnBound/Bind");
         const string R = "UI Root/Register(Clone)/";
         Type(R + "Account", "player01");
         Type(R + "Email", "13800000000");
@@ -93,10 +94,11 @@ public class AccountTests : IDisposable
       ""connector.main.enter"": { ""reply"": { ""result"": 0, ""nick_name"": ""Dou"" } },
       ""gamelogic.task.list"": { ""reply"": [ { ""task_id"": 1, ""state"": 0, ""value"": 1, ""coin"": 100 } ] },
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
-      ""gamelogic.shop.list"": { ""reply"": [ { ""item_id"": 600, ""number"": 3 } ] },
+      ""gamelogic.shop.list"": { ""reply"": [ { ""item_id"": 600, ""number"": 3 } ],
+        ""pushes"": [ { ""route"": ""OnUpdatePlayer"", ""body"": { ""coin"": 1234, ""diamond"": 56 } } ] },
       ""gamelogic.pet.list"": { ""reply"": [] },
       ""gamelogic.ride.list"": { ""reply"": [] },
-      ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""role_id"": 1 } } }";
+      ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 8, ""exp"": 30, ""cur_role_id"": 1 } } }";
 
     [Fact]
     public void AfterLoginThePlayersDataIsLoadedIntoTheLobby()
@@ -109,6 +111,10 @@ public class AccountTests : IDisposable
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null));
         Assert.Equal(tickets + 3, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(600));
         Assert.Equal("Dou", GameObject.Find("UI Root/DaTing(Clone)/Name").GetComponent<UILabel>().text);    // shown on the first entry
+        Assert.True(Until(() => Label("UI Root/DaTing(Clone)/Level") == "Lv:8"));    // and the own info's level, exp and head
+        Assert.Equal("Toux_da_01", GameObject.Find("UI Root/DaTing(Clone)/Icon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("1234", Label("UI Root/Money(Clone)/JinBi"));    // the money pushed while the data loaded
+        Assert.Equal("56", Label("UI Root/Money(Clone)/ZhuanShi"));
     }
 
     [Fact]
