@@ -141,7 +141,7 @@ public class FightGameController : MonoBehaviour
     public void MineSetOrReturnRoomPos(Transform WaitingPos)
     {
         m_MineWaitingPos = WaitingPos;
-        Player.MainPlayer.runModel.transform.parent = null;
+        Player.MainPlayer.runModel.transform.parent = transform;    // the player's own, as in the run: a gift's hearts (RoomChatControl.FlyLove) read it
         m_RoomPos[MainPlayerController.Instance.m_iUserId] = WaitingPos;
         MainPlayerController.Instance.SetIdle();
         PlaceRoomModels();

@@ -212,6 +212,30 @@ public class RoomsTests : IDisposable
         Assert.True(Until(() => Shown("UI Root/FightItemMain(Clone)")));    // the race's screen: the race is [race]'s
     }
 
+    // a seat's drop-down gives that player a gift: the gift page, the gift sent, its broadcast back flies the hearts
+    [Fact]
+    public void AGiftFromASeatsMenuIsSentAndItsHeartsFly()
+    {
+        Lobby(EnterPvp(), "{ " + WithAnn + @", ""gamelogic.gift.send"": { ""reply"": { ""result"": 0 } }, ""pvp.chat.room"": { ""reply"": {},
+            ""pushes"": [ { ""route"": ""pvp.chat.room"", ""body"": { ""user_id"": 7, ""nick_name"": ""Dou"", ""content"": ""$content"", ""attachment"": ""$attachment"" } } ] } }");
+        Click("UI Root/ChooseModel(Clone)/Item");
+        Assert.True(Until(() => Shown(W + "Seat1/RealPic")));
+        Click(W + "Seat0");    // Ann's
+        Click(W + "Seat0/xiala/give");
+        const string P = "UI Root/Present(Clone)/";
+        Assert.True(Until(() => Shown(P + "Grids/Pet/PresentItem(Clone)")));
+        Click(P + "Grids/Pet/PresentItem(Clone)");
+        Click(P + "Send");
+        Assert.Equal("Ann", Label(P + "SureFrame/FriendName"));
+        Click(P + "SureFrame/Sure");
+        Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- gamelogic.gift.send {\"id\":30002,\"type\":0,\"to_user_id\":21"), 10));
+        Transform me = Player.MainPlayer.runModel.transform;
+        Func<bool> hearts = () => { foreach (Transform t in me) if (t.name == "Effect_aixin(Clone)") return true; return false; };
+        Assert.True(Until(hearts));
+        Engine.Frames(100, 1f / 30);
+        Assert.False(hearts());    // flown for 3 s, then gone
+    }
+
     [Fact]
     public void APlayerNotReadyWithinThirtySecondsIsPutOutOfTheRoom()
     {
