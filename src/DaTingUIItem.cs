@@ -161,7 +161,9 @@ public class DaTingUIItem : MonoBehaviour
                 JiaoSeAllUI.Instance.tabType = JiaoSeAllUI.TabType.Ride;
                 break;
             case ItemType.Shop:
+                DaTingGoShop goShop = GetComponent<DaTingGoShop>();    // ChangeUI destroys the lobby: its re-pricing runs on the shop opened
                 UIMgr.Instance.ChangeUI(UIMgr.UIType.Shop);
+                goShop.OnClick();
                 break;
             case ItemType.Sign:
                 UIMgr.Instance.ChangeUI(UIMgr.UIType.Sign);

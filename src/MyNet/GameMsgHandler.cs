@@ -129,10 +129,19 @@ namespace MyNet
                 if (j.HasField("guide_status")) GameMessageMgr.Instance.NewComerGuideState = (int)j.GetField("guide_status").n;
                 // the player's name, which the lobby shows on entry (DaTingRootNode.OnEnable) before its own info comes
                 if (j.HasField("nick_name")) MainPlayerController.Instance.m_strUserName = j.GetField("nick_name").str;
+                // the player's data: the hours of VIP left per level, best score, coin, diamonds, best distance, credit (0 when not named)
+                int score = Num(j, "max_score"), coin = Num(j, "coin"), diamond = Num(j, "diamond"), distance = Num(j, "max_distance"), credit = Num(j, "credit");
+                ScoreMgr.Instance.SetDataFromServer(Num(j, "vip_validate_time1"), Num(j, "vip_validate_time2"), Num(j, "vip_validate_time3"),
+                    ref score, ref coin, ref diamond, ref distance, ref credit);
                 if (UILoginButton.Instance != null) UILoginButton.Instance.ReLoginSuccess();
                 UIMgr.Instance.ShowMainUIAfterReConnect();
                 TaskNet.Instance.SendMsg();
             }
+        }
+
+        static int Num(SimpleJSON.JSONNode j, string key)
+        {
+            return j.HasField(key) ? j.GetField(key).n : 0;
         }
 
         internal void AddPending(int id, string route)

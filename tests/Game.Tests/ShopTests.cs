@@ -74,6 +74,22 @@ public class ShopTests : IDisposable
         Assert.Equal(3, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(500));
     }
 
+    // the player's data on entry names the hours of VIP left: the coin tab shows the VIP price, on each open of the shop
+    [Fact]
+    public void TheEntrysVipPricesTheShopOnEveryOpen()
+    {
+        Online(@"{ ""connector.main.enter"": { ""reply"": { ""result"": 0, ""vip_validate_time1"": 48, ""coin"": 500, ""diamond"": 9 } } }", 0, 0);
+        MyNet.GameMsgHandler.Instance.OnServerLoginRemote("tk", "127.0.0.1", m_server.Port, 7);    // as the login's reply does
+        Assert.True(Until(() => ScoreMgr.Instance.GetVip() == 1));
+        Assert.Equal(500, ScoreMgr.Instance.GetTotalCoin());
+        const string Price = S + "JinBiView/Grid/JinBiItemBox(Clone)/Buy/Price";
+        OpenShop();
+        Assert.Equal("270", Label(Price));
+        Click(S + "Back");
+        OpenShop();
+        Assert.Equal("270", Label(Price));
+    }
+
     [Fact]
     public void ABuyTheServerRefusesChangesNothing()
     {
