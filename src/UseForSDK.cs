@@ -52,9 +52,11 @@ public class UseForSDK : MonoBehaviour {
 
 	public void Payment()
 	{
-        // No payment service here: the order stays unpaid and nothing is credited.
-        Debug.Log("UseForSDK: order " + OrderID + " of shop " + ShopID + " (" + OrderAmount + ") not paid");
-        NoticeWindowsController.Instance.ShowTips("支付未完成");
+        // the billing service takes the order; a paid one is checked with the server
+        if (Billing.Pay(OrderID, ShopID, OrderAmount, Notice_uri))
+        {
+            SelectOrderAtatus(OrderID);
+        }
     }
 
 

@@ -101,18 +101,31 @@ public class ShopTests : IDisposable
         Assert.Equal(2, ALLGameTables.ReadAllTables.Instance.GetNumByShopID(500));
     }
 
+    // the order goes to the billing stand-in, which answers unpaid: nothing follows; answered paid (a test's switch), the
+    // game checks the order with the server; no diamonds either way
     [Fact]
-    public void ARechargeOrderIsAskedForAndStaysUnpaid()
+    public void ARechargeOrderGoesToBillingAndOnlyAPaidOneIsChecked()
     {
-        Online(@"{ ""gamelogic.sdk.order"": { ""reply"": { ""result"": 0, ""order_id"": 77, ""amount"": 6, ""shop_id"": ""$shop_id"" } } }", 0, 5);
+        Online(@"{ ""gamelogic.sdk.order"": { ""replies"": [ { ""result"": 0, ""order_id"": 77, ""amount"": 6 }, { ""result"": 0, ""order_id"": 78, ""amount"": 6 } ] },
+                   ""gamelogic.sdk.selectOrder"": { ""reply"": { ""result"": 0 } } }", 0, 5);
         OpenShop();
         Click(S + "Diamond");    // the diamond count's "+": the recharge panel on its diamond tab
         Engine.Frames(2);
         const string R = "UI Root/Money(Clone)/Recharge/DiamondPanel/Items/chongzhiitemorder(Clone)";
         Assert.Equal("60", Label(R + "/Num"));
         Click(R);
-        Assert.True(Until(() => Tip("支付未完成")));
-        Assert.True(GameServerProcess.Wait(() => m_server.Printed("\"shop_id\":401"), 10));
+        var order = typeof(UseForSDK).GetField("OrderID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.True(Until(() => (int)order.GetValue(UseForSDK.instance) == 77));    // the order's reply, handed to billing
+        Assert.True(m_server.Printed("<- gamelogic.sdk.order {\"shop_id\":401}"));
+        var paid = typeof(Billing).GetField("s_Paid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        paid.SetValue(null, true);
+        try
+        {
+            Click(R);
+            Assert.True(Until(() => m_server.Printed("<- gamelogic.sdk.selectOrder {\"order_id\":78}")));
+        }
+        finally { paid.SetValue(null, false); }
+        Assert.False(m_server.Printed("<- gamelogic.sdk.selectOrder {\"order_id\":77}"));
         Assert.Equal(5, ScoreMgr.Instance.GetTotalDaibi());
     }
 
