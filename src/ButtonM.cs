@@ -169,4 +169,13 @@ public class ButtonM : MonoBehaviour
     {
         admobdemo.showRewardVideo();
     }
+    // the result's regret exit: the run ends and the lobby comes back, whose start runs again
+    public void backdating()
+    {
+        jiesuan.SetActive(false);
+        mainset.SetActive(false);
+        ScenePath.Instance.StopPlaying();
+        Helper.OnQuitGame();
+        dating.SetActive(true);
+    }
 }

@@ -395,6 +395,7 @@ public	class Helper : MonoBehaviour {
         ButtonM.Instance.jiesuan.transform.Find("doublecoin").gameObject.SetActive(true);
         admobdemo.hidebanner();
         if (!GameMessageMgr.Instance.mIsSingleModel) JieSuanNet.Instance.SendMsg(); // logged in: the result through the server
+        else { MM_DATA.addCoin(ScoreMgr.Instance.GetSingleCoin()); MM_DATA.SetScoreData(ScoreMgr.Instance.GetSingleScore()); } // single: the run's coins and best score kept
     }
 
     #region byte和string之间转换 

@@ -109,8 +109,40 @@ public class OfflineTests
         Assert.DoesNotContain("admob: interstitial asked for, none loaded", s_log);
         Engine.Frames(31);
         Assert.Contains("admob: interstitial asked for, none loaded", s_log);
-        Click("Canvas/jiesuan/doublecoin"); // watch a video for double coins: none loaded
+        Click("Canvas/jiesuan/doublecoin/double"); // watch a video for double coins: none loaded
         Assert.Contains("admob: reward video asked for, none loaded", s_log);
+    }
+
+    // a run's coins and score are kept when it ends; the result's exit goes back to the lobby, whose start runs again;
+    // after a restart (the same saved data) the coins buy a role
+    [Fact]
+    public void ARunsCoinsAreKeptAndBuyARoleAfterARestart()
+    {
+        Start();
+        Click("Canvas/dating/start");
+        Engine.Frames(600);                   // sixteen coins on the middle lane
+        Program.Run("swipe left");
+        Engine.Frames(300);                   // an obstacle
+        Click("Canvas/FuHuoDaoJiShi/no");
+        Assert.Equal(ScoreMgr.Instance.GetSingleCoin(), MM_DATA.GetCoinData());
+        Assert.True(MM_DATA.GetCoinData() >= 10);
+        Assert.Equal(MM_DATA.GetScoreData().ToString(), Go("Canvas/jiesuan/score").GetComponent<UnityEngine.UI.Text>().text);
+        Click("Canvas/jiesuan/doublecoin/exit");
+        Assert.False(ButtonM.Instance.jiesuan.activeSelf);
+        Assert.True(ButtonM.Instance.dating.activeSelf);
+        Click("Canvas/dating/start");
+        Engine.Frames(30);
+        Assert.True(ScenePath.Instance.TotalPlayerRunDistance > 5 && !Helper.IsPlayerDie);
+
+        int coins = MM_DATA.GetCoinData();
+        Engine.Reset();                       // the program again, on the same saved data
+        Program.Start();
+        Click("Canvas/dating/shopbtn");
+        Assert.Equal(coins.ToString(), Go("Canvas/shop/coin").GetComponent<UnityEngine.UI.Text>().text);
+        Click("Canvas/shop/B2");
+        Click("Canvas/shop/unlock");
+        Assert.Equal(coins - 10, MM_DATA.GetCoinData());
+        Assert.Equal(2, ButtonM.Instance.GetRoleId());
     }
 
     [Fact]
