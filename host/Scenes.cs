@@ -29,7 +29,7 @@ public static class Scenes
     // on it, the camera, and the run's managers
     static void RunWorld()
     {
-        foreach (string name in new[] { "CheckEnv", "Helper", "ScenePath", "MapCreator", "ScoreMgr", "EffectMgr", "SkillEffectMgr", "BossLoader", "TouchController", "ItemResource" })
+        foreach (string name in new[] { "CheckEnv", "Helper", "ScenePath", "MapCreator", "ScoreMgr", "EffectMgr", "SkillEffectMgr", "BossLoader", "TouchController", "ItemResource", "AlphaGradient" })
             Engine.Spawn(name).AddComponent(typeof(Helper).Assembly.GetType(name));
         GameObject cam = Engine.Spawn("MainCamera");
         cam.tag = "MainCamera";

@@ -88,6 +88,7 @@ public class ZhuceRootNode : MonoBehaviour {
 		pageList = new List<Transform> { mLoading, mImportantUpdate, mCommonUpdate };
 
 		_loadingProgress = 0;
+		if (IsGoPVE) return; // a run's loading (OnEnable: initPVEMode): the player stays as they are, online or not
 		Role.curRoleIndex = 0;
 		Player.MainPlayer = new Player(1,-1,-1);
 		Role.SetModelData(1,41007,41008,41009,1);
@@ -109,7 +110,7 @@ public class ZhuceRootNode : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		mIsOver = true;
+		mIsOver = false; // until the player's data has loaded (LoadSuccesFul)
 		
 		mSlider.GetComponent<UISlider>().value = 0;
 		
@@ -318,6 +319,7 @@ public class ZhuceRootNode : MonoBehaviour {
 
 
 	void Update (){
+		MakeProgress();
 	}
 
 
@@ -390,7 +392,9 @@ public class ZhuceRootNode : MonoBehaviour {
 	public IEnumerator StartPVE()
 	{
 		_isStartGoPVE = false;
+		ButtonM.Instance.mainset.SetActive(true); // the run's HUD, as the canvas start shows it
 		Helper.OnStartGame();
+		UIMgr.Instance.HideUI(UIMgr.UIType.ZhuCe); // the loading is over, as for the guide's run
 		yield break;
     }
 

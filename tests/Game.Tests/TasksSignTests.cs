@@ -30,6 +30,7 @@ public class TasksSignTests : IDisposable
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
         CreateTask.Instance.mEveryDayTask.Clear();    // a new player's day: no task list yet
+        ZhuceRootNode.IsGoPVE = false;                // a task's "go" of an earlier test: its run's loading
         Program.Start();
     }
 
@@ -71,6 +72,24 @@ public class TasksSignTests : IDisposable
         Assert.NotNull(GameObject.Find(T + "Task2/Got"));
         Click(T + "Back");
         Assert.Equal("2", Label(D + "Task/Badge/Count"));
+    }
+
+    // a run task's go: the loading page, then the run (gamelogic.gamepve.start) with its HUD; the player stays online
+    [Fact]
+    public void ARunTasksGoStartsARunAndThePlayerStaysOnline()
+    {
+        LogIn("");
+        Click(D + "Task");
+        Engine.Frames(3);
+        Click(T + "Task1/Go/btn_go1");
+        Assert.NotNull(GameObject.Find("UI Root/zhuCe(Clone)"));
+        Assert.True(Until(() => ScenePath.Instance.TotalPlayerRunDistance > 5));
+        Assert.True(Until(() => m_game.Printed(@"gamelogic.gamepve.start {""type"":0}")));
+        Assert.Null(GameObject.Find("UI Root/zhuCe(Clone)"));
+        Assert.NotNull(GameObject.Find("Canvas/mainset"));
+        Assert.True(MuzhixiongExclamation.instance);    // the bear that runs ahead (ShowYuanZhuMing)
+        Assert.False(GameMessageMgr.Instance.mIsSingleModel);
+        Assert.Null(GameObject.Find("UI Root/SingleDaTing(Clone)"));
     }
 
     [Fact]
