@@ -502,7 +502,7 @@ public class NormalMainSet : MonoBehaviour {
 				}
 			 
 			}
-			if (BossLoader.Instance != null
+			if (BossLoader.Instance.bossCombat != null // the boss comes with the first normal run (BossLoader.OnStartGame), not the guided one
 				&& !BossLoader.Instance.bossCombat.IsOnBossCombating
 				&& ScenePath.Instance.mSpecialRoad == false
 				&& IsFullengry == true)

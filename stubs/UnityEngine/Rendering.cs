@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        readonly List<Material> m_Materials = new List<Material>();
+        List<Material> m_Materials = new List<Material>(); // not readonly: Instantiate copies it, as Unity copies the materials
 
         public bool enabled { get; set; } = true;
 

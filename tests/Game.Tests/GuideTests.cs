@@ -91,10 +91,10 @@ public class GuideTests : IDisposable
 
     string Tip() { return Find(H + "TipBox") != null ? Label(H + "TipBox/Text") : null; }
 
-    // frames (no waiting on the server) until done, at most a minute of the game
-    static bool FramesUntil(Func<bool> done)
+    // frames (no waiting on the server) until done, at most a minute of the game (or the frames given)
+    static bool FramesUntil(Func<bool> done, int frames = 1800)
     {
-        for (int i = 0; i < 1800 && !done(); i++) Engine.Frame(1f / 30);
+        for (int i = 0; i < frames && !done(); i++) Engine.Frame(1f / 30);
         return done();
     }
 
@@ -113,13 +113,14 @@ public class GuideTests : IDisposable
     [Fact]
     public void ANewPlayerPicksACharacterAndIsGuidedThroughTheFirstRun()
     {
+        Engine.Log += Logged;
         LogIn(0);
         Assert.True(Until(() => Find(H + "selectTip") != null));           // story done: the capsules wait for a pick
         Assert.True(Until(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":1}")));
         Engine.Frames(15);                                                    // the capsules open to taps after 0.3 s
-        Program.Run("tap 516 568");                                           // the right capsule: role 2
+        Program.Run("tap 124 568");                                           // the left capsule: role 1 (its head blinks: UVOffset)
         Assert.True(Until(() => Find(H + "ConfirmBtn") != null));
-        Assert.Equal(2, Role.curRoleID);
+        Assert.Equal(1, Role.curRoleID);
         Click(H + "ConfirmBtn");
         Assert.True(Until(() => Find(H + "BeginGameBtn") != null));          // after the helper's tips
         Click(H + "BeginGameBtn");
@@ -136,6 +137,7 @@ public class GuideTests : IDisposable
         RunTheGuide();
         Assert.True(GameServerProcess.Wait(() => m_game.Printed(@"gamelogic.guide.setStatus {""status"":2051}"), 10));   // the sinking road's tip seen
         Assert.NotNull(Find("UI Root/SingleDaTing(Clone)/DaTingButton/XinShouEffect"));   // the way on, marked
+        Assert.DoesNotContain(m_log, l => l.Contains("Exception:"));          // no boss yet for the combo's check (DaojishiCombo)
     }
 
     [Fact]
@@ -203,7 +205,7 @@ public class GuideTests : IDisposable
     {
         ToTheLobbyAfterTheGuidedRun();
         Program.Run("click Canvas/dating/start");
-        Assert.True(FramesUntil(() => Tip() == "小心，Boss来了！"));                   // as the boss road comes
+        Assert.True(FramesUntil(() => Tip() == "小心，Boss来了！", 3600));             // as the boss road comes (after the cloud roads that full combo bars open)
         Assert.Contains("新引Boss", m_log);
         Assert.True(FramesUntil(() => Find("MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)") != null));
         Engine.Frames(150);
