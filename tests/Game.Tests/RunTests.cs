@@ -269,6 +269,7 @@ public class RunTests
         Engine.Reset();
         Engine.EchoLog = false;
         MyNet.SocketClient.Instance.Disconnect();
+        ZhuceRootNode.IsGoPVE = false;    // an earlier test's again: its run's loading
         Program.Start();
         game = new GameServerProcess(@"{ ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
           ""gamelogic.task.list"": { ""reply"": [] }, ""gamelogic.shop.list"": { ""reply"": [] },
