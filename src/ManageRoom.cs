@@ -100,7 +100,7 @@ public class ManageRoom : MonoBehaviour
 		m_RoomID.SetActive(false);
 
 
-		MainPlayerController.Instance.SetFightGameMode(0);
+		MainPlayerController.Instance.SetFightGameMode(iType);
 
         JSONObject json = new JSONObject(JSONObject.Type.OBJECT);
 

@@ -1018,7 +1018,7 @@ public class UIMgr : MonoBehaviour
             //特定房间
             if (mm_private == 1)
             {
-                WaitingRoom.GetComponent<ManageRoom>().PrivateCreatRoom(0, mm_private, mm_iroomid);
+                WaitingRoom.GetComponent<ManageRoom>().PrivateCreatRoom(mm_type, mm_private, mm_iroomid);
             }
         }
     }

@@ -79,6 +79,7 @@ public class RoomsTests : IDisposable
             ""pvp.room.updateSend"": { ""reply"": { ""result"": ""$action"" } } }");
         Click("UI Root/ChooseModel(Clone)/Speed");
         Assert.True(Until(() => Shown(W + "Seat0/RealPic/mine")));
+        Assert.Equal(GAMETYPE.SPEED_MODE, MainPlayerController.Instance.m_GameType);    // the race to come: FightMain's
         Assert.True(GameServerProcess.Wait(() => m_main.Printed("gamelogic.room.enterPvp {\"type\":1,\"private\":0,\"room_id\":0}"), 10));
         Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.systemCreate {\"type\":0,\"user_id\":7,\"token\":\"tk1\""), 10));
         Assert.False(Shown("UI Root/DaTing(Clone)"));
@@ -110,6 +111,7 @@ public class RoomsTests : IDisposable
         Click(C + "Create");
         Assert.True(Until(() => Shown(W + "RoomID/ID") && Label(W + "RoomID/ID") == "0345"));
         Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.privateCreate {\"type\":1,"), 10));
+        Assert.Equal(GAMETYPE.SPEED_MODE, MainPlayerController.Instance.m_GameType);
         Assert.False(DatingReady.instance.NumObj.activeInHierarchy);    // no 30 s count for the host
         Assert.False(DatingReady.instance.GetComponent<UIButton>().enabled);
 
