@@ -37,6 +37,7 @@ namespace MyNet
         private string m_strToken;
         private int m_iUserId;
         private volatile bool m_bLost;
+        private bool m_bLogin;    // the enter sent here (the login, a reconnect) loads the player's data; a room's return enter (CheckEnv) does not
 
         public GameMsgHandler()
         {
@@ -111,6 +112,7 @@ namespace MyNet
 
         private void SendEnter()
         {
+            m_bLogin = true;
             JSONObject json = new JSONObject(JSONObject.Type.OBJECT);
             json.AddField("user_id", m_iUserId);
             json.AddField("token", m_strToken);
@@ -120,10 +122,12 @@ namespace MyNet
         private void OnEnterCB(int cmd, SimpleJSON.JSONNode j)
         {
             bool ok = j.HasField("result") && j.GetField("result").n == 0;
+            bool login = m_bLogin;
+            m_bLogin = false;
             SocketClient.Instance.m_nState = ok ? 2 : 3;
             if (ok)
             {
-                // online now; saves the account typed on the login screen, then loads the player's data
+                // online now; saves the account typed on the login screen, then (a login's enter) loads the player's data
                 GameMessageMgr.Instance.mIsSingleModel = false;
                 // the player's guide status (without it CheckEnv's value stands: the guide done)
                 if (j.HasField("guide_status")) GameMessageMgr.Instance.NewComerGuideState = (int)j.GetField("guide_status").n;
@@ -131,7 +135,7 @@ namespace MyNet
                 if (j.HasField("nick_name")) MainPlayerController.Instance.m_strUserName = j.GetField("nick_name").str;
                 if (UILoginButton.Instance != null) UILoginButton.Instance.ReLoginSuccess();
                 UIMgr.Instance.ShowMainUIAfterReConnect();
-                TaskNet.Instance.SendMsg();
+                if (login) TaskNet.Instance.SendMsg();
             }
         }
 

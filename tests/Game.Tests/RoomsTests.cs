@@ -17,6 +17,7 @@ public class RoomsTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
+        MyNet.GameMsgHandler.Instance.ClearAllData();    // offline again (an earlier test's enter was answered)
         // handlers that earlier worlds' rooms left with the dispatcher, and the old AdminTools' (invitation, friend list)
         var handlers = (System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<MyNet.GameMsgHandler.CustomHandler>>)typeof(MyNet.GameMsgHandler)
             .GetField("m_Handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MyNet.GameMsgHandler.Instance);
@@ -158,7 +159,7 @@ public class RoomsTests : IDisposable
     [Fact]
     public void AnAcceptedInvitationJoinsTheRoomAndTheHostsKickSendsThePlayerBack()
     {
-        Lobby(EnterPvp(@", ""gamelogic.room.searchRoom"": { ""replies"": [ {}, " + Room345 + " ] }"), "{ " + Join + " }");
+        Lobby(EnterPvp(@", ""gamelogic.room.searchRoom"": { ""replies"": [ {}, " + Room345 + @" ] }, ""connector.main.enter"": { ""reply"": { ""result"": 0 } }"), "{ " + Join + " }");
         m_main.Type("push OnInvite {\"nick_name\":\"Bob\",\"room_id\":345}");
         Assert.True(Until(() => Shown("UI Root/InviteTip1(Clone)/Yes")));
         Assert.Equal("Bob", Label("UI Root/InviteTip1(Clone)/NameLabel"));
@@ -175,6 +176,11 @@ public class RoomsTests : IDisposable
         Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.updateSend {\"room_id\":345,\"action\":1"), 10));
         Assert.True(Shown("UI Root/DaTing(Clone)"));
         Assert.True(Until(() => m_main.Printed("<- gamelogic.information.getUserInfo {\"player_id\":8}")));    // the host's card
+        // back on the game server (its enter answered): no new data load, which would end in the lobby page over the notice
+        Assert.True(Until(() => m_main.Printed("-> reply connector.main.enter")));
+        Engine.Frames(30);
+        Assert.True(Shown("UI Root/TiChuRoom(Clone)"));
+        Assert.False(m_main.Printed("gamelogic.task.list"));
     }
 
     // a quick room where Ann (21) already waits
