@@ -180,6 +180,7 @@ public class FightMainSet : MonoBehaviour {
     }
     public void AddCoin()
     {
+        m_CoinLable.text = ScoreMgr.Instance.GetSingleCoin().ToString();    // the race's coins, as FightItemSet shows them
         if(m_iUseful == 2)
         {
             return;

@@ -843,8 +843,8 @@ public class Item : MonoBehaviour
 		{
 			ScoreMgr.Instance.PlusScoreByCoin(iCoinNum);
 		}
-		if (MainPlayerController.Instance.m_GameType == GAMETYPE.ITEM_MODE) UIMgr.Instance.ShowItemFightScoreAndCoin();    // the race screen's coins
-		else if (MainPlayerController.Instance.m_GameType == GAMETYPE.SPEED_MODE) UIMgr.Instance.ShowFightScoreAndCoin();    // the speed race's energy
+		if (UIMgr.Instance.IsExistScene(UIMgr.UIType.FightItemMain)) UIMgr.Instance.ShowItemFightScoreAndCoin();    // the race screen's coins (once the race has started)
+		else if (UIMgr.Instance.IsExistScene(UIMgr.UIType.FightMain)) UIMgr.Instance.ShowFightScoreAndCoin();    // the speed race's energy
 		HideObj();
 	}
 	

@@ -69,7 +69,7 @@ public class RaceTests : IDisposable
             Click("UI Root/SearchPrivate(Clone)/Search/Find");
         }
         else Click("UI Root/ChooseModel(Clone)/Item");
-        Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count == 2));
+        Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count >= 2));
         Click(W + "WaitingUI/BeReady");
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
         // all ready: the countdown, then the map: two road pieces, the first with two item boxes and a coin (items 11),
@@ -99,6 +99,7 @@ public class RaceTests : IDisposable
         UISlider bar = GameObject.Find(S + "SpeedingBtn").GetComponent<UISlider>();
         Assert.True(Until(() => bar.value > 0));
         Assert.Equal(0.02f, bar.value, 3);    // a coin: 100 of the 5000 a boost takes
+        Assert.Equal(ScoreMgr.Instance.GetSingleCoin().ToString(), Label(S + "Coin"));
         // fifty coins: a boost in hand; a click runs half as fast again for 5 s, and the rivals are told
         Assert.True(Until(() => GameObject.Find(S + "SpeedingBtn/Get") != null));
         Assert.Equal("1", Label(S + "SpeedingBtn/Get/Num"));
@@ -153,6 +154,25 @@ public class RaceTests : IDisposable
         OtherPlayerAnimatorController bob = FightGameController.Instance.m_Animators[0];
         Assert.True(Until(() => bob.ParentPlayerController.InStill && bob.transform.Find("Effect_xueqiu(Clone)") != null));
         Assert.Equal("1", Label(F + "Coin"));    // the coin on his lane between the boxes
+    }
+
+    // Bob and Cid wait in the room: Dou, the third, starts behind, among the first piece's coins (items 15)
+    const string Three = @"""pvp.room.systemCreate"": { ""reply"": { ""room_id"": 12, ""num"": 3, ""type"": 0, ""host_user_id"": 9, ""players"": {
+        ""0"": { ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""ready"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"" },
+        ""1"": { ""user_id"": 10, ""nick_name"": ""Cid"", ""avatar_id"": 1, ""ready"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"" } } } }";
+
+    [Fact]
+    public void CoinsPickedBeforeTheRaceScreenComesUpCountOnIt()
+    {
+        string thrown = null;
+        Action<LogType, string> caught = (type, text) => { if (text.Contains("Exception")) thrown = text; };
+        Engine.Log += caught;
+        RaceStarted("", Three, "1001_15,1001_15,");
+        Engine.Log -= caught;
+        Assert.Equal(2, DatingReady.instance.m_iSerial);    // behind
+        Assert.Null(thrown);
+        Assert.True(ScoreMgr.Instance.GetSingleCoin() > 0);
+        Assert.True(Until(() => Label(F + "Coin") == ScoreMgr.Instance.GetSingleCoin().ToString()));
     }
 
     // the end of the race as the server broadcasts it: Bob first, Dou second
