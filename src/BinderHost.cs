@@ -13,6 +13,11 @@ public abstract class BinderHost : MonoBehaviour
 
 		public virtual void OnDisable ()
 		{
+		}
+
+		// bound while it lives: a page kept hidden (UIMgr's scene cache) still hears its replies
+		void OnDestroy ()
+		{
 				DisableBind ();
 		}
 

@@ -133,7 +133,7 @@ public class JieSuanUIController : MonoBehaviour {
 	
 	void Awake()
 	{
-		if ((object)Instance != null) cur_model = Instance.cur_model; // the mode the lobby set on the earlier page (preloaded, then destroyed)
+		
 		
 		mSpriteIsWin = Pvp.transform.FindChild("IsWin").gameObject;
 		mPvpNormal = Pvp.transform.FindChild("pvpnormal").gameObject;

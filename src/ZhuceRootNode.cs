@@ -171,6 +171,13 @@ public class ZhuceRootNode : MonoBehaviour {
 	public void LoadSuccesFul()
 	{
 		mIsOver = true;
+		// the result page and the AI challenge list live from here to the next login, hidden between visits (UIMgr's scene
+		// cache): the result comes up once a run, and the list's ChallengeController hears the result's report answered
+		foreach (UIMgr.UIType kept in new[] { UIMgr.UIType.JieSuan, UIMgr.UIType.AIChallenge_UI })
+		{
+			UIMgr.Instance.DestroySceneCache(kept);
+			UIMgr.Instance.RegisterSceneCache(kept);
+		}
 		UIMgr.Instance.GotoDatingLoading(); // the result page's controller, read when a run ends
 		UIMgr.Instance.Sign(); // the activity centre, sign-in and notice on the first entry to the lobby
 		if (!NewComerGuide.Instance.IsStartGuide(NewComerGuide.GuideState.Story))   // a new player goes through the guide first

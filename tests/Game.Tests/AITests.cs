@@ -20,8 +20,7 @@ public class AITests : IDisposable
     const string Enter = @"""gamelogic.challenge.enter"": { ""reply"": { ""role"": { ""role_id"": 2, ""ride_id"": 20001, ""pet_id"": 30001,
         ""head_id"": -1, ""body_id"": -1, ""leg_id"": -1, ""max_score"": 1500 } } },
       ""gamelogic.gamepve.start"": { ""reply"": { ""result"": 0 } },
-      ""gamelogic.task.updateTask"": { ""reply"": { ""finish_task"": [], ""process_task"": [], ""score"": 900, ""coin"": 12, ""level"": 5, ""oldLevel"": 5 } },
-      ""gamelogic.challenge.challenge"": { ""reply"": { ""result"": 0, ""today_challenge_num"": 1 } },";
+      ""gamelogic.task.updateTask"": { ""reply"": { ""finish_task"": [], ""process_task"": [], ""score"": 900, ""coin"": 12, ""level"": 5, ""oldLevel"": 5 } },";
     const string L = "UI Root/AIChallenge(Clone)/Scroll/List/";
 
     // a new user logs in from the single lobby's settings (as AccountTests) and reaches the online lobby
@@ -51,11 +50,11 @@ public class AITests : IDisposable
         Assert.True(Until(() => GameObject.Find("UI Root/DaTing(Clone)") != null && Role.curRoleID == 1));
     }
 
-    // state that outlives a world: the enter handlers of earlier worlds' AI runners, the last result page's mode
+    // state that outlives a world: the handlers of earlier worlds' AI runners and challenge lists, the last result page
     static void FreshSingletons()
     {
         var handlers = (System.Collections.IDictionary)typeof(MyNet.GameMsgHandler).GetField("m_Handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MyNet.GameMsgHandler.Instance);
-        handlers.Remove("gamelogic.challenge.enter");
+        foreach (string route in new[] { "gamelogic.challenge.enter", "gamelogic.challenge.list", "gamelogic.challenge.challenge" }) handlers.Remove(route);
         JieSuanUIController.Instance = null;
     }
 
@@ -186,6 +185,25 @@ public class AITests : IDisposable
     }
 
     [Fact]
+    public void EachChallengeIsReportedOnceAndTheReportsAnswerIsChecked()
+    {
+        // the first report is answered with the day's wins, the second refused
+        LogIn(Rivals + Enter + @"""gamelogic.challenge.challenge"": { ""replies"": [ { ""result"": 0, ""today_challenge_num"": 3 }, { ""result"": 2 } ] },");
+        OpenList();
+        Challenge("1");    // Ann, 80: won
+        Die();
+        Assert.True(Until(() => ChallengeController.Instance.m_win_count == 3));
+        Helper.OnStartRoleSelect();    // the result page's close: the lobby, and the list again
+        OpenList();
+        Challenge("0");    // Bob, 1500: lost, and refused
+        Die();
+        Assert.True(Until(() => { lock (m_logs) return m_logs.Contains("出错~"); }));
+        Engine.Frames(30);
+        lock (m_logs) Assert.Single(m_logs, l => l == "出错~");    // one report a run: a second would have taken the refusal
+        Assert.Equal(3, ChallengeController.Instance.m_win_count);
+    }
+
+    [Fact]
     public void AScoreBoardRowsChallengeButtonChallengesThatPlayer()
     {
         LogIn(Enter + @"""gamelogic.rank.getScoreRank"": { ""reply"": { ""leftTime"": 30, ""array"": [
@@ -203,17 +221,12 @@ public class AITests : IDisposable
     }
 
     [Fact]
-    public void AListTheServerRefusesShowsNoRowAndARefusedChallengeKeepsTheWinCount()
+    public void AListTheServerRefusesShowsNoRow()
     {
         LogIn(@"""gamelogic.challenge.list"": { ""reply"": { ""result"": 1 } },");
         Program.Run("click UI Root/DaTing(Clone)/AIChallenge");
         Assert.True(Until(() => m_game.Printed("-> reply gamelogic.challenge.list")));
         Engine.Frames(10);
         Assert.False(Shown(L + "0"));
-        m_game.Type("push gamelogic.challenge.challenge {\"result\":0,\"today_challenge_num\":4}");
-        Assert.True(Until(() => ChallengeController.Instance.m_win_count == 4));
-        m_game.Type("push gamelogic.challenge.challenge {\"result\":2,\"today_challenge_num\":1}");
-        Assert.True(Until(() => { lock (m_logs) return m_logs.Contains("出错~"); }));
-        Assert.Equal(4, ChallengeController.Instance.m_win_count);
     }
 }
