@@ -17,6 +17,7 @@ public class RoomsTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
+        MyNet.GameMsgHandler.Instance.ClearAllData();    // offline again (an earlier test's enter was answered)
         // handlers that earlier worlds' rooms left with the dispatcher, and the old AdminTools' (invitation, friend list)
         var handlers = (System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<MyNet.GameMsgHandler.CustomHandler>>)typeof(MyNet.GameMsgHandler)
             .GetField("m_Handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MyNet.GameMsgHandler.Instance);
@@ -79,6 +80,7 @@ public class RoomsTests : IDisposable
             ""pvp.room.updateSend"": { ""reply"": { ""result"": ""$action"" } } }");
         Click("UI Root/ChooseModel(Clone)/Speed");
         Assert.True(Until(() => Shown(W + "Seat0/RealPic/mine")));
+        Assert.Equal(GAMETYPE.SPEED_MODE, MainPlayerController.Instance.m_GameType);    // the race to come: FightMain's
         Assert.True(GameServerProcess.Wait(() => m_main.Printed("gamelogic.room.enterPvp {\"type\":1,\"private\":0,\"room_id\":0}"), 10));
         Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.systemCreate {\"type\":0,\"user_id\":7,\"token\":\"tk1\""), 10));
         Assert.False(Shown("UI Root/DaTing(Clone)"));
@@ -110,6 +112,7 @@ public class RoomsTests : IDisposable
         Click(C + "Create");
         Assert.True(Until(() => Shown(W + "RoomID/ID") && Label(W + "RoomID/ID") == "0345"));
         Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.privateCreate {\"type\":1,"), 10));
+        Assert.Equal(GAMETYPE.SPEED_MODE, MainPlayerController.Instance.m_GameType);
         Assert.False(DatingReady.instance.NumObj.activeInHierarchy);    // no 30 s count for the host
         Assert.False(DatingReady.instance.GetComponent<UIButton>().enabled);
 
@@ -156,7 +159,7 @@ public class RoomsTests : IDisposable
     [Fact]
     public void AnAcceptedInvitationJoinsTheRoomAndTheHostsKickSendsThePlayerBack()
     {
-        Lobby(EnterPvp(@", ""gamelogic.room.searchRoom"": { ""replies"": [ {}, " + Room345 + " ] }"), "{ " + Join + " }");
+        Lobby(EnterPvp(@", ""gamelogic.room.searchRoom"": { ""replies"": [ {}, " + Room345 + @" ] }, ""connector.main.enter"": { ""reply"": { ""result"": 0 } }"), "{ " + Join + " }");
         m_main.Type("push OnInvite {\"nick_name\":\"Bob\",\"room_id\":345}");
         Assert.True(Until(() => Shown("UI Root/InviteTip1(Clone)/Yes")));
         Assert.Equal("Bob", Label("UI Root/InviteTip1(Clone)/NameLabel"));
@@ -173,6 +176,11 @@ public class RoomsTests : IDisposable
         Assert.True(GameServerProcess.Wait(() => m_fight.Printed("<- pvp.room.updateSend {\"room_id\":345,\"action\":1"), 10));
         Assert.True(Shown("UI Root/DaTing(Clone)"));
         Assert.True(Until(() => m_main.Printed("<- gamelogic.information.getUserInfo {\"player_id\":8}")));    // the host's card
+        // back on the game server (its enter answered): no new data load, which would end in the lobby page over the notice
+        Assert.True(Until(() => m_main.Printed("-> reply connector.main.enter")));
+        Engine.Frames(30);
+        Assert.True(Shown("UI Root/TiChuRoom(Clone)"));
+        Assert.False(m_main.Printed("gamelogic.task.list"));
     }
 
     // a quick room where Ann (21) already waits
