@@ -396,7 +396,7 @@ public class DatingReady : MonoBehaviour {
                     Debug.Log("开始进入VIP 获取");
                     UIMgr.Instance.FightItemGetBox();
                 }
-                else if (FightItemSet.Instance != null)    // no item screen in the speed race
+                else
                 {
                     FightItemSet.Instance.kaichang=false;
                 }
