@@ -32,7 +32,7 @@ public class MoneyControl : MonoBehaviour {
         if (GameMessageMgr.Instance.mIsSingleModel)
             SetMoneyShow(MM_DATA.GetCoinData(), 0);
         else
-            SetMoneyShow(coinCounts, diamondCounts);    // online: the money the server pushed
+            ResetJinbiAndZuanshiForConnetNet();    // online: the money the server pushed
     }
 
 	public void HideBoxCollider()
