@@ -417,6 +417,7 @@ public class UIRegisterSubmitButton:MonoBehaviour
 					i=0;
                     Wtimesprite.SetActive(false);
 				    PlayerMessage.Instance.AccountType = 1;
+				    xinsetting.instance.chang();
                     UIMgr.Instance.HideUI(UIMgr.UIType.Register);
 					break;
 				case 1:

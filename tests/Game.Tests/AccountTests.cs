@@ -88,6 +88,8 @@ public class AccountTests : IDisposable
         Click(R + "SubmitButton");
         Assert.True(Until(() => PlayerMessage.Instance.AccountType == 1));
         Assert.Null(GameObject.Find("UI Root/Register(Clone)"));
+        Assert.NotNull(GameObject.Find("UI Root/Setting(Clone)/Account/Bounded"));    // the open settings page shows the bind
+        Assert.Null(GameObject.Find("UI Root/Setting(Clone)/Account/UnBound"));
     }
 
     const string DataReplies = @"{

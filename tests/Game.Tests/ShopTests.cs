@@ -62,6 +62,10 @@ public class ShopTests : IDisposable
     public void BuyingInTheCoinShopTakesTheVipPriceAndFillsTheBag()
     {
         Online(@"{ ""gamelogic.shop.buy"": { ""reply"": { ""result"": 0 } } }", 1000, 50, vip: 1);
+        Click("UI Root/DaTing(Clone)/ShopSelect");    // the shop's entry choice over the lobby, closed again
+        Assert.NotNull(GameObject.Find("UI Root/ShopSelect(Clone)"));
+        Click("UI Root/ShopSelect(Clone)/Close");
+        Assert.Null(GameObject.Find("UI Root/ShopSelect(Clone)"));
         OpenShop();
         string item = S + "JinBiView/Grid/JinBiItemBox(Clone)";
         Assert.Equal("喇叭", Label(item + "/Name"));

@@ -108,12 +108,12 @@ public class SocialTests : IDisposable
         Assert.False(Shown(Card + "MakeFriendButton"));
         Assert.False(Shown(Card + "ZengSongButton"));
 
-        Click(Card + "SignButton");
+        Click(Card + "ShowSelfButton/SignButton");
         GameObject.Find(Card + "ChangeSign/Input").GetComponent<UIInput>().value = "run!";
         Click(Card + "ChangeSign/Submit");
         Assert.True(Sent("<- gamelogic.information.changeSignature {\"signature\":\"run!\"}"));
         Assert.True(Until(() => !Shown(Card + "ChangeSign")));
-        Click(Card + "SignButton");
+        Click(Card + "ShowSelfButton/SignButton");
         Click(Card + "ChangeSign/Submit");
         Assert.True(Until(() => Shown("UI Root/NoticeWindows(Clone)")));
         Assert.Equal("每天只能更改一次签名！", Label("UI Root/NoticeWindows(Clone)/Label"));
