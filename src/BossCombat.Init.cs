@@ -90,7 +90,7 @@ public partial class BossCombat
 		if (IsTrigger(probability))
 		{
 			mIsBossTriggerAdded = true;
-			StartCoroutine(ConditionOkIE());
+			StartCoroutine("ConditionOkIE");
 		}
 		else
 		{

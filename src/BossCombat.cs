@@ -128,7 +128,7 @@ public partial class BossCombat : BossCombatBase
 		#region 测试代码
 		if (Input.GetKeyDown(KeyCode.F1))
 		{
-			StartCoroutine(ConditionOkIE());
+			StartCoroutine("ConditionOkIE");
 		}
 		if (Input.GetKeyDown(KeyCode.F5))
 		{
@@ -2161,8 +2161,8 @@ public partial class BossCombat : BossCombatBase
 		else
 		{
 			isSpecialRoad = true;
-			StopCoroutine(ConditionOkIE());
-			StartCoroutine(ConditionOkIE());
+			StopCoroutine("ConditionOkIE");
+			StartCoroutine("ConditionOkIE");
 		}
 	}
 

@@ -397,6 +397,7 @@ public	class Helper : MonoBehaviour {
         admobdemo.hidebanner();
         if (!GameMessageMgr.Instance.mIsSingleModel) JieSuanNet.Instance.SendMsg(); // logged in: the result through the server
         else { MM_DATA.addCoin(ScoreMgr.Instance.GetSingleCoin()); MM_DATA.SetScoreData(ScoreMgr.Instance.GetSingleScore()); } // single: the run's coins and best score kept
+        BossLoader.Instance.bossCombat.StopCoroutine("ConditionOkIE"); // the boss trigger's wait ends with the run (its road goes)
     }
 
     #region byte和string之间转换 

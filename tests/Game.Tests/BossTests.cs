@@ -168,4 +168,27 @@ public class BossTests
         Assert.Equal(RoadPosition.Middle, MainPlayerController.Instance.RoadPos);
         Assert.Equal(3, boss.BossHp);
     }
+
+    // the run: past 300 m the last road piece has no coin, so the trigger's wait (ConditionOkIE) starts again; the
+    // player dies at 449 m within it, and no revive takes the road away: the wait ends with the run, no trigger is left over
+    [Fact]
+    public void TheTriggersWaitEndsWithTheRun()
+    {
+        int exceptions = 0;
+        Action<LogType, string> count = (t, text) => { if (t == LogType.Exception) exceptions++; };
+        Engine.Log += count;
+        RunToTheBoss(0, () => true);
+        foreach (string c in new[] { "frames 20", "swipe up", "frames 2", "swipe down", "frames 35", "swipe left", "frames 62", "swipe up", "frames 82", "swipe up" })
+            Program.Run(c);
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return ButtonM.Instance.fuhuodaojishi.activeSelf; }, 30));
+        Program.Run("click Canvas/FuHuoDaoJiShi/no");
+        Engine.Frames(150);
+        Assert.Null(GameObject.Find("BossTrigger(Clone)"));
+        Program.Run("click Canvas/jiesuan/doublecoin/exit");
+        Program.Run("click Canvas/dating/start");
+        Engine.Frames(60);
+        Assert.False(Helper.IsPlayerDie);
+        Engine.Log -= count;
+        Assert.Equal(0, exceptions);
+    }
 }

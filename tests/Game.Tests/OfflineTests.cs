@@ -100,6 +100,8 @@ public class OfflineTests
     public void ReviveWithNoVideoLoadedGoesToTheResultScreen()
     {
         Start();
+        Click("Canvas/dating/start");                   // a run (its boss's trigger wait ends with it)
+        s_log.Clear();
         ButtonM.Instance.fuhuodaojishi.SetActive(true); // as NormalMainSet.ShowFuHuoTips does on a death
         Click("Canvas/FuHuoDaoJiShi/yes");
         Assert.False(ButtonM.Instance.fuhuodaojishi.activeSelf);
