@@ -215,6 +215,9 @@ public class JieSuanUIController : MonoBehaviour {
 	
 	void OnEnable()
 	{
+		// the page is kept between results (UIMgr's scene cache): each result counts afresh and shows only its own level-up and record
+		mResultCount = mLevelCount = 0; mLevel[0] = 0;
+		foreach (GameObject mark in new[] { xinjilu, ShengjiSprite, ShengjiLabel, JiangyanTiaoTeXiao, shengjiTexiao2 }) mark.SetActive(false);
 		float tempExpAdd = JieSuanNet.Instance.ExpAdd;
 		float tempCoinAdd = JieSuanNet.Instance.resultcoinAddPrecentage;
 		float tempScoreAdd =JieSuanNet.Instance.ScoreAdd;

@@ -144,24 +144,28 @@ public class RunTests
     [Fact]
     public void LoggedInTheResultGoesToTheServerAndItsReplyOpensTheResultPage()
     {
-        StartRunLoggedIn(@"""gamelogic.task.updateTask"": { ""reply"": { ""finish_task"": [], ""process_task"": [], ""score"": 900, ""coin"": 12, ""level"": 5, ""oldLevel"": 5 } }", out GameServerProcess login, out GameServerProcess game);
+        StartRunLoggedIn(@"""gamelogic.task.updateTask"": { ""replies"": [ { ""finish_task"": [], ""process_task"": [], ""score"": 900, ""coin"": 12, ""level"": 6, ""oldLevel"": 5 },
+          { ""finish_task"": [], ""process_task"": [], ""score"": 150, ""coin"": 3, ""level"": 6, ""oldLevel"": 6 } ] }", out GameServerProcess login, out GameServerProcess game);
         using (login) using (game)
         {
-            Program.Run("swipe left");
-            Engine.Frames(200);
-            Program.Run("click Canvas/FuHuoDaoJiShi/no");
-            Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameObject.Find("UI Root/JieSuan(Clone)") != null; }, 10));
-            Assert.True(GameServerProcess.Wait(() => game.Printed("gamelogic.task.updateTask"), 10));
-            Assert.Equal(900, JieSuanNet.Instance.resultscore);
-            // no level-up (5 from 5), no record: their marks stay hidden; again runs a fresh road
-            Transform page = GameObject.Find("UI Root/JieSuan(Clone)").transform;
-            Engine.Frames(90);
-            foreach (string mark in new[] { "xinjilu", "ShengjiSprite", "ShengjiLabel", "JiangyanTiaoTeXiao", "shengjiTexiao2" })
-                Assert.False(page.Find(mark).gameObject.activeSelf);
+            Func<int, Transform> result = score =>
+            {
+                Program.Run("swipe left");
+                Engine.Frames(200);
+                Program.Run("click Canvas/FuHuoDaoJiShi/no");
+                Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return JieSuanNet.Instance.resultscore == score && GameObject.Find("UI Root/JieSuan(Clone)") != null; }, 10));
+                Engine.Frames(150);
+                return GameObject.Find("UI Root/JieSuan(Clone)").transform;
+            };
+            Assert.True(result(900).Find("ShengjiSprite").gameObject.activeSelf);    // a level-up, 6 from 5
             Program.Run("click UI Root/JieSuan(Clone)/btn_PlayAgain");
             Engine.Frames(90);
             Assert.Null(GameObject.Find("UI Root/JieSuan(Clone)"));
             Assert.True(int.Parse(GameObject.Find("Canvas/mainset/distance").GetComponent<UnityEngine.UI.Text>().text) > 5);
+            // the page is kept: the next result, with no level-up (6 from 6) and no record, shows none of their marks
+            Transform page = result(150);
+            foreach (string mark in new[] { "xinjilu", "ShengjiSprite", "ShengjiLabel", "JiangyanTiaoTeXiao", "shengjiTexiao2" })
+                Assert.False(page.Find(mark).gameObject.activeSelf);
             Assert.Equal(0, s_exceptions);
             MyNet.SocketClient.Instance.Disconnect();
         }
