@@ -172,8 +172,8 @@ public class DaTingUIItem : MonoBehaviour
                 // Sets the mode before starting, so JieSuanUIController holds pve when
                 // Helper.OnStartGame runs; the AIChallenge_UI case sets pvp instead.
                 JieSuanUIController.Instance.cur_model = Cur_Model.pve;
-                ButtonM.Instance.mainset.SetActive(true); // the run's HUD (NormalMainSet), as the canvas start shows it
-                Helper.OnStartGame();
+                ZhuceRootNode.IsGoPVE = true;    // the run's loading page replaces the lobby; its StartPVE starts the run
+                UIMgr.Instance.ChangeUI(UIMgr.UIType.ZhuCe);
                 break;
             case ItemType.AIChallenge_UI:
                 JieSuanUIController.Instance.cur_model = Cur_Model.pvp;

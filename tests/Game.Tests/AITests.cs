@@ -169,6 +169,14 @@ public class AITests : IDisposable
         Assert.True(Shown(Page + "Pvp/halo"));
         Assert.True(Shown(Page + "Pvp/pvpnormal/getRewards"));
         Assert.Equal("butt_xuanyao_01", GameObject.Find(Page + "btnHelpAndFlaunt").GetComponent<UISprite>().spriteName);
+        // back in the lobby, its start (through the loading page) runs a normal run, whose result reports no challenge
+        int wins = ChallengeController.Instance.m_win_count;
+        Program.Run("click " + Page + "btn_Back");
+        Program.Run("click UI Root/DaTing(Clone)/StartGame");
+        Assert.True(Until(() => GameObject.Find("UI Root/zhuCe(Clone)") == null));
+        Die();
+        Assert.True(Shown(Page + "Pve"));
+        Assert.Equal(wins, ChallengeController.Instance.m_win_count);
     }
 
     [Fact]

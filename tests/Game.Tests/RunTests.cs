@@ -294,8 +294,8 @@ public class RunTests
         if (start) Program.Run("click Canvas/dating/start");
     }
 
-    // the online lobby's start: the run with its HUD; pausing opens the pause page, whose continue counts 3-2-1 (the
-    // FuHuoDaoJiShi page) and goes on, and whose back returns to the lobby
+    // the online lobby's start: the loading page replaces the lobby, then the run with its HUD; pausing opens the pause
+    // page, whose continue counts 3-2-1 (the FuHuoDaoJiShi page) and goes on, and whose back returns to the lobby
     [Fact]
     public void LoggedInTheLobbysStartRunsAndThePausePageContinuesOrGoesBack()
     {
@@ -303,7 +303,8 @@ public class RunTests
         using (login) using (game)
         {
             Program.Run("click UI Root/DaTing(Clone)/StartGame");
-            Engine.Frames(30);
+            Assert.Null(GameObject.Find("UI Root/DaTing(Clone)"));    // the loading page (zhuCe) replaces the lobby
+            Assert.True(GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return ScenePath.Instance.TotalPlayerRunDistance > 10; }, 30));
             Assert.True(GameServerProcess.Wait(() => game.Printed("<- gamelogic.gamepve.start {\"type\":0}"), 10));
             Assert.True(int.Parse(GameObject.Find("Canvas/mainset/distance").GetComponent<UnityEngine.UI.Text>().text) > 5);
             Program.Run("click Canvas/mainset/pause");
