@@ -81,6 +81,9 @@ using MyNet;
 
         public void SetPositionFarAway()
         {
+            Vector3 vec = new Vector3(0, 540, -1000000);
+            money.transform.localPosition = vec;
+            money.SetActive(true);
         }
 
 

@@ -294,11 +294,13 @@ public class RunTests
         if (start) Program.Run("click Canvas/dating/start");
     }
 
-    // the online lobby's start: the loading page replaces the lobby, then the run with its HUD; pausing opens the pause
-    // page, whose continue counts 3-2-1 (the FuHuoDaoJiShi page) and goes on, and whose back returns to the lobby
+    // the online lobby's start: the loading page replaces the lobby, then the run with its HUD and the money bar away;
+    // pausing opens the pause page, whose continue counts 3-2-1 (the FuHuoDaoJiShi page) and goes on, and whose back
+    // returns to the lobby and its money bar
     [Fact]
     public void LoggedInTheLobbysStartRunsAndThePausePageContinuesOrGoesBack()
     {
+        typeof(UIMoney).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); // an earlier world's bar
         StartRunLoggedIn(@"""gamelogic.gamepve.start"": { ""reply"": { ""result"": 0 } }", out GameServerProcess login, out GameServerProcess game, false);
         using (login) using (game)
         {
@@ -307,6 +309,8 @@ public class RunTests
             Assert.True(GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return ScenePath.Instance.TotalPlayerRunDistance > 10; }, 30));
             Assert.True(GameServerProcess.Wait(() => game.Printed("<- gamelogic.gamepve.start {\"type\":0}"), 10));
             Assert.True(int.Parse(GameObject.Find("Canvas/mainset/distance").GetComponent<UnityEngine.UI.Text>().text) > 5);
+            Transform money = GameObject.Find("UI Root/Money(Clone)").transform;
+            Assert.True(money.localPosition.z < -1000);
             Program.Run("click Canvas/mainset/pause");
             float d = ScenePath.Instance.TotalPlayerRunDistance;
             Program.Run("click UI Root/Pause(Clone)/Continue");
@@ -318,6 +322,7 @@ public class RunTests
             Program.Run("click Canvas/mainset/pause");
             Program.Run("click UI Root/Pause(Clone)/BackToMainPage");
             Assert.NotNull(GameObject.Find("UI Root/DaTing(Clone)"));
+            Assert.Equal(new Vector3(0, 50, 0), money.localPosition);
             Assert.False(ScenePath.Instance.IsPlaying);
             MyNet.SocketClient.Instance.Disconnect();
         }
