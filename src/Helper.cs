@@ -226,6 +226,7 @@ public	class Helper : MonoBehaviour {
 	{
         //停止背景音乐、移动
 		ScenePath.Instance.StopPlaying();
+		ButtonM.Instance.mainset.SetActive(false); // the run's HUD goes with the run, as ButtonM.backdating hides it offline
 		
 		// Quitting restores the time scale and broadcasts OnQuitGame before the lobby UI loads.
 		OnQuitGame();

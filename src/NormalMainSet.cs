@@ -277,7 +277,7 @@ public class NormalMainSet : MonoBehaviour {
 		}
 	}
 
-	void Start () {
+	void OnEnable () { // each time the HUD shows: hiding it stops these
 		StartCoroutine("showNum");
 		StartCoroutine("DaojishiCombo");
 	}
@@ -502,7 +502,7 @@ public class NormalMainSet : MonoBehaviour {
 				}
 			 
 			}
-			if (BossLoader.Instance.bossCombat != null // the boss comes with the first normal run (BossLoader.OnStartGame), not the guided one
+			if (BossLoader.Instance != null && BossLoader.Instance.bossCombat != null // no loader yet as the scene wakes the HUD; the boss comes with the first normal run (BossLoader.OnStartGame), not the guided one
 				&& !BossLoader.Instance.bossCombat.IsOnBossCombating
 				&& ScenePath.Instance.mSpecialRoad == false
 				&& IsFullengry == true)
