@@ -406,6 +406,7 @@ public class FightGameController : MonoBehaviour
     {
         m_iPlayersNum = iPlayerNum;
         m_bFighting = true;
+        UIMgr.Instance.GetObject(UIMgr.UIType.FightItemMain);    // the item screen, hidden in a speed race: the start sets its flag (DatingReady), its Awake loads the item table a robot's items read
         UIMgr.Instance.ChangeUI(m_GameType == GAMETYPE.ITEM_MODE ? UIMgr.UIType.FightItemMain : UIMgr.UIType.FightMain);
 
         m_MPController.PlayerStatus = MainPlayerStatus.RUN;    // Reset leaves the runners standing (DEAD) until the start
