@@ -49,17 +49,26 @@ public class RaceTests : IDisposable
     const string Joined = @"""pvp.room.updateSend"": { ""reply"": { ""result"": 0, ""room_id"": 345, ""num"": 2, ""type"": 1, ""host_user_id"": 9,
         ""players"": { ""0"": { ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""ready"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"" } } } }";
 
-    // logged in as player 7, whom the enter reply names "Dou", from the lobby into a matched room with Bob (or, speed, into
-    // Bob's room found by its id), ready: the countdown runs and the race starts
-    void RaceStarted(string replies, string room = Room, string map = "1001_11,1002_12,", string vip = "", bool speed = false)
+    // logged in as player 7, whom the enter reply names "Dou", (after a run,) from the lobby into a matched room with Bob (or,
+    // speed, into Bob's room found by its id), ready: the countdown runs and the race starts
+    void RaceStarted(string replies, string room = Room, string map = "1001_11,1002_12,", string vip = "", bool speed = false, bool run = false, string quick = "Item")
     {
         m_server = new GameServerProcess("{ " + (speed ? Joined : room) + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
         m_main = new GameServerProcess((@"{ ""gamelogic.room.enterPvp"": { ""reply"": { ""host"": ""127.0.0.1"", ""port"": PORT } }, " + Found + @",
           ""connector.main.enter"": { ""reply"": { ""result"": 0, ""nick_name"": ""Dou"" } },
-          ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""cur_role_id"": 1 } } }").Replace("PORT", m_server.Port.ToString()));
+          ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""cur_role_id"": 1 } }" +
+          (run ? @", ""gamelogic.task.list"": { ""reply"": [] }, ""gamelogic.shop.list"": { ""reply"": [] }, ""gamelogic.pet.list"": { ""reply"": [] }, ""gamelogic.ride.list"": { ""reply"": [] } }" : " }")).Replace("PORT", m_server.Port.ToString()));
         MyNet.GameMsgHandler.Instance.OnServerLoginRemote("tk", "127.0.0.1", m_main.Port, 7);
         Assert.True(Until(() => MainPlayerController.Instance.m_strUserName == "Dou"));    // the enter reply names him
         UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
+        if (run)    // the player's data loaded (the result page made), a run from the lobby, left by the pause page
+        {
+            Assert.True(Until(() => JieSuanUIController.Instance != null));
+            Click("UI Root/DaTing(Clone)/StartGame");
+            Engine.Frames(60);
+            Click("Canvas/mainset/pause");
+            Click("UI Root/Pause(Clone)/BackToMainPage");
+        }
         // the lobby's Pvp page: a quick match in item mode, or the search by id
         Click("UI Root/DaTing(Clone)/Pvp");
         if (speed)
@@ -68,7 +77,7 @@ public class RaceTests : IDisposable
             Program.Run("type UI Root/SearchPrivate(Clone)/Search/Input 0345");
             Click("UI Root/SearchPrivate(Clone)/Search/Find");
         }
-        else Click("UI Root/ChooseModel(Clone)/Item");
+        else Click("UI Root/ChooseModel(Clone)/" + quick);
         Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count >= 2));
         Click(W + "WaitingUI/BeReady");
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
@@ -76,7 +85,7 @@ public class RaceTests : IDisposable
         // the second with a box and the finish (items 12)
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":9,\"mapData\":\"" + map + "\"" + vip + "}");
-        Assert.True(Until(() => GameObject.Find(speed ? S : F) != null));
+        Assert.True(Until(() => GameObject.Find(speed || quick == "Speed" ? S : F) != null));
     }
 
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
@@ -314,5 +323,21 @@ public class RaceTests : IDisposable
         RaceStarted("", vip: ",\"itemId\":807");    // the countdown's map names the VIP item; the boxes give nothing here
         Assert.True(Until(() => GameObject.Find(F + "ItemBtn") != null));
         Assert.Equal("butt_daoju_807", GameObject.Find(F + "ItemBtn").GetComponent<UISprite>().spriteName);
+    }
+
+    [Fact]
+    public void ASpeedRaceWithARobotAfterARunEndsWithItsPodiumAndNoException()
+    {
+        string thrown = null;
+        Action<LogType, string> caught = (type, text) => { if (text.Contains("Exception")) thrown = text; };
+        Engine.Log += caught;
+        // the run's HUD went with the run (left on, the race's coins filled its combo bar, whose cloud road took the race's road);
+        // the login's first speed race has the item screen its start reads; the robot's item, 13 s in, reads the item table
+        RaceStarted(Echo + ", " + End.Replace("\"user_id\": 9,", "\"user_id\": 900,"), RobotRoom,
+            "1001_15,1001_15,1001_15,1001_15,1001_15,1001_15,1001_15,1001_15,1002_16,", run: true, quick: "Speed");
+        Assert.True(Until(() => m_server.Printed("\"release_user_id\":900,")));
+        Assert.True(Until(() => GameObject.Find(W + "JiesuanUI/Panel/Rank1") != null));
+        Engine.Log -= caught;
+        Assert.True(thrown == null, thrown);
     }
 }
