@@ -64,8 +64,8 @@ public class RaceTests : IDisposable
         if (run)    // the player's data loaded (the result page made), a run from the lobby, left by the pause page
         {
             Assert.True(Until(() => JieSuanUIController.Instance != null));
-            Click("UI Root/DaTing(Clone)/StartGame");
-            Engine.Frames(60);
+            Click("UI Root/DaTing(Clone)/StartGame");    // through the loading page
+            Assert.True(Until(() => ScenePath.Instance.TotalPlayerRunDistance > 10));
             Click("Canvas/mainset/pause");
             Click("UI Root/Pause(Clone)/BackToMainPage");
         }
