@@ -24,7 +24,7 @@ public class AccountTests : IDisposable
         Engine.Reset();
         Lobby.FreshTips();
         MyNet.SocketClient.Instance.Disconnect();
-        typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);    // the money bar of an earlier world
+        Lobby.FreshMoneyBar();
         Program.Start();
     }
 

@@ -43,8 +43,7 @@ public class ActivitiesTests : IDisposable
         Type create = typeof(ActivityNet).Assembly.GetType("CreateActivity");
         create.GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(create, true));
         GameMessageMgr.Instance.SignState = 0;
-        // the money bar of an earlier world (UIMoney keeps it in a static)
-        typeof(UIMoney).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Lobby.FreshMoneyBar();
         Program.Start();
     }
 

@@ -1,5 +1,5 @@
 // The way from the single-player lobby to the online one, shared by the tests that log in (the settings' account
-// list offers a change of account, which opens the login screen), and a fresh tip counter.
+// list offers a change of account, which opens the login screen), and a fresh tip counter and money bar.
 using UnityEngine;
 
 static class Lobby
@@ -29,5 +29,11 @@ static class Lobby
     public static void FreshTips()
     {
         typeof(NoticeWindowsController).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+    }
+
+    // the money bar of an earlier world (UIMoney keeps it in a static, as the one world of the game does)
+    public static void FreshMoneyBar()
+    {
+        typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
 }

@@ -300,7 +300,7 @@ public class RunTests
     [Fact]
     public void LoggedInTheLobbysStartRunsAndThePausePageContinuesOrGoesBack()
     {
-        typeof(UIMoney).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); // an earlier world's bar
+        Lobby.FreshMoneyBar();
         StartRunLoggedIn(@"""gamelogic.gamepve.start"": { ""reply"": { ""result"": 0 } }", out GameServerProcess login, out GameServerProcess game, false);
         using (login) using (game)
         {

@@ -14,8 +14,7 @@ public class ShopTests : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
-        // the money bar of an earlier world (UIMoney keeps it in a static, as the one world of the game does)
-        typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        Lobby.FreshMoneyBar();
         ALLGameTables.ReadAllTables.Instance.Shops.Clear();    // and its bag
         ShopNet.m_Instance.m_RequireFreshJinBi = true;         // and the price refresh a fresh ShopNet asks for
         JiaoSheNet.m_Instance.PetRequireSuccess = JiaoSheNet.m_Instance.FlyRequireSuccess = false;    // and the pet and ride lists of an earlier login

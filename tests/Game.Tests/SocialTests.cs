@@ -30,8 +30,7 @@ public class SocialTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         Lobby.FreshTips();
-        // the money bar of an earlier world (UIMoney keeps it in a static, as the one world of the game does)
-        typeof(UIMoney).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        Lobby.FreshMoneyBar();
         JieSuanUIController.Instance = null;    // the result page of an earlier world (its mode is carried to the next page)
         MyNet.SocketClient.Instance.Disconnect();
         Program.Start();

@@ -1,7 +1,6 @@
 // The wardrobe jobs as a player does them: log in, the lobby's wardrobe button, the server stand-in on a free loopback port.
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +26,7 @@ public class WardrobeTests : IDisposable
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
         // plain statics outlive Engine.Reset: UIMoney's money bar, the current role
-        typeof(UIMoney).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Lobby.FreshMoneyBar();
         Role.curRoleID = -1;
         Program.Start();
     }
