@@ -205,7 +205,7 @@ public class GuideTests : IDisposable
     {
         ToTheLobbyAfterTheGuidedRun();
         Program.Run("click Canvas/dating/start");
-        Assert.True(FramesUntil(() => Tip() == "小心，Boss来了！", 3600));             // as the boss road comes (after the cloud roads that full combo bars open)
+        Assert.True(FramesUntil(() => Tip() == "小心，Boss来了！", 3600));             // as the boss road comes
         Assert.Contains("新引Boss", m_log);
         Assert.True(FramesUntil(() => Find("MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)") != null));
         Engine.Frames(150);

@@ -68,6 +68,7 @@ public class RaceTests : IDisposable
             Assert.True(Until(() => ScenePath.Instance.TotalPlayerRunDistance > 10));
             Click("Canvas/mainset/pause");
             Click("UI Root/Pause(Clone)/BackToMainPage");
+            Assert.False(ButtonM.Instance.mainset.activeSelf);    // the run's HUD went with it
         }
         // the lobby's Pvp page: a quick match in item mode, or the search by id
         Click("UI Root/DaTing(Clone)/Pvp");
@@ -331,7 +332,7 @@ public class RaceTests : IDisposable
         string thrown = null;
         Action<LogType, string> caught = (type, text) => { if (text.Contains("Exception")) thrown = text; };
         Engine.Log += caught;
-        // the run's HUD went with the run (left on, the race's coins filled its combo bar, whose cloud road took the race's road);
+        // the run's HUD went with the run (RaceStarted; left on, a full combo bar's cloud road took the race's road);
         // the login's first speed race has the item screen its start reads; the robot's item, 13 s in, reads the item table
         RaceStarted(Echo + ", " + End.Replace("\"user_id\": 9,", "\"user_id\": 900,"), RobotRoom,
             "1001_15,1001_15,1001_15,1001_15,1001_15,1001_15,1001_15,1001_15,1002_16,", run: true, quick: "Speed");

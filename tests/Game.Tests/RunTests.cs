@@ -197,12 +197,16 @@ public class RunTests
             Engine.Frames(150);
             Assert.Equal(2, ScoreMgr.Instance.GetSingleCoin());
             Assert.Equal(200, NormalMainSet.m_sInstance.ComboEnergy);
+            Assert.Equal("0%", NormalMainSet.m_sInstance.m_cloudadd.text);    // 200 of the code's 40000
+            NormalMainSet.m_sInstance.AddCombo(NormalMainSet.m_sInstance.FullEnergySize);    // a full bar, at the top speed
+            MainPlayerController.Instance.speed = ScenePath.Instance.end_speed = 60;
             Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return ScenePath.Instance.mIsInCloud; }, 10));
             Assert.True(ScenePath.Instance.transform.position.y > 900);
-            Engine.Frames(15 * 30 + 5);
+            Engine.Frames(15 * 30 + 5);    // the cloud road lasts its 15 s
             Assert.False(ScenePath.Instance.mIsInCloud);
             Assert.True(ScenePath.Instance.transform.position.y < 1);
             Assert.True(ScenePath.Instance.IsPlaying);
+            Assert.Equal(0, s_exceptions);
             MyNet.SocketClient.Instance.Disconnect();
         }
     }
