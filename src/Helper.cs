@@ -392,7 +392,7 @@ public	class Helper : MonoBehaviour {
         ScenePath.Instance.resetTimeSpeed();
 
         //显示结算
-        ButtonM.Instance.jiesuan.SetActive(true);
+        ButtonM.Instance.jiesuan.SetActive(GameMessageMgr.Instance.mIsSingleModel); // logged in, the server's result page instead (JieSuanNet)
         //PVE开始界面模式下，双倍遗憾退出按钮才出现
         ButtonM.Instance.jiesuan.transform.Find("doublecoin").gameObject.SetActive(true);
         admobdemo.hidebanner();

@@ -155,6 +155,7 @@ public class RunTests
                 Program.Run("click Canvas/FuHuoDaoJiShi/no");
                 Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return JieSuanNet.Instance.resultscore == score && GameObject.Find("UI Root/JieSuan(Clone)") != null; }, 10));
                 Engine.Frames(150);
+                Assert.False(ButtonM.Instance.jiesuan.activeSelf);    // no offline result (Canvas/jiesuan) beside it
                 return GameObject.Find("UI Root/JieSuan(Clone)").transform;
             };
             Assert.True(result(900).Find("ShengjiSprite").gameObject.activeSelf);    // a level-up, 6 from 5
@@ -383,15 +384,16 @@ public class RunTests
         }
     }
 
-    // the server's revives for non-VIPs are used up (result 2): the result, and no revive tips after it
+    // the server's revives for non-VIPs are used up (result 2): the result to the server, and no revive tips after it
     [Fact]
     public void LoggedInNoRevivesLeftEndsTheRun()
     {
         DieLoggedIn(@"{ ""result"": 2 }", @"OnAddItems { ""items"": [400], ""itemNums"": [2] }", out GameServerProcess login, out GameServerProcess game);
         using (login) using (game)
         {
-            Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return ButtonM.Instance.jiesuan.activeSelf; }, 10));
+            Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return game.Printed("<- gamelogic.task.updateTask"); }, 10));
             Engine.Frames(60);
+            Assert.False(ButtonM.Instance.jiesuan.activeSelf);
             Assert.False(ButtonM.Instance.fuhuodaojishi.activeSelf);
             MyNet.SocketClient.Instance.Disconnect();
         }
