@@ -325,6 +325,7 @@ public	class Helper : MonoBehaviour {
         ModelData mData = new ModelData(userInfo.role_id, userInfo.head_id, userInfo.body_id, userInfo.leg_id,
             moveAsset, moveAsset2, userInfo.pet_id, userInfo.ride_id);
         AIPlayerController.Instance.Init(mData,userInfo);
+        foreach (int page in UIMgr.Instance.CurrentSceneList.ToArray()) UIMgr.Instance.HideUI((UIMgr.UIType)page); // the page it starts from (the list only hides: kept in the cache) is not over the run
         ButtonM.Instance.mainset.SetActive(true); // the run's HUD (NormalMainSet, read by OnStartGame), as the canvas start shows it
         OnStartGame();
         // Runs after OnStartGame, overriding the NORMAL type it set.

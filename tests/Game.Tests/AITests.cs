@@ -79,11 +79,12 @@ public class AITests : IDisposable
         Assert.True(Until(() => Shown(L + "1")));
     }
 
-    // a row's challenge button: the rival's runner comes, the run starts
+    // a row's challenge button: the rival's runner comes, the run starts with no page over it
     void Challenge(string row)
     {
         Program.Run("click " + L + row + "/Button");
         Assert.True(Until(() => MainPlayerController.Instance.m_GameType == GAMETYPE.AICHALLENGE));
+        Assert.False(Shown("UI Root/AIChallenge(Clone)"));    // the list is not over the run
     }
 
     [Fact]
@@ -226,6 +227,7 @@ public class AITests : IDisposable
         Assert.True(Until(() => MainPlayerController.Instance.m_GameType == GAMETYPE.AICHALLENGE));
         Assert.True(GameServerProcess.Wait(() => m_game.Printed("<- gamelogic.challenge.enter {\"user_id\":31}"), 10));
         Assert.NotNull(GameObject.Find("AIPlayer/AIRoadPos/AIPlayer"));
+        Assert.Null(GameObject.Find("UI Root/Ranking(Clone)"));    // nor the board
     }
 
     [Fact]
