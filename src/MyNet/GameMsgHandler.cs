@@ -137,6 +137,7 @@ namespace MyNet
                 int score = Num(j, "max_score"), coin = Num(j, "coin"), diamond = Num(j, "diamond"), distance = Num(j, "max_distance"), credit = Num(j, "credit");
                 ScoreMgr.Instance.SetDataFromServer(Num(j, "vip_validate_time1"), Num(j, "vip_validate_time2"), Num(j, "vip_validate_time3"),
                     ref score, ref coin, ref diamond, ref distance, ref credit);
+                if (MoneyControl.Instance) MoneyControl.Instance.SetMoneyShow(coin, diamond); // the money bar (awake since the single lobby) shows it
                 if (UILoginButton.Instance != null) UILoginButton.Instance.ReLoginSuccess();
                 UIMgr.Instance.ShowMainUIAfterReConnect();
                 if (login) TaskNet.Instance.SendMsg();

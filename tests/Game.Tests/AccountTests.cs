@@ -93,11 +93,11 @@ public class AccountTests : IDisposable
     }
 
     const string DataReplies = @"{
-      ""connector.main.enter"": { ""reply"": { ""result"": 0, ""nick_name"": ""Dou"" } },
+      ""connector.main.enter"": { ""reply"": { ""result"": 0, ""nick_name"": ""Dou"", ""coin"": 1000, ""diamond"": 20 } },
       ""gamelogic.task.list"": { ""reply"": [ { ""task_id"": 1, ""state"": 0, ""value"": 1, ""coin"": 100 } ] },
       ""gamelogic.time.getTime"": { ""reply"": { ""year"": 2026, ""month"": 12, ""day"": 18, ""hours"": 12, ""minutes"": 0, ""seconds"": 0 } },
       ""gamelogic.shop.list"": { ""reply"": [ { ""item_id"": 600, ""number"": 3 } ],
-        ""pushes"": [ { ""route"": ""OnUpdatePlayer"", ""body"": { ""coin"": 1234, ""diamond"": 56 } } ] },
+        ""pushes"": [ { ""route"": ""OnUpdatePlayer"", ""body"": { ""coin"": 1234 } } ] },
       ""gamelogic.pet.list"": { ""reply"": [] },
       ""gamelogic.ride.list"": { ""reply"": [] },
       ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 8, ""exp"": 30, ""cur_role_id"": 1 } } }";
@@ -115,8 +115,8 @@ public class AccountTests : IDisposable
         Assert.Equal("Dou", GameObject.Find("UI Root/DaTing(Clone)/Name").GetComponent<UILabel>().text);    // shown on the first entry
         Assert.True(Until(() => Label("UI Root/DaTing(Clone)/Level") == "Lv:8"));    // and the own info's level, exp and head
         Assert.Equal("Toux_da_01", GameObject.Find("UI Root/DaTing(Clone)/Icon").GetComponent<UISprite>().spriteName);
-        Assert.Equal("1234", Label("UI Root/Money(Clone)/JinBi"));    // the money pushed while the data loaded
-        Assert.Equal("56", Label("UI Root/Money(Clone)/ZhuanShi"));
+        Assert.Equal("1234", Label("UI Root/Money(Clone)/JinBi"));    // the coins pushed while the data loaded
+        Assert.Equal("20", Label("UI Root/Money(Clone)/ZhuanShi"));    // the diamonds the enter reply named
     }
 
     [Fact]
