@@ -227,6 +227,7 @@ public	class Helper : MonoBehaviour {
         //停止背景音乐、移动
 		ScenePath.Instance.StopPlaying();
 		ButtonM.Instance.mainset.SetActive(false); // the run's HUD goes with the run, as ButtonM.backdating hides it offline
+		AdminTools.Instance.SetGameStatus(APPSTATUS.UI); // back in the lobby: no run (OnStartGame set GAMING)
 		
 		// Quitting restores the time scale and broadcasts OnQuitGame before the lobby UI loads.
 		OnQuitGame();

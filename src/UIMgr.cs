@@ -1050,6 +1050,7 @@ public class UIMgr : MonoBehaviour
                 {
                     UIMgr.Instance.HideNetLoading();
                     ScenePath.Instance.StopPlaying();
+                    ButtonM.Instance.mainset.SetActive(false); // the run's HUD goes with the run, as in Helper.OnStartRoleSelect
                     Helper.OnQuitGame();
                     MainPlayerController.Instance.StopUpdateAction();
                     BuffProcessor.Instance.IsWudieffect();

@@ -16,6 +16,7 @@ public class RaceTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
+        AdminTools.Instance.UnInit();    // the old one's invitation handler
         foreach (Type t in new[] { typeof(DaTingCtrl), typeof(UILaBa), typeof(ChatStore), typeof(AdminTools) })
             t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         // the item table and effects of an earlier world
@@ -50,34 +51,41 @@ public class RaceTests : IDisposable
         ""players"": { ""0"": { ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""ready"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"" } } } }";
 
     // logged in as player 7, whom the enter reply names "Dou", (after a run,) from the lobby into a matched room with Bob (or,
-    // speed, into Bob's room found by its id), ready: the countdown runs and the race starts
-    void RaceStarted(string replies, string room = Room, string map = "1001_11,1002_12,", string vip = "", bool speed = false, bool run = false, string quick = "Item")
+    // speed, into Bob's room found by its id; invited: by Bob's invitation on the run's result page), ready: the countdown runs and the race starts
+    void RaceStarted(string replies, string room = Room, string map = "1001_11,1002_12,", string vip = "", bool speed = false, bool run = false, string quick = "Item", bool invited = false)
     {
         m_server = new GameServerProcess("{ " + (speed ? Joined : room) + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
         m_main = new GameServerProcess((@"{ ""gamelogic.room.enterPvp"": { ""reply"": { ""host"": ""127.0.0.1"", ""port"": PORT } }, " + Found + @",
           ""connector.main.enter"": { ""reply"": { ""result"": 0, ""nick_name"": ""Dou"" } },
           ""gamelogic.information.getUserInfo"": { ""reply"": { ""nick_name"": ""Dou"", ""level"": 5, ""exp"": 30, ""cur_role_id"": 1 } }" +
-          (run ? @", ""gamelogic.task.list"": { ""reply"": [] }, ""gamelogic.shop.list"": { ""reply"": [] }, ""gamelogic.pet.list"": { ""reply"": [] }, ""gamelogic.ride.list"": { ""reply"": [] } }" : " }")).Replace("PORT", m_server.Port.ToString()));
+          (run ? @", ""gamelogic.task.list"": { ""reply"": [] }, ""gamelogic.shop.list"": { ""reply"": [] }, ""gamelogic.pet.list"": { ""reply"": [] }, ""gamelogic.ride.list"": { ""reply"": [] },
+          ""gamelogic.task.updateTask"": { ""reply"": { ""finish_task"": [], ""process_task"": [], ""score"": 150, ""coin"": 3, ""level"": 5, ""oldLevel"": 5 } } }" : " }")).Replace("PORT", m_server.Port.ToString()));
         MyNet.GameMsgHandler.Instance.OnServerLoginRemote("tk", "127.0.0.1", m_main.Port, 7);
         Assert.True(Until(() => MainPlayerController.Instance.m_strUserName == "Dou"));    // the enter reply names him
         UIMgr.Instance.ChangeUI(UIMgr.UIType.DaTing);
-        if (run)    // the player's data loaded (the result page made), a run from the lobby, left by the pause page
+        if (run)    // the player's data loaded (the result page made), a run from the lobby, left by the pause page (or died)
         {
             Assert.True(Until(() => JieSuanUIController.Instance != null));
             Click("UI Root/DaTing(Clone)/StartGame");    // through the loading page
             Assert.True(Until(() => ScenePath.Instance.TotalPlayerRunDistance > 10));
-            Click("Canvas/mainset/pause");
-            Click("UI Root/Pause(Clone)/BackToMainPage");
+            if (invited) { Program.Run("swipe left"); Engine.Frames(200); Click("Canvas/FuHuoDaoJiShi/no"); }
+            else { Click("Canvas/mainset/pause"); Click("UI Root/Pause(Clone)/BackToMainPage"); }
+            Assert.True(Until(() => GameObject.Find(invited ? "UI Root/JieSuan(Clone)" : "UI Root/DaTing(Clone)") != null));
+            // an invitation: back in the lobby, declined, it opens nothing else (not the run's pause page); on the result page, accepted
+            m_main.Type("push OnInvite {\"nick_name\":\"Bob\",\"room_id\":345}");
+            Assert.True(Until(() => GameObject.Find("UI Root/InviteTip1(Clone)") != null));
+            Click("UI Root/InviteTip1(Clone)/" + (invited ? "Yes" : "No"));
+            Assert.True(invited || GameObject.Find("UI Root/Pause(Clone)") == null);
         }
         // the lobby's Pvp page: a quick match in item mode, or the search by id
-        Click("UI Root/DaTing(Clone)/Pvp");
-        if (speed)
+        if (!invited) Click("UI Root/DaTing(Clone)/Pvp");
+        if (speed && !invited)
         {
             Click("UI Root/ChooseModel(Clone)/SearchPrivate");
             Program.Run("type UI Root/SearchPrivate(Clone)/Search/Input 0345");
             Click("UI Root/SearchPrivate(Clone)/Search/Find");
         }
-        else Click("UI Root/ChooseModel(Clone)/" + quick);
+        else if (!invited) Click("UI Root/ChooseModel(Clone)/" + quick);
         Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count >= 2));
         Click(W + "WaitingUI/BeReady");
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
@@ -116,6 +124,15 @@ public class RaceTests : IDisposable
         Assert.Equal(1.5f, MainPlayerController.Instance.speedRatio);
         Assert.Null(GameObject.Find(S + "SpeedingBtn/Get"));
         Assert.True(Until(() => MainPlayerController.Instance.speedRatio == 1f));
+        Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpGameEndBc {\"user_id\":7,")));
+        Assert.True(Until(() => GameObject.Find(W + "JiesuanUI/Panel/Rank1") != null));
+    }
+
+    [Fact]
+    public void ASpeedRaceFromAnInvitationOnARunsResultPageRunsWithoutTheRunsHudAndEndsWithItsPodium()
+    {
+        RaceStarted(End, map: "1001_15,1001_15,1001_15,1001_15,1001_15,1001_15,1002_16,", speed: true, run: true, invited: true);
+        Assert.False(ButtonM.Instance.mainset.activeSelf);    // left on, its combo took the race's coins and its cloud road the race's road
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpGameEndBc {\"user_id\":7,")));
         Assert.True(Until(() => GameObject.Find(W + "JiesuanUI/Panel/Rank1") != null));
     }
