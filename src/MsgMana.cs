@@ -237,13 +237,16 @@ public class MsgMana : MonoBehaviour
         RepositionGrid(grid, labelHasNo);
     }
 
-    // a note row stands for all its sender's notes: the rest go when the screen closes
+    // a note row stands for all its sender's notes: its own went with the delete, the rest go when the screen closes;
+    // all leave the notes file, from which a pushed note lists the rows again
     void QueuePaperIDs(GameObject row)
     {
         PaperItem item = row.GetComponent<PaperItem>();
         if (item)
         {
             MessageNet.m_Instance.DeletePaperEmailIDs.AddRange(SmallPaperFileCtrl.Instance.GetSmallPaperMailIDs(item.user_id));
+            MessageNet.m_Instance.DeletePaperEmailIDs.RemoveAll(id => id == item.index_id);
+            SmallPaperFileCtrl.Instance.RemovePaperEmail(item.user_id);
         }
     }
 

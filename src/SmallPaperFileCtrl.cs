@@ -162,6 +162,23 @@ public class SmallPaperFileCtrl
 		LoadPaperBags();
 	}
 
+	/// <summary>
+	/// 删除的小纸条移出信箱文件
+	/// </summary>
+	public void RemovePaperEmail(int userId)
+	{
+		List<JSONNode> nodes = new List<JSONNode>();
+		foreach (PaperFile pf in ReadFilePaperEmail())
+		{
+			if (pf.m_SendUserID != userId)
+			{
+				nodes.Add(ToNode(pf));
+			}
+		}
+		FileHelper.Instance.WriteFileMultLinePaperEmail(FolderPath, PaperEmailFile, nodes);
+		LoadPaperBags();
+	}
+
 	public int GetSmallPaperMailNum(int userId)
 	{
 		PaperMailBag bag;

@@ -190,6 +190,28 @@ public class MailTests : IDisposable
         Assert.Equal("hi", Label(X + "Pages/Paper/Grid/PaperItem(Clone)/m_LabelContent"));
     }
 
+    // a deleted notes row stays gone when a pushed note lists the rows again; its sender's other note goes when the
+    // mailbox closes, the deleted one is not asked for again
+    [Fact]
+    public void ADeletedNoteStaysGoneAfterAPushAndIsAskedForOnce()
+    {
+        OpenMailbox(Mails + @", ""gamelogic.message.delete"": { ""reply"": { ""result"": 0 } }, ""gamelogic.message.chat"": { ""reply"": [
+            { ""index_id"": 43, ""user_id"": 8, ""nick_name"": ""Ann"", ""avatar_id"": 2, ""content"": ""again?"", ""send_time"": ""12-18"", ""send_time2"": ""10:03"" },
+            { ""index_id"": 42, ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""content"": ""gg"", ""send_time"": ""12-18"", ""send_time2"": ""10:02"" },
+            { ""index_id"": 41, ""user_id"": 8, ""nick_name"": ""Ann"", ""avatar_id"": 2, ""content"": ""hi"", ""send_time"": ""12-18"", ""send_time2"": ""10:01"" } ] }");
+        Click(X + "Tabs/Paper");
+        Assert.True(Until(() => Rows("Paper") == 2));
+        Click(X + "Pages/Paper/Grid/PaperItem(Clone)/Open");
+        Click(X + "Pages/Paper/Grid/PaperItem(Clone)/Objs/Delete");
+        Assert.True(Until(() => Rows("Paper") == 1));
+        m_server.Type("push OnNewMail {\"type\":3,\"index_id\":44,\"user_id\":10,\"nick_name\":\"Cid\",\"avatar_id\":1,\"content\":\"yo\",\"send_time\":\"12-18\",\"send_time2\":\"10:04\"}");
+        Assert.True(Until(() => Rows("Paper") == 2));
+        foreach (Transform row in GameObject.Find(X + "Pages/Paper/Grid").transform)
+            Assert.NotEqual(8, row.GetComponent<PaperItem>().user_id);
+        Click(X + "Back");
+        Assert.True(Sent("<- gamelogic.message.delete {\"index_id\":41}"));
+    }
+
     [Fact]
     public void ACrownTakenFromAMailIsSharedWhenItsTitlePushArrives()
     {
