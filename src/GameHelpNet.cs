@@ -3,8 +3,8 @@
  * constructor registers the four reply handlers with GameMsgHandler, and the static field builds
  * the single instance when the class is first used, so the handlers exist before any request goes
  * out. A started help session stores its id on JieSuanUIController, and SendUpdateMsg later reads
- * that id back, so SendStartHelpMsg must come first. Replies switch the result screen's mode or
- * open that screen.
+ * that id back, so SendStartHelpMsg must come first. Replies switch the result screen's mode (an
+ * accepted help request also starts its run) or open that screen.
  */
 using MyNet;
 using UnityEngine;
@@ -120,6 +120,8 @@ public class GameHelpNet
         if (type == 0)  //对战求助者
         {           
             JieSuanUIController.Instance.cur_model = Cur_Model.pvehelp;
+            ZhuceRootNode.IsGoPVE = true;    // the help run starts after the loading page, as a run task's go
+            UIMgr.Instance.ChangeUI(UIMgr.UIType.ZhuCe);
 
         }
         else if (type == 1)  //对战好友

@@ -31,6 +31,7 @@ public class MailTests : IDisposable
     void Lobby(string replies)
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
+        ZhuceRootNode.IsGoPVE = false;    // a help run of an earlier test: its run's loading
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
         Program.Start();
@@ -255,6 +256,24 @@ public class MailTests : IDisposable
         Assert.True(Sent("<- gamelogic.task.enterHelp {\"help_id\":6}"));
         Assert.True(Until(() => JieSuanUIController.Instance.cur_model == Cur_Model.pvphelp));
         Assert.Equal(6, JieSuanUIController.Instance.mHelpID);
+    }
+
+    // accepted for a run (type 0), the help run starts after the loading page, as a run task's go, in the help mode
+    [Fact]
+    public void AcceptingAnOpenHelpRequestForARunStartsTheRunInTheHelpMode()
+    {
+        OpenMailbox(@"""gamelogic.message.mailNum"": { ""reply"": { ""mail_num"": 1, ""challenge_num"": 0, ""charm_num"": 0, ""chat_num"": 0 } },
+          ""gamelogic.message.mail"": { ""reply"": [
+            { ""index_id"": 16, ""nick_name"": ""Cid"", ""send_time"": ""12-18"", ""type"": 2, ""help_id"": 44, ""help_state"": 0, ""attachment"": [[0, 0]] } ] },
+          ""gamelogic.task.enterHelp"": { ""reply"": { ""type"": 0 } }, ""gamelogic.gamepve.start"": { ""reply"": { ""result"": 0 } }");
+        JieSuanUIController.Instance = null;
+        UIMgr.Instance.GotoDatingLoading();    // the result page, as the login's data load makes it
+        Assert.True(Until(() => Rows("Email") == 1));
+        Click(Row + "LingQu");
+        Assert.True(Until(() => GameObject.Find("UI Root/zhuCe(Clone)") != null));
+        Assert.Null(GameObject.Find(X));
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frames(10); return ScenePath.Instance.TotalPlayerRunDistance > 5; }, 20));
+        Assert.Equal(Cur_Model.pvehelp, JieSuanUIController.Instance.cur_model);
     }
 
     // a notes row opens the notes conversation with its sender, the note in it
