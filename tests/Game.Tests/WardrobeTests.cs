@@ -94,6 +94,8 @@ public class WardrobeTests : IDisposable
         Click(W + "/RoleBuyDialog/Yes");
         Assert.True(Until(() => GameObject.Find(W + "/TipCoin") != null));
         Assert.Equal("金币不足，请充值后再试！", Label(W + "/TipCoin/Label"));
+        Click(W + "/TipCoin");    // a click closes the tip
+        Assert.Null(GameObject.Find(W + "/TipCoin"));
         Assert.Equal(1, Role.curRoleID);
         Assert.NotNull(GameObject.Find(W + "/RoleBuy"));
     }
@@ -135,6 +137,8 @@ public class WardrobeTests : IDisposable
         BuyTheFirstHead();
         Assert.True(Until(() => GameObject.Find(W + "/TipDiamond") != null));
         Assert.Equal("货币不足，请充值后再试！", Label(W + "/TipDiamond/Label"));
+        Click(W + "/TipDiamond");
+        Assert.Null(GameObject.Find(W + "/TipDiamond"));
         Assert.NotNull(GameObject.Find(Head + "/Money"));
         Assert.False(ClothNet.Instance.IsInEquipLists(102));
     }
