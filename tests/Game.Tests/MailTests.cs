@@ -31,6 +31,7 @@ public class MailTests : IDisposable
     void Lobby(string replies)
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_data);
+        ZhuceRootNode.IsGoPVE = false;    // a help run of an earlier test: its run's loading
         Engine.Reset();
         MyNet.SocketClient.Instance.Disconnect();
         Program.Start();
@@ -190,6 +191,28 @@ public class MailTests : IDisposable
         Assert.Equal("hi", Label(X + "Pages/Paper/Grid/PaperItem(Clone)/m_LabelContent"));
     }
 
+    // a deleted notes row stays gone when a pushed note lists the rows again; its sender's other note goes when the
+    // mailbox closes, the deleted one is not asked for again
+    [Fact]
+    public void ADeletedNoteStaysGoneAfterAPushAndIsAskedForOnce()
+    {
+        OpenMailbox(Mails + @", ""gamelogic.message.delete"": { ""reply"": { ""result"": 0 } }, ""gamelogic.message.chat"": { ""reply"": [
+            { ""index_id"": 43, ""user_id"": 8, ""nick_name"": ""Ann"", ""avatar_id"": 2, ""content"": ""again?"", ""send_time"": ""12-18"", ""send_time2"": ""10:03"" },
+            { ""index_id"": 42, ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""content"": ""gg"", ""send_time"": ""12-18"", ""send_time2"": ""10:02"" },
+            { ""index_id"": 41, ""user_id"": 8, ""nick_name"": ""Ann"", ""avatar_id"": 2, ""content"": ""hi"", ""send_time"": ""12-18"", ""send_time2"": ""10:01"" } ] }");
+        Click(X + "Tabs/Paper");
+        Assert.True(Until(() => Rows("Paper") == 2));
+        Click(X + "Pages/Paper/Grid/PaperItem(Clone)/Open");
+        Click(X + "Pages/Paper/Grid/PaperItem(Clone)/Objs/Delete");
+        Assert.True(Until(() => Rows("Paper") == 1));
+        m_server.Type("push OnNewMail {\"type\":3,\"index_id\":44,\"user_id\":10,\"nick_name\":\"Cid\",\"avatar_id\":1,\"content\":\"yo\",\"send_time\":\"12-18\",\"send_time2\":\"10:04\"}");
+        Assert.True(Until(() => Rows("Paper") == 2));
+        foreach (Transform row in GameObject.Find(X + "Pages/Paper/Grid").transform)
+            Assert.NotEqual(8, row.GetComponent<PaperItem>().user_id);
+        Click(X + "Back");
+        Assert.True(Sent("<- gamelogic.message.delete {\"index_id\":41}"));
+    }
+
     [Fact]
     public void ACrownTakenFromAMailIsSharedWhenItsTitlePushArrives()
     {
@@ -233,6 +256,24 @@ public class MailTests : IDisposable
         Assert.True(Sent("<- gamelogic.task.enterHelp {\"help_id\":6}"));
         Assert.True(Until(() => JieSuanUIController.Instance.cur_model == Cur_Model.pvphelp));
         Assert.Equal(6, JieSuanUIController.Instance.mHelpID);
+    }
+
+    // accepted for a run (type 0), the help run starts after the loading page, as a run task's go, in the help mode
+    [Fact]
+    public void AcceptingAnOpenHelpRequestForARunStartsTheRunInTheHelpMode()
+    {
+        OpenMailbox(@"""gamelogic.message.mailNum"": { ""reply"": { ""mail_num"": 1, ""challenge_num"": 0, ""charm_num"": 0, ""chat_num"": 0 } },
+          ""gamelogic.message.mail"": { ""reply"": [
+            { ""index_id"": 16, ""nick_name"": ""Cid"", ""send_time"": ""12-18"", ""type"": 2, ""help_id"": 44, ""help_state"": 0, ""attachment"": [[0, 0]] } ] },
+          ""gamelogic.task.enterHelp"": { ""reply"": { ""type"": 0 } }, ""gamelogic.gamepve.start"": { ""reply"": { ""result"": 0 } }");
+        JieSuanUIController.Instance = null;
+        UIMgr.Instance.GotoDatingLoading();    // the result page, as the login's data load makes it
+        Assert.True(Until(() => Rows("Email") == 1));
+        Click(Row + "LingQu");
+        Assert.True(Until(() => GameObject.Find("UI Root/zhuCe(Clone)") != null));
+        Assert.Null(GameObject.Find(X));
+        Assert.True(GameServerProcess.Wait(() => { Engine.Frames(10); return ScenePath.Instance.TotalPlayerRunDistance > 5; }, 20));
+        Assert.Equal(Cur_Model.pvehelp, JieSuanUIController.Instance.cur_model);
     }
 
     // a notes row opens the notes conversation with its sender, the note in it
