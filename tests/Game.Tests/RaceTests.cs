@@ -78,14 +78,17 @@ public class RaceTests : IDisposable
             Assert.True(invited || GameObject.Find("UI Root/Pause(Clone)") == null);
         }
         // the lobby's Pvp page: a quick match in item mode, or the search by id
-        if (!invited) Click("UI Root/DaTing(Clone)/Pvp");
-        if (speed && !invited)
+        if (!invited)
         {
-            Click("UI Root/ChooseModel(Clone)/SearchPrivate");
-            Program.Run("type UI Root/SearchPrivate(Clone)/Search/Input 0345");
-            Click("UI Root/SearchPrivate(Clone)/Search/Find");
+            Click("UI Root/DaTing(Clone)/Pvp");
+            if (speed)
+            {
+                Click("UI Root/ChooseModel(Clone)/SearchPrivate");
+                Program.Run("type UI Root/SearchPrivate(Clone)/Search/Input 0345");
+                Click("UI Root/SearchPrivate(Clone)/Search/Find");
+            }
+            else Click("UI Root/ChooseModel(Clone)/" + quick);
         }
-        else if (!invited) Click("UI Root/ChooseModel(Clone)/" + quick);
         Assert.True(Until(() => FightGameController.Instance.m_PlayerList.Count >= 2));
         Click(W + "WaitingUI/BeReady");
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpReadyBc {\"action\":0}")));
