@@ -129,11 +129,12 @@ namespace MyNet
         public void Disconnect()
         {
             m_bConnected = false;
-            if (m_pClient != null)
+            TcpClient client = m_pClient;
+            m_pClient = null;    // before the close: its receive thread then never takes it for the current one, lost
+            m_pStream = null;
+            if (client != null)
             {
-                m_pClient.Close();
-                m_pClient = null;
-                m_pStream = null;
+                client.Close();
             }
         }
 

@@ -49,7 +49,7 @@ public class AccountTests : IDisposable
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
     static void Type(string path, string text) { GameObject.Find(path).GetComponent<UIInput>().value = text; }
     static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-    static bool Until(Func<bool> done) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, 10); }
+    static bool Until(Func<bool> done, double seconds = 10) { return GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return done(); }, seconds); }
 
     [Fact]
     public void LogInSavesTheAccount()
@@ -145,6 +145,8 @@ public class AccountTests : IDisposable
         Assert.True(Until(() => GameObject.Find("UI Root/SingleModel(Clone)/TimeOutWithSingleModel/Retry") != null));
         Click("UI Root/SingleModel(Clone)/TimeOutWithSingleModel/Retry");
         Assert.True(Until(() => m_game.Printed("[2] <- connector.main.enter")));    // entered again on a new connection
+        for (int i = 0; i < 100; i++) MyNet.SocketClient.Instance.ConnectMainSvr("127.0.0.1", m_game.Port);    // closed on purpose, as for a fight server
+        Assert.False(Until(() => GameObject.Find("UI Root/TryConnect(Clone)") != null, 2));
     }
 
     [Fact]
