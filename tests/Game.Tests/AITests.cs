@@ -83,8 +83,8 @@ public class AITests : IDisposable
     void Challenge(string row)
     {
         Program.Run("click " + L + row + "/Button");
+        Assert.True(Until(() => !Shown("UI Root/AIChallenge(Clone)")));    // the list is not over the run (a second run: the type stays from the first)
         Assert.True(Until(() => MainPlayerController.Instance.m_GameType == GAMETYPE.AICHALLENGE));
-        Assert.False(Shown("UI Root/AIChallenge(Clone)"));    // the list is not over the run
     }
 
     [Fact]
