@@ -94,6 +94,7 @@ public class RunTests
         Program.Run("click Canvas/Pause/continue");
         Engine.Frames(10);
         Assert.False(ButtonM.Instance.Pause.activeSelf);
+        Assert.Null(GameObject.Find("UI Root/SingleModel(Clone)"));    // the pause's music and sound page goes with it
         Assert.True(ScenePath.Instance.TotalPlayerRunDistance > d);
     }
 
