@@ -69,13 +69,18 @@ public class RaceTests : IDisposable
             Click("UI Root/DaTing(Clone)/StartGame");    // through the loading page
             Assert.True(Until(() => ScenePath.Instance.TotalPlayerRunDistance > 10));
             if (invited) { Program.Run("swipe left"); Engine.Frames(200); Click("Canvas/FuHuoDaoJiShi/no"); }
-            else { Click("Canvas/mainset/pause"); Click("UI Root/Pause(Clone)/BackToMainPage"); Assert.False(ButtonM.Instance.mainset.activeSelf); } // the run's HUD went with it
+            else
+            {
+                Invite("No");    // during the run: after the 3-2-1 the run goes on
+                float d = ScenePath.Instance.TotalPlayerRunDistance;
+                Assert.True(Until(() => ScenePath.Instance.TotalPlayerRunDistance > d));
+                Click("Canvas/mainset/pause"); Click("UI Root/Pause(Clone)/BackToMainPage"); Assert.False(ButtonM.Instance.mainset.activeSelf); // the run's HUD went with it
+            }
             Assert.True(Until(() => GameObject.Find(invited ? "UI Root/JieSuan(Clone)" : "UI Root/DaTing(Clone)") != null));
-            // an invitation: back in the lobby, declined, it opens nothing else (not the run's pause page); on the result page, accepted
-            m_main.Type("push OnInvite {\"nick_name\":\"Bob\",\"room_id\":345}");
-            Assert.True(Until(() => GameObject.Find("UI Root/InviteTip1(Clone)") != null));
-            Click("UI Root/InviteTip1(Clone)/" + (invited ? "Yes" : "No"));
-            Assert.True(invited || GameObject.Find("UI Root/Pause(Clone)") == null);
+            // an invitation: back in the lobby, declined, it opens nothing else (not the run's pause page); on the result page,
+            // declined, it leaves the result page, then accepted
+            if (invited) { Invite("No"); Assert.True(Until(() => !Helper.Instance._isPause)); Assert.NotNull(GameObject.Find("UI Root/JieSuan(Clone)")); }    // the 3-2-1 over
+            Invite(invited ? "Yes" : "No");
         }
         // the lobby's Pvp page: a quick match in item mode, or the search by id
         if (!invited)
@@ -97,6 +102,15 @@ public class RaceTests : IDisposable
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":9,\"mapData\":\"" + map + "\"" + vip + "}");
         Assert.True(Until(() => GameObject.Find(speed || quick == "Speed" ? S : F) != null));
+    }
+
+    // Bob's invitation into his room 345, answered; a declined one leaves no pause page (in a run the 3-2-1 goes on with it)
+    void Invite(string answer)
+    {
+        m_main.Type("push OnInvite {\"nick_name\":\"Bob\",\"room_id\":345}");
+        Assert.True(Until(() => GameObject.Find("UI Root/InviteTip1(Clone)") != null));
+        Click("UI Root/InviteTip1(Clone)/" + answer);
+        Assert.True(answer == "Yes" || GameObject.Find("UI Root/Pause(Clone)") == null);
     }
 
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Frame(1f / 30); }
