@@ -393,6 +393,7 @@ public partial class BossCombat : BossCombatBase
 
 	void OnPlayerFuHuo()
 	{
+		mIsFuHuoDaoJiShi = false;
 	}
 
 	void OnPlayerDie()

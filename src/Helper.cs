@@ -209,10 +209,11 @@ public	class Helper : MonoBehaviour {
 	{
         ButtonM.Instance.fuhuo.SetActive(false);
         
-		// Clears the death flag before the controller revives the player.
+		// Clears the death flag before the controller revives the player; the revive is told to all, as the death is
+		// (the player's controller, the boss fight, the buffs, the pet skill's cooldown, the boss's animation)
 		mIsPlayerDie = false;
 
-		MainPlayerController.Instance.OnPlayerFuHuo();
+		SendMessageToAllGameObject("OnPlayerFuHuo");
         BuffProcessor.Instance.wudieffect();
 	}
 	

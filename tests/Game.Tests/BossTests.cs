@@ -10,12 +10,13 @@ public class BossTests
 {
     // a new user's run from the canvas' start button, until the fight is on; the road's scene (MapCreator.scene_id, rolled
     // at random as the road is laid) is held at 0 for boss 4 (the motorbike) or 1 for boss 2 (the monkey)
-    static BossCombatBase RunToTheBoss(uint scene, Func<bool> until)
+    static BossCombatBase RunToTheBoss(uint scene, Func<bool> until, Action logIn = null)
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "boss-tests-" + Guid.NewGuid().ToString("N")));
         Engine.Reset();
         Engine.EchoLog = false;
         Program.Start();
+        logIn?.Invoke();
         Program.Run("click Canvas/dating/start");
         s_scene = scene;
         FramesUntil(until, 3000);
@@ -134,9 +135,9 @@ public class BossTests
 
     // boss 4 beaten once (Dead: the difficulty goes up), the next boss 4 of the run comes at difficulty 2, whose back set is
     // a charge (obstacle 106, BumpType 2) at the player's lane; the road tip shows that lane
-    static BossCombatBase RunToTheSecondBoss4sCharge()
+    static BossCombatBase RunToTheSecondBoss4sCharge(Action logIn = null)
     {
-        BossCombatBase boss = RunToTheBoss(0, Fighting);
+        BossCombatBase boss = RunToTheBoss(0, Fighting, logIn);
         TapTheBombsBack(boss);
         FramesUntil(() => !boss.IsOnBossCombating, 1500);
         FramesUntil(() => GameObject.Find("Effect_Boss_QTE(Clone)") != null, 3000, true);
@@ -167,6 +168,35 @@ public class BossTests
         FramesUntil(() => Helper.IsPlayerDie, 150);
         Assert.Equal(RoadPosition.Middle, MainPlayerController.Instance.RoadPos);
         Assert.Equal(3, boss.BossHp);
+    }
+
+    // logged in with revive potions (item 400), the charge's death is revived (gamelogic.gamepve.revive, the 3-2-1): the
+    // fight goes on where it stopped, and the bombs tapped back beat the boss as in a fight without a death
+    [Fact]
+    public void ARevivedPlayerFightsOnToTheFightsEnd()
+    {
+        using (GameServerProcess game = new GameServerProcess(@"{ ""connector.main.enter"": { ""reply"": { ""result"": 0 } },
+          ""gamelogic.task.list"": { ""reply"": [] }, ""gamelogic.shop.list"": { ""reply"": [] }, ""gamelogic.pet.list"": { ""reply"": [] },
+          ""gamelogic.ride.list"": { ""reply"": [] }, ""gamelogic.information.getUserInfo"": { ""reply"": { ""cur_role_id"": 1 } },
+          ""gamelogic.gamepve.revive"": { ""reply"": { ""result"": 0 } } }"))
+        using (GameServerProcess login = new GameServerProcess(@"{ ""login.main.login"": { ""reply"": { ""result"": 0, ""token"": ""tk"", ""host"": ""127.0.0.1"", ""port"": " + game.Port + @", ""user_id"": 7 } } }"))
+        {
+            BossCombatBase boss = RunToTheSecondBoss4sCharge(() =>
+            {
+                MyNet.SocketClient.Instance.Disconnect();
+                Lobby.LogIn(login.Port, "player01");
+                Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return GameObject.Find("UI Root/DaTing(Clone)") != null; }, 10));
+                game.Type(@"push OnAddItems { ""items"": [400], ""itemNums"": [30] }");
+                Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return game.Printed("-> push"); }, 10));
+            });
+            FramesUntil(() => Helper.IsPlayerDie, 150);
+            Assert.True(GameServerProcess.Wait(() => { Engine.Frame(1f / 30); return !Helper.IsPlayerDie; }, 10));
+            Assert.True(game.Printed(@"gamelogic.gamepve.revive {""type"":1}"));
+            TapTheBombsBack(boss);
+            FramesUntil(() => GameObject.Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultWin") != null, 600);
+            FramesUntil(() => !boss.IsOnBossCombating, 900);
+            MyNet.SocketClient.Instance.Disconnect();
+        }
     }
 
     // the issue's run: past 300 m the last road piece has no coin, so the trigger's wait (ConditionOkIE) starts again; the
