@@ -282,7 +282,7 @@ public class AdminTools
         }
         m_TipName = j.GetField("nick_name").str;
         m_TipRoomId = j.GetField("room_id").n;
-        if (m_GameStatus == APPSTATUS.GAMING)
+        if (m_GameStatus == APPSTATUS.GAMING && !Helper.mIsSetTimeScaleZero)    // a run the player paused stays paused once (a second pause saved 0 to go back to)
         {
             Helper.OnPauseGame();
         }

@@ -72,6 +72,8 @@ public class RaceTests : IDisposable
             else
             {
                 Invite("No");    // during the run: after the 3-2-1 the run goes on
+                Assert.True(Until(() => !Helper.Instance._isPause));
+                Click("Canvas/mainset/pause"); Invite("No");    // so when the player had paused it
                 float d = ScenePath.Instance.TotalPlayerRunDistance;
                 Assert.True(Until(() => ScenePath.Instance.TotalPlayerRunDistance > d));
                 Click("Canvas/mainset/pause"); Click("UI Root/Pause(Clone)/BackToMainPage"); Assert.False(ButtonM.Instance.mainset.activeSelf); // the run's HUD went with it
