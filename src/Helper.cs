@@ -166,6 +166,7 @@ public	class Helper : MonoBehaviour {
 	{
 		RecoverTimeScale();
 		SendMessageToAllGameObject("OnContinueGame");
+        SoundManager.instance.SetMusicVolum(1); // the music OnPauseGame muted
 	}
 	
 	/// <summary>
@@ -353,6 +354,7 @@ public	class Helper : MonoBehaviour {
 
 		RecoverTimeScale();
 		SendMessageToAllGameObject("OnQuitGame");
+        SoundManager.instance.SetMusicVolum(1); // the music a pause muted (a quit from it: the lobby, a room, a fresh run)
 	}
 
     /// <summary>

@@ -522,6 +522,7 @@ public class ScenePath : MonoBehaviour
     public void StartBoss(bool ImmediatelyBeganToBossRoad = false)
     {
         MapCreator.Instance.BossRoadCount = 0;
+        mBossHasCoinPrize = false; // each fight lays its own road; the last fight's win does not
         if (WhetherRefreshBossRoad(ImmediatelyBeganToBossRoad))
         {
             mMapState = MAP_STATE.MAP_STATE_BOSS;

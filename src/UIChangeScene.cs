@@ -116,6 +116,7 @@ public class UIChangeScene : MonoBehaviour
             {
                 Helper.OnDaoJiShi();
                 Helper.Instance._isPause = true;
+                ButtonM.Instance.Pause.SetActive(false); // the canvas' pause panel of a HUD pause, as the pause page's Continue closes it
             }
 
             if (itemType == UIMgr.UIType.Task && CheckEnv.Instance.ForceGuideEndToDaing && DaTingUIItem.Dating_instance != null && NewComerGuide.Instance != null && 

@@ -76,6 +76,7 @@ public class RaceTests : IDisposable
                 Click("Canvas/mainset/pause"); Invite("No");    // so when the player had paused it
                 float d = ScenePath.Instance.TotalPlayerRunDistance;
                 Assert.True(Until(() => ScenePath.Instance.TotalPlayerRunDistance > d));
+                Assert.False(ButtonM.Instance.Pause.activeSelf); Assert.Equal(1, SoundManager.instance.bgmSound.volume);    // nothing over the run, the music back
                 Click("Canvas/mainset/pause"); Click("UI Root/Pause(Clone)/BackToMainPage"); Assert.False(ButtonM.Instance.mainset.activeSelf); // the run's HUD went with it
             }
             Assert.True(Until(() => GameObject.Find(invited ? "UI Root/JieSuan(Clone)" : "UI Root/DaTing(Clone)") != null));
@@ -104,6 +105,7 @@ public class RaceTests : IDisposable
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":9,\"mapData\":\"" + map + "\"" + vip + "}");
         Assert.True(Until(() => GameObject.Find(speed || quick == "Speed" ? S : F) != null));
+        Assert.Equal(1, SoundManager.instance.bgmSound.volume);    // an invitation's pause left no silence
     }
 
     // Bob's invitation into his room 345, answered; a declined one leaves no pause page (in a run the 3-2-1 goes on with it)

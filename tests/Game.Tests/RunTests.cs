@@ -91,9 +91,11 @@ public class RunTests
         Engine.Frames(30);
         Assert.Equal(d, ScenePath.Instance.TotalPlayerRunDistance);
         Assert.True(ButtonM.Instance.Pause.activeSelf);
+        Assert.Equal(0, SoundManager.instance.bgmSound.volume);
         Program.Run("click Canvas/Pause/continue");
         Engine.Frames(10);
         Assert.False(ButtonM.Instance.Pause.activeSelf);
+        Assert.Equal(1, SoundManager.instance.bgmSound.volume);    // the music as before the pause
         Assert.Null(GameObject.Find("UI Root/SingleModel(Clone)"));    // the pause's music and sound page goes with it
         Assert.True(ScenePath.Instance.TotalPlayerRunDistance > d);
     }
