@@ -50,28 +50,31 @@ public class BossTests
         Program.Run("tap ScenePath/Player");                                    // beside the monkey: no hit
         Engine.Frames(60);
         Assert.False(Fighting());
-        for (int fight = 1; fight <= 2; fight++)                                // a later boss-2 fight of the run as the first
+        WinAMonkeyFight(boss);
+        Assert.Equal(800, ScoreMgr.Instance.GetBossScore());                    // KillRewards, the first boss in a row
+        Assert.Single(Array.FindAll(boss.GetBossProfs, n => n > 0));            // the treasure chest's prize
+        // a later boss-2 fight of the run lays its own road, with its star stones, as the first
+        FramesUntil(() => GameObject.Find("MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)") != null, 20000, hold: true);
+        Engine.Frames(150);
+        WinAMonkeyFight(boss);
+    }
+
+    static void WinAMonkeyFight(BossCombatBase boss)
+    {
+        for (int i = 0; i < 3; i++)
         {
-            for (int i = 0; i < 3; i++)
-            {
-                Program.Run("tap MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)");
-                Engine.Frames(20);
-            }
-            FramesUntil(Fighting, 300);                                         // the monkey flies off, the big one rushes in
-            Assert.Equal(2, boss.mBossID);
-            Assert.Equal("100%", HpLabel());
-            FramesUntil(() => boss.BossHp == 2, 600);                           // a star stone in the middle lane of its own boss road
-            Assert.Equal("66%", HpLabel());
-            FramesUntil(() => GameObject.Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultWin") != null, 600);
-            Assert.Equal(0, boss.BossHp);
-            if (fight == 1) Assert.Equal(800, ScoreMgr.Instance.GetBossScore()); // KillRewards, the first boss in a row
-            FramesUntil(() => !boss.IsOnBossCombating, 900);                    // the treasure chest on the road, its prize, Reset
-            if (fight == 1) Assert.Single(Array.FindAll(boss.GetBossProfs, n => n > 0));
-            FramesUntil(() => !Fighting(), 60);                                 // the panel slides out
-            if (fight == 2) break;
-            FramesUntil(() => GameObject.Find("MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)") != null, 20000, hold: true);
-            Engine.Frames(150);
+            Program.Run("tap MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)");
+            Engine.Frames(20);
         }
+        FramesUntil(Fighting, 300);                                             // the monkey flies off, the big one rushes in
+        Assert.Equal(2, boss.mBossID);
+        Assert.Equal("100%", HpLabel());
+        FramesUntil(() => boss.BossHp == 2, 600);                               // a star stone in the middle lane of the boss road
+        Assert.Equal("66%", HpLabel());
+        FramesUntil(() => GameObject.Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultWin") != null, 600);
+        Assert.Equal(0, boss.BossHp);
+        FramesUntil(() => !boss.IsOnBossCombating, 900);                        // the treasure chest on the road, its prize, Reset
+        FramesUntil(() => !Fighting(), 60);                                     // the panel slides out
     }
 
     static string HpLabel() { return GameObject.Find("UI Root/Boss(Clone)/HpBar/Thumb/Label").GetComponent<UILabel>().text; }
