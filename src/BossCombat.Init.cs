@@ -12,6 +12,7 @@ public partial class BossCombat
 {
 	private float mCheckingCoolingTime;   // 检测冷却
 	private bool mIsBossTriggerAdded;     // BossTrigger已放到路上
+	private GameObject mBossTrigger;      // 路上的BossTrigger
 
 	private void Init()
 	{
@@ -59,6 +60,11 @@ public partial class BossCombat
 			mCheckingDistance = distance;
 			mCheckingScoreCount = coin;
 		}
+		if (mIsBossTriggerAdded && !mIsBossConditionOK && (object)mBossTrigger != null && mBossTrigger == null)
+		{
+			// 玩家没撞上, BossTrigger随路段销毁了: 重新检测
+			mIsBossTriggerAdded = false;
+		}
 		if (mIsBossConditionOK || mIsBossTriggerAdded || IsOnBossCombating)
 		{
 			return;
@@ -90,6 +96,7 @@ public partial class BossCombat
 		if (IsTrigger(probability))
 		{
 			mIsBossTriggerAdded = true;
+			mBossTrigger = null;
 			StartCoroutine("ConditionOkIE");
 		}
 		else

@@ -2120,6 +2120,7 @@ public partial class BossCombat : BossCombatBase
 				mTheCloseBox.transform.localPosition = mSpline.transform.parent.parent.GetChild(i).localPosition + new Vector3(0f, 1.5f, 0);
 				Destroy(mSpline.transform.parent.parent.GetChild(i).gameObject);
 				isHaveCoin = true;
+				mBossTrigger = mTheCloseBox;
 				break;
 			}
 		}

@@ -1051,6 +1051,7 @@ public class UIMgr : MonoBehaviour
                     UIMgr.Instance.HideNetLoading();
                     ScenePath.Instance.StopPlaying();
                     ButtonM.Instance.mainset.SetActive(false); // the run's HUD goes with the run, as in Helper.OnStartRoleSelect
+                    ButtonM.Instance.Pause.SetActive(false); // and the canvas' pause panel of a HUD pause
                     Helper.OnQuitGame();
                     MainPlayerController.Instance.StopUpdateAction();
                     BuffProcessor.Instance.IsWudieffect();

@@ -55,7 +55,7 @@ public class BossTests
         Assert.Single(Array.FindAll(boss.GetBossProfs, n => n > 0));            // the treasure chest's prize
         // a later boss-2 fight of the run lays its own road, with its star stones, as the first
         FramesUntil(() => GameObject.Find("MainCamera/SmallMonkeyParent/Boss_SmallMonkey(Clone)") != null, 20000, hold: true);
-        Engine.Frames(150);
+        Engine.Frames(212);                                                     // till it can be hit, as in the first fight
         WinAMonkeyFight(boss);
     }
 
@@ -115,6 +115,24 @@ public class BossTests
         Assert.Equal(0, ScoreMgr.Instance.GetBossScore());
         FramesUntil(() => !boss.IsOnBossCombating, 300);
         Assert.False(Helper.IsPlayerDie);
+        // the later fights come as after a win: a trigger on a coin of the road, passed by in the right lane, goes with
+        // its road piece; the next one, run into, brings the next fight
+        FramesUntil(() => !Fighting(), 60);
+        GameObject trigger = null;
+        FramesUntil(() => (trigger = LaidTrigger()) != null, 6000, hold: true);
+        FramesUntil(() => !MainPlayerController.Instance.mNoControl, 300, hold: true);  // off the vine road beside it
+        Program.Run("swipe right");
+        FramesUntil(() => trigger == null || !trigger.activeSelf, 900, hold: true);
+        Assert.True(trigger == null);                                           // not run into
+        Program.Run("swipe left");
+        FramesUntil(Fighting, 6000, hold: true);
+    }
+
+    // the BossTrigger that BossCombat put on the road in place of a coin (0.5 up), 1.5 above the road
+    static GameObject LaidTrigger()
+    {
+        Item item = Array.Find(UnityEngine.Object.FindObjectsOfType<Item>(), i => i.typeItem == Item.TypeItem.BossTrigger && i.gameObject.activeInHierarchy && i.transform.localPosition.y == 2f);
+        return item?.gameObject;
     }
 
     // a new user's first boss 4: the scare at its coming and its warning card hold the player; then swipes change lanes,

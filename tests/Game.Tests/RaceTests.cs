@@ -51,8 +51,9 @@ public class RaceTests : IDisposable
         ""players"": { ""0"": { ""user_id"": 9, ""nick_name"": ""Bob"", ""avatar_id"": 1, ""ready"": 1, ""attachment"": ""1;-1,-1,-1;0;0;"" } } } }";
 
     // logged in as player 7, whom the enter reply names "Dou", (after a run,) from the lobby into a matched room with Bob (or,
-    // speed, into Bob's room found by its id; invited: by Bob's invitation on the run's result page), ready: the countdown runs and the race starts
-    void RaceStarted(string replies, string room = Room, string map = "1001_11,1002_12,", string vip = "", bool speed = false, bool run = false, string quick = "Item", bool invited = false)
+    // speed, into Bob's room found by its id; invited: by Bob's invitation on the run's result page, or paused: over the run's
+    // HUD pause), ready: the countdown runs and the race starts
+    void RaceStarted(string replies, string room = Room, string map = "1001_11,1002_12,", string vip = "", bool speed = false, bool run = false, string quick = "Item", bool invited = false, bool paused = false)
     {
         m_server = new GameServerProcess("{ " + (speed ? Joined : room) + ", " + Countdown + (replies.Length > 0 ? ", " + replies : "") + " }");
         m_main = new GameServerProcess((@"{ ""gamelogic.room.enterPvp"": { ""reply"": { ""host"": ""127.0.0.1"", ""port"": PORT } }, " + Found + @",
@@ -68,7 +69,8 @@ public class RaceTests : IDisposable
             Assert.True(Until(() => JieSuanUIController.Instance != null));
             Click("UI Root/DaTing(Clone)/StartGame");    // through the loading page
             Assert.True(Until(() => ScenePath.Instance.TotalPlayerRunDistance > 10));
-            if (invited) { Program.Run("swipe left"); Engine.Frames(200); Click("Canvas/FuHuoDaoJiShi/no"); }
+            if (paused) Click("Canvas/mainset/pause");
+            else if (invited) { Program.Run("swipe left"); Engine.Frames(200); Click("Canvas/FuHuoDaoJiShi/no"); }
             else
             {
                 Invite("No");    // during the run: after the 3-2-1 the run goes on
@@ -79,10 +81,10 @@ public class RaceTests : IDisposable
                 Assert.False(ButtonM.Instance.Pause.activeSelf); Assert.Equal(1, SoundManager.instance.bgmSound.volume);    // nothing over the run, the music back
                 Click("Canvas/mainset/pause"); Click("UI Root/Pause(Clone)/BackToMainPage"); Assert.False(ButtonM.Instance.mainset.activeSelf); // the run's HUD went with it
             }
-            Assert.True(Until(() => GameObject.Find(invited ? "UI Root/JieSuan(Clone)" : "UI Root/DaTing(Clone)") != null));
+            Assert.True(Until(() => GameObject.Find(paused ? "UI Root/Pause(Clone)" : invited ? "UI Root/JieSuan(Clone)" : "UI Root/DaTing(Clone)") != null));
             // an invitation: back in the lobby, declined, it opens nothing else (not the run's pause page); on the result page,
             // declined, it leaves the result page, then accepted
-            if (invited) { Invite("No"); Assert.True(Until(() => !Helper.Instance._isPause)); Assert.NotNull(GameObject.Find("UI Root/JieSuan(Clone)")); }    // the 3-2-1 over
+            if (invited && !paused) { Invite("No"); Assert.True(Until(() => !Helper.Instance._isPause)); Assert.NotNull(GameObject.Find("UI Root/JieSuan(Clone)")); }    // the 3-2-1 over
             Invite(invited ? "Yes" : "No");
         }
         // the lobby's Pvp page: a quick match in item mode, or the search by id
@@ -106,6 +108,7 @@ public class RaceTests : IDisposable
         m_server.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"FileId\":9,\"mapData\":\"" + map + "\"" + vip + "}");
         Assert.True(Until(() => GameObject.Find(speed || quick == "Speed" ? S : F) != null));
         Assert.Equal(1, SoundManager.instance.bgmSound.volume);    // an invitation's pause left no silence
+        Assert.False(ButtonM.Instance.Pause.activeSelf);             // nor the run's pause panel
     }
 
     // Bob's invitation into his room 345, answered; a declined one leaves no pause page (in a run the 3-2-1 goes on with it)
@@ -156,6 +159,13 @@ public class RaceTests : IDisposable
         Assert.False(ButtonM.Instance.mainset.activeSelf);    // left on, its combo took the race's coins and its cloud road the race's road
         Assert.True(Until(() => m_server.Printed("<- pvp.gamepvp.pvpGameEndBc {\"user_id\":7,")));
         Assert.True(Until(() => GameObject.Find(W + "JiesuanUI/Panel/Rank1") != null));
+    }
+
+    [Fact]
+    public void AnInvitationAcceptedOverARunsHudPauseRacesWithNothingOfTheRunOverIt()
+    {
+        RaceStarted(End, map: "1001_15,1001_15,1001_15,1001_15,1001_15,1001_15,1002_16,", speed: true, run: true, invited: true, paused: true);
+        Assert.False(ButtonM.Instance.mainset.activeSelf);
     }
 
     [Fact]
