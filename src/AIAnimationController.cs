@@ -22,11 +22,11 @@ public class AIAnimationController : AIAnimationControllerBase
     {
         if (mAnimator.GetCurrentAnimatorStateInfo(0).nameHash == mRunHash)
         {
-            Translate(AIAnimationState.RUN, AIAnimationState.JUMP);
+            Translate(AIAnimationState.RUN, AIAnimationState.DIE);
         }
         else if (mAnimator.GetCurrentAnimatorStateInfo(0).nameHash == mSlideHash)
         {
-            Translate(AIAnimationState.SLIDE, AIAnimationState.JUMP);
+            Translate(AIAnimationState.SLIDE, AIAnimationState.DIE);
         }
     }
 

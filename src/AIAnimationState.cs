@@ -3,4 +3,5 @@ public enum AIAnimationState
     RUN,
     JUMP,
     SLIDE,
+    DIE,
 }
