@@ -137,12 +137,12 @@ public class AIAnimatorController : MonoBehaviour {
             if (Physics.Raycast(Ray, out hit, 10f, mask.value))
             {
                 GameObject obj = hit.transform.gameObject;
-                Item item = obj.GetComponent<Item>();
-                if (item.typeItem == Item.TypeItem.Broad3)
+                Item item = obj.GetComponentInParent<Item>();
+                if (item != null && item.typeItem == Item.TypeItem.Broad3)
                 {
                     this.transform.position = hit.point + new Vector3(0, m_fLocalY, 0);
                 }
-                else if (item.typeItem == Item.TypeItem.Broad4)
+                else if (item != null && item.typeItem == Item.TypeItem.Broad4)
                 {
                     this.transform.position = hit.point + new Vector3(0, m_fLocalY, 0);
                 }
