@@ -19,7 +19,7 @@ public class AIAvoidCollisionBase : MonoBehaviour
     {
         if (IsActionStatusSet(s))
         {
-            mAIActionStatus ^= s;
+            mAIActionStatus &= ~s;
         }
     }
 
