@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class AICollisonFrontLeft : MonoBehaviour {
 
+    private int m_nObstacleCount = 0;
+
     public bool m_bAcross = true; // 如果能碰撞证明不能穿过（结果）
 
 
@@ -22,6 +24,7 @@ public class AICollisonFrontLeft : MonoBehaviour {
             }
             if (item.typeItem == Item.TypeItem.Obstacle || item.typeItem == Item.TypeItem.Broad1)
             {
+                m_nObstacleCount++;
                 m_bAcross = false;
             }
         
@@ -43,7 +46,11 @@ public class AICollisonFrontLeft : MonoBehaviour {
             }
             if (item.typeItem == Item.TypeItem.Obstacle || item.typeItem == Item.TypeItem.Broad1)
             {
-                m_bAcross = true;
+                if (m_nObstacleCount > 0)
+                {
+                    m_nObstacleCount--;
+                }
+                m_bAcross = m_nObstacleCount == 0;
             }
         }
     }
