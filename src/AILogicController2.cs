@@ -63,6 +63,7 @@ public class AILogicController2 : AILogicControllerBase {
 			{
 				mRoleRelationMap.Add(list[i].ID, list[i]);  //key-id,valuelist
 			}
+		}
 
 			mRelation = mRoleRelationMap[Role.curRoleID].Relation[mChallangeUserInfo.role_id - 1]; // 得到当前角色与aiplayer跑酷的角色的关系
 
@@ -86,7 +87,6 @@ public class AILogicController2 : AILogicControllerBase {
 					break;
 				}
 			}
-		}
 
 		BuffProcessor.Instance.speedUpAction += MainPlayerSpeedUp; // 监听mainplayer加速
 
