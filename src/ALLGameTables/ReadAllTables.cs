@@ -821,7 +821,7 @@ namespace ALLGameTables
 
         /// <summary>
         /// leftTime is in milliseconds, and the string shows only the largest whole unit above
-        /// zero; -1 returns null. For example, 90,000,000 gives day 1 and "(1Day)", while 5,400,000
+        /// zero, or "(0S)" when there is none; -1 returns null. For example, 90,000,000 gives day 1 and "(1Day)", while 5,400,000
         /// gives day 0, hour 1 and "(1H)".
         /// </summary>
         public string ShowLeftTime(int leftTime)
@@ -856,6 +856,10 @@ namespace ALLGameTables
                             if (sec > 0)
                             {
                                 time = time + sec + "S)";
+                            }
+                            else
+                            {
+                                time = time + "0S)";
                             }
                         }
                     }
