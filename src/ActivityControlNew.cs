@@ -52,12 +52,14 @@ public class ActivityControlNew : MonoBehaviour
 
     void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.G))
         {
             JSONObject msg = new JSONObject(JSONObject.Type.OBJECT);
             msg.AddField("content", "delete me");
             MyNet.SocketClient.Instance.RequestAsyn("gamelogic.chat.world", msg);
         }
+#endif
     }
 
     // Use this for initialization
