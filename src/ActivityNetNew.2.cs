@@ -209,6 +209,7 @@ public class ActivityNetNew
         for(int i = 0; i < ActivityNetNew.Instance._dataList.Count; i++){
             if ((ActivityNetNew.Instance._dataList[i]._type - 1)== 5) {
                 ActivityNetNew.Instance._dataList.RemoveAt(i);
+                i--;
             }
         }
     }
