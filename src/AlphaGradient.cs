@@ -20,13 +20,13 @@ public class AlphaGradient : MonoBehaviour {
     void Update()
     {
         time += Time.deltaTime;
-        if (time < 0.5f)
+        if (time >= 0.5f)
         {
             the.GetComponent<UITexture>().alpha -= 0.3f;
             time = 0;
         }
 
-        if (the.GetComponent<UITexture>().alpha == 0)
+        if (the.GetComponent<UITexture>().alpha <= 0)
         {
             the.SetActive(false);
         }
