@@ -548,8 +548,9 @@ public class AnimationMgr : MonoBehaviour
 		// 如果之前正在滚动，在按一次右键取消滚动
 		if (misHuaXing) 
 		{
+			misHuaXing = false;
 			m_anim.SetInteger ("Rolling", 0);
-			m_anim.SetBool("Ride",false);
+			m_anim.SetBool("Slide",false);
 		}
 
 		return AnimationResultStatus.SUCCESS;
