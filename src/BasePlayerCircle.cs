@@ -360,6 +360,10 @@ public class BasePlayerCircle : MonoBehaviour
         int ids = 0;
         for (int per = 0; per < PlayerNum; per++)
         {
+            if (NewPlayers[per] == null)
+            {
+                continue;
+            }
             float x = NewPlayers[per].transform.position.x;
             float a = Mathf.Abs(x - CenterPosition.x);
             if (a < Dis)
@@ -378,6 +382,10 @@ public class BasePlayerCircle : MonoBehaviour
         float min = 230;
         for (int per = 0; per != PlayerNum; per++)
         {
+            if (NewPlayers[per] == null)
+            {
+                continue;
+            }
             float x = NewPlayers[per].transform.position.x;
             if (Mathf.Abs(x - CenterPosition.x) < avDis)
             {
