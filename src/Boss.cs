@@ -102,6 +102,7 @@ public class Boss : MonoBehaviour
             Debug.Log("Error");
         }
         mBossState = BossState.Appear;
+        mTime = 0;
         bossModel.transform.localPosition = Vector3.zero;
     }
     public void DisAppear()
