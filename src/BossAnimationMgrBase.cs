@@ -77,7 +77,12 @@ public abstract class BossAnimationMgrBase : MonoBehaviour
     /// <returns></returns>
     protected virtual IEnumerator SkillCoroutine(int actionIndex, List<ObstacleTag> obsTags)
     {
+        yield return null;
         ResetBossState();
+        while (mAnimator.IsInTransition(0))
+        {
+            yield return null;
+        }
         while (CurrentStateEquals("Skill" + actionIndex) && mAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime<0.8f)
         {
             yield return null;
@@ -213,6 +218,11 @@ public abstract class BossAnimationMgrBase : MonoBehaviour
                     break;
             }
         }
+        if (MotuoEffect1 != null && MotuoEffect2 != null)
+        {
+            MotuoEffect1.transform.localPosition = new Vector3(-0.2f, 2.3f, 0.4f);
+            MotuoEffect2.transform.localPosition = new Vector3(-0.2f, -3.3f, 0.5f);
+        }
         StopAllCoroutines();
         StartCoroutine(SkillCoroutine(actionIndex, obstacleId, obsInSceneType));
         if(BossLoader.Instance.bossCombat.mBossID == 4 && actionIndex == 2)
@@ -256,6 +266,11 @@ public abstract class BossAnimationMgrBase : MonoBehaviour
                 case 6:
                     Translate(BossAnimationState.RUN, BossAnimationState.RUN);
                     break;
+            }
+            if (MotuoEffect1 != null && MotuoEffect2 != null)
+            {
+                MotuoEffect1.transform.localPosition = new Vector3(-0.2f, 2.3f, 0.4f);
+                MotuoEffect2.transform.localPosition = new Vector3(-0.2f, -3.3f, 0.5f);
             }
             StopAllCoroutines();
             StartCoroutine(SkillCoroutine(actionIndex, obstacleId, obsInSceneType));

@@ -117,6 +117,9 @@ namespace UnityEngine
             return new AnimatorStateInfo { m_Full = StringToHash(full), m_Short = StringToHash(shortName), m_Time = m_StateTime / StateLength };
         }
 
+        // transitions are taken at once (Transit): none is ever under way
+        public bool IsInTransition(int layerIndex) => false;
+
         static uint[] s_Table;
 
         // CRC-32 of the name, as Unity hashes state and parameter names
