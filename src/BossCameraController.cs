@@ -49,7 +49,7 @@ public class BossCameraController : MonoBehaviour
 
     private IEnumerator TuJiCoroutine(BossState state)
     {
-        tujiTime = 2f;
+        if (tujiTime <= 0f) tujiTime = 2f;
         float t = 0;
         while (t < tujiTime)
         {
