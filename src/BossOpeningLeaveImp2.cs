@@ -16,7 +16,7 @@ public class BossOpeningLeaveImp2 : BossOpeningLeaveBase
     private ThrowToTarget mSmallMonkeyThrowTo;
     private RotateToAction mSmallMonkeyRotateTo;
     private int SmallMonkeyLife = 3;
-    private Texture mSmallMonkeyFirstFace = Resources.Load("Boss/Mat/Boss_SmallMonkey_D") as Texture;
+    private Texture mSmallMonkeyFirstFace;
     private RotationShakeAction mCameraShake;
     private MoveToAction mBossMoveTo;
     private Vector3 mMiddlePos;
@@ -36,6 +36,7 @@ public class BossOpeningLeaveImp2 : BossOpeningLeaveBase
     void Awake()
     {
         Instance = this;
+        mSmallMonkeyFirstFace = Resources.Load("Boss/Mat/Boss_SmallMonkey_D") as Texture;
     }
 
     // Use this for initialization
