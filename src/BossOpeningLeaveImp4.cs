@@ -87,7 +87,7 @@ public class BossOpeningLeaveImp4 : BossOpeningLeaveBase
 		MotuoYanEffect.Add (mMotuoEffect1);
 		MotuoYanEffect.Add (mMotuoEffect2);
 		//执行后清空马车的行为-- 防止景物影响镜头
-		for (int i = 0; i < BossCommonEffect.Count; i++) {
+		for (int i = BossCommonEffect.Count - 1; i >= 0; i--) {
 			if (BossCommonEffect [i].name == "BossBus") {
 				GameObject waitDestroyEffect = BossCommonEffect [i];
 				BossCommonEffect.RemoveAt (i);
