@@ -138,15 +138,16 @@ public class BuffProcessor : MonoBehaviour
         prolongedWineTime = skillInstance.skillEffectValues[9];
         mainPlayerController = MainPlayerController.Instance;
         buffQueue = mainPlayerController.buffs;
-        StopCoroutine(ProcessBuffCoroutine());
-        StartCoroutine(ProcessBuffCoroutine());
+        StopCoroutine("ProcessBuffCoroutine");
+        StartCoroutine("ProcessBuffCoroutine");
     }
 
 
     public void ProcessBuff(Buff buff)
     {
-        StopCoroutine("ProcessBuffBar");
-        StartCoroutine(ProcessBuffBar(buff));
+        if (buff.type == BuffType.AngelWing)
+            StopCoroutine("ProcessBuffBar");
+        StartCoroutine("ProcessBuffBar", buff);
 
         //无敌
         if (buff.ContainsBuffType(BuffType.Invincible))
@@ -307,7 +308,7 @@ public class BuffProcessor : MonoBehaviour
         if (buff.ContainsBuffType(BuffType.Transform))
         {
             StopCoroutine("TransformCoroutine");
-            StartCoroutine("TransformCoroutine");
+            StartCoroutine("TransformCoroutine", buff);
         }
 
         //水雷
@@ -355,7 +356,7 @@ public class BuffProcessor : MonoBehaviour
     private IEnumerator SprintCoroutine()
     {
         mainPlayerController.GetComponentInChildren<CapsuleCollider>().radius = 0.4f; ;
-        _tepmTime += prolongedTime;
+        _tepmTime += prolongedTime + prolongedSprintTime;
         mainPlayerController.wudi = true;
         MainItemTime.Instance.ShowItem(MainItemTime.Item.Sprint, _tepmTime);
 
@@ -393,6 +394,7 @@ public class BuffProcessor : MonoBehaviour
 
     private IEnumerator InvincibleCoroutine(Buff buff) {
         GameObject dunpai = null;
+        IsWudieffect();
         if (dunpai != null)
         {
             Destroy(dunpai);
@@ -419,7 +421,7 @@ public class BuffProcessor : MonoBehaviour
         {
             dunpai = wudieffect();
         }
-        time += (int)(buff.getEffectiveTime() + prolongedTime);
+        time += buff.getEffectiveTime() + prolongedTime;
 
         mainPlayerController.wudi = true;
         if ((int)MainPlayerController.Instance.m_GameType < 2 &&
@@ -429,7 +431,7 @@ public class BuffProcessor : MonoBehaviour
         {
             MainItemTime.Instance.ShowItem(MainItemTime.Item.invincible, time);
         }
-        yield return new WaitForSeconds(buff.getEffectiveTime() + prolongedTime);
+        yield return new WaitForSeconds(time);
         if (dunpai != null)
         {
             Destroy(dunpai);
@@ -754,7 +756,8 @@ public class BuffProcessor : MonoBehaviour
         _magnetTime = time;
         time *= (1 + PassiveSkill.Instance.GetPveSkillPassiveTime(BuffType.Collect));
         EffectMgr.Instance.SetEffectTime("Effect_citie", time);//v8.6.0磁铁延长效果
-        Invoke("MagnetTimeDown", 1);
+        CancelInvoke("MagnetTimeDown");
+        InvokeRepeating("MagnetTimeDown", 1, 1);
         if (GameMessageMgr.Instance.isShowMagnetIcon == true)
         {
             MainItemTime.Instance.ShowItem(MainItemTime.Item.Collect, time);
@@ -912,7 +915,7 @@ public class BuffProcessor : MonoBehaviour
         if (mainPlayerController != null)
             mainPlayerController.transform.FindChild("Magnet").gameObject.SetActive(false);
         IsWudieffect();
-        StartCoroutine(ProcessBuffCoroutine());
+        StartCoroutine("ProcessBuffCoroutine");
     }
 
     /// <summary>
@@ -931,6 +934,6 @@ public class BuffProcessor : MonoBehaviour
 
     void OnPlayerFuHuo()
     {
-        StartCoroutine(ProcessBuffCoroutine());
+        StartCoroutine("ProcessBuffCoroutine");
     }
 }
