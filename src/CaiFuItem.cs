@@ -99,7 +99,7 @@ public class CaiFuItem : MonoBehaviour
                     IsOpen = true;
                     if (IsOpen == true)
                     {
-                        gameObject.SetActive(false);
+                        gameObject.SetActive(true);
                     }
                 }
             }
