@@ -64,7 +64,7 @@ public class CamManager : MonoBehaviour
 		{
 			mbFollow = true; 
 			
-			SetCamFollowSpeed(4);
+			SetCamFollowSpeed(speed);
 
 			StartCoroutine(FollowCamera());
 		}
