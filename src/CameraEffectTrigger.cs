@@ -33,6 +33,7 @@ public class CameraEffectTriggerCoef
 
 public class CameraEffectTrigger : MonoBehaviour {
 	public CameraEffectTriggerCoef coef;
+	private Coroutine delayRoutine;
 	
 	private void OnTriggerEnter(Collider collider) 
 	{
@@ -41,8 +42,9 @@ public class CameraEffectTrigger : MonoBehaviour {
 		Debug.Log ("cp");
 		if(ScenePath.Instance.mPathNodes.nextObj.type ==  MAP_NODE_TYPE.Swimming)
 		{
-			StopCoroutine(delayset(cp));
-			StartCoroutine(delayset(cp));
+			if (delayRoutine != null)
+				StopCoroutine(delayRoutine);
+			delayRoutine = StartCoroutine(delayset(cp));
 		}
 		else if(cp != null && CameraPosition.Instance.TriggerEnable == true)
 		{
