@@ -34,6 +34,7 @@ public class CameraFollow : MonoBehaviour
                     angleCam.x = angle;
                     angleCam.y = Mathf.Lerp(angleCam.y, 0, 1 * Time.deltaTime);
                     angleCam.z = transform.eulerAngles.z;
+                    transform.eulerAngles = angleCam;
                 }
             }
         }
