@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Xml.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 
@@ -13,6 +14,7 @@ public class CameraPosition : MonoBehaviour {
 
     private bool mbFollow = true;
     private float mfFollowSpeed = 0.0f;
+    private Coroutine mFollowCoroutine;
     private Vector3 mFollowTransform;//记录上一帧的角色的位置信息和人物的偏移量
 
     public Camera mMainCamera;
@@ -95,7 +97,7 @@ public class CameraPosition : MonoBehaviour {
             SetCamFollowSpeed(4f);
 
             StopAllCoroutines();
-            StartCoroutine(FollowCamera());
+            mFollowCoroutine = StartCoroutine(FollowCamera());
         }
     }
 
@@ -103,7 +105,8 @@ public class CameraPosition : MonoBehaviour {
     public void StopCameraFollow()
     {
         mbFollow = false;
-        StopCoroutine(FollowCamera());
+        if (mFollowCoroutine != null)
+            StopCoroutine(mFollowCoroutine);
     }
     //镜头控制，holdowndis在Z轴方向上拉近或拉远
     public void KeepTheDistanceForAxisOfCamera(float holdowndis = 0, float holdbackdis = 0)
@@ -331,8 +334,8 @@ public class CameraPosition : MonoBehaviour {
                             //因为要强制蜡笔小新竖着出现出场图，所以特写boss的时候必须摄像机是朝前看
                             if (isReverseCamera)
                             {
-                                mMainCamera.transform.rotation = Quaternion.Euler(mMainCamera.transform.rotation.x, rot,
-                                    mMainCamera.transform.rotation.z);
+                                mMainCamera.transform.rotation = Quaternion.Euler(mMainCamera.transform.eulerAngles.x, rot,
+                                    mMainCamera.transform.eulerAngles.z);
                             }
                             else
                             {
@@ -515,15 +518,15 @@ public class CameraPosition : MonoBehaviour {
             if (mCameraCoefDict.ContainsKey("Back"))
             {
                 if ((int)mMainCamera.transform.eulerAngles.y == -90 ||
-                   (int)mMainCamera.transform.eulerAngles.y == 270)
+                   (int)mMainCamera.transform.eulerAngles.y == 270 || (int)mMainCamera.transform.eulerAngles.y == 269)
                 {
                     rot = 90;
                 }
-                else if ((int)mMainCamera.transform.eulerAngles.y == 180)
+                else if ((int)mMainCamera.transform.eulerAngles.y == 180 || (int)mMainCamera.transform.eulerAngles.y == 179)
                 {
                     rot = 0;
                 }
-                else if ((int)mMainCamera.transform.eulerAngles.y == 0)
+                else if ((int)mMainCamera.transform.eulerAngles.y == 0 || (int)mMainCamera.transform.eulerAngles.y == 359)
                 {
                     rot = 180;
                 }
@@ -600,12 +603,12 @@ public class CameraPosition : MonoBehaviour {
         foreach (XElement el in xDocument.Descendants("CameraCoef"))
         {
             CameraCoef ci = new CameraCoef();
-            ci.radius = float.Parse(el.Attribute("radius").Value);
-            ci.theta = float.Parse(el.Attribute("theta").Value);
-            ci.phai = float.Parse(el.Attribute("phai").Value);
-            ci.rotX = float.Parse(el.Attribute("rotX").Value);
-            ci.rotY = float.Parse(el.Attribute("rotY").Value);
-            ci.rotZ = float.Parse(el.Attribute("rotZ").Value);
+            ci.radius = float.Parse(el.Attribute("radius").Value, CultureInfo.InvariantCulture);
+            ci.theta = float.Parse(el.Attribute("theta").Value, CultureInfo.InvariantCulture);
+            ci.phai = float.Parse(el.Attribute("phai").Value, CultureInfo.InvariantCulture);
+            ci.rotX = float.Parse(el.Attribute("rotX").Value, CultureInfo.InvariantCulture);
+            ci.rotY = float.Parse(el.Attribute("rotY").Value, CultureInfo.InvariantCulture);
+            ci.rotZ = float.Parse(el.Attribute("rotZ").Value, CultureInfo.InvariantCulture);
             ci.cameraRotationType = el.Attribute("isFixedRot").Value.Equals("true") ? CameraRotationType.FixedRot : CameraRotationType.RollRot;
             mCameraCoefDict.Add(el.Attribute("name").Value, ci);
         }
@@ -666,7 +669,7 @@ public class CameraPosition : MonoBehaviour {
     {
         if (useInput)
         {
-            transform.position += new Vector3(radius * Mathf.Sin(theta / 180 * Mathf.PI) * Mathf.Cos(phai / 180 * Mathf.PI), radius * Mathf.Sin(theta / 180 * Mathf.PI) * Mathf.Sin(phai / 180 * Mathf.PI), radius * Mathf.Cos(theta / 180 * Mathf.PI));
+            transform.localPosition = new Vector3(radius * Mathf.Sin(theta / 180 * Mathf.PI) * Mathf.Cos(phai / 180 * Mathf.PI), radius * Mathf.Sin(theta / 180 * Mathf.PI) * Mathf.Sin(phai / 180 * Mathf.PI), radius * Mathf.Cos(theta / 180 * Mathf.PI));
         }
         if (!Application.isPlaying)
         {
