@@ -25,7 +25,7 @@ public class CenterRoleRotate : MonoBehaviour
         {
 			GameObject queryRole = BasePlayerCircle.Instance.GetCenterPlayer();
 			Quaternion roeRes = queryRole.transform.localRotation;
-			queryRole.transform.Rotate(0f,roeRes.y+Time.deltaTime*300,0f);
+			queryRole.transform.Rotate(0f,Time.deltaTime*300,0f);
             
         }
 	}
