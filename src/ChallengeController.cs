@@ -242,23 +242,7 @@ public class ChallengeController : BinderHost
 
     public void OnResult(int cmd, JSONNode j)
     {
-        JSONNode jsonArray = j;
-        if (jsonArray != null && jsonArray.type == typeof(JSONArray))
-        {
-            SimpleJSON.JSONNode[] jsonArraynodes = jsonArray.list.ToArray();
-
-            for (int i = 0; i < jsonArraynodes.Length; ++i)
-            {
-             
-                string challengeName = jsonArraynodes[i].GetField("avatarName").str;
-                float maxDistance = jsonArraynodes[i].GetField("avatarName").f;
-                int maxScore = jsonArraynodes[i].GetField("avatarName").n;
-                int avatarId = jsonArraynodes[i].GetField("avatarName").n;
-            }
-
-            m_ChallengeScrollView.RefreshData();
-            m_ChallengeScrollView.UpdateListItem(m_ListChallenge.Count);
-        }
+        OnRoleMsg(cmd, j);
     }
 
     public void RequireChallenge(int max_score, int score_dis,int id, int success)
