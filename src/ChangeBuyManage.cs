@@ -217,6 +217,7 @@ public class ChangeBuyManage : MonoBehaviour
         if (_currency == 4)
         {  //魅力
             Charm = true;
+            Gift = false;
             showSprite = string.Empty;
             showPrice = 0;
             Vip = false;
@@ -226,6 +227,7 @@ public class ChangeBuyManage : MonoBehaviour
         if (_currency == 5)
         {  //彩票
             Lottery = true;
+            Gift = false;
             showSprite = string.Empty;
             showPrice = 0;
             Vip = false;
@@ -235,6 +237,7 @@ public class ChangeBuyManage : MonoBehaviour
         if (_currency == 6)
         {   //兑换
             Exchange = true;
+            Gift = false;
             showSprite = string.Empty;
             showPrice = 0;
             Vip = false;
