@@ -51,9 +51,11 @@ public class ChangeTable : MonoBehaviour {
             GameMessageMgr.Instance._rankIUTabIndex = 3;
         }
         if (GameMessageMgr.Instance._rankIUTabIndex == (int)m_type)
+        {
             PressDown();
 
-        GameMessageMgr.Instance._rankIUTabIndex = 0;
+            GameMessageMgr.Instance._rankIUTabIndex = 0;
+        }
     }
 
     public void PressDown()
