@@ -211,6 +211,8 @@ public class ClothNet
     /// </summary>
     void Handle_ListZhuangBei(int cmd, JSONNode j)
     {
+        Unlockequipments.Clear();
+        expires.Clear();
         if (j.HasField("equipments") && j.HasField("expire_time"))
         {
             JSONNode nodequipments = j.GetField("equipments");
