@@ -76,6 +76,8 @@ public class CloudTest : MonoBehaviour {
     public void StartEnterCloud()
     {
         transform.gameObject.SetActive(true);
+        alpha = 0.0f;
+        GetComponent<UITexture>().alpha = alpha;
         mIsShowIn = true;
     }
 }
