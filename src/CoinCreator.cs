@@ -7,6 +7,7 @@ public class CoinCreator : MonoBehaviour {
     public static CoinCreator Instance;
     private Object mCoin;
     private List<GameObject> mList;
+    private Coroutine mLoading;
 
     void Awake()
     {
@@ -20,6 +21,7 @@ public class CoinCreator : MonoBehaviour {
 	
     public void DestoryAll()
     {
+        if (mLoading != null) { StopCoroutine(mLoading); mLoading = null; }
         for (int i = 0; i < mList.Count; i++)
         {
             GameObject.Destroy(mList[i]);
@@ -43,7 +45,8 @@ public class CoinCreator : MonoBehaviour {
         }
         mList.Clear();
 
-        StartCoroutine(AsyncLoad(dis));
+        if (mLoading != null) { StopCoroutine(mLoading); }
+        mLoading = StartCoroutine(AsyncLoad(dis));
     }
 
     public IEnumerator AsyncLoad(float dis)
