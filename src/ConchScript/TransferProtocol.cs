@@ -82,7 +82,7 @@ internal class TransferProtocol
     {
         int mask = (1 << bit_left) - 1;
         int tmp = (int)(value & mask);
-        value >>= bit_left;
+        value = (int)((uint)value >> bit_left);
         if (value > 0)
         {
             tmp |= flag;
@@ -198,7 +198,7 @@ internal class TransferProtocol
                         doEncodeFloat(bytes, msg[i].f);
                         break;
                     case 4:
-                        doEncodeDouble(bytes, msg[i].f);
+                        doEncodeDouble(bytes, msg[i].n);
                         break;
                 }
             }
@@ -220,7 +220,7 @@ internal class TransferProtocol
                     doEncodeFloat(bytes, msg.f);
                     break;
                 case 4:
-                    doEncodeDouble(bytes, msg.f);
+                    doEncodeDouble(bytes, msg.n);
                     break;
                 case 5:
                     doEncodeArray(bytes, msg, 0);
@@ -310,7 +310,7 @@ internal class TransferProtocol
         else
             elementNum = this.doDecodeInt(bytes, 5);
         
-        SimpleJSON.JSONNode decoded_objs = new SimpleJSON.JSONNode();
+        SimpleJSON.JSONNode decoded_objs = new SimpleJSON.JSONClass();
         for (int i = 0; i < elementNum; i++)
         {
             int value = this.doDecodeInt(bytes, 7);
@@ -376,12 +376,12 @@ internal class TransferProtocol
                     }
                 case 2: // object
                     {
-                        arr_decoded.Add(new SimpleJSON.JSONData((string)doDecodeObject(bytes, 1)));
+                        arr_decoded.Add(doDecodeObject(bytes, 1));
                         break;
                     }
                 case 3: // Json array
                     {
-                        arr_decoded.Add(new SimpleJSON.JSONData((string)(SimpleJSON.JSONNode)doDecodeArray(bytes, 1)));
+                        arr_decoded.Add(doDecodeArray(bytes, 1));
                         break;
                     }
             }
@@ -462,7 +462,7 @@ internal class TransferProtocol
 
     public int DecodeInt(byte[] bytes, int offset)
     {
-        this.decode_offset = 0;
+        this.decode_offset = offset;
         return this.doDecodeInt(bytes, 7);
     }
 
