@@ -28,5 +28,5 @@ public class ControlParticle : MonoBehaviour {
 	}
 
     public bool runOnlyOnce = false;
-    public int renderQueue = 30000;
+    public int renderQueue = 3000;
 }
