@@ -17,6 +17,7 @@ public class ControlZhuce : MonoBehaviour {
 	bool bGetResult = false;
 	void OnEnable()
 	{
+		bGetResult = false;
 		StartCoroutine (QueryResult());
 	}
 
