@@ -124,6 +124,7 @@ class CreateActivity {
 		CustomGrid.Instance.Refresh();
 		mOpeningActivityList.Remove(id);
 		if(id /10000 ==(int)ActivityFactory.ActivityType.attention
+			|| id /10000 ==(int)ActivityFactory.ActivityType.buff
 			|| id /10000 ==(int)ActivityFactory.ActivityType.task
 			|| id /10000 ==(int)ActivityFactory.ActivityType.chongzhiTask)
 		{
