@@ -80,6 +80,12 @@ public class CreateLogInArchive : MonoBehaviour
 				accounts.AddField ("account", account.value);
 				accounts.AddField ("password", password.value);
 				accounttable.Add (accounts);
+				if (accountList != null) {
+					UIAccount newAccount = new UIAccount ();
+					newAccount.account = account.value;
+					newAccount.password = password.value;
+					accountList.Add (newAccount);
+				}
 			}
 
 			FileHelper.Instance.CreateFile (folderPath, "AccountList.json", accounttable.ToString ());
@@ -123,6 +129,13 @@ public class CreateLogInArchive : MonoBehaviour
             accounts.AddField("account", account);
             accounts.AddField("password", password);
             accounttable.Add(accounts);
+            if (accountList != null)
+            {
+                UIAccount newAccount = new UIAccount();
+                newAccount.account = account;
+                newAccount.password = password;
+                accountList.Add(newAccount);
+            }
         }
 
 		FileHelper.Instance.CreateFile(folderPath, "AccountList.json", accounttable.ToString());
