@@ -299,6 +299,8 @@ public class CreatePets : MonoBehaviour
 
             MoveALLPlayers(splineDis);
 
+            CenterPlayerSlowBig();
+
             if (ChangeBuyManage.Instance != null)
             {
                 if (ChangeBuyManage.Instance.isEnterHuangZhuang)
