@@ -83,7 +83,7 @@ public class CreateTask
                         task.task.progress = progress;
                         task.isComplete = false;
                     }
-                    else if (isComplete == 1)
+                    else if (isComplete == 1 || isComplete == 2)
                     {
                         task.isComplete = true;
                     }
@@ -109,7 +109,7 @@ public class CreateTask
                         task.task.progress = progress;
                         task.isComplete = false;
                     }
-                    else if (isComplete == 1)
+                    else if (isComplete == 1 || isComplete == 2)
                     {
                         task.isComplete = true;
                     }
@@ -135,7 +135,7 @@ public class CreateTask
                         task.task.progress = progress;
                         task.isComplete = false;
                     }
-                    else if (isComplete == 1)
+                    else if (isComplete == 1 || isComplete == 2)
                     {
                         task.isComplete = true;
                     }
