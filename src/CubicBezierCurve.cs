@@ -91,11 +91,11 @@ public class CubicBezierCurve:Curve
 
         float currLength = 0;
 
-        Vector3 lastPoint = startNode.transform.position;
+        Vector3 lastPoint = GetWorldPostionAtCoef(0f);
 
         Vector3 currPos = Vector3.zero;
 
-        mInterplotationPoints[0] = new InterplotationPoint(startNode.transform.position, 0, 0);
+        mInterplotationPoints[0] = new InterplotationPoint(lastPoint, 0, 0);
 
         for (int i = 0; i < numpieces; i++)
         {
@@ -189,8 +189,8 @@ public class CubicBezierCurve:Curve
 
     public override Vector3 GetTangentAtCoef(float coef)
     {
-        if (coef == 0f) { return startNode.gameObject.transform.forward; }
-        if (coef == 1f) { return endNode.gameObject.transform.forward; }
+        if (coef == 0f && startNode != null) { return startNode.gameObject.transform.forward; }
+        if (coef == 1f && endNode != null) { return endNode.gameObject.transform.forward; }
 
         Vector3 precomputeSpot = GetWorldPostionAtCoef(coef);
         Vector3 postComputeSpot = precomputeSpot;
@@ -221,7 +221,11 @@ public class CubicBezierCurve:Curve
     {
         Vector3 tangent = GetTangentAtCoef(coef);
 
-        Vector3 normal = Vector3.Cross(tangent, Vector3.Lerp(this.startNode.gameObject.transform.right, this.endNode.transform.right, coef)).normalized;
+        Vector3 right = (this.startNode != null && this.endNode != null)
+            ? Vector3.Lerp(this.startNode.gameObject.transform.right, this.endNode.transform.right, coef)
+            : Vector3.right;
+
+        Vector3 normal = Vector3.Cross(tangent, right).normalized;
 
         return normal;
     }
@@ -280,8 +284,7 @@ public class CubicBezierCurve:Curve
             Gizmos.DrawLine(lastPoint, currPos);
 
             //debug normal
-            Vector3 tangent = GetTangentAtCoef(tcount);
-            Vector3 normal = Vector3.Cross(tangent, Vector3.Lerp(this.startNode.gameObject.transform.right, this.endNode.transform.right, tcount)).normalized;
+            Vector3 normal = GetNormalAtCoef(tcount);
             Gizmos.DrawLine(lastPoint, lastPoint+normal);
 
             lastPoint = currPos;
