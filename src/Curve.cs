@@ -74,7 +74,7 @@ public abstract class Curve
     {
         get
         {
-            if (this.mLength < -1.0) { UpdateLength(); }
+            if (this.mLength < 0.0) { UpdateLength(); }
             return this.mLength;
         }
     }
