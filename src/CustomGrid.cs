@@ -40,6 +40,7 @@ public class CustomGrid : MonoBehaviour
             CreateChildWidget(key);
         }
 
+        mActivityWidgetList.Clear();
         for(int i=0,count = transform.childCount;i<count;i++)
         {
             ActivityListWidget alw = new ActivityListWidget();
@@ -116,7 +117,7 @@ public class CustomGrid : MonoBehaviour
 						int key = widget.GetComponent<ActivityListWidget>().mIniIndex;
             if (mChildMap.ContainsKey(key))
             {
-                return;
+                continue;
             }
 
 						mChildMap.Add(key, widget);
@@ -147,6 +148,9 @@ public class CustomGrid : MonoBehaviour
 						{
 								CreateChildWidget (key);
 								mActivityList.Add (key);
+								ActivityListWidget newAlw = mChildList[mChildList.Count - 1].GetComponent<ActivityListWidget>();
+								newAlw.mWidgetIndex = mActivityWidgetList.Count;
+								mActivityWidgetList.Add (newAlw);
 						}
 				}
 				mIsAddWidget = false;
@@ -156,6 +160,7 @@ public class CustomGrid : MonoBehaviour
 				//移除已经结束的widget
 				if (mIsRemoveWidget)
 				{
+						List<int> endedList = new List<int>();
 						foreach (int key in mActivityList)
 						{
 								int isExit = 0;
@@ -170,6 +175,7 @@ public class CustomGrid : MonoBehaviour
 
 								if (isExit == 0)
 								{
+										endedList.Add (key);
 										for (int i = 0; i < transform.childCount; i++)
 										{
 												if (transform.GetChild (i).GetComponent<ActivityListWidget> ().mIniIndex == key)
@@ -178,6 +184,10 @@ public class CustomGrid : MonoBehaviour
 												}
 										}			
 								}
+						}
+						foreach (int key in endedList)
+						{
+								RemoveWiget (key);
 						}
 						mIsRemoveWidget = false;
 
@@ -200,12 +210,15 @@ public class CustomGrid : MonoBehaviour
 				if (mChildMap.ContainsKey (id))
 				{
 						mActivityWidgetList.Remove (mChildMap [id].GetComponent<ActivityListWidget> ());
+						mSaveIndex = -1;
 						//重新赋值控件的序列
 						for (int i=0; i<mActivityWidgetList.Count; i++)
 						{
 								mActivityWidgetList [i].mWidgetIndex = i;
 						}
 
+						mChildList.Remove (mChildMap [id]);
+						Destroy (mChildMap [id]);
 						mChildMap.Remove (id);
 				}
 				mActivityList.Remove (id);
