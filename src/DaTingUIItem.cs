@@ -150,7 +150,7 @@ public class DaTingUIItem : MonoBehaviour
             case ItemType.Role:
                 // Turns off the guide effect without setting ishide, then calls
                 // FirstEnterJueSheAll.ReFresh; this branch makes no UIMgr call itself.
-                if (!NewComerGuide.Instance.WhetherEndGuideState(NewComerGuide.GuideState.ChangeCloth))
+                if (!NewComerGuide.Instance.WhetherEndGuideState(NewComerGuide.GuideState.ChangeCloth) && transform.FindChild("XinShouEffect") != null)
                 {
                     transform.FindChild("XinShouEffect").gameObject.SetActive(false);
                 }
