@@ -352,6 +352,7 @@ public class DatingReady : MonoBehaviour {
             else if (action == 0)
             {
                 Debug.Log("取消房间倒计时");
+                StopCoroutine("RoomTimeCounting");
                 m_RoomTimeObj.SetActive(false);
                 m_bReady = true;//从新CD
             }

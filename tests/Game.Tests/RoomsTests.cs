@@ -210,6 +210,9 @@ public class RoomsTests : IDisposable
         m_fight.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":0}");    // called off
         Assert.True(Until(() => !Shown(W + "RoomTime")));
         m_fight.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":1}");
+        Assert.True(Until(() => Shown(W + "RoomTime")));
+        Engine.Frames(40);    // one count runs: 2 after a second
+        Assert.Equal("Wuj_text_02", GameObject.Find(W + "RoomTime").GetComponent<UISprite>().spriteName);
         m_fight.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":2,\"mapData\":\"1001_0,1002_0,\",\"FileId\":0}");
         Assert.True(Until(() => AdminTools.Instance.GetGameStatus() == APPSTATUS.FIGHTGAMING));
         Assert.Equal(10000, GameObject.Find("UI Root/WaitingRoom(Clone)").transform.position.x);
