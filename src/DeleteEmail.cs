@@ -9,7 +9,7 @@ public class DeleteEmail : MonoBehaviour {
         {
             if (_instance == null)
             {
-                _instance = new DeleteEmail();
+                _instance = FindObjectOfType<DeleteEmail>();
             }
             return _instance;
         }
