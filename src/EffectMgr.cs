@@ -50,14 +50,19 @@ public class EffectMgr : MonoBehaviour
         }
         if (mEffects[0] == null)
         {
-            mEffects.Clear();
-            return;
+            for (int j = mEffects.size - 1; j >= 0; j--)
+            {
+                if (mEffects[j] == null)
+                {
+                    mEffects.RemoveAt(j);
+                }
+            }
         }
         for (int i = 0; i < mEffects.size; i++)
         {
             if (!mEffects[i])
             {
-                break;
+                continue;
             }
             else
             {
@@ -86,14 +91,19 @@ public class EffectMgr : MonoBehaviour
         }
         if (mEffects[0] == null)
         {
-            mEffects.Clear();
-            return;
+            for (int j = mEffects.size - 1; j >= 0; j--)
+            {
+                if (mEffects[j] == null)
+                {
+                    mEffects.RemoveAt(j);
+                }
+            }
         }
         for (int i = 0; i < mEffects.size; i++)
         {
             if (!mEffects[i])
             {
-                break;
+                continue;
             }
             else
             {
