@@ -259,7 +259,7 @@ public static class ExClass
         {
             List<int> ret = new List<int>();
             var sub = list.Substring(1, list.Length - 2);
-            string[] strList = sub.Split(',');
+            string[] strList = sub.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < strList.Length; ++i)
             {
                 ret.Add(int.Parse(strList[i]));
