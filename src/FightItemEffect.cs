@@ -84,7 +84,7 @@ public class FightItemEffect
                 if (m_MapEffect[iItemId][i] == null)     //之前没有正在出现的同意特效
                 {
                     index = i;
-                    if (null == m_MapFightItemInfo[iItemId].path)
+                    if (string.IsNullOrEmpty(m_MapFightItemInfo[iItemId].path))
                     {
                         return i;
                     }
@@ -192,7 +192,7 @@ public class FightItemEffect
     //根据随机数获得道具
     public int GetItemFromRandom()
     {
-        int Max = 9;
+        int Max = 10;
         int iRandom = UnityEngine.Random.Range(0, Max);
         for (int i = 0; i < m_MapFightItemInfo.Count; i++)
         {
@@ -286,16 +286,16 @@ public class FightItemEffect
         {
             XmlNode node = nodeList.Item(i);
             XmlElement xe = (XmlElement)node;
-            float fProbability = float.Parse(xe.GetAttribute("Probability"));
+            float fProbability = float.Parse(xe.GetAttribute("Probability"), System.Globalization.CultureInfo.InvariantCulture);
             fProbabilityAll += fProbability;
             FightItemInfo itemInfo;
             itemInfo.iProbability = (int)(fProbability * 10);
             itemInfo.range = xe.GetAttribute("range");
-            itemInfo.time = float.Parse(xe.GetAttribute("time"));
+            itemInfo.time = float.Parse(xe.GetAttribute("time"), System.Globalization.CultureInfo.InvariantCulture);
             itemInfo.name = xe.GetAttribute("name");
             itemInfo.path = xe.GetAttribute("path");
             itemInfo.ReleaseType = xe.GetAttribute("ReleaseType");
-            itemInfo.ReleaseTime = float.Parse(xe.GetAttribute("ReleaseTime"));
+            itemInfo.ReleaseTime = float.Parse(xe.GetAttribute("ReleaseTime"), System.Globalization.CultureInfo.InvariantCulture);
             itemInfo.ModelPath = xe.GetAttribute("ModelPath");
             m_MapFightItemInfo.Add(i, itemInfo);
         }
