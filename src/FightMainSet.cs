@@ -39,6 +39,7 @@ public class FightMainSet : MonoBehaviour {
         m_Combo.SetActive(false);
         m_UsefulLable.text = "0";
         m_iUseful = 0;
+        m_SpeedingBtn.GetComponent<UIButton>().enabled = false;
         m_SpeedingBtn.GetComponent<UISlider>().value = 0;
         //没有宠物（宠物ID为0）和BabyE宠物（宠物ID为3）没有气门
         if (Pet.curPetID >= 1 && Pet.GetCurPetIndex() != 3)
