@@ -46,7 +46,7 @@ public class FileHelper
     /// <param name="info"></param>
     public void WriteFileMultLine(string path, string name, string info)
     {
-        FileStream stream2 = new FileStream(path + name, FileMode.OpenOrCreate);
+        FileStream stream2 = new FileStream(path + name, FileMode.Create);
         StreamWriter sw = new StreamWriter(stream2);            
         sw.Write(info);
         sw.Close();
@@ -73,8 +73,9 @@ public class FileHelper
                 int total = length + lengthRead - SmallPaperFileCtrl.Instance.MaxRecordLine;
                 if (total > 0)
                 {
-                    overPassMax = true;
-                    if (total <= listPaperFile.Count)
+                    total = Math.Min(total, listPaperFile.Count);
+                    overPassMax = total > 0;
+                    if (total > 0)
                     {
                         for (int i = 0; i < total; i++)
                         {
@@ -187,11 +188,12 @@ public class FileHelper
             if (data != string.Empty)
             {
                 #region 追加
-                if (data.IndexOf("]") != -1)
+                int endIndex = data.LastIndexOf("]");
+                if (endIndex != -1)
                 {
-                    data = data.Replace("]", string.Empty);
+                    data = data.Substring(0, endIndex);
                     sw.Write(data);
-                    firstFlg = false;
+                    firstFlg = data.TrimEnd().EndsWith("[");
                 }
                 #endregion
 
@@ -227,7 +229,7 @@ public class FileHelper
                 if (objs[i].HasField("nick_name"))
                 {
                     string name_i = objs[i].GetField("nick_name").str;
-                    sw.Write(",\"nick_name\":\"" + name_i + "\"");
+                    sw.Write(",\"nick_name\":\"" + EscapeJson(name_i) + "\"");
                 }
                 if (objs[i].HasField("avatar_id"))
                 {
@@ -237,7 +239,7 @@ public class FileHelper
                 if (objs[i].HasField("content"))
                 {
                     string m_Content = objs[i].GetField("content").str;
-                    sw.Write(",\"m_Content\":\"" + m_Content + "\"");
+                    sw.Write(",\"m_Content\":\"" + EscapeJson(m_Content) + "\"");
                 }
                 if (objs[i].HasField("send_time"))
                 {
@@ -318,7 +320,7 @@ public class FileHelper
                 if (objs[i].HasField("nick_name"))
                 {
                     string name_i = objs[i].GetField("nick_name").str;
-                    sw.Write(",\"nick_name\":\"" + name_i + "\"");
+                    sw.Write(",\"nick_name\":\"" + EscapeJson(name_i) + "\"");
                 }
                 if (objs[i].HasField("avatar_id"))
                 {
@@ -328,7 +330,7 @@ public class FileHelper
                 if (objs[i].HasField("content"))
                 {
                     string m_Content = objs[i].GetField("content").str;
-                    sw.Write(",\"m_Content\":\"" + m_Content + "\"");
+                    sw.Write(",\"m_Content\":\"" + EscapeJson(m_Content) + "\"");
                 }
                 if (objs[i].HasField("send_time"))
                 {
@@ -388,7 +390,7 @@ public class FileHelper
                 if (objs[i].HasField("nick_name"))
                 {
                     string name_i = objs[i].GetField("nick_name").str;
-                    sw.Write(",\"nick_name\":\"" + name_i + "\"");
+                    sw.Write(",\"nick_name\":\"" + EscapeJson(name_i) + "\"");
                 }
                 if (objs[i].HasField("avatar_id"))
                 {
@@ -398,7 +400,7 @@ public class FileHelper
                 if (objs[i].HasField("content"))
                 {
                     string m_Content = objs[i].GetField("content").str;
-                    sw.Write(",\"m_Content\":\"" + m_Content + "\"");
+                    sw.Write(",\"m_Content\":\"" + EscapeJson(m_Content) + "\"");
                 }
                 if (objs[i].HasField("send_time"))
                 {
@@ -535,20 +537,21 @@ public class FileHelper
                 if (objs[i].HasField("name"))
                 {
                     string name = objs[i].GetField("name").str;
-                    sw.Write(",\"name\":\"" + name + "\"");
+                    sw.Write(",\"name\":\"" + EscapeJson(name) + "\"");
                 }
                 if (objs[i].HasField("msgList"))
                 {
                     sw.Write(",\"msgList\":");
                     JSONNode[] listJSONNode = objs[i].GetField("msgList").list.ToArray();
                     sw.Write("\"");
-                    sw.Write("[");
+                    string listString = "[";
                     for (int j = 0; j < listJSONNode.Length; j++)
                     {
                         string addString = j == 0 ? listJSONNode[j].ToString() : "," + listJSONNode[j].ToString();
-                        sw.Write(addString);
+                        listString += addString;
                     }
-                    sw.Write("]");
+                    listString += "]";
+                    sw.Write(EscapeJson(listString));
                     sw.Write("\"");
                 }
                 sw.Write("}");
@@ -599,7 +602,7 @@ public class FileHelper
                 if (objs[i].HasField("text"))
                 {
                     string text = objs[i].GetField("text").str;
-                    sw.Write(",\"text\":\"" + text + "\"");
+                    sw.Write(",\"text\":\"" + EscapeJson(text) + "\"");
                 }
 
                 sw.Write("}");
@@ -611,6 +614,15 @@ public class FileHelper
         }
     }
 
+
+    private static string EscapeJson(string s)
+    {
+        if (s == null)
+        {
+            return s;
+        }
+        return s.Replace("\\", "\\\\").Replace("\"", "\\\"");
+    }
 
     public static FileHelper Instance
     {
