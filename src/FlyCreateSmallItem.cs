@@ -29,7 +29,7 @@ class FlyCreateSmallItem : MonoBehaviour
             {
                 // Compares against the shared list, so the cap applies across all pages. The break
                 // leaves only the column loop.
-                if (FlyData.mFlyObjLists.Count > FlyData.mDictCarTableOrders.Count)
+                if (FlyData.mFlyObjLists.Count >= FlyData.mDictCarTableOrders.Count)
                 {
                     break;
                 }
