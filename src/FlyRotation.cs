@@ -12,9 +12,9 @@ public class FlyRotation : MonoBehaviour {
         if(Idx ==1 || Idx == 4 || Idx == 5)
         {
             Transform childTranN = childTran.GetChild(1);
-            childTran.RotateAround(childTranN.position, new Vector3(0.0f, mScrollCurrent.y - GdelteY, 0.0f), 1000.0f * Time.deltaTime);
+            childTran.RotateAround(childTranN.position, new Vector3(0.0f, -GdelteY, 0.0f), 1000.0f * Time.deltaTime);
         }
         else
-            childTran.Rotate(0.0f, mScrollCurrent.y - GdelteY, 0.0f);
+            childTran.Rotate(0.0f, -GdelteY, 0.0f);
 	}
 }
