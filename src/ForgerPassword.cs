@@ -38,7 +38,8 @@ public class ForgerPassword : MonoBehaviour
     IEnumerator TimeDaoji()
     {
         int i = 120;
-        while (istime = true)
+        istime = true;
+        while (istime)
         {
             yield return new WaitForSeconds(_time);
             i--;
@@ -95,7 +96,7 @@ public class ForgerPassword : MonoBehaviour
             SetLabelContent(ForgetPasswordReminderLabel.Instance.CodeLabel, LabelType.CODE_STR);
             ++errorCount;
         }
-        else if (!Regex.IsMatch(Code.GetComponent<UIInput>().value, @"^([0-9]{6})"))
+        else if (!Regex.IsMatch(Code.GetComponent<UIInput>().value, @"^([0-9]{6})$"))
         {
             //数字6位数
             SetLabelContent(ForgetPasswordReminderLabel.Instance.CodeLabel, LabelType.CODE_STR_1);
@@ -194,6 +195,7 @@ public class ForgerPassword : MonoBehaviour
                     break;
                 case 0:
                     NoticeWindowsController.Instance.ShowTips("修改成功！");
+                    StopCoroutine("TimeDaoji");
                     Huqu.SetActive(true);
                     time.GetComponent<UILabel>().text = (120 + "秒");
                     timesprite.SetActive(false);
