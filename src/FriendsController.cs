@@ -552,15 +552,15 @@ public class FriendsController : MonoBehaviour
 
                 if (bHaveListData)
                 {
+                    m_ListMessage.Sort((MessageItem a, MessageItem b) => { return b.iTime - a.iTime; });
                     if (m_LoopScrollView[2].m_cachedTransform != null)
                     {
-                        m_ListMessage.Sort((MessageItem a, MessageItem b) => { return b.iTime - a.iTime; });
                         m_LoopScrollView[2].RefreshData();
                         m_LoopScrollView[2].UpdateListItem(m_ListMessage.Count);
                     }
                     else
                     {
-                        m_bReccomendChange = true;
+                        m_bMessageChange = true;
                     }
                 }
             }
@@ -606,7 +606,7 @@ public class FriendsController : MonoBehaviour
             }
             else
             {
-                m_bReccomendChange = true;
+                m_bMessageChange = true;
             }       
         }
     }
