@@ -37,7 +37,7 @@ public class FuHuoDaoJiShi : MonoBehaviour
             _seconds = (int)Time.realtimeSinceStartup - (int)_oldRealTimeSinceStartUp;
             if (_seconds >= 3)
             {
-                timeSprites[3 - _seconds].enabled = false;
+                timeSprites[0].enabled = false;
                 Helper.Instance._isPause = false;
                 Helper.OnContinueGame();
                 gameObject.SetActive(false);
