@@ -15,6 +15,7 @@ public class GameClock : MonoBehaviour {
     private int mSecond;
     private int mCount;
     private int mSendMsgCount;//发送时间计数
+    private float mElapsed;
 	
 	public bool IsVipDaoJiShi;
 	public float vipTimeSecond1;
@@ -66,15 +67,16 @@ public class GameClock : MonoBehaviour {
             mSecond = j.GetField("seconds").n;
         }
         this.mCount = 0;
+        this.mElapsed = 0f;
     }
     //逢0走时
     private void UpdateTime()
     {
-        mCount++;
-        if (mCount == 60 )
+        mElapsed += Time.unscaledDeltaTime;
+        if (mElapsed >= 1f)
         {
             ++mSecond;
-            mCount = 0;
+            mElapsed -= 1f;
             if (mSecond == 60)
             {
                 mMinute++;
@@ -199,7 +201,7 @@ public class GameClock : MonoBehaviour {
     public int TimeInterval(DateTime time) 
     {
         int interval = 0;
-        if (GetDay() - time.Day >= 1)
+        if ((CurrentTimeToDateTime().Date - time.Date).Days >= 1)
         {
             return -1;
         }
@@ -237,7 +239,7 @@ public class GameClock : MonoBehaviour {
     /// </summary>
     public void RemoveTimeCallBack(TimeCallBack func) 
     {
-        int index = 0;
+        int index = -1;
         for (int i = 0; i < mFuncList.Count; i++) 
         {
             if (func == mFuncList[i]) 
@@ -246,8 +248,24 @@ public class GameClock : MonoBehaviour {
                 break;
             }
         }
-        mFuncList.Remove(func);
-        mFuncIndexMap.Remove(index);
+        if (index < 0)
+        {
+            return;
+        }
+        mFuncList.RemoveAt(index);
+        Dictionary<int, DateTime> shifted = new Dictionary<int, DateTime>();
+        foreach (KeyValuePair<int, DateTime> kv in mFuncIndexMap)
+        {
+            if (kv.Key < index)
+            {
+                shifted.Add(kv.Key, kv.Value);
+            }
+            else if (kv.Key > index)
+            {
+                shifted.Add(kv.Key - 1, kv.Value);
+            }
+        }
+        mFuncIndexMap = shifted;
     }
 
     /// <summary>

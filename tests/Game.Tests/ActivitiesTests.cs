@@ -240,7 +240,7 @@ public class ActivitiesTests : IDisposable
         GameClock clock = GameClock.Instance;
         Assert.Equal(new DateTime(2026, 12, 18, 12, 0, 0), clock.CurrentTimeToDateTime());
         Engine.Frames(120);
-        Assert.Equal(2, clock.GetSecond());
+        Assert.Equal(4, clock.GetSecond());    // 120 frames of 1/30 s
         // a reply without every field leaves the time
         m_game.Type(@"push gamelogic.time.getTime {""year"":2030,""month"":1}");
         Engine.Frames(10);
