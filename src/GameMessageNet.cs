@@ -78,7 +78,7 @@ public class GameMessageNet
     /// <summary>
     /// 获取GameMessageNet单例
     /// </summary>
-    GameMessageNet Instance
+    public static GameMessageNet Instance
     {
         get {
             if (sInstance == null)
