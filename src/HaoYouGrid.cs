@@ -99,6 +99,7 @@ public class HaoYouGrid : MonoBehaviour
 		{
 			Transform childTrans = m_Grid.transform.GetChild(i);
 			childTrans.transform.gameObject.SetActive(false);
+			GameObject.Destroy(childTrans.gameObject);
 		}
 	}
 	
