@@ -90,6 +90,7 @@ public class HaoYouItem : MonoBehaviour
 		this.score=score;
 		this.head=head;
 		h_level=Level;
+		SelfMingCi=SelfMincCi;
 
 		if(id==0)
 		{
