@@ -119,8 +119,9 @@ public	class Helper : MonoBehaviour {
 	{
 		Debug.Log ("SetTimeScaleZero");
 		//TimeScale 的时间尺缩放比例
-		mTimeScale = Time.timeScale;
-		// Calling this twice before recovering saves 0 as the scale to restore.
+		if (!mIsSetTimeScaleZero)
+			mTimeScale = Time.timeScale;
+		// Calling this again before recovering keeps the scale saved first.
 		Time.timeScale = 0;
 		mIsSetTimeScaleZero = true;
 	}
