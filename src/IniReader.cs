@@ -65,7 +65,7 @@ public partial class IniReader
 
         m_Sections.Clear();
         m_Items.Clear();
-        return Build(str, (uint)str.Length);
+        return Build(str, size);
     }
     public bool CreateHashIndex()
     {
@@ -167,7 +167,7 @@ public partial class IniReader
         string data = GetData(section, key);
         if (data != null)
         {
-            return float.Parse(data);
+            return float.Parse(data, System.Globalization.CultureInfo.InvariantCulture);
         }
         return def;
     }
