@@ -82,6 +82,7 @@ public class InviteLoopSrollView : MonoBehaviour
     {
         if (m_bInit)
         {
+            MyNet.GameMsgHandler.Instance.AddCustomHandler("gamelogic.friend.requestLogin", HandleIsOnline);
             m_onlineID.Clear();
             UIMgr.Instance.ShowNetLoading();
             MyNet.SocketClient.Instance.RequestAsyn("gamelogic.friend.requestLogin", null);
