@@ -201,7 +201,7 @@ public class Item : MonoBehaviour
 			GetComponent<Animation>().Play();
 		}
 		
-		if ((int)typeItem > 16 && MainPlayerController.Instance._isClearObstacle)
+		if (IsObstacleType() && MainPlayerController.Instance._isClearObstacle)
 		{
 			gameObject.SetActive(false);
 		}
@@ -599,7 +599,7 @@ public class Item : MonoBehaviour
 		}
 	}
 
-    private bool isfontobs = false;
+    private static bool isfontobs = false;
 	public void ItemCollide()
 	{			
 		switch(typeItem)
@@ -644,7 +644,7 @@ public class Item : MonoBehaviour
 			HitCoin(10);
 			NormalMainSet.m_sInstance.AddCombo((int)NormalMainSet.m_sInstance.bigcoinEnergy);
 			SoundManager.instance.PlayingSound("GetsSpecialCoin");
-			NormalMainSet.m_sInstance.ShowScoreOrCoinGetTips(5, 1);
+			NormalMainSet.m_sInstance.ShowScoreOrCoinGetTips(10, 1);
 			break;
 		case TypeItem.CoinBag:
 			HitCoinBag();
@@ -956,10 +956,30 @@ public class Item : MonoBehaviour
 	
 	#region 障碍物-金币+收集物
 	private bool _isToCoin = false;//扫荡方式
+
+	private bool IsObstacleType()
+	{
+		switch (typeItem)
+		{
+		case TypeItem.CaiHong:
+		case TypeItem.ScoreFight0:
+		case TypeItem.ScoreFight1:
+		case TypeItem.AddEnergy:
+		case TypeItem.ScoreCoin1:
+		case TypeItem.ScoreCoin2:
+		case TypeItem.ScoreCoin3:
+		case TypeItem.BossTreasureChest:
+		case TypeItem.DoubleCoinProp:
+		case TypeItem.ObstacleToCoinProp:
+		case TypeItem.MagnetTwoNum:
+			return false;
+		}
+		return (int)typeItem >= (int)TypeItem.Obstacle;
+	}
 	
 	private void clearObstacleObj()
 	{
-		if ((int)typeItem > 16)
+		if (IsObstacleType())
 		{
 			gameObject.SetActive(false);
 			MainPlayerController.Instance.addObstacle(gameObject);
@@ -997,7 +1017,7 @@ public class Item : MonoBehaviour
 			return;
 		}
 		
-		if ((int)typeItem > 16 && Vector3.Distance(transform.position, MainPlayerController.Instance.transform.position) < 60)
+		if (IsObstacleType() && Vector3.Distance(transform.position, MainPlayerController.Instance.transform.position) < 60)
 		{
 			_isToCoin = true;
 			StartCoroutine("setObstacleToCoin");
