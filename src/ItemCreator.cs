@@ -274,7 +274,6 @@ public class ItemCreator : MonoBehaviour {
     private void HitCoinBag()
     {
         ScoreMgr.Instance.PlusScoreByCoin(10);
-        initEffect(effectHit);
         HideObj();
     }
     private void HitHeartCandy()
