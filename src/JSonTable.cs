@@ -74,14 +74,13 @@ public class JSonTable
                                     string fieldValue = obj.GetField(info.Name).str;
                                     // Text such as "[1,2,3]" becomes "1,2,3", then ["1","2","3"],
                                     // then a List<int> of 1, 2, 3. int.Parse accepts surrounding
-                                    // spaces, so "[1, 2]" also works. "[]" leaves one empty item,
-                                    // which fails to parse and is logged.
+                                    // spaces, so "[1, 2]" also works. "[]" gives an empty list.
                                     if (fieldValue.StartsWith("[") && fieldValue.EndsWith("]"))
                                     {
                                         //处理int数组传值,如[1,2,3]  低版本的Mono是不支持dynamic 和Attribute
                                         fieldValue = fieldValue.Substring(1, fieldValue.Length - 2);
 
-                                        string[] items = fieldValue.Split(',');
+                                        string[] items = fieldValue.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                                         List<int> ints = new List<int>();
                                         foreach (string item in items)
                                         {
@@ -137,7 +136,8 @@ public class JSonTable
                             }
                         case JSONObject.Type.ARRAY:
                             {
-                                // The list type comes from the first element: strings give
+                                // The list type comes from the first element, or else from the
+                                // first string, number or bool element: strings give
                                 // List<string>, numbers give List<int>, bools give List<bool>. An
                                 // empty array leaves il null, and null is stored in the field.
                                 IList il = null;
@@ -168,17 +168,17 @@ public class JSonTable
                                         case JSONObject.Type.NULL:
                                             break;
                                         case JSONObject.Type.STRING:
-                                            il.Add(arrayObj.str);
+                                            (il ?? (il = new List<string>())).Add(arrayObj.str);
                                             break;
                                         case JSONObject.Type.NUMBER:
                                             // Numbers in arrays are truncated to int, the same as
                                             // int fields.
-                                            il.Add((int)arrayObj.n);
+                                            (il ?? (il = new List<int>())).Add((int)arrayObj.n);
                                             break;
                                         case JSONObject.Type.OBJECT:
                                             break;
                                         case JSONObject.Type.BOOL:
-                                            il.Add(arrayObj.b);
+                                            (il ?? (il = new List<bool>())).Add(arrayObj.b);
                                             break;
                                         default:
                                             break;
