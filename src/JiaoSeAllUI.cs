@@ -317,6 +317,7 @@ public class JiaoSeAllUI : MonoBehaviour
 
 
             // 更新提升描述和按钮UI
+            m_PetFullLevel.SetActive(false);
             if (JiaoSheNet.m_Instance.CenterPetLevel == 3)    // 满级状态
             {
                 //满级特效
