@@ -42,8 +42,8 @@ public class JiaoSheNet
         CenterRideCarId = defCar.ID;
 
         PetTable defPet = GetFirstPet();
-        CenterPetEquipID = defCar.EquipID;
-        CenterPetId = defCar.ID;
+        CenterPetEquipID = defPet.EquipID;
+        CenterPetId = defPet.ID;
     }
 
     private static JiaoSheNet _instance = null;
