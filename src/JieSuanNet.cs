@@ -154,8 +154,8 @@ public class JieSuanNet : MonoBehaviour {
                 }
             }
         }
-        SimpleJSON.JSONArray jaa = j.GetField("process_task").list;
-        if (jaa == null) return;
+        SimpleJSON.JSONArray jaa = j.HasField("process_task") ? j.GetField("process_task").list : null;
+        if (jaa != null)
         for (int i = 0; i < jaa.Count; i++)
         {
             int taskid = jaa[i].GetField("task_id").n;
@@ -206,8 +206,8 @@ public class JieSuanNet : MonoBehaviour {
             CreateTask.Instance.CreateStateTask();
         }
         
-        SimpleJSON.JSONArray jasa = j.GetField("process_task").list;
-        if (jasa == null) return;
+        SimpleJSON.JSONArray jasa = j.HasField("process_task") ? j.GetField("process_task").list : null;
+        if (jasa != null)
         for (int i = 0; i < jasa.Count; i++) {
             if (jasa[i].HasField("task_id")) {
                 int ids = jasa[i].GetField("task_id").n;

@@ -148,7 +148,7 @@ public class RunTests
     public void LoggedInTheResultGoesToTheServerAndItsReplyOpensTheResultPage()
     {
         StartRunLoggedIn(@"""gamelogic.task.updateTask"": { ""replies"": [ { ""finish_task"": [], ""process_task"": [], ""score"": 900, ""coin"": 12, ""level"": 6, ""oldLevel"": 5 },
-          { ""finish_task"": [], ""process_task"": [], ""score"": 150, ""coin"": 3, ""level"": 6, ""oldLevel"": 6 } ] }", out GameServerProcess login, out GameServerProcess game);
+          { ""score"": 150, ""coin"": 3, ""level"": 6, ""oldLevel"": 6 } ] }", out GameServerProcess login, out GameServerProcess game);
         using (login) using (game)
         {
             Func<int, Transform> result = score =>
@@ -166,7 +166,7 @@ public class RunTests
             Engine.Frames(90);
             Assert.Null(GameObject.Find("UI Root/JieSuan(Clone)"));
             Assert.True(int.Parse(GameObject.Find("Canvas/mainset/distance").GetComponent<UnityEngine.UI.Text>().text) > 5);
-            // the page is kept: the next result, with no level-up (6 from 6) and no record, shows none of their marks
+            // the page is kept: the next result, with no task lists, no level-up (6 from 6) and no record, shows none of their marks
             Transform page = result(150);
             foreach (string mark in new[] { "xinjilu", "ShengjiSprite", "ShengjiLabel", "JiangyanTiaoTeXiao", "shengjiTexiao2" })
                 Assert.False(page.Find(mark).gameObject.activeSelf);
