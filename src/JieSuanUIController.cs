@@ -366,7 +366,7 @@ public class JieSuanUIController : MonoBehaviour {
 				spriteIsComplete.SetActive(true);
 				mIsPlayCompleteActon = false;
 				
-				mShowStr = "又创记录了\r\n诶，一不小心\r\n望着我留下的背影\r\n膜拜吧，小伙伴们 ！";
+				mShowStr = "我竟然输了！朋友们快来帮我啊";
 				
 				mIsPveWin = false;
 			}
@@ -650,7 +650,7 @@ public class JieSuanUIController : MonoBehaviour {
 							//经验滑动条处理
 							JieSuanNet.Instance.resultoldLevel +=1;
 							Debug.Log("qwggggggggHHHHHH "+JieSuanNet.Instance.resultoldLevel);
-							mLevel[0] -= 2;
+							mLevel[0] -= 1;
 							mLabelLv.GetComponent<UILabel>().text = JieSuanNet.Instance.resultlevel.ToString();
 						}
 					}
@@ -947,6 +947,7 @@ public class JieSuanUIController : MonoBehaviour {
 						}
 						else
 						{
+							labanum.gameObject.SetActive(true);
 							labanum.text = "x "+LaBaNum.ToString();
 							Debug.Log("喇叭数量"+LaBaNum);
 						}
@@ -962,6 +963,7 @@ public class JieSuanUIController : MonoBehaviour {
 						}
 						else
 						{
+							yaoshuinum.gameObject.SetActive(true);
 							yaoshuinum.text = "x "+YaoshuiNum.ToString();
 							Debug.Log("药水数量"+YaoshuiNum);
 						}
@@ -978,6 +980,7 @@ public class JieSuanUIController : MonoBehaviour {
 						}
 						else
 						{
+							zuanshinum.gameObject.SetActive(true);
 							zuanshinum.text = "x "+ZuanShiNum.ToString();
 							Debug.Log("钻石数量"+ZuanShiNum);
 						}
@@ -993,6 +996,7 @@ public class JieSuanUIController : MonoBehaviour {
 						}
 						else
 						{
+							jinbinum.gameObject.SetActive(true);
 							jinbinum.text = "x "+JinBiNum.ToString();
 							Debug.Log("金币数量"+JinBiNum);
 						}
@@ -1008,6 +1012,7 @@ public class JieSuanUIController : MonoBehaviour {
 						}
 						else
 						{
+							choujiangquannum.gameObject.SetActive(true);
 							choujiangquannum.text = "x "+ChouJiangQuanNum.ToString();
 							Debug.Log("抽奖券数量"+ChouJiangQuanNum);
 						}
