@@ -95,6 +95,12 @@ public class JumpPlatform : MonoBehaviour
 						MainPlayerController.Instance.PlayerObject.GetComponent<Animator> ().speed = 0.2f;
 						MainPlayerController.Instance.PlayerObject.GetComponent<Animator> ().SetInteger ("Rolling", 1);
 						MainPlayerController.Instance.setPlayerCanControl (true);
+						if (m_Effect == null && !string.IsNullOrEmpty (m_effect_path)) {
+								Object res = Resources.Load (m_effect_path);
+								if (res != null) {
+										m_Effect = Instantiate (res) as GameObject;
+								}
+						}
 						if (m_Effect)
 						{
 							m_Effect.transform.localScale=new Vector3(1,1,1);
