@@ -318,7 +318,7 @@ public class LoadRole : MonoBehaviour
         for (int i = 0; i != PlayerNum; i++)
         {
             float ScaleX = NewPlayers[i].transform.position.x;
-            if (ScaleX - CenterPosition.x < avDis)
+            if (Mathf.Abs(ScaleX - CenterPosition.x) < avDis)
             {
                 float add = oldScale + (avDis - Mathf.Abs(ScaleX - CenterPosition.x)) / 0.02f;
                 NewPlayers[i].transform.localScale = new Vector3(add, add, add);
