@@ -8,6 +8,7 @@ public class MainCamera : MonoBehaviour
     public Vector3 old_pos;
 
     private bool m_bShake = false;
+    private Coroutine m_CamLerp = null;
 
     //loop
     private float mLerpTime;
@@ -24,8 +25,9 @@ public class MainCamera : MonoBehaviour
 
     public void GiveSpeed(float dis)
     {
-        StopCoroutine("CamLerp");
-        StartCoroutine(CamLerp(targetObj, dis));
+        if (m_CamLerp != null)
+            StopCoroutine(m_CamLerp);
+        m_CamLerp = StartCoroutine(CamLerp(targetObj, dis));
     }
 
     public IEnumerator CamLerp(GameObject targetObj, float dis)
@@ -97,7 +99,7 @@ public class MainCamera : MonoBehaviour
     {
         float count = 0;
 
-        Vector3 pos = Vector3.zero;
+        Vector3 pos = transform.localPosition;
         int step = 0;
         while (count <= 1)
         {
