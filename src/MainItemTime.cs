@@ -88,7 +88,18 @@ public class MainItemTime : MonoBehaviour {
         mWidgetMap.Add(i, temp.GetComponent<MainItemWidget>());
         if (transform.childCount == 4)
         {
-            Destroy(transform.GetChild(3).gameObject);
+            GameObject old = transform.GetChild(3).gameObject;
+            foreach (KeyValuePair<Item, GameObject> kv in mItemMap)
+            {
+                if (kv.Value == old)
+                {
+                    mItemMap.Remove(kv.Key);
+                    mShowTimeMap.Remove(kv.Key);
+                    mWidgetMap.Remove(kv.Key);
+                    break;
+                }
+            }
+            Destroy(old);
         }
         ExClass.AddChild(gameObject, temp);
         temp.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
