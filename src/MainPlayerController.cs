@@ -951,7 +951,7 @@ public class MainPlayerController : BinderHost
 		if(PetParent != null)
         {			
 		    string path = "Prefabs/Effect/Pet/Effect_chongwujineng";
-		 	GameObject prefab = Instantiate(Resources.Load(path)) as GameObject;
+		 	GameObject prefab = Resources.Load(path) as GameObject;
 		 	string effectName = prefab.name + "(Clone)";
 			if(prefab != null)
 			{
@@ -2254,7 +2254,7 @@ public class MainPlayerController : BinderHost
 				Ship.SetActive(false);
 			}
 			
-			if(rideEffect)
+			if(rideEffect && rideType == RIDETYPE.NONE)
 			{
 				rideEffect.SetActive(false);
 			}
@@ -3412,7 +3412,7 @@ public class MainPlayerController : BinderHost
 		
 		_isObstacleToCoin = true;
 		
-		GameObject prefab = (GameObject)Instantiate(Resources.Load("Prefabs/Effect/daoju/Effect_citie2"));
+		GameObject prefab = (GameObject)Resources.Load("Prefabs/Effect/daoju/Effect_citie2");
 		initEffect(prefab);
 		StartCoroutine("playSkillBrushSound");
 		BuffProcessor.Instance.Enqueue(new Buff(BuffType.Collect, time,0,0,0));
