@@ -14,6 +14,12 @@ public class MainUIItem : MonoBehaviour {
 
     public void Start()
     {
+        GameMsgHandler.Instance.AddCustomHandler("gamelogic.gamepve.pveUseItem", UseItem);
+    }
+
+    void OnDestroy()
+    {
+        GameMsgHandler.Instance.RemoveCustomHandler("gamelogic.gamepve.pveUseItem", UseItem);
     }
 
     public void OnClick()
