@@ -152,6 +152,8 @@ public class ManageRoom : MonoBehaviour
             if (json.GetField("result").n != 0)
             {
                 QuitRoom();
+                NoticeWindowsController.Instance.ShowTips("连接对战服务器失败 请重新登录");
+                return;
             }
         }
         
@@ -333,11 +335,10 @@ public class ManageRoom : MonoBehaviour
                 {
                      
                     m_DatingReady.m_iMineNum = i;
-                    if(i < m_iSerial)
-                    {
-                        return true;
-                    }
-
+                }
+                if(i < m_iSerial)
+                {
+                    return true;
                 }
                 break;
             }
