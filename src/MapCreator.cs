@@ -504,7 +504,7 @@ public class MapCreator : MonoBehaviour
             {
                 j = 0;
                 i++;
-                if (i < sceneNames.Count && sceneNames[i].sceneName.Count == 0)
+                while (i < sceneNames.Count && sceneNames[i].sceneName.Count == 0)
                 {
                     i++;
                 }
@@ -582,7 +582,10 @@ public class MapCreator : MonoBehaviour
             }
             foreach (var dirInfo in directory.GetDirectories())
             {
-                GetFiles(dirInfo);
+                foreach (var subName in GetFiles(dirInfo))
+                {
+                    retMap.Add(dirInfo.Name + "/" + subName);
+                }
             }
 
         }
@@ -832,13 +835,13 @@ public class MapCreator : MonoBehaviour
 			li = mGroupsCloudLu[0].groups[rand_num];
 			break;
 		case ROAD_TYPE.ROAD_FLY:
-			li = mGroupsFlyLu[0].groups[rand_num];
+			li = mGroupsFlyLu[0].groups[Random.Range(0, mGroupsFlyLu[0].groups.Count)];
 			break;
 		case ROAD_TYPE.ROAD_SINK:
-			li = mGroupsSinkLu[0].groups[rand_num];
+			li = mGroupsSinkLu[0].groups[Random.Range(0, mGroupsSinkLu[0].groups.Count)];
 			break;
 		case ROAD_TYPE.ROAD_VINE:
-			li = mGroupsVineLu[0].groups[rand_num];
+			li = mGroupsVineLu[0].groups[Random.Range(0, mGroupsVineLu[0].groups.Count)];
 			break;
 		}
 
@@ -1256,10 +1259,13 @@ public class MapCreator : MonoBehaviour
 		{
 			if (mMapList.Count > 0)
 			{
-				mapname = mMapList.Dequeue();
 				if (mMapList.Count == 1)
 				{
 					mapname = GenGroupsLoad(type);
+				}
+				else
+				{
+					mapname = mMapList.Dequeue();
 				}
 			}
 			else
