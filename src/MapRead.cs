@@ -69,7 +69,7 @@ public class MapRead : MonoBehaviour
 
 	public void StartMapLoading()
 	{
-		m_nStartLevel = Random.Range(0, m_MapStarts.Count - 1);
+		m_nStartLevel = (int)MAP_DATA_TYPE.MAP_START;
 		StartCoroutine(CheckUpMap());
 	}
 
@@ -374,7 +374,7 @@ public class MapReader : MonoBehaviour
                     LoadAllMap();
                 if (mUsedMapBuffer == null)
                 {
-                    var index = Random.Range(0, mMapDatas.Count - 1);
+                    var index = Random.Range(0, mMapDatas.Count);
                     mUsedMapBuffer = mMapDatas[index];
                 }
                 return mUsedMapBuffer;
