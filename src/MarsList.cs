@@ -400,11 +400,15 @@ public class MarsList : IMarsList
                     break;
 
                 case MARSType.MRSTY_BYTES:
-                    this.IncBytes(src.GetBytes(i));
+                    byte[] bytes = src.GetBytes(i);
+                    if (bytes.Length > 0) Array.Resize(ref bytes, bytes.Length - 1);
+                    this.IncBytes(bytes);
                     break;
 
                 case MARSType.MRSTY_STRING:
-                    this.IncString(src.GetString(i));
+                    char[] chars = src.GetString(i);
+                    if (chars.Length > 0) Array.Resize(ref chars, chars.Length - 1);
+                    this.IncString(chars);
                     break;
             }
         }
