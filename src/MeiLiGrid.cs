@@ -65,7 +65,9 @@ public class MeiLiGrid : MonoBehaviour
 					UIMgr.Instance.HideNetLoading();
 				}
 		
-				for(int r=0;r<dict.Count;r++)
+				List<int> rankKeys = new List<int>(dict.Keys);
+				rankKeys.Sort();
+				foreach(int r in rankKeys)
 				{
 					JSONNode itemInfo = dict[r];
 					if(itemInfo.HasField("user_id")&&itemInfo.HasField("avatar_id")&&itemInfo.HasField("level")){
