@@ -105,7 +105,7 @@ public class MeiLiItem : MonoBehaviour
 			if(SelfMincCi<200 && SelfMincCi>0)
 			{
 				RankingParas.Instance.meiliweishangban.gameObject.SetActive(true);
-				RankingParas.Instance.meiliweishangban.text="您的当前排名是"+id.ToString()+",请继续加油努力哦";
+				RankingParas.Instance.meiliweishangban.text="您的当前排名是"+SelfMincCi.ToString()+",请继续加油努力哦";
 			}else
 			{
 				RankingParas.Instance.meiliweishengbangTips.SetActive(true);
