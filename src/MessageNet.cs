@@ -158,9 +158,9 @@ public class MessageNet
 
 	void ReceiveEmail (int cmd, JSONNode j)
 	{
-		_instance.EmailList.Clear ();
 		JSONNode _email = j ;
 		if (_email != null && _email.type == typeof(JSONArray)) {
+			_instance.EmailList.Clear ();
 			JSONNode[] emailAry = _email.list.ToArray ();
 			for (int i = 0; i < emailAry.Length; i++) {
 				if (emailAry [i].HasField ("attachment")) {
@@ -250,6 +250,7 @@ public class MessageNet
 	{
 		JSONNode _email = j ;
 		if (_email != null && _email.type == typeof(JSONArray)) {
+			m_TiaoZhanNum = 0;
 			JSONNode[] emailAry = _email.list.ToArray ();
 			
 			for (int i = 0; i < emailAry.Length; i++) {
@@ -291,9 +292,9 @@ public class MessageNet
 	}
 	void ReceiveMeiLi (int cmd, JSONNode j)
 	{
-		_instance.MeiliList.Clear ();
 		JSONNode _email = j ;
 		if (_email != null && _email.type == typeof(JSONArray)) {
+			_instance.MeiliList.Clear ();
 			JSONNode[] emailAry = _email.list.ToArray ();
 			
 			for (int i = 0; i < emailAry.Length; i++) {
@@ -332,7 +333,9 @@ public class MessageNet
 			if (MsgMana.Instance != null && MessageMeiLiGrid.m_Instance != null) {
 				MsgMana.Instance.setMeiLiNum (m_MeiLiNum);
 			}
-			MessageMeiLiGrid.m_Instance.SetItem ();
+			if (MessageMeiLiGrid.m_Instance != null) {
+				MessageMeiLiGrid.m_Instance.SetItem ();
+			}
 		}
 	}
 	void ReceiveXiaoZhiTiao (int cmd, JSONNode j)
