@@ -424,6 +424,8 @@ public class ModelData  {
 		if (mRunModel) 
 		{
             mRunModel.DestroyAndClearProperty();
+			OtherPetId = 0;
+			OtherRideId = 0;
 			mRunModel = null;
 		}
 	}
@@ -447,6 +449,7 @@ public class ModelData  {
 				LoadPet(mRunModel.transform, cur_OtherPetId);
 				LoadRide(mRunModel.transform, cur_OtherRideId);
 				
+				ReLoadModel(mRunModel);
 				mRunModel.AddComponent<AIAnimationController>();
 				mRunModel.GetComponent<Animator>().runtimeAnimatorController = m_AiController;
 			}
@@ -483,6 +486,7 @@ public class ModelData  {
 				head_id = cur_head_id;
 				leg_id = cur_leg_id;
 				mRunModel = loadModel(pathName + "/" + roleName);
+				ReLoadModel(mRunModel);
 				mRunModel.AddComponent<AnimationMgr>();
 				mRunModel.GetComponent<Animator>().runtimeAnimatorController = m_RunController;
 			}
@@ -677,7 +681,7 @@ public class ModelData  {
 				if(child.name == "wings" || child.name == "wing")
 				{
 					wings = child.gameObject;
-					break;
+					continue;
 				}
 				if(child.name == "F_Skateboard01")
 				{
@@ -885,6 +889,8 @@ public class ModelData  {
                             return;
                         }
                     }
+                    GameObject effect2 = Object.Instantiate(Resources.Load(path2 + effect.Effect2)) as GameObject;
+                    effect2.transform.SetParent(player.transform, false);
                 }
             }
             else
