@@ -158,7 +158,8 @@ public class NewComerDatingRootNode : MonoBehaviour
                     {
                         NewComerUI.Instance.HideComerUI(NewComerUI.comerUI.selectTip);
                         mCurRole = 1;
-                        mChooseButt_B.transform.FindChild("B_T14_Head").gameObject.AddComponent<UVOffset>();
+                        if (mChooseButt_B.transform.FindChild("B_T14_Head").gameObject.GetComponent<UVOffset>() == null)
+                            mChooseButt_B.transform.FindChild("B_T14_Head").gameObject.AddComponent<UVOffset>();
                         Cap1.transform.FindChild("CapsuleEffect").gameObject.SetActive(false);
                         Cap1.GetComponent<Animator>().Play("Opening");
                         mChooseButt_B.GetComponent<AnimationMgr>().WakeUp2();
@@ -178,7 +179,8 @@ public class NewComerDatingRootNode : MonoBehaviour
                         {
                             NewComerUI.Instance.HideComerUI(NewComerUI.comerUI.selectTip);
                             mCurRole = 2;
-                            mChooseButt_G.transform.FindChild("G_T01_Head").gameObject.AddComponent<UVOffset>();
+                            if (mChooseButt_G.transform.FindChild("G_T01_Head").gameObject.GetComponent<UVOffset>() == null)
+                                mChooseButt_G.transform.FindChild("G_T01_Head").gameObject.AddComponent<UVOffset>();
                             Cap2.transform.FindChild("CapsuleEffect").gameObject.SetActive(false);
                             Cap2.GetComponent<Animator>().Play("Opening");
                             mChooseButt_G.GetComponent<AnimationMgr>().WakeUp2();
@@ -366,12 +368,14 @@ public class NewComerDatingRootNode : MonoBehaviour
             }
             else
             {
+                UIMgr.Instance.HideNetLoading();
                 NoticeWindowsController.Instance.ShowTips("请找服务端程序服务器下发数据出错：" + (string)j.GetField("result"));
                 Debug.Log("新手引导阶段选择角色服务器数据出错");
             }
         }
         else
         {
+            UIMgr.Instance.HideNetLoading();
             NoticeWindowsController.Instance.ShowTips("新手引导阶段选择角色未收到服务器下发数据");
             Debug.Log("新手引导阶段选择角色未收到服务器下发数据");
         }
@@ -495,8 +499,8 @@ public class NewComerDatingRootNode : MonoBehaviour
         {
             mFeifaLabel.GetComponent<UILabel>().text = "请输入昵称！";
             mFeifaLabel.SetActive(true);
-            StopCoroutine(DeleteLabel());
-            StartCoroutine(DeleteLabel());
+            StopCoroutine("DeleteLabel");
+            StartCoroutine("DeleteLabel");
             return;
         }
         UIMgr.Instance.ShowNetLoading();
@@ -540,38 +544,38 @@ public class NewComerDatingRootNode : MonoBehaviour
                 {
                     mFeifaLabel.GetComponent<UILabel>().text = "昵称已被使用，请重新输入！";
                     mFeifaLabel.SetActive(true);
-                    StopCoroutine(DeleteLabel());
-                    StartCoroutine(DeleteLabel());
+                    StopCoroutine("DeleteLabel");
+                    StartCoroutine("DeleteLabel");
                     break;
                 }
                 if (j.GetField("result").n == 3)
                 {
                     mFeifaLabel.GetComponent<UILabel>().text = "你的昵称包含非法字符，请重新输入！";
                     mFeifaLabel.SetActive(true);
-                    StopCoroutine(DeleteLabel());
-                    StartCoroutine(DeleteLabel());
+                    StopCoroutine("DeleteLabel");
+                    StartCoroutine("DeleteLabel");
                     break;
                 }
                 if (j.GetField("result").n == 4)
                 {
                     mFeifaLabel.GetComponent<UILabel>().text = "请重新输入！";
                     mFeifaLabel.SetActive(true);
-                    StopCoroutine(DeleteLabel());
-                    StartCoroutine(DeleteLabel());
+                    StopCoroutine("DeleteLabel");
+                    StartCoroutine("DeleteLabel");
                     break;
                 }
                 if (j.GetField("result").n == 5)
                 {
                     mFeifaLabel.GetComponent<UILabel>().text = "昵称不可用，请输入3~12位字符！";
                     mFeifaLabel.SetActive(true);
-                    StopCoroutine(DeleteLabel());
-                    StartCoroutine(DeleteLabel());
+                    StopCoroutine("DeleteLabel");
+                    StartCoroutine("DeleteLabel");
                     break;
                 }
                 mFeifaLabel.GetComponent<UILabel>().text = "服务器数据出错！返回"+j.GetField("result").n;
                 mFeifaLabel.SetActive(true);
-                StopCoroutine(DeleteLabel());
-                StartCoroutine(DeleteLabel());
+                StopCoroutine("DeleteLabel");
+                StartCoroutine("DeleteLabel");
                 break;
             }
             Debug.Log("未收到服务器下发数据！");
