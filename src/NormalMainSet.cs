@@ -242,8 +242,8 @@ public class NormalMainSet : MonoBehaviour {
 	{
         if (_flyRoadPower)
 		{
-            _flyRoadPower.SetActive(false);
-		    _flyRoadFlyUpButton.SetActive(false);
+            _flyRoadPower.SetActive(true);
+		    _flyRoadFlyUpButton.SetActive(true);
             if (!NewComerGuide.Instance.WhetherEndGuideState(NewComerGuide.GuideState.FlyScene)
                 && _flyRoadFlyUpButton.transform.GetChild(0).gameObject != null)
             {
@@ -582,11 +582,11 @@ public class NormalMainSet : MonoBehaviour {
 		}
 		if (FuHuoNet.mShowType == 2) 
 		{
-			m_YaoshuiFuHuo.SetActive(false);	
+			m_ZuanshiFuHuo.SetActive(false);	
 		}
 		if (FuHuoNet.mShowType == 3) 
 		{
-			m_YaoshuiFuHuo.SetActive(false);		
+			m_chongzhifuhuo.SetActive(false);		
 		}
 		if (m_gFuHuoBG) 
 		{
