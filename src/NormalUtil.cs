@@ -22,7 +22,7 @@ internal class NormalUtil
     //判断两个浮点型是否相等
     public static bool FloatEqual(double value1, double value2)
     {
-        return value1 == value2 || System.Math.Abs(value1 - value2) < DOUBLE_DELTA;
+        return value1 == value2 || System.Math.Abs(value1 - value2) < FLOAT_DELTA;
     }
 
     /// <summary>
