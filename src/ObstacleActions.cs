@@ -124,7 +124,12 @@ public class ThrowToTarget : ActionBase
 			this.mDeltaL = new Vector2 (this.mDelta.x, this.mDelta.z);
 			this.L = this.mDeltaL.magnitude;
 			this.H = this.mDelta.y;
-			this.mSpeed = Mathf.Sqrt (9.8f * L * L / (2 * L * Mathf.Tan (this.mThrowAngle) - 2 * H)) / Mathf.Cos (this.mThrowAngle);
+			float speed = Mathf.Sqrt (9.8f * L * L / (2 * L * Mathf.Tan (this.mThrowAngle) - 2 * H)) / Mathf.Cos (this.mThrowAngle);
+			if (float.IsNaN (speed) || float.IsInfinity (speed)) {
+				this.mbUsePhysics = false;
+			} else {
+				this.mSpeed = speed;
+			}
 		}
 		
 		
@@ -280,6 +285,7 @@ public class MoveToAction : ActionBase
 			this.transform.localPosition = Vector3.Lerp (oldPos, mPostion, mT / sc);
 			yield return null;
 		}
+		this.mStatus = ActionStatus.None;
 
 		if (this.mActionComplete != null) {
 			this.mActionComplete ();
@@ -364,13 +370,14 @@ public class JumpAction : ActionBase
 	IEnumerator UpdateCoroutine ()
 	{
 		float tt = 0;
+		Vector3 oldPos = this.transform.localPosition;
 		while (tt < this.mTime) {
 			Vector3 delta = new Vector3 (UnityEngine.Random.Range (0, 0), UnityEngine.Random.Range (-this.mHeight, this.mHeight), UnityEngine.Random.Range (0, 0));
 			tt += Time.smoothDeltaTime;
-			this.transform.localPosition = new Vector3 (this.transform.localPosition.x, this.transform.localPosition.y + delta.y, this.transform.localPosition.z);
+			this.transform.localPosition = new Vector3 (this.transform.localPosition.x, oldPos.y + delta.y, this.transform.localPosition.z);
 			yield return null;
 		}
-		
+		this.transform.localPosition = new Vector3 (this.transform.localPosition.x, oldPos.y, this.transform.localPosition.z);
 	}
 }
 
@@ -435,7 +442,7 @@ public class UIFlight:ActionBase
 		Vector3 targetvec = new Vector3 (this.transform.localPosition.x - 150, this.transform.localPosition.y - 50, 0);
 		while (mt <= mtime) {
 			mt += Time.smoothDeltaTime;
-			this.transform.localPosition = Vector3.Lerp (this.transform.localPosition, targetvec, mtime);
+			this.transform.localPosition = Vector3.Lerp (moldpos, targetvec, mt / mtime);
 			
 			yield return null;
 		}
