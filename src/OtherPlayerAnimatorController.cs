@@ -385,7 +385,7 @@ public class OtherPlayerAnimatorController : MonoBehaviour
         m_anim.SetBool("Bomob", false);
         m_anim.SetBool("Dance", false);
 
-        m_anim.SetInteger("Speed", 0);
+        m_anim.SetFloat("Speed", 0);
         m_anim.SetInteger("Hozirontal", 0);
         m_anim.SetInteger("Vertical", 0);
     }
@@ -923,6 +923,7 @@ public class OtherPlayerAnimatorController : MonoBehaviour
         IsInCountDown = true;
         if (FightGameController.Instance.OtherAttackiveShieldOrShielding(m_PlayerId) == true)
         {
+            IsInCountDown = false;
             yield break;
         }
         if (boom == null)
