@@ -132,11 +132,11 @@ public class OtherPlayerController : MonoBehaviour
 
 	void OnTriggerStay(Collider other)
 	{
-		// OnTriggerStay fires on every physics step while the runner overlaps, so a new
-		// RevertSpeed starts each step. Speed then drops back SpeedingTime seconds after the first
-		// of them.
+		// OnTriggerStay fires on every physics step while the runner overlaps, so RevertSpeed is
+		// restarted each step. Speed then drops back SpeedingTime seconds after the last of them.
 		if (other.name == "Player") {
 			Speeding();
+			StopCoroutine("RevertSpeed");
 			StartCoroutine("RevertSpeed");
 		}
 	}
