@@ -30,8 +30,8 @@ public class PetLeftRotate:MonoBehaviour {
 		if (m_isPressed) {
 			GameObject obj = CreatePets.Instance.GetCenterPlayer();
 			Quaternion q = obj.transform.localRotation;
-			// The step is q.y plus 300 degrees per second of frame time.
-			obj.transform.Rotate (0,q.y+Time.deltaTime*300,0);
+			// The step is 300 degrees per second of frame time.
+			obj.transform.Rotate (0,Time.deltaTime*300,0);
 
 		}
 	}
