@@ -14,6 +14,6 @@ public class PetRotation : MonoBehaviour {
 		Transform  tran= TouchObj.transform.GetChild(index);
 		mScrollCurrent = tran.localRotation;
 		float Rotate = delta.x/300*360;
-		tran.Rotate( 0, mScrollCurrent.y - Rotate,0);
+		tran.Rotate( 0, -Rotate,0);
 	}
 }
