@@ -98,7 +98,6 @@ public class PetSkillManager
 
                 showEffect(3, PassiveSkill.Instance.GetPetSkillTime());
                 GameDataStatistics.Intance.PetSkillDataCount();
-                GameDataStatistics.Intance.PetSkillDataCount();
                 break;
             case (int)PetSkillLogic.DefensiveShield:
                 MainPlayerController.Instance.StartPetBuff(MainItemTime.Item.Defence);
@@ -168,7 +167,7 @@ public class PetSkillManager
                 path = "Prefabs/Effect/daoju/Effect_jiasu";
                 break;
         }
-        GameObject effect = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path)) as GameObject;
+        GameObject effect = Resources.Load(path) as GameObject;
         string str = effect.name + "(Clone)";
         EffectMgr.Instance.IshaveEffect(str);
         if (effect != null && EffectMgr.Instance.effectCount < 5)
