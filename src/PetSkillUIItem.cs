@@ -82,7 +82,7 @@ public class PetSkillUIItem : MonoBehaviour
 		mCoolTimeSprite.gameObject.SetActive(false);
 		mCollider.enabled = true;
 		mButton.SetState (UIButtonColor.State.Normal, true); //将技能button设为非高亮
-		mIsCollDown = true;
+		mIsCollDown = false;
     }
 
     void OnClick()
