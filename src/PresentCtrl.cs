@@ -81,6 +81,10 @@ public class PresentCtrl : MonoBehaviour
         {
             SureFrame.SetActive(true);
             SetSureFrame(PresentData.Instance.curItem, PresentData.Instance.curFriendName);
+            if (Input.value != string.Empty)
+            {
+                PresentData.Instance.SendMsg = Input.value;
+            }
         }
     }
 
