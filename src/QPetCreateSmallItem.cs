@@ -29,9 +29,9 @@ internal class QPetCreateSmallItem : MonoBehaviour {
 		int starty = 110;
 		for(int i=0;i < hang; i++){
 			for(int j=0;j < lie; j++){
-				// Stops the row once the list holds more objects than there are pets; the break
+				// Stops the row once the list holds as many objects as there are pets; the break
 				// leaves only the inner loop.
-				if(QPetData.Instance.mPetObjLists.Count > QPetData.Instance.mDictPetTableOrders.Count){
+				if(QPetData.Instance.mPetObjLists.Count >= QPetData.Instance.mDictPetTableOrders.Count){
 					break;
 				}
 				//  创造出来一个小物体
