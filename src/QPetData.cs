@@ -43,13 +43,13 @@ internal class QPetData {
 
     /// <summary>
     /// For an existing entry, time and forever flag are overwritten only when the stored I_Forever
-    /// is 1; otherwise the entry is left as is. An unknown ID is appended with the given values.
+    /// is not 1; a permanent entry is left as is. An unknown ID is appended with the given values.
     /// </summary>
     public void SetPet(int petId, int leftTime, int forever) {
         for (int i = 0; i < Pets.Count; ++i) {
             if (Pets[i].I_PetId == petId) {
                 Pets[i].I_PetId = petId;
-                if (Pets[i].I_Forever == 1)//如果是永久的宠物接下来不允许继续修改
+                if (Pets[i].I_Forever != 1)//如果是永久的宠物接下来不允许继续修改
                 {
                     Pets[i].I_Forever = forever;
                     Pets[i].I_LeftTime = leftTime;
@@ -72,7 +72,7 @@ internal class QPetData {
             if (Pets[i].I_PetId == petId)
             {
                 Pets[i].I_PetId = petId;
-                if (Pets[i].I_Forever == 1)//如果是永久的宠物接下来不允许继续修改
+                if (Pets[i].I_Forever != 1)//如果是永久的宠物接下来不允许继续修改
                 {
                     Pets[i].I_Forever = forever;
                     Pets[i].I_LeftTime = leftTime;
@@ -92,14 +92,14 @@ internal class QPetData {
     }
 
     /// <summary>
-    /// Same as SetPet, except that the time is added to the stored time and a new entry starts at
-    /// level 1.
+    /// Like SetPet, except that an existing entry is updated only when the stored I_Forever is not 1,
+    /// the time is added to the stored time and a new entry starts at level 1.
     /// </summary>
     public void AddPet(int petId, int leftTime, int forever) {
         for (int i = 0; i < Pets.Count; ++i) {
             if (Pets[i].I_PetId == petId) {
                 Pets[i].I_PetId = petId;
-                if (Pets[i].I_Forever == 1)//如果是永久的宠物接下来不允许继续修改
+                if (Pets[i].I_Forever != 1)//如果是永久的宠物接下来不允许继续修改
                 {
                     Pets[i].I_Forever = forever;
                     Pets[i].I_LeftTime += leftTime;
