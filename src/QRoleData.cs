@@ -51,7 +51,7 @@ class QRoleData
             if (Roles[i].I_RoleId == carId)
             {
                 Roles[i].I_RoleId = carId;
-                if (Roles[i].I_Forever == 1)
+                if (Roles[i].I_Forever != 1)
                 {
                     Roles[i].I_Forever = forever;
                     Roles[i].I_LeftTime = Roles[i].I_LeftTime + leftTime;
@@ -88,7 +88,7 @@ class QRoleData
                 else
                     Roles[i].PantsId = pants;
 
-                if (Roles[i].I_Forever == 1)
+                if (Roles[i].I_Forever != 1)
                 {
                     Roles[i].I_Forever = forever;
                     Roles[i].I_LeftTime = Roles[i].I_LeftTime + leftTime;
