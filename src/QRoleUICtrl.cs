@@ -197,7 +197,7 @@ public class QRoleUICtrl : MonoBehaviour {
 
         }
 
-        if (!NewComerGuide.Instance.WhetherEndGuideState(NewComerGuide.GuideState.Role_Shengji))
+        if (NewComerGuide.Instance != null && !NewComerGuide.Instance.WhetherEndGuideState(NewComerGuide.GuideState.Role_Shengji))
         {
             o.transform.FindChild("XinShouEffect").gameObject.SetActive(false);
             NewComerGuide.Instance.SetNewGuideState(NewComerGuide.GuideState.Role_Shengji);
@@ -413,6 +413,7 @@ public class QRoleUICtrl : MonoBehaviour {
 	public void SetSkill2(int skill2, float value, string des, string Icon){
 		if (mRoleSkill2) {
 			if (skill2 != 0) {
+				mRoleSkill2.SetActive (true);
 				ExClass.GetDescendant (mRoleSkill2.transform, "Label").GetComponent<UILabel> ().text = des;
 				mRoleSkill2.GetComponentInChildren<UISlider> ().value = value;
                 if (mRoleSkill2Icon)
