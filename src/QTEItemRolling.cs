@@ -59,7 +59,7 @@ public class QTEItemRolling : MonoBehaviour {
                         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                         RaycastHit hit;
                         int layerDefault = 1 << LayerMask.NameToLayer("Default");
-                        if (Physics.Raycast(ray, out hit, 100f, layerDefault))
+                        if (Physics.Raycast(ray, out hit, 100f, layerDefault) && hit.transform.IsChildOf(this.transform))
                         {
                             Debug.Log("点 我********************");
                             this.transform.FindChild("QteVine").gameObject.SetActive(false);
@@ -69,6 +69,7 @@ public class QTEItemRolling : MonoBehaviour {
                         
                         
                         MainPlayerController.Instance.speedRatio = 1f;
+                        isTrigger = true;
                         StartCoroutine("shengli");
                         }
                     }
