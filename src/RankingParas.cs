@@ -174,7 +174,7 @@ public class RankingParas : MonoBehaviour{
 
             strTime = GameClock.Instance.ShowLeftTime(RankMeiLiLeftTime, ":", ":");
 
-            if (strTime != null)
+            if (strTime != null && m_FreshMeiLi)
             {
                 m_FreshMeiLi.text = string.Empty + strTime;
             }
