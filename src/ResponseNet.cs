@@ -26,10 +26,9 @@ public class ResponseNet : MonoBehaviour
 
     public void TaskProgress(int cmd, JSONNode j)
     {
-        JSONArray finishtaskIds = j.GetField("finish_task").list;
-        // With no finish_task list, the method returns here and skips every later field.
-        if (finishtaskIds == null)
-            return;
+        JSONArray finishtaskIds = j.HasField("finish_task") ? j.GetField("finish_task").list : null;
+        // With no finish_task list, no task is marked complete here and later fields are still read.
+        if (finishtaskIds != null)
         for (int i = 0; i < finishtaskIds.Count; i++)
         {
             int task_id = finishtaskIds[i].n;
@@ -54,7 +53,7 @@ public class ResponseNet : MonoBehaviour
         {
             GameMessageMgr.Instance._taskAwardCoint = j.GetField("threeTaskDoneCoin").n;
         }
-        JSONArray processtasks = j.GetField("process_task").list;
+        JSONArray processtasks = j.HasField("process_task") ? j.GetField("process_task").list : null;
         if (processtasks == null)
             return;
         for (int i = 0; i < processtasks.Count; i++)
