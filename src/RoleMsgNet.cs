@@ -447,6 +447,9 @@ public class RoleMsgRootNode : MonoBehaviour {
 
     public int dianzanid;
 
+    private Vector3 mRoleScale;
+    private Quaternion mRoleRotation;
+
     private void Awake()
     {
         mTianfuLabel = transform.FindChild("XinXi").transform.FindChild("TianFuLabel");
@@ -474,6 +477,8 @@ public class RoleMsgRootNode : MonoBehaviour {
         mTopScoreRankingLabel = transform.FindChild("ZuiGaoFen").transform.FindChild("MingCiSprite").transform.FindChild("PaiMingLabel");
         mVip = transform.FindChild("Vip");
         mRole = transform.FindChild("RoleModel").gameObject;
+        mRoleScale = mRole.transform.localScale;
+        mRoleRotation = mRole.transform.localRotation;
         mPet = transform.FindChild("PetModel").gameObject;
         mFly = transform.FindChild("FlyModel").gameObject;
         mExp = transform.FindChild("exp");
@@ -518,6 +523,12 @@ public class RoleMsgRootNode : MonoBehaviour {
             {
                 mDianZanButton.gameObject.SetActive(false);
             }
+            else
+            {
+                mDianZanButton.gameObject.SetActive(true);
+            }
+            mZengSongButton.gameObject.SetActive(true);
+            mXiaoZhiTiaoButton.gameObject.SetActive(true);
 
             bool iFindInFrindMsg = false;
             int intIdForFriendId = int.Parse(r.ID);
@@ -555,6 +566,7 @@ public class RoleMsgRootNode : MonoBehaviour {
             r.TianFuText = ALLGameTables.ReadAllTables.Instance.PassiveSkillTables[tianFuId].DES;
             r.TianFuValue = ALLGameTables.ReadAllTables.Instance.PassiveSkillTables[tianFuId].Value;
         }
+        float shuXingIsPercentageTwo = 0;
         if (r.RoleLevel > 0)
         {
             int shuXingId1 = ALLGameTables.ReadAllTables.Instance.RoleLevelTables[r.RoleLevel].Skill2;
@@ -562,15 +574,15 @@ public class RoleMsgRootNode : MonoBehaviour {
             {
                 r.ShuXingTextOne =(string) ALLGameTables.ReadAllTables.Instance.PassiveSkillTables[shuXingId1].DES;
                 r.ShuXingValueOne = (float)ALLGameTables.ReadAllTables.Instance.PassiveSkillTables[shuXingId1].Value;
+                r.ShuXingIsPercentage = ALLGameTables.ReadAllTables.Instance.PassiveSkillTables[shuXingId1].IsPercentage;
             }
             int shuXingId2 = ALLGameTables.ReadAllTables.Instance.RoleLevelTables[r.RoleLevel].Skill3;
             if (shuXingId2 != 0)
             {
                 r.ShuXingTextTwo = ALLGameTables.ReadAllTables.Instance.PassiveSkillTables[shuXingId2].DES;
                 r.ShuXingValueTwo = ALLGameTables.ReadAllTables.Instance.PassiveSkillTables[shuXingId2].Value;
+                shuXingIsPercentageTwo = ALLGameTables.ReadAllTables.Instance.PassiveSkillTables[shuXingId2].IsPercentage;
             }
-
-            r.ShuXingIsPercentage = ALLGameTables.ReadAllTables.Instance.PassiveSkillTables[shuXingId1].IsPercentage;
         }
 
         if (r.Level > 60)
@@ -604,13 +616,13 @@ public class RoleMsgRootNode : MonoBehaviour {
         }
         if (r.ShuXingValueTwo != 0)
         {
-            if (r.ShuXingIsPercentage == 0)
+            if (shuXingIsPercentageTwo == 0)
             {
                 mShuXingLabeltwo.GetComponent<UILabel>().text = r.ShuXingTextTwo + r.ShuXingValueTwo;
             }
             else
             {
-                mShuXingLabeltwo.GetComponent<UILabel>().text = r.ShuXingTextTwo + r.ShuXingValueTwo * 100;
+                mShuXingLabeltwo.GetComponent<UILabel>().text = r.ShuXingTextTwo + r.ShuXingValueTwo * 100 + "%";
             }
         }
         else
@@ -645,6 +657,7 @@ public class RoleMsgRootNode : MonoBehaviour {
             mTopScoreWeishangbang.gameObject.SetActive(false);
             mTopScoreRankingLabel.parent.gameObject.SetActive(true);
         }
+        mVip.gameObject.SetActive(true);
         if (r.Vip == 0)
         {
             mVip.gameObject.SetActive(false);
@@ -718,7 +731,8 @@ public class RoleMsgRootNode : MonoBehaviour {
 
     private void OnDestroy()
     {
-        RankingConnect.Instance.RoleMsgDianZan = false;
+        if (RankingConnect.Instance != null)
+            RankingConnect.Instance.RoleMsgDianZan = false;
     }
     public void HideSignPage()
     {
@@ -727,6 +741,8 @@ public class RoleMsgRootNode : MonoBehaviour {
 
     public void AddModel(RoleMsg r)
     {
+        mRole.transform.localScale = mRoleScale;
+        mRole.transform.localRotation = mRoleRotation;
         if (mRole.transform.childCount >= 1)
         {
             Destroy(mRole.transform.GetChild(0).gameObject);
@@ -835,7 +851,7 @@ public class RoleScroll : MonoBehaviour
 
         float offset = delta.x / 300 * 360;
 
-        tran.Rotate(0, mScrollCurrent.y - offset, 0);
+        tran.Rotate(0, -offset, 0);
     }
 }
 
