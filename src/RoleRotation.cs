@@ -10,6 +10,6 @@ public class RoleRotation : MonoBehaviour
         Transform tempTransform = TouchObj.transform.GetChild(BasePlayerCircle.Instance.GetCenterPlayerID() +1);
         mScrollCurrent = tempTransform.localRotation;        
         float rotation = delta.x / 200 * 360;                      
-        tempTransform.Rotate(0, mScrollCurrent.y - rotation, 0);
+        tempTransform.Rotate(0, -rotation, 0);
     }
 }
