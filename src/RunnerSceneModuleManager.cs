@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 
 internal class RunnerSceneModuleManager : MonoBehaviour
@@ -58,7 +59,7 @@ internal class RunnerSceneModuleManager : MonoBehaviour
             tmpList= mDiff[0].mItems;
         }
 
-        if (tmpList.Count <= 0)
+        if (tmpList.Count <= 0 && item_id == -1)
         {
             mItemGroup = 0;
         }
@@ -84,9 +85,9 @@ internal class RunnerSceneModuleManager : MonoBehaviour
         string info1 = info.Substring(1, info.Length - 2);
         string[] infos1 = info1.Split(',');
 
-        v.x = float.Parse(infos1[0]);
-        v.y = float.Parse(infos1[1]);
-        v.z = float.Parse(infos1[2]);
+        v.x = float.Parse(infos1[0], CultureInfo.InvariantCulture);
+        v.y = float.Parse(infos1[1], CultureInfo.InvariantCulture);
+        v.z = float.Parse(infos1[2], CultureInfo.InvariantCulture);
 
         return v;
     }
@@ -98,10 +99,10 @@ internal class RunnerSceneModuleManager : MonoBehaviour
         string info1 = info.Substring(1, info.Length - 2);
         string[] infos1 = info1.Split(',');
 
-        q.x = float.Parse(infos1[0]);
-        q.y = float.Parse(infos1[1]);
-        q.z = float.Parse(infos1[2]);
-        q.w = float.Parse(infos1[3]);
+        q.x = float.Parse(infos1[0], CultureInfo.InvariantCulture);
+        q.y = float.Parse(infos1[1], CultureInfo.InvariantCulture);
+        q.z = float.Parse(infos1[2], CultureInfo.InvariantCulture);
+        q.w = float.Parse(infos1[3], CultureInfo.InvariantCulture);
 
         return q;
     }
@@ -345,7 +346,7 @@ internal class RunnerSceneModuleManager : MonoBehaviour
             for (int j = 0; j < group.modules.Count; ++j)
             {
                 SceneModule module = group.modules[j];
-                if (module.name != "Trigger")
+                if (module.name != "Trigger" && module.obj != null)
                 {
                     module.obj.SetActive(active);
                 }
