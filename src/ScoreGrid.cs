@@ -68,7 +68,7 @@ public class ScoreGrid : MonoBehaviour
         //取出消息中数据，取出后进行展示
 		if (j.HasField("array"))
 		{
-			// Old rows are deactivated, not destroyed, so they stay children of the grid.
+			// Old rows are deactivated and destroyed, so they leave the grid by the end of the frame.
 			ClearGridChildrens();
 
 			JSONNode items = j.GetField("array");
@@ -127,7 +127,7 @@ public class ScoreGrid : MonoBehaviour
                         SelfMingCi = jStore.GetField("rank").n;
                     }
                 }
-                Debug.Log(user_id+"|"+jStore.GetField("rank").n);
+                Debug.Log(user_id+"|"+(jStore.HasField("rank") ? jStore.GetField("rank").n.ToString() : ""));
 
                 setItem(user_id, vip, name, score, head, i, level);
             }
@@ -162,6 +162,7 @@ public class ScoreGrid : MonoBehaviour
             if ((GameObject)(trans.GetComponent<Transform>().gameObject))
             {
                 trans.GetComponent<Transform>().gameObject.SetActive(false);
+                Destroy(trans.gameObject);
             }
         }
     }
