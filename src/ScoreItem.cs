@@ -101,9 +101,9 @@ public class ScoreItem : MonoBehaviour
 
             m_SpriteName.spriteName = "img_self_name";
             m_VipDiBan.spriteName = "Gongy_img_18";
-            // A rank from 1 to 199 shows the ranking label, whose text uses this row's id rather
+            // A rank from 1 to 200 shows the ranking label, whose text uses this row's id rather
             // than the passed rank; any other rank shows the not-ranked tip instead.
-            if (SelfMincCi < 200 && SelfMincCi >0)
+            if (SelfMincCi <= 200 && SelfMincCi >0)
             {
                 ScoreGrid.Instance.Ranking.gameObject.SetActive(true);
 
