@@ -547,7 +547,7 @@ public class ScoreMgr : BinderHost
                 ScoreMgr.Instance.PlusScoreByDis(deltaDist);
             }
 			if (!ScenePath.Instance.mIsInCloud) {
-            	ScoreMgr.Instance.setSingDis(oldDist);
+            	ScoreMgr.Instance.setSingDis(dist);
 			}
             if ((int)oldDist / 1000 < (int)(oldDist + deltaDist) / 1000)
             {
