@@ -22,6 +22,7 @@ public class SelfRotate : ActionBase
     {
         mAxis = axis;
         mSpeed = speed;
+        StopCoroutine("UpdateCoroutine");
         StartCoroutine("UpdateCoroutine");
     }
 	
