@@ -93,6 +93,14 @@ public class ShopDouDou : MonoBehaviour {
 		_douDouNum = -1;    _diamondNum = -1; _slotTickNum = -1;
 	}
 
+	void OnDestroy() {
+		ShopDouDouNet.instance().checkFirstSlotPrizeEvent -= setFirstSlotPrize;
+		ShopDouDouNet.instance().slotPrizeEvent -= startSpinTo;
+		ShopDouDouNet.instance().slotSuccessEvent -= dealSlotSuccess;
+		ShopDouDouNet.instance().prizeRecordInfoEvent -= setPrizeRecordInfo;
+		ShopDouDouNet.instance().diamondLessEvent -= setDiamondLessShow;
+	}
+
 	void Start () {
 		UIEventListener.Get( _btPrizeRecord ).onClick = openPrizeRecord;
 		UIEventListener.Get( _btClosePrizeRecord ).onClick = closePrizeRecord;
