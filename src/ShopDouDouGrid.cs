@@ -37,6 +37,10 @@ public class ShopDouDouGrid : MonoBehaviour {
 
 	}
 
+	void OnDestroy() {
+		ShopDouDouNet.instance().hasBuyInfoEvent -= refurbishDDShopItem;
+	}
+
 	void refurbishDDShopItem( Dictionary<int, string> info ) {
 		if ( _grid == null ) {
 			return;
