@@ -148,7 +148,7 @@ public class ShopJinBiGrid : MonoBehaviour
     public int getPriceWithPropId(int propid)
     {
 
-        int pirce = ReadAllTables.Instance.ShopTables[propid].Price_Hot;
+        int pirce = ReadAllTables.Instance.ShopTables[propid].Hot == 1 ? ReadAllTables.Instance.ShopTables[propid].Price_Hot : ReadAllTables.Instance.ShopTables[propid].Price;
         int vip = ScoreMgr.Instance.GetVip();
 
         if (vip == 1)
