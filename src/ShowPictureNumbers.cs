@@ -38,14 +38,15 @@ public class ShowPictureNumbers : MonoBehaviour
 		Camera mCamRL = NGUITools.FindCameraForLayer (gameObject.layer);	//NGUI中的UILabel的摄像机
 
 		Vector3 pos = mCam.WorldToScreenPoint (TargetObject.transform.position);	//获取目标的世界转屏幕坐标
+		Vector3 screenPos = pos;
 		pos = mCamRL.ScreenToWorldPoint (pos);					//再将屏幕坐标转NGUI摄像机的世界坐标
 		pos.z = 0f;									//将Z坐标信息清零
 
 		transform.position = pos;
 
 
-		float x = transform.position.x;
-		float y = transform.position.y;
+		float x = screenPos.x;
+		float y = Screen.height - screenPos.y;
 
 		DrawImageNumber (x, y, NumberLabel);
 
@@ -87,7 +88,7 @@ public class ShowPictureNumbers : MonoBehaviour
 			// Digit 3 samples UV x from 0.3 to 0.4. A 200-pixel strip gives 20-pixel digits, so
 			// "402" is drawn at x, x+20 and x+40.
 			GUI.DrawTextureWithTexCoords(
-				new Rect(x,0,width,height)//UV纹理展开后，第一个数图片绘画坐标
+				new Rect(x,y,width,height)//UV纹理展开后，第一个数图片绘画坐标
 				,resources//数字总图
 				,new Rect(0.1f * i, 0f, 0.1f, 1f)//数字总图的UV，如果只是单张图，随便写0 0 1 1就把整张图传到它的坐标系里
 				,true//开启透明混合
