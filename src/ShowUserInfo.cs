@@ -34,7 +34,10 @@ public class ShowUserInfo : MonoBehaviour
     public void Findfriend()
     {
         int iUserId;
-        int.TryParse(transform.GetComponentInChildren<UIInput>().label.text, out iUserId);
+        if (!int.TryParse(transform.GetComponentInChildren<UIInput>().label.text, out iUserId))
+        {
+            return;
+        }
 
         bool isSelf = false;
         if (iUserId == MainPlayerController.Instance.m_iUserId)
