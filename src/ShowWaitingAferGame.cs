@@ -11,9 +11,12 @@ using System.Collections;
 
 public class ShowWaitingAferGame : MonoBehaviour 
 {
+	IEnumerator autoReturn;
+
 	void OnEnable()
 	{
-		StartCoroutine (AutoReturn ());
+		autoReturn = AutoReturn ();
+		StartCoroutine (autoReturn);
 		transform.parent.FindChild ("Show").FindChild ("show").gameObject.SetActive (false);
 	}
 	
@@ -25,12 +28,14 @@ public class ShowWaitingAferGame : MonoBehaviour
 	
 	void OnDisable()
 	{
-		StopCoroutine (AutoReturn ());
+		if (autoReturn != null)
+			StopCoroutine (autoReturn);
 	}
 	public void ReturnToWaitingAfterGame()
 	{
 		UIMgr.Instance.IsPVPJiesuan = false;
-		StopCoroutine (AutoReturn ());
+		if (autoReturn != null)
+			StopCoroutine (autoReturn);
 		DatingReady.instance.SendIdleToSvr ();
 		UIMgr.Instance.ShowWaitingAfterGame ();
 		SoundManager.instance.changeBGM ("Audio/Music_Hall");
