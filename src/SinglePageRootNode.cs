@@ -73,12 +73,10 @@ public class SinglePageRootNode : MonoBehaviour
 		if(mGameMusic.GetComponent<UISprite>().spriteName==opensound){
 			GameMessageMgr.Instance.mIsPlaySoundEffect=false;
 			UIChildController.ButtonChangeSprite(mGameMusic,closesound);
-            SoundManager.instance.stopAllMusic();
 		}
 		else{
 			GameMessageMgr.Instance.mIsPlaySoundEffect=true;
 			UIChildController.ButtonChangeSprite(mGameMusic,opensound);
-            SoundManager.instance.resumeMusic();
 		}
 	}
 
