@@ -41,6 +41,7 @@ public class SkillUI : MonoBehaviour
         mSkillUIItem.Init(300, "butt_daoju_03", Count);
         gameObject.SetActive(true);
 
+        StopAllCoroutines();
         StartCoroutine(HideCoroutine());
         StartCoroutine("DelayBampCopterShow");
     }

@@ -239,7 +239,7 @@ public class RunTests
         Assert.True(GameServerProcess.Wait(() => { Engine.Frames(1); return g.Printed("-> reply gamelogic.pet.setCurrent"); }, 10));
         Engine.Frames(5);
         Program.Run("click Canvas/dating/start");
-        Engine.Frames(480); // the skill bar at 6.5 s, the copter leaves 10 s later, then the pet's button comes
+        Engine.Frames(620); // the skill bar at 6.5 s, the copter leaves 10 s later in 3 s, then the pet's button comes
         return GameObject.Find("UI Root/Skill(Clone)/PetSkill");
     }
 
