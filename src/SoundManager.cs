@@ -70,7 +70,11 @@ public class SoundManager : MonoBehaviour
 
     public void PlayingSound(string _soundName)
     {
-        StartEatCoin();
+        int index = FindSound(_soundName);
+        if (index < sound_List.Count)
+        {
+            PlaySoundByAudioClip(sound_List[index].audioClip);
+        }
     }
 
     public void PlaySoundByAudioClip(AudioClip sound)
@@ -137,6 +141,10 @@ public class SoundManager : MonoBehaviour
 
     public void StartEatCoin()
     {
+        if (GameMessageMgr.Instance.mIsPlaySoundEffect == false)
+        {
+            return;
+        }
         if (m_CoinDelay > 0f)
         {
             m_CoinDelay = 0.3f;
