@@ -547,7 +547,7 @@ public class SoundMgr : MonoBehaviour
     //添加音效
     public void LoadSound(int i, string fileName)
     {
-        if (!fileName.Equals(fileName))
+        if (!string.IsNullOrEmpty(fileName))
         {
             AudioClip tAudioClip = Resources.Load(fileName) as AudioClip;
             mAudioMap.Add(i, tAudioClip);
@@ -590,6 +590,7 @@ public class SoundMgr : MonoBehaviour
         {
             Destroy(mAudioMap[key]);
         }
+        mAudioMap.Clear();
         Resources.UnloadUnusedAssets();
     }
 
