@@ -141,7 +141,7 @@ public class SpinSlot : MonoBehaviour {
 
     public void SetAglToNo(int nNo)
     {
-        float rad = nNo*36.0f;
+        float rad = nNo*360f/_slotItemNum;
         this.transform.eulerAngles = new Vector3(0.0f,0.0f,rad);
     }
 	// Use this for initialization
@@ -164,7 +164,7 @@ public class SpinSlot : MonoBehaviour {
     
 	private void stopSpinLogic()
 	{
-		if(m_No>=0&&m_No<10)
+		if(m_No>=0&&m_No<_slotItemNum)
         {
             GameObject prize = _slotBase.GetComponent<SlotPrize>().getPrizeObj(m_No);
             SlotItem item = prize.GetComponent<SlotItem>();
