@@ -37,6 +37,11 @@ public class Spline : MonoBehaviour
     /// </summary>
     public Vector3 GetNormalByDistance(float length)
     {
+        if (mCurveArray == null || mCurveArray.Count == 0)
+        {
+            UpdateSpline();
+        }
+
         int nCurveIndex = 0;
         if (length <= 0)
         {
@@ -73,6 +78,11 @@ public class Spline : MonoBehaviour
     /// </summary>
     public Vector3 GetTangentByDistance(float length)
     {
+        if (mCurveArray == null || mCurveArray.Count == 0)
+        {
+            UpdateSpline();
+        }
+
         int nCurveIndex = 0;
         if (length <= 0)
         {
@@ -456,7 +466,7 @@ public class Spline : MonoBehaviour
     {
         if (maxSplinePosition < 0) maxSplinePosition = this.Length;
 
-        float currentBest = 0.0f;
+        float currentBest = minSplinePosition;
         float currentMin = minSplinePosition;
         float currentMax = maxSplinePosition;
         float currentStep = Mathf.Min(startStep, maxSplinePosition * 0.33333f);
