@@ -57,7 +57,7 @@ public class SpringView : MonoBehaviour {
     {
         // OnGUI can run several times a frame, and filtering on Repaint runs Align only on the
         // repaint pass.
-        if (Event.current.type == EventType.Repaint)
+        if (Event.current.type == EventType.Repaint && !Input.GetMouseButton(0) && Input.touchCount == 0)
         {
             Align();
         }

@@ -33,6 +33,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_mouseDown[button]; }
         public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && s_mouseUp[button]; }
         public static Vector3 mousePosition { get { return s_mousePos; } }
+        public static int touchCount { get { return 0; } } // no touch screen here: the mouse stands for it
 
         // Applies what the host fed since the last frame.
         internal static void BeginFrame()
