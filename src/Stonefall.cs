@@ -53,8 +53,8 @@ public class Stonefall : MonoBehaviour {
 
 	private void MoveUp(){
 		EffectUp();
-		iTween.MoveAdd(stone,iTween.Hash("y",stone.transform.position.y+offset1,"time",time1,"easetype",
-			iTween.EaseType.linear, "oncomplete","onFallDown"));
+		iTween.MoveAdd(stone,iTween.Hash("y",offset1,"time",time1,"easetype",
+			iTween.EaseType.linear, "oncomplete","onFallDown", "oncompletetarget",gameObject));
 	}
 
 	private void EffectUp(){
@@ -67,7 +67,7 @@ public class Stonefall : MonoBehaviour {
 		stone.transform.localPosition = falltarget.transform.localPosition+new Vector3(0,offset2,0);
 		stone.SetActive(true);
 		iTween.MoveTo(stone,iTween.Hash("y",transform.position.y-offset2,"time",time2,"easetype",
-			iTween.EaseType.easeInExpo, "oncomplete","EndMove",
+			iTween.EaseType.easeInExpo, "oncomplete","EndMove", "oncompletetarget",gameObject,
 			"looptype", iTween.LoopType.none));
 		GameObject effect = Instantiate(Effect_down) as GameObject;
 		effect.transform.parent = stone.transform;
@@ -157,7 +157,7 @@ public class Stonefall : MonoBehaviour {
 		ob.transform.parent = stone.transform;
 		ob.transform.localPosition = Vector3.zero;
 		float distance = 90;
-		iTween.MoveTo(stone,iTween.Hash("z",transform.position.z-distance,"speed",speed,"easetype",iTween.EaseType.linear,"onstart","EffectMove"));
+		iTween.MoveTo(stone,iTween.Hash("z",transform.position.z-distance,"speed",speed,"easetype",iTween.EaseType.linear,"onstart","EffectMove","onstarttarget",gameObject));
 	}
 	private void EffectMove(){
 		GameObject effect = Instantiate(Effect_move) as GameObject;
