@@ -70,6 +70,11 @@ public class TaskControler : MonoBehaviour
                 _labelTaskNeedFinsh.parent.gameObject.SetActive(false);
                 _labelTaskNeedFinsh.gameObject.SetActive(false);
             }
+            else
+            {
+                _labelTaskNeedFinsh.parent.gameObject.SetActive(true);
+                _labelTaskNeedFinsh.gameObject.SetActive(true);
+            }
             
         }
 
