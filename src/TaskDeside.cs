@@ -111,7 +111,23 @@ public class TaskDeside
                 {
                     case TaskType.chanllenge:
                         {
-                            activity.taskFac.task.UpdateProgress(GameMessageMgr.Instance.TotalCoinCount);
+                            if (activity.taskFac.task.isAdd == 1)
+                            {
+                                if (JieSuanUIController.Instance.cur_model == Cur_Model.pvp)
+                                {
+                                    int score = (int)ScoreMgr.Instance.ResultScore();
+                                    if (score > ChallengeController.Instance.score)
+                                    {
+                                        activity.taskFac.task.UpdateProgress(1);
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                activity.taskFac.task.UpdateProgress(1);
+                            }
+
+                            activity.UpdateProgress();
 
                             JSONObject json = new JSONObject();
                             json.AddField("activity_id", activity.taskFac.ID);
