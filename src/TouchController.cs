@@ -99,7 +99,10 @@ public class TouchController : MonoBehaviour {
     // Update is called once per frame
     void Update ()
     {
-        DirectionAngleInput();
+        if (isKeyInput)
+            KeyInput();
+        else
+            DirectionAngleInput();
     }
 
     void KeyInput()
