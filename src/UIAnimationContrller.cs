@@ -14,6 +14,7 @@ public class UIAnimationContrller : MonoBehaviour {
 	}
 
 	IEnumerator Do(){
+		float previousTime = 0f;
 		for (int i = 0; i < sequentialAnimationList.Count;i++ ) {
 			if(sequentialAnimationList[i].animationType == AnimationType.MoveTo){
 				Hashtable args = ParseAnimation(sequentialAnimationList[i]);
@@ -21,18 +22,20 @@ public class UIAnimationContrller : MonoBehaviour {
 					yield return new WaitForSeconds(0f);
 				}
 				else{
-					yield return new WaitForSeconds((float)args["time"]);
+					yield return new WaitForSeconds(previousTime);
 				}
 				iTween.MoveTo(gameObject,args);
+				previousTime = args.ContainsKey("time") ? (float)args["time"] : 0f;
 			}else if(sequentialAnimationList[i].animationType == AnimationType.ScaleTo){
 				Hashtable args = ParseAnimation(sequentialAnimationList[i]);
 				if(i == 0){
 					yield return new WaitForSeconds(0f);
 				}
 				else{
-					yield return new WaitForSeconds((float)args["time"]);
+					yield return new WaitForSeconds(previousTime);
 				}
 				iTween.ScaleTo(gameObject,args);
+				previousTime = args.ContainsKey("time") ? (float)args["time"] : 0f;
 			}
 		}
 	}
