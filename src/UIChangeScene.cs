@@ -159,7 +159,7 @@ public class UIChangeScene : MonoBehaviour
                 if (transform.childCount >= 1)
                 {
                     transform.GetChild(0).gameObject.SetActive(false);
-                    transform.GetChild(1).gameObject.SetActive(false);
+                    if (transform.childCount >= 2) transform.GetChild(1).gameObject.SetActive(false);
 
                 }
             }
