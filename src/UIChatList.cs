@@ -520,7 +520,7 @@ public class UIChatList : UIBasicSprite
 		if (endHeight> mHeight) {
 			float delta_y = 0f;
 			if (deltaY + delta.y > 0) {
-				delta_y = 0f;
+				delta_y = -deltaY;
 			} else if (deltaY + delta.y < mHeight - endHeight) {
 				delta_y = mHeight - endHeight - deltaY;
 			} else {
