@@ -135,6 +135,7 @@ public class UIChatView : UIWidget {
 			ExClass.DestroyAndClearProperty(mNodeInfos[i].node);
 		}
 		mNodeInfos.Clear ();
+		deltaY = 0f;
 	}
 
 	public class NodeInfo
