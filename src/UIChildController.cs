@@ -45,7 +45,7 @@ public class UIChildController
         int _count = mCurrentSceneList.Count;
         for(int i = 0; i < _count; i ++)
         {
-            if(mCurrentSceneList[i] == type)
+            if(mCurrentSceneList[i] == type && _count == 1)
             {
                 return;
             }
@@ -53,7 +53,7 @@ public class UIChildController
 
         for (int i = 0; i < _count; i++)
         {
-            mSceneList[mCurrentSceneList[i]].gameObject.SetActive(false);            
+            if (mCurrentSceneList[i] != type) mSceneList[mCurrentSceneList[i]].gameObject.SetActive(false);            
         }
 
         mCurrentSceneList.Clear();
