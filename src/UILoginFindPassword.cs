@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Linq;
 
 public class UILoginFindPassword : MonoBehaviour
 {
@@ -16,7 +17,8 @@ public class UILoginFindPassword : MonoBehaviour
 	}
 	// Use this for initialization
 	void Start () {
-        Account.GetComponent<UIInput>().value = ExClass.GetLast(CreateLogInArchive.Instance.accountList).account;
+        if (CreateLogInArchive.Instance.accountList.Any())
+            Account.GetComponent<UIInput>().value = ExClass.GetLast(CreateLogInArchive.Instance.accountList).account;
 	}
 
 	public static UILoginFindPassword Instance
