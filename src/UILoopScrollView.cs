@@ -240,7 +240,7 @@ public class UILoopScrollView : MonoBehaviour
        
 
         //设置新位置
-        Vector3 pos = new Vector2(oldDir * m_posParam.x * m_posParam.z, oldDir * m_posParam.y * m_posParam.w);
+        Vector3 pos = new Vector2(-oldDir * m_posParam.x * m_posParam.z, oldDir * m_posParam.y * m_posParam.w);
         // The moved item lands one cell beyond the item now at the visible end. With direction +1
         // and cellHeight 100 on a Vertical grid, it sits 100 units higher in local y than item 0.
         item.cachedTransform.localPosition = m_itemList[currIndex].cachedTransform.localPosition + pos;
