@@ -496,6 +496,7 @@ public class UIMgr : MonoBehaviour
             {
                 Debug.Log("倒计时完毕");
                 NoticeWindowsController.Instance.ShowTips(timeLoading_str);
+                yield break;
             }
             yield return new WaitForSeconds(1.0f);
         }
@@ -740,6 +741,7 @@ public class UIMgr : MonoBehaviour
                 }
                 this.Destroy((UIType)mCurrentSceneList[i]);
                 mCurrentSceneList.Remove(mCurrentSceneList[i]);
+                i--;
                 if (mUIChangeCBMap.ContainsKey(type))
                 {
                     UIChangeCB cb = null;
@@ -784,7 +786,7 @@ public class UIMgr : MonoBehaviour
                 startPos = new Vector3(startPos.x, startPos.y + 1136, startPos.z);
                 break;
             case UIMgr.ActionType.DownIn:
-                startPos = new Vector3(startPos.x - 640, startPos.y - 1136, startPos.z);
+                startPos = new Vector3(startPos.x, startPos.y - 1136, startPos.z);
                 break;
             case UIMgr.ActionType.ScaleInBack:
                 break;
@@ -962,7 +964,7 @@ public class UIMgr : MonoBehaviour
         {
             hash.Add("easetype", iTween.EaseType.easeInCubic);
             hash.Add("scale", new Vector3(0.01f,0.01f,0.01f));
-            panels[(int)type].transform.localScale = new Vector3(1, 1, 1);
+            panels[(int)type].transform.localScale = new Vector3(5, 5, 5);
             iTween.ScaleTo(panels[(int)type], hash);
         }
     }
@@ -1030,6 +1032,7 @@ public class UIMgr : MonoBehaviour
         UILaBa.Instance.SetRoomChatPosition();
         int shopID = 500;
         int laBaNum = ALLGameTables.ReadAllTables.Instance.GetNumByShopID(shopID);
+        ChatManage.Instance.SetLaBaNum(laBaNum);
 
         //开始海怪移动
         FightGameController.Instance.StartManageMove();
