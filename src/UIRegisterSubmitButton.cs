@@ -94,7 +94,8 @@ public class UIRegisterSubmitButton:MonoBehaviour
 	IEnumerator TimeDaoji()
     {
 		i= 120;
-		while(Ristime=true)
+		Ristime=true;
+		while(Ristime)
         {
 			yield return new WaitForSeconds(1);
 			i=i-1;
@@ -200,7 +201,7 @@ public class UIRegisterSubmitButton:MonoBehaviour
         }
         else
         {
-	        if (!Regex.IsMatch(Email.GetComponent<UIInput>().value, "^([0-9]{11})")) 
+	        if (!Regex.IsMatch(Email.GetComponent<UIInput>().value, "^([0-9]{11})$")) 
             {
                 SetLabelContent(UIRegisterReminderLabel.Instance.InputemailLabel, LabelType.EMAIL_STR_1);
                 mWarnningCounter++;
@@ -289,7 +290,7 @@ public class UIRegisterSubmitButton:MonoBehaviour
         }
         else
         {
-	        if (!Regex.IsMatch(Email.GetComponent<UIInput>().value, "^([0-9]{11})")) 
+	        if (!Regex.IsMatch(Email.GetComponent<UIInput>().value, "^([0-9]{11})$")) 
             {
                 SetLabelContent(UIRegisterReminderLabel.Instance.InputemailLabel, LabelType.EMAIL_STR_1);
                 mWarnningCounter++;
@@ -308,7 +309,7 @@ public class UIRegisterSubmitButton:MonoBehaviour
         }
         else
         {
-	        if (!Regex.IsMatch(Code.GetComponent<UIInput>().value, "^([0-9]{6})"))
+	        if (!Regex.IsMatch(Code.GetComponent<UIInput>().value, "^([0-9]{6})$"))
             {
                 SetLabelContent(UIRegisterReminderLabel.Instance.CodeLabel, LabelType.CODE_STR_1);
                 mWarnningCounter++;
@@ -361,6 +362,7 @@ public class UIRegisterSubmitButton:MonoBehaviour
 					Rhuqu.SetActive(true);
 				Rtime.GetComponent<UILabel>().text = 120 + "秒";
 				i = 0;
+				StopCoroutine("TimeDaoji");
 					 Rtimesprite.SetActive(false);
 					LoginRootNode.Instance.ChangeUI(LoginRootNode.SceneType.login);
 					break;
@@ -463,6 +465,8 @@ public class UIRegisterSubmitButton:MonoBehaviour
 				case 2:
 				case 3:
 					SetLabelContent(UIRegisterReminderLabel.Instance.AccountLabel, LabelType.ACCOUNT_STR1);
+					Rhuqu.SetActive(true);
+					Rtimesprite.SetActive(false);
 					break;
 			}
 		}
@@ -492,6 +496,7 @@ public class UIRegisterSubmitButton:MonoBehaviour
 			    case 2:
 			    case 3:
 				    SetLabelContent(UIRegisterReminderLabel.Instance.AccountLabel,LabelType.ACCOUNT_STR1);
+				    Whuqu.SetActive(true);
 				    break;
 		    }
 		}
@@ -614,6 +619,10 @@ public class UIRegisterSubmitButton:MonoBehaviour
 
 		    case LabelType.CODE_STR:
                 trance.GetComponent<UILabel>().text = mCodeStr_1;
+                break;
+
+			case LabelType.CODE_STR_1:
+                trance.GetComponent<UILabel>().text = mCodeStr_2;
                 break;
 
 			case LabelType.CODE_STR_2:
