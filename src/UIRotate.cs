@@ -68,7 +68,7 @@ public class UIRotate : MonoBehaviour {
 
     void RotateLoop_1()
     {
-        if (Rotate[0] == null)
+        if (Rotate.Count <= 0 || Rotate[0] == null)
             return;
 
         Hashtable table = new Hashtable();
@@ -82,7 +82,7 @@ public class UIRotate : MonoBehaviour {
     }
     void RotateLoop_2()
     {
-        if (Rotate[1] == null)
+        if (Rotate.Count <= 1 || Rotate[1] == null)
             return;
         Hashtable table = new Hashtable();
 
@@ -95,7 +95,7 @@ public class UIRotate : MonoBehaviour {
     }
     void RotateLoop_3()
     {
-        if (Rotate[2] == null)
+        if (Rotate.Count <= 2 || Rotate[2] == null)
             return;
         Hashtable table = new Hashtable();
 
@@ -108,7 +108,7 @@ public class UIRotate : MonoBehaviour {
     }
     void RotateLoop_4()
     {
-        if (Rotate[3] == null)
+        if (Rotate.Count <= 3 || Rotate[3] == null)
             return;
         Hashtable table = new Hashtable();
 
@@ -121,7 +121,7 @@ public class UIRotate : MonoBehaviour {
     }
     void RotateLoop_5()
     {
-        if (Rotate[4] == null)
+        if (Rotate.Count <= 4 || Rotate[4] == null)
             return;
         Hashtable table = new Hashtable();
 
