@@ -50,6 +50,7 @@ public class VipChangeTable : MonoBehaviour {
 		VipControl.Instance.SetVipDayInit();
 		if (m_bChosen)
 		{
+			return;
 		}
 		m_bChosen = true;
 
