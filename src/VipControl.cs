@@ -48,7 +48,7 @@ public class VipControl : MonoBehaviour
     public GameObject m_HuangJingStars;
 	public GameObject _diamondNotEnugh;
     [HideInInspector]
-    public int iShowingIndex = 2;
+    public int iShowingIndex = 0;
 
 
     void Awake()
