@@ -6,6 +6,7 @@ public class VisbController : MonoBehaviour
 
     public void SetRun()
     {
+        if (m_anim == null) m_anim = GetComponentInChildren<Animator>();
         m_anim.SetFloat("Horizontal", 0);
         m_anim.SetFloat("Vertical", 0);
 
