@@ -114,9 +114,11 @@ public class ZhuceRootNode : MonoBehaviour {
 		
 		mSlider.GetComponent<UISlider>().value = 0;
 		
-		int listcount =JsonReadClass.Instance.mTipsList.Count-1;
-		int tipnum = random.Next(0,listcount);
-		mTipsLabel.GetComponent<UILabel>().text = JsonReadClass.Instance.mTipsList[tipnum].Tips;
+		int listcount =JsonReadClass.Instance.mTipsList.Count;
+		if (listcount > 0) {
+			int tipnum = random.Next(0,listcount);
+			mTipsLabel.GetComponent<UILabel>().text = JsonReadClass.Instance.mTipsList[tipnum].Tips;
+		}
 		
 		_loadingProgress = 0;
 		mSliderText.GetComponent<UILabel>().text = "0%";
