@@ -27,7 +27,7 @@ public class PetRightRotate : MonoBehaviour {
 		if (m_isPressed) {
 			GameObject obj =CreatePets.Instance.GetCenterPlayer();
 			Quaternion q = obj.transform.localRotation;
-			obj.transform.Rotate (0,q.y-Time.deltaTime*300,0);
+			obj.transform.Rotate (0,-Time.deltaTime*300,0);
 
 
 		}

@@ -24,7 +24,7 @@ public class ZuoJiRightRotate : MonoBehaviour
         {
             GameObject player = CreateZuoJis.Instance.GetCenterPlayer();
             Quaternion q = player.transform.localRotation;
-            player.transform.Rotate(0.0f, q.y - Time.deltaTime * 300.0f, 0.0f);
+            player.transform.Rotate(0.0f, -Time.deltaTime * 300.0f, 0.0f);
         }
     }
 }
