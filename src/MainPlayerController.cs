@@ -1182,7 +1182,7 @@ public class MainPlayerController : BinderHost
 	{
         if (IsMainPlayerStatusSet(s))
         {
-            PlayerStatus ^= s;
+            PlayerStatus &= ~s;
         }
 	}
 	
@@ -1200,7 +1200,7 @@ public class MainPlayerController : BinderHost
 	{
 		if(IsMainPlayerLimitAction(s))
 		{
-			PlayerLimitActionStatus ^= s;
+			PlayerLimitActionStatus &= ~s;
 		}
 	}
 	
