@@ -64,7 +64,9 @@ public class CaiFuGrid : MonoBehaviour
             m_Grid.GetComponent<UIGrid>().Reposition();
             UIMgr.Instance.HideNetLoading();
         }
-        for (int i = 0; i < RankDic.Count; i++)
+        List<int> ranks = new List<int>(RankDic.Keys);
+        ranks.Sort();
+        foreach (int i in ranks)
         {
             JSONNode js = RankDic[i];
             if (js.HasField("user_id")
@@ -113,6 +115,7 @@ public class CaiFuGrid : MonoBehaviour
         {
             Transform childT = m_Grid.transform.GetChild(i);
             childT.transform.gameObject.SetActive(false);
+            Destroy(childT.gameObject);
         }
     }
 

@@ -56,10 +56,10 @@ public class CaiFuItem : MonoBehaviour
         {
             m_VipDiBan.spriteName = "Gongy_img_18";
 
-            if (SelfMincCi < 200 && SelfMincCi > 0 )
+            if (SelfMincCi <= 200 && SelfMincCi > 0 )
             {
                 RankingParas.Instance.DouDouShangBan.gameObject.SetActive(true);
-                RankingParas.Instance.DouDouShangBan.text = "您的当前排名是"+id.ToString()+",请继续加油努力哦";
+                RankingParas.Instance.DouDouShangBan.text = "您的当前排名是"+SelfMincCi.ToString()+",请继续加油努力哦";
             }
             else
             {

@@ -109,6 +109,7 @@ public class MeiLiGrid : MonoBehaviour
 		{
 			Transform childTrans = m_Grid.transform.GetChild(i);
 			childTrans.transform.gameObject.SetActive(false);
+			Destroy(childTrans.gameObject);
 		}
 	}
 	

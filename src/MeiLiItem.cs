@@ -102,7 +102,7 @@ public class MeiLiItem : MonoBehaviour
 		{
 			SpriteTiaoZhan.gameObject.SetActive(false);
 			m_VipDiBan.spriteName="Gongy_img_18";
-			if(SelfMincCi<200 && SelfMincCi>0)
+			if(SelfMincCi<=200 && SelfMincCi>0)
 			{
 				RankingParas.Instance.meiliweishangban.gameObject.SetActive(true);
 				RankingParas.Instance.meiliweishangban.text="您的当前排名是"+SelfMincCi.ToString()+",请继续加油努力哦";

@@ -101,9 +101,11 @@ public class ScoreGrid : MonoBehaviour
            
 		}
 
-        // Keys are read from 0 to Count-1, so ranks must run 1, 2, 3 without gaps for every key to
-        // exist; entries missing user_id, avatar_id, max_score or level get no row.
-        for (int i = 0; i < dict.Count; i++)
+        // Keys are read in rank order, the own entry (0) first; entries missing user_id, avatar_id,
+        // max_score or level get no row.
+        List<int> ranks = new List<int>(dict.Keys);
+        ranks.Sort();
+        foreach (int i in ranks)
         {
             JSONNode jStore = dict[i];
             if (jStore.HasField("user_id") && jStore.HasField("avatar_id") && jStore.HasField("max_score") && jStore.HasField("level"))

@@ -101,13 +101,13 @@ public class ScoreItem : MonoBehaviour
 
             m_SpriteName.spriteName = "img_self_name";
             m_VipDiBan.spriteName = "Gongy_img_18";
-            // A rank from 1 to 200 shows the ranking label, whose text uses this row's id rather
-            // than the passed rank; any other rank shows the not-ranked tip instead.
+            // A rank from 1 to 200 shows the ranking label with the passed rank; any other rank
+            // shows the not-ranked tip instead.
             if (SelfMincCi <= 200 && SelfMincCi >0)
             {
                 ScoreGrid.Instance.Ranking.gameObject.SetActive(true);
 
-                ScoreGrid.Instance.Ranking.text = "您的当前排名是" + (id) + ",请继续加油努力哦";
+                ScoreGrid.Instance.Ranking.text = "您的当前排名是" + SelfMincCi + ",请继续加油努力哦";
             }
             else
             {
