@@ -672,10 +672,10 @@ namespace ALLGameTables
             Cars.Add(oneCar);
         }
         /// <summary>
-        /// carId is matched against I_RoleId. A found role changes only while its I_Forever is 1:
-        /// forever is then stored and leftTime is added to the remaining time. For example,
-        /// I_LeftTime 1000 plus leftTime 500 gives 1500. With any other I_Forever the call changes
-        /// nothing, and an unknown ID gets a new entry.
+        /// carId is matched against I_RoleId. A found role changes only while it is not yet forever
+        /// (I_Forever 1): forever is then stored and leftTime is added to the remaining time. For
+        /// example, I_LeftTime 1000 plus leftTime 500 gives 1500. A forever role stays as it is,
+        /// and an unknown ID gets a new entry.
         /// </summary>
         public void SetRole(int carId, int leftTime, int forever)
         {
@@ -684,7 +684,7 @@ namespace ALLGameTables
                 if (Roles[i].I_RoleId == carId)
                 {
                     Roles[i].I_RoleId = carId;
-                    if (Roles[i].I_Forever == 1)
+                    if (Roles[i].I_Forever != 1)
                     {
                         Roles[i].I_Forever = forever;
                         Roles[i].I_LeftTime += leftTime;
@@ -703,7 +703,7 @@ namespace ALLGameTables
         public void SetPet(int petId, int leftTime, int forever,int level)
         {
             // Uses the same time rule as SetRole: a found pet's time and forever flag change only
-            // while I_Forever is 1. Its level only ever goes up; for example, an owned level 2
+            // while it is not yet forever (I_Forever 1). Its level only ever goes up; for example, an owned level 2
             // stays 2 when level 1 is passed. An unknown pet gets a new entry with all values as
             // given.
             for (int i = 0; i < Pets.Count; i++)
@@ -711,7 +711,7 @@ namespace ALLGameTables
                 if (Pets[i].I_PetId == petId)
                 {
                     Pets[i].I_PetId = petId;
-                    if (Pets[i].I_Forever == 1)
+                    if (Pets[i].I_Forever != 1)
                     {
                         Pets[i].I_Forever = forever;
                         Pets[i].I_LeftTime += leftTime;
