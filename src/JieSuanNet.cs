@@ -144,8 +144,8 @@ public class JieSuanNet : MonoBehaviour {
         }
     }
     public void TaskProgress(int cmd, JSONNode j) {
-        SimpleJSON.JSONArray ja = j.GetField("finish_task").list;
-        if (ja == null) return;
+        SimpleJSON.JSONArray ja = j.HasField("finish_task") ? j.GetField("finish_task").list : null;
+        if (ja != null)
         for (int i = 0; i < ja.Count; i++){
             int itemid = ja[i].n;
             foreach (TaskFactory t in CreateTask.Instance.mEveryDayTask) {

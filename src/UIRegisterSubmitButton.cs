@@ -113,7 +113,8 @@ public class UIRegisterSubmitButton:MonoBehaviour
     IEnumerator TimeDaojishi()
     {
 		int i = 120;
-		while(Wistime=true)
+		Wistime=true;
+		while(Wistime)
         {
 			yield return new WaitForSeconds(_time);
             i--;
