@@ -220,7 +220,7 @@ public class RoomsTests : IDisposable
         m_fight.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":3}");
         Assert.True(Until(() => Shown("UI Root/FuHuoDaoJiShi(Clone)")));
         m_fight.Type("push pvp.gamepvp.pvpTimeCountdownBc {\"action\":4}");
-        Assert.True(Until(() => Shown("UI Root/FightItemMain(Clone)")));    // the race's screen: the race is [race]'s
+        Assert.True(Until(() => Shown("UI Root/FightItemMain(Clone)")));    // the race's screen
     }
 
     // a seat's drop-down gives that player a gift: the gift page, the gift sent, its broadcast back flies the hearts

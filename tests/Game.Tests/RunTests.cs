@@ -100,7 +100,7 @@ public class RunTests
         Assert.True(ScenePath.Instance.TotalPlayerRunDistance > d);
     }
 
-    // job 5: the bamboo copter button of the skill bar (Skill_UI, shown 6.5 s into the run, the button 4 s later)
+    // the bamboo copter button of the skill bar (Skill_UI, shown 6.5 s into the run, the button 4 s later)
     static GameObject CopterRun(GameServerProcess server)
     {
         StartRun();
@@ -142,7 +142,7 @@ public class RunTests
         }
     }
 
-    // job 4: logged in, a run that ends without a revive sends its result (gamelogic.task.updateTask); the reply opens the result page
+    // logged in, a run that ends without a revive sends its result (gamelogic.task.updateTask); the reply opens the result page
     // (JieSuanUIController, JieSuanUIItem)
     [Fact]
     public void LoggedInTheResultGoesToTheServerAndItsReplyOpensTheResultPage()
@@ -175,7 +175,7 @@ public class RunTests
         }
     }
 
-    // job 1, special roads on the road (Scenes/3, 4): the speed pad (JumpPlatform), then the vine road, which holds the
+    // special roads on the road (Scenes/3, 4): the speed pad (JumpPlatform), then the vine road, which holds the
     // seven-second road and its own way back; single player has no combo energy
     [Fact]
     public void TheSpeedPadSpeedsUpAndTheVineRoadTakesThePlayerUpAndBack()
@@ -191,7 +191,7 @@ public class RunTests
         Assert.Equal(0, NormalMainSet.m_sInstance.ComboEnergy);
     }
 
-    // job 1, combo: logged in, each coin adds combo energy (Combo.json); a full bar opens the cloud road for 15 s
+    // combo: logged in, each coin adds combo energy (Combo.json); a full bar opens the cloud road for 15 s
     [Fact]
     public void LoggedInCoinsFillTheComboBarWhichOpensTheCloudRoad()
     {
@@ -215,7 +215,7 @@ public class RunTests
         }
     }
 
-    // job 5, the pet skill: logged in, a pet bought in the wardrobe becomes the current one (pet.setCurrent); in the run
+    // the pet skill: logged in, a pet bought in the wardrobe becomes the current one (pet.setCurrent); in the run
     // the skill bar then offers the pet's skill (Pet.json Skill1 1: speed-up) once the bamboo copter has gone
     static GameObject RunWithABoughtPet(string setCurrentReply, out GameServerProcess login, out GameServerProcess game)
     {
@@ -336,7 +336,7 @@ public class RunTests
         }
     }
 
-    // job 2, the revive online: logged in, a death with a potion in the bag (item 400) asks the server to revive with it
+    // the revive online: logged in, a death with a potion in the bag (item 400) asks the server to revive with it
     // (gamelogic.gamepve.revive, type 1); its result 0 takes the potion off the bag, and the 3-2-1 (Canvas/fuhuo) revives
     static void DieLoggedIn(string reviveReply, string push, out GameServerProcess login, out GameServerProcess game)
     {

@@ -89,7 +89,7 @@ public class SocialTests : IDisposable
     const string Card = "UI Root/RoleMsg(Clone)/Page/";
     const string P = "UI Root/Present(Clone)/";
 
-    // job 2: the lobby's head opens the player's own card; the signature page sends the new signature
+    // the lobby's head opens the player's own card; the signature page sends the new signature
     [Fact]
     public void TheLobbyHeadOpensTheOwnCardWhoseSignatureChangesOnceADay()
     {
@@ -165,7 +165,7 @@ public class SocialTests : IDisposable
         Assert.False(Shown(Card + "RoleNameLabel"));
     }
 
-    // job 3: the card's gift button, the gift rows by kind, a gift chosen, confirmed and sent; the server's refusal tipped
+    // the card's gift button, the gift rows by kind, a gift chosen, confirmed and sent; the server's refusal tipped
     [Fact]
     public void AGiftChosenOnTheCardIsSentAndTheRefusalsAreTipped()
     {
@@ -199,7 +199,7 @@ public class SocialTests : IDisposable
         Assert.Equal("15", Label("UI Root/Money(Clone)/ZhuanShi"));
     }
 
-    // job 4: after a logged-in run, the result page's share button opens the share page (5 diamonds the first time only),
+    // after a logged-in run, the result page's share button opens the share page (5 diamonds the first time only),
     // and a share button tells the server
     [Fact]
     public void SharingTheResultPaysOnceAndTellsTheServer()
