@@ -114,7 +114,7 @@ public class CaiFuGrid : MonoBehaviour
         for (int i = 0; i < m_Grid.transform.childCount; i++)
         {
             Transform childT = m_Grid.transform.GetChild(i);
-            childT.transform.gameObject.SetActive(false);
+            childT.gameObject.SetActive(false);
             Destroy(childT.gameObject);
         }
     }

@@ -108,7 +108,7 @@ public class MeiLiGrid : MonoBehaviour
 		for(int i=0;i<m_Grid.transform.childCount;i++)
 		{
 			Transform childTrans = m_Grid.transform.GetChild(i);
-			childTrans.transform.gameObject.SetActive(false);
+			childTrans.gameObject.SetActive(false);
 			Destroy(childTrans.gameObject);
 		}
 	}

@@ -161,9 +161,9 @@ public class ScoreGrid : MonoBehaviour
         for (int i = 0; i < m_Grid.transform.childCount; i++)
         {
             Transform trans = m_Grid.transform.GetChild(i);
-            if ((GameObject)(trans.GetComponent<Transform>().gameObject))
+            if (trans.gameObject)
             {
-                trans.GetComponent<Transform>().gameObject.SetActive(false);
+                trans.gameObject.SetActive(false);
                 Destroy(trans.gameObject);
             }
         }

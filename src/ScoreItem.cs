@@ -73,7 +73,7 @@ public class ScoreItem : MonoBehaviour
         }
 
         // Every row starts with the normal challenge sprite; slot 0 replaces it afterwards.
-        SpriteTiaoZhan.GetComponent<Transform>().GetComponent<UIButton>().normalSprite = "butt_tiaozhan_01";
+        SpriteTiaoZhan.GetComponent<UIButton>().normalSprite = "butt_tiaozhan_01";
 
         haoyoulevelLabel.text = "LV." + (haoyLevel);
     }
@@ -160,7 +160,7 @@ public class ScoreItem : MonoBehaviour
                     }
                 }
                 // Applied to every slot 0 row, after the rank branches.
-                SpriteTiaoZhan.GetComponent<Transform>().GetComponent<UIButton>().normalSprite = "butt_ziwotiaozhan_01";
+                SpriteTiaoZhan.GetComponent<UIButton>().normalSprite = "butt_ziwotiaozhan_01";
             }
         }
         else if (id == 1)
