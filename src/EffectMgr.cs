@@ -24,6 +24,18 @@ public class EffectMgr : MonoBehaviour
         mEffects.Clear();
     }
 
+    // drops the effects that have destroyed themselves, keeping the live ones tracked
+    void RemoveDestroyedEffects()
+    {
+        for (int j = mEffects.size - 1; j >= 0; j--)
+        {
+            if (mEffects[j] == null)
+            {
+                mEffects.RemoveAt(j);
+            }
+        }
+    }
+
     void Awake()
     {
         Instance = this;
@@ -50,13 +62,7 @@ public class EffectMgr : MonoBehaviour
         }
         if (mEffects[0] == null)
         {
-            for (int j = mEffects.size - 1; j >= 0; j--)
-            {
-                if (mEffects[j] == null)
-                {
-                    mEffects.RemoveAt(j);
-                }
-            }
+            RemoveDestroyedEffects();
         }
         for (int i = 0; i < mEffects.size; i++)
         {
@@ -91,13 +97,7 @@ public class EffectMgr : MonoBehaviour
         }
         if (mEffects[0] == null)
         {
-            for (int j = mEffects.size - 1; j >= 0; j--)
-            {
-                if (mEffects[j] == null)
-                {
-                    mEffects.RemoveAt(j);
-                }
-            }
+            RemoveDestroyedEffects();
         }
         for (int i = 0; i < mEffects.size; i++)
         {
