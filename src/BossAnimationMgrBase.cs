@@ -220,8 +220,7 @@ public abstract class BossAnimationMgrBase : MonoBehaviour
         }
         if (MotuoEffect1 != null && MotuoEffect2 != null)
         {
-            MotuoEffect1.transform.localPosition = new Vector3(-0.2f, 2.3f, 0.4f);
-            MotuoEffect2.transform.localPosition = new Vector3(-0.2f, -3.3f, 0.5f);
+            ResetMotuoEffects();
         }
         StopAllCoroutines();
         StartCoroutine(SkillCoroutine(actionIndex, obstacleId, obsInSceneType));
@@ -269,8 +268,7 @@ public abstract class BossAnimationMgrBase : MonoBehaviour
             }
             if (MotuoEffect1 != null && MotuoEffect2 != null)
             {
-                MotuoEffect1.transform.localPosition = new Vector3(-0.2f, 2.3f, 0.4f);
-                MotuoEffect2.transform.localPosition = new Vector3(-0.2f, -3.3f, 0.5f);
+                ResetMotuoEffects();
             }
             StopAllCoroutines();
             StartCoroutine(SkillCoroutine(actionIndex, obstacleId, obsInSceneType));
@@ -288,6 +286,12 @@ public abstract class BossAnimationMgrBase : MonoBehaviour
     IEnumerator ADDEffectDispace()
     {
         yield return new WaitForSeconds(1.5f);
+        ResetMotuoEffects();
+    }
+
+    // the exhaust effects back at their default positions
+    void ResetMotuoEffects()
+    {
         MotuoEffect1.transform.localPosition = new Vector3(-0.2f, 2.3f, 0.4f);
         MotuoEffect2.transform.localPosition = new Vector3(-0.2f, -3.3f, 0.5f);
     }
