@@ -80,12 +80,7 @@ public class CreateLogInArchive : MonoBehaviour
 				accounts.AddField ("account", account.value);
 				accounts.AddField ("password", password.value);
 				accounttable.Add (accounts);
-				if (accountList != null) {
-					UIAccount newAccount = new UIAccount ();
-					newAccount.account = account.value;
-					newAccount.password = password.value;
-					accountList.Add (newAccount);
-				}
+				AddToAccountList (account.value, password.value);
 			}
 
 			FileHelper.Instance.CreateFile (folderPath, "AccountList.json", accounttable.ToString ());
@@ -129,16 +124,21 @@ public class CreateLogInArchive : MonoBehaviour
             accounts.AddField("account", account);
             accounts.AddField("password", password);
             accounttable.Add(accounts);
-            if (accountList != null)
-            {
-                UIAccount newAccount = new UIAccount();
-                newAccount.account = account;
-                newAccount.password = password;
-                accountList.Add(newAccount);
-            }
+            AddToAccountList(account, password);
         }
 
 		FileHelper.Instance.CreateFile(folderPath, "AccountList.json", accounttable.ToString());
+	}
+
+	// a new account joins the list in memory as it joins the file, so the next save keeps it
+	void AddToAccountList(string account, string password)
+	{
+		if (accountList != null) {
+			UIAccount newAccount = new UIAccount ();
+			newAccount.account = account;
+			newAccount.password = password;
+			accountList.Add (newAccount);
+		}
 	}
 
 	public static CreateLogInArchive Instance{
