@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Linq;
 
 public class UILoginFindPassword : MonoBehaviour
 {
@@ -17,7 +16,7 @@ public class UILoginFindPassword : MonoBehaviour
 	}
 	// Use this for initialization
 	void Start () {
-        if (CreateLogInArchive.Instance.accountList.Any())
+        if (CreateLogInArchive.Instance.accountList.Count != 0)
             Account.GetComponent<UIInput>().value = ExClass.GetLast(CreateLogInArchive.Instance.accountList).account;
 	}
 
