@@ -3,6 +3,27 @@ using UnityEngine;
 public class TaskDeside
 {
     private static TaskDeside sInstance;
+    // a challenge task: an additive one counts a won challenge (a pvp result above the rival's score), another any run
+    void ChallengeProgress(Task task)
+    {
+        if (task.isAdd == 1)
+        {
+            if (JieSuanUIController.Instance.cur_model == Cur_Model.pvp)
+            {
+                int score = (int)ScoreMgr.Instance.ResultScore();
+                if (score > ChallengeController.Instance.score)
+                {
+                    task.UpdateProgress(1);
+                }
+            }
+            
+        }
+        else
+        {
+            task.UpdateProgress(1);
+        }
+    }
+
     public JSONObject Deside(System.Collections.Generic.List<TaskFactory> list)
     {
         JSONObject message = new JSONObject();
@@ -52,22 +73,7 @@ public class TaskDeside
                         break;
 
                     case TaskType.chanllenge:
-                        if (list[i].task.isAdd == 1)
-                        {
-                            if (JieSuanUIController.Instance.cur_model == Cur_Model.pvp)
-                            {
-                                int score = (int)ScoreMgr.Instance.ResultScore();
-                                if (score > ChallengeController.Instance.score)
-                                {
-                                    list[i].task.UpdateProgress(1);
-                                }
-                            }
-                            
-                        }
-                        else
-                        {
-                            list[i].task.UpdateProgress(1);
-                        }
+                        ChallengeProgress(list[i].task);
 
                         JSONObject json1 = new JSONObject();
                         json1.AddField("task_id", i);
@@ -111,21 +117,7 @@ public class TaskDeside
                 {
                     case TaskType.chanllenge:
                         {
-                            if (activity.taskFac.task.isAdd == 1)
-                            {
-                                if (JieSuanUIController.Instance.cur_model == Cur_Model.pvp)
-                                {
-                                    int score = (int)ScoreMgr.Instance.ResultScore();
-                                    if (score > ChallengeController.Instance.score)
-                                    {
-                                        activity.taskFac.task.UpdateProgress(1);
-                                    }
-                                }
-                            }
-                            else
-                            {
-                                activity.taskFac.task.UpdateProgress(1);
-                            }
+                            ChallengeProgress(activity.taskFac.task);
 
                             activity.UpdateProgress();
 
