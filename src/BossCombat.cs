@@ -642,7 +642,7 @@ public partial class BossCombat : BossCombatBase
 			int tmpObsTypeId = tmpObstacle.ObsType;
 			if (mObsValues[tmpObsTypeId - 1] - mBossMoveDistance * mObsTypes[tmpObsTypeId].ReduceValue * mDistanceCoef > mObsTypes[tmpObsTypeId].LimitValue)//杂物增值减值
 			{
-				DropBackObstacleAgain();
+				StartCoroutine(DropBackObstacleAgainIE());
 				return;
 			}
 			mObsValues[tmpObsTypeId - 1] += tmpObstacle.ObsTypeValue;         //杂物增值
@@ -1036,7 +1036,6 @@ public partial class BossCombat : BossCombatBase
 
 	private void HandleBump(Obstacle obstacle)
 	{
-		mIsWillToChangeSide = true;
 		if (mBossHp == 0)
 		{
 			return;
@@ -1046,6 +1045,7 @@ public partial class BossCombat : BossCombatBase
 		{
 			return;
 		}
+		mIsWillToChangeSide = true;
 		StartCoroutine(BumpCoroutine(obstacle));
 	}
 
@@ -2276,7 +2276,7 @@ public partial class BossCombat : BossCombatBase
 	#region 受伤
 	public override void Hurt()
 	{
-		if (!mIsCombating)
+		if (!mIsCombating || mBossHp == 0)
 		{
 			return;
 		}

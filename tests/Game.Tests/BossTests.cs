@@ -102,7 +102,9 @@ public class BossTests
         BossCombatBase boss = RunToTheBoss(0, Fighting);
         Assert.Equal(4, boss.mBossID);
         TapTheBombsBack(boss);
+        boss.Hurt();    // a star stone picked up after the last bomb: the beaten boss stays at 0
         FramesUntil(() => GameObject.Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultWin") != null, 600);
+        Assert.Equal(0, boss.BossHp);
         Assert.Equal(1000, ScoreMgr.Instance.GetBossScore());
     }
 
