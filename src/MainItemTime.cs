@@ -82,7 +82,8 @@ public class MainItemTime : MonoBehaviour {
 
         GameObject temp = Instantiate(Resources.Load<GameObject>("UI/Main/Item"));
         MainItemWidget w = temp.GetComponent<MainItemWidget>();
-        w.mIcon.GetComponent<UISprite>().spriteName = m_AddressList[(int)i];
+        // the items past the pet skills' icons take the buff icons, which run from Defence to the bamboo copter's (butt_daoju_03, as SkillUI)
+        w.mIcon.GetComponent<UISprite>().spriteName = (int)i < m_AddressList.Count ? m_AddressList[(int)i] : m_AddressListBuff[(int)i - (int)Item.Defence];
         mItemMap.Add(i, temp);
         mShowTimeMap.Add(i, time);
         mWidgetMap.Add(i, temp.GetComponent<MainItemWidget>());

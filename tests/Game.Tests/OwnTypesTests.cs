@@ -43,6 +43,19 @@ public class OwnTypesTests
         }
     }
 
+    // the items past the pet skills' icons (the double jump, the revert, the angel wing) take theirs from the buff icons
+    [Fact]
+    public void TheDoubleJumpShowsItsTimerAndAllowsTheSecondJumpUntilItEnds()
+    {
+        var bp = Runner(GAMETYPE.NORMAL);
+        bp.ProcessBuff(new Buff(BuffType.DoubleJump, 2));
+        Engine.Frame(1f / 30f);
+        Assert.Equal("Xians_icon_08", MainItemTime.Instance.mWidgetMap[MainItemTime.Item.Jump].mIcon.GetComponent<UISprite>().spriteName);
+        Assert.False(bp.mainPlayerController.IsMainPlayerLimitAction(MainPlayerLimitActionStatus.DOUBLE_JUMP));
+        Engine.Frames(90);
+        Assert.True(bp.mainPlayerController.IsMainPlayerLimitAction(MainPlayerLimitActionStatus.DOUBLE_JUMP));
+    }
+
     [Fact]
     public void EachFlagOfABuffStartsItsEffectAndEndsWithIt()
     {
