@@ -595,6 +595,7 @@ public class CameraPosition : MonoBehaviour {
         mfFollowSpeed = 5.0f;
 
         mMainCamera = Camera.main;
+        _cameraFilter = gameObject.GetComponentInChildren<ColorCorrectionCurves>(true);  // on this camera or its child camera
 
         mCameraCoefDict = new Dictionary<string, CameraCoef>();
         //初始化数据,获取xml压缩文档
