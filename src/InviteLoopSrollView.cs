@@ -159,7 +159,7 @@ public class InviteLoopSrollView : MonoBehaviour
         // The row index wraps by m_iLoopNum; with 7 rows, list index 9 maps to row 2.
         int num = iIndex % m_iLoopNum;
         // Rows past the friend count are not written; with 3 friends, rows 3 to 6 are skipped.
-        if (num >= AdminTools.Instance.m_ListFriends.Count)
+        if (iIndex >= AdminTools.Instance.m_ListFriends.Count)
             return;
         // Linear search: a friend counts as online when its FriendsId appears in m_onlineID.
         foreach (int ionline in m_onlineID)

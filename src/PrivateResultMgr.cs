@@ -127,7 +127,7 @@ public class PrivateResultMgr : MonoBehaviour
     public void SetResultInfo(int iIndex)
     {
         int iArrayIndex = iIndex % m_iLoopNum;
-        if (iArrayIndex >= m_ResultList.Count)
+        if (iIndex >= m_ResultList.Count)
         {
             return;
         }
