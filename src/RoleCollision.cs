@@ -247,6 +247,7 @@ public class RoleCollision : MonoBehaviour
             {
                 elapsed += Time.deltaTime;
                 MainPlayerController.Instance.SpeedInc = elapsed / _addTime * _needAddSpeed;
+                yield return null;
             }
         }
 
@@ -263,7 +264,8 @@ public class RoleCollision : MonoBehaviour
             while (elapsed < _reduceTime)
             {
                 elapsed += Time.deltaTime;
-                MainPlayerController.Instance.SpeedInc -= elapsed / _reduceTime * _needAddSpeed;
+                MainPlayerController.Instance.SpeedInc = (1f - elapsed / _reduceTime) * _needAddSpeed;
+                yield return null;
             }
         }
 
