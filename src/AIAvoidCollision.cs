@@ -227,7 +227,7 @@ public class AIAvoidCollision : AIAvoidCollisionBase
         {
             item = hit[roadIdx].transform.GetComponent<Item>();
 
-            if (!mIgnoredObstacles.Contains(item.transform) && item.typeItem >= Item.TypeItem.Obstacle)
+            if (item != null && !mIgnoredObstacles.Contains(item.transform) && item.typeItem >= Item.TypeItem.Obstacle)
             {
                 distanceObstacle = (hit[roadIdx].point - middleOrigin).magnitude;
             }
@@ -246,6 +246,7 @@ public class AIAvoidCollision : AIAvoidCollisionBase
 
             if (isChangeRoad)
             {
+                int queued = mAIOpQueue.Count;
                 Vector3 startRay = new Vector3(0, 1.5f, 0f) + mAIRoadPos.transform.position;
                 switch (mRoadPos)
                 {
@@ -277,6 +278,7 @@ public class AIAvoidCollision : AIAvoidCollisionBase
                     default:
                         break;
                 }
+                isChangeRoad = mAIOpQueue.Count > queued;    // the side is blocked: jump or slide instead
             }
 
             if (!isChangeRoad)
