@@ -36,14 +36,14 @@ class FlyCreateBigItem : MonoBehaviour
                   BigItem.transform.localScale = new Vector3(1, 1, 1);
 
                   BigItem.transform.parent = transform;
-                  // Asks for one row as wide as the whole entry count; the cap on the shared
-                  // FlyData.mFlyObjLists inside CreateSmallItem is what ends tile creation.
+                  // Asks for one row of the page's hundred; the cap on the shared
+                  // FlyData.mFlyObjLists inside CreateSmallItem ends tile creation on the last page.
                   FlyCreateSmallItem creteFlyBigItem = BigItem.transform.GetComponent<FlyCreateSmallItem>();
 
                   if (creteFlyBigItem)
                   {
                      //------------------spwan 迭代数--------------
-                      creteFlyBigItem.CreateSmallItem(creteFlyBigItem.gameObject, 1, m_pToTalNum);
+                      creteFlyBigItem.CreateSmallItem(creteFlyBigItem.gameObject, 1, 100);
                   }
               }
           }

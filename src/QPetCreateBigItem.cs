@@ -25,7 +25,7 @@ internal class QPetCreateBigItem : MonoBehaviour {
 		m_obj = gameObject;
 		m_pToTalNum = QPetData.Instance.mDictPetTableOrders.Count;
 		// A container is created only at i = 0, 100, 200 and so on; with 7 pets only i = 0
-		// qualifies, and its one row is asked for 7 items.
+		// qualifies, and its one row of up to 100 gets the 7 items the list cap allows.
 		for(int i=0;i<m_pToTalNum;i++){
 			if(i % 100 == 0){
 				//创建一个BigPetItem
@@ -37,7 +37,7 @@ internal class QPetCreateBigItem : MonoBehaviour {
 				//在BigPetItem上面创建小PetItem
 				QPetCreateSmallItem _pCreateSimallItem = _pNewObject.transform.GetComponent<QPetCreateSmallItem>();
 				if(_pCreateSimallItem){
-					_pCreateSimallItem.CreateSmallItem(_pCreateSimallItem.gameObject,1,m_pToTalNum);
+					_pCreateSimallItem.CreateSmallItem(_pCreateSimallItem.gameObject,1,100);
 				}
 			}
             
