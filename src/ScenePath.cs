@@ -1057,16 +1057,16 @@ public class ScenePath : MonoBehaviour
             }
 
             path_node_t_ = mPathNodes;
-            if (DisSub < path_node_t_.spline.Length)
+            if (DisSub + mPlayerCurrentNodeDistance < path_node_t_.spline.Length)
             {
                 OtherCurrentSpline = path_node_t_;
                 OtherCurrentSplineDis = DisSub + mPlayerCurrentNodeDistance;
-                bResult = true;
+                return true;
             }
             path_node_t_ = mPathNodes.nextObj;
             while (path_node_t_ != null)
             {
-                if (DisSub > path_node_t_.spline.Length)
+                if (DisSub + mPlayerCurrentNodeDistance - mPathNodes.spline.Length > path_node_t_.spline.Length)
                 {
                     DisSub -= path_node_t_.spline.Length;
                     path_node_t_ = path_node_t_.nextObj;
@@ -1328,7 +1328,7 @@ public class ScenePath : MonoBehaviour
                 MAP_NODE_TYPE otherMapType = MAP_NODE_TYPE.MNT_ZHI;
 
                 if (mIsInCloud)
-                { }
+                { return; }    // the cloud road has its own pieces: no empty node after them
                 else
                 {
                     Spline[] splines = MapCreator.Instance.CreateGroupsPath(mEndObj.spline.EndPointTransform, out nScene, mStye, ref scene_Str, ref otherCurrentSpline, ref otherMapType);
