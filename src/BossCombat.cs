@@ -2012,7 +2012,7 @@ public partial class BossCombat : BossCombatBase
 				return mBackObstacleSets[backObstacleId];
 			}
 		}
-		return null;
+		return mBackObstacleSets[tmpBackObstacleIds.Last()];
 	}
 
 	private int GetRandomObstacleID(List<int> obstacleProbabilityIDs)
@@ -2027,7 +2027,7 @@ public partial class BossCombat : BossCombatBase
 				return mObstacleProbabilitys[obstacleProbabilityID].ObstacleSetID;
 			}
 		}
-		return 0;
+		return mObstacleProbabilitys[obstacleProbabilityIDs.Last()].ObstacleSetID;
 	}
 
 	private bool IsObstacleConflicting(int obstacleID, List<ObstacleInScene> obss)

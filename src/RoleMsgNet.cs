@@ -747,6 +747,10 @@ public class RoleMsgRootNode : MonoBehaviour {
         {
             Destroy(mRole.transform.GetChild(0).gameObject);
         }
+        if (mPet.transform.childCount >= 1)
+        {
+            DestroyImmediate(mPet.transform.GetChild(0).gameObject);    // at once: Pet.GetPet below then makes the same pet anew
+        }
 
         if (r.pet_id >= 0)
         {

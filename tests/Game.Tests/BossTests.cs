@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -101,12 +102,23 @@ public class BossTests
     {
         BossCombatBase boss = RunToTheBoss(0, Fighting);
         Assert.Equal(4, boss.mBossID);
+        // a roll of 1.0 (both ends of Random.Range's floats are in) reaches the probabilities' sum: the last set, not none
+        var rng = typeof(UnityEngine.Random).GetField("rng", BindingFlags.NonPublic | BindingFlags.Static);
+        object before = rng.GetValue(null);
+        rng.SetValue(null, new TopRoll());
+        object backSet = typeof(BossCombat).GetMethod("GetRandomBackObstacle", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(boss, null);
+        object laneSet = typeof(BossCombat).GetMethod("GetRandomObstacleID", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(boss, new object[] { new System.Collections.Generic.List<int> { 1 } });
+        rng.SetValue(null, before);
+        Assert.NotNull(backSet);
+        Assert.Equal(1, laneSet);                                               // ObstacleProbability 1 -> set 1
         TapTheBombsBack(boss);
         boss.Hurt();    // a star stone picked up after the last bomb: the beaten boss stays at 0
         FramesUntil(() => GameObject.Find("UI Root/Boss(Clone)/BossBattleResultTip/ResultWin") != null, 600);
         Assert.Equal(0, boss.BossHp);
         Assert.Equal(1000, ScoreMgr.Instance.GetBossScore());
     }
+
+    class TopRoll : System.Random { public override int Next(int min, int max) { return max - 1; } }
 
     [Fact]
     public void UntouchedBombsLeaveTheBossWholeAndAfterTheTimeLimitTheFightIsLost()

@@ -146,7 +146,9 @@ public class SocialTests : IDisposable
     [Fact]
     public void ABoardRowOpensThePlayersCardAndAnUnknownPlayerNone()
     {
-        LogIn(Self + ", " + Ann + @", { ""result"": 1 }", @"""gamelogic.rank.getScoreRank"": { ""reply"": { ""leftTime"": 30, ""array"": [
+        Func<string, string, string> card = (name, pet) => Ann.Replace(@"""Ann""", "\"" + name + "\"").Replace(@"""praise"": 0", @"""praise"": 0" + pet);
+        const string Pet = @", ""cur_pet_index_id"": ";
+        LogIn(Self + ", " + card("Ann", Pet + 30001) + ", " + card("Amy", Pet + 30002) + ", " + card("Bea", "") + @", { ""result"": 1 }", @"""gamelogic.rank.getScoreRank"": { ""reply"": { ""leftTime"": 30, ""array"": [
             { ""user_id"": 7, ""nick_name"": ""Dou"", ""avatar_id"": 1, ""max_score"": 900, ""level"": 5, ""rank"": 3 },
             { ""user_id"": 21, ""nick_name"": ""Ann"", ""avatar_id"": 2, ""max_score"": 12345, ""level"": 3, ""vip"": 1, ""rank"": 1 } ] } }");
         Click("UI Root/DaTing(Clone)/paihang");
@@ -156,6 +158,15 @@ public class SocialTests : IDisposable
         Assert.True(Sent("<- gamelogic.information.getUserInfo {\"player_id\":21}"));
         Assert.True(Until(() => Shown(Card + "RoleNameLabel")));
         Assert.Equal("Ann", Label(Card + "RoleNameLabel"));
+        // the open card filled again as the row is clicked again: the pet of the moment alone beside the player, or none
+        Transform pets = GameObject.Find(Card + "PetModel").transform;
+        Assert.Equal(1, pets.childCount);
+        foreach (string name in new[] { "Amy", "Bea" })
+        {
+            UICamera.Notify(row.transform.Find("Head").gameObject, "OnClick", null);
+            Assert.True(Until(() => Label(Card + "RoleNameLabel") == name));
+            Assert.Equal(name == "Amy" ? 1 : 0, pets.childCount);
+        }
         Click(Card + "Close");
         Assert.True(Until(() => !Shown(Card + "RoleNameLabel")));
 
